@@ -1,0 +1,7 @@
+namespace SWL2
+{
+	internal class RawDataContainer
+	{
+		internal static byte[] SplashScreenBackgroundImage;
+	}
+}
