@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using GALDELIX.ExceptionsOfIO;
-using GALDELIX.BitOper;
 
 namespace GALDELIX.DataIO
 {
@@ -88,11 +86,11 @@ namespace GALDELIX.DataIO
 			}
 		}
 
-		public GALDELIX.AccessesToCkUtils.TransactionResult LastTransactionResult
+		public TransactionResult LastTransactionResult
 		{
 			get
 			{
-				GALDELIX.AccessesToCkUtils.TransactionResult res = AccessesToCkUtils.TransactionResult.Undefined;
+				TransactionResult res = TransactionResult.Undefined;
 				if (m_VariablesList.Count != 0)
 					res = m_VariablesList[m_VariablesList.Count - 1].LastTransactionResult;
 				return res;

@@ -1,5 +1,4 @@
 using System;
-using GALDELIX.DataIO.Protocols.ADU0x44;
 
 namespace GALDELIX.DataIO {
 	//Задача - чтение информации об устройстве

@@ -1,6 +1,4 @@
 using System.Collections.Generic; 
-using GALDELIX.DataIO.Protocols.ADU0x44;
-using GALDELIX.Protocols.Adu0x44;
 namespace GALDELIX.DataIO{
 	//Задача чтения осциллограмм
 	internal abstract class HPTask_GetOscillogramms:HighPriorityTask{

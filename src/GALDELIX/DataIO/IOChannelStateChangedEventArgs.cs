@@ -1,6 +1,5 @@
 using System;
 
-using GALDELIX.BitOper;
 
 namespace GALDELIX.DataIO
 {

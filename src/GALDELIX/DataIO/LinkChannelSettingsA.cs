@@ -2,7 +2,6 @@ using System;
 using System.IO.Ports;
 using System.Linq;
 using System.Net;
-using GALDELIX.BitOper;
 
 
 namespace GALDELIX.DataIO

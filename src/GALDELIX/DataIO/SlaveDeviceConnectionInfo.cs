@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using GALDELIX.Protocols;
 using System.Data.SQLite;
 using System.Security.Cryptography;
 using System.Windows.Forms;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Data.SQLite;
 using GALDELIX.DataIO.SlaveDevices;
 using GALDELIX.DataIO.SlaveDevices.BP20Uni;
-using GALDELIX.Helpers;
 
 namespace GALDELIX.DataIO
 {

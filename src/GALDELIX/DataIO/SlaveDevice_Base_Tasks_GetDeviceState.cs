@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GALDELIX.DataIO.SlaveDevices;
-using GALDELIX.Helpers;
 
 namespace GALDELIX.DataIO
 {

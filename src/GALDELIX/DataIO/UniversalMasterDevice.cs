@@ -5,13 +5,8 @@ using System.Diagnostics;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using GALDELIX.DataIO.SlaveDevices.AltivarV32;
 using GALDELIX.DataIO.SlaveDevices.BP20Uni;
-using GALDELIX.DataIO.SlaveDevices.ModbusRTU;
-using GALDELIX.DataIO.SlaveDevices.ModbusTCP;
 using GALDELIX.IOChannels;
-using VK_GSMmodem;
-using VK_UTSW_Ver8.Devs.BP10;
 
 namespace GALDELIX.DataIO
 {

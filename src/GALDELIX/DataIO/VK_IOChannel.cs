@@ -6,8 +6,6 @@ using System.Diagnostics;
 namespace GALDELIX.DataIO
 {
 	using IOChannels;
-	using GALDELIX.ExceptionsOfIO;
-	using GALDELIX.BitOper;
 
 	/// <summary>
 	/// Абстрактный класс IO
