@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Collections;
-using Exceptions_VK;
 using System.Security.Cryptography;
 using System.IO.Ports;
 using System.Windows.Forms;
@@ -43,18 +42,18 @@ namespace GALDELIX.DataIO.SlaveDevices
 		protected override void LoadVersion_2015(int verID, SoftwareApplicationEnum swApp)
 		{
 			// Пароль для редатирования настроек
-			writeParamsPasswordVar = new SlaveVar_String_ACSII(ValueAddr: 0x00034009, BytesQuantity: 20, IgnoreBytesOrder: false, MaxStringDataLengthAreFixed: true, Name: "Пароль");
+			writeParamsPasswordVar = new SlaveVar_String_ACSII(0x00034009, 20, false, true, "Пароль");
 			writeParamsPasswordVar.CellStoreType = SegmentCellType.Word;
-			writeParamsPasswordVar.SetReadWriteAccess(isReadOnly: false, isWriteOnly: true);
+			writeParamsPasswordVar.SetReadWriteAccess(false, true);
 			// Расчетный час
 			Var_ContractHour = new SlaveVar_Integer(0x00034000, S_UInt16Type, m_InitOptions_Reg, "Расчетный час");
-			Var_ContractHour.SetReadWriteAccess(isReadOnly: true);
+			Var_ContractHour.SetReadWriteAccess(true, false);
 			// Расчетные сутки
 			Var_ContractDay = new SlaveVar_Integer(0x00034001, S_UInt16Type, m_InitOptions_Reg, "Расчетные сутки");
-			Var_ContractDay.SetReadWriteAccess(isReadOnly: true);
+			Var_ContractDay.SetReadWriteAccess(true, false);
 			// Кол-во каналов
 			Var_ChannelsQuantity = new SlaveVar_Integer(0x00034004, S_UInt16Type, m_InitOptions_Reg, "Кол-во каналов");
-			Var_ChannelsQuantity.SetReadWriteAccess(isReadOnly: true);
+			Var_ChannelsQuantity.SetReadWriteAccess(true, false);
 			//Группа 'Текущие значения'
 			uint idx = 0x45000, iAddr = idx;
 			SlaveVar_Float tmp_slvar;
@@ -124,14 +123,14 @@ namespace GALDELIX.DataIO.SlaveDevices
         iAddr = m_curValues_VRG.AddVariable(tmp_slvar);
       }
 
-			m_curValues_VRG.SetReadWriteAccess(isReadOnly: true);
+			m_curValues_VRG.SetReadWriteAccess(true, false);
 			GroupsOfVariables.Add(m_curValues_VRG);
 
 			// Группа Настройки
 			iAddr = 0x00034000;
 			// iAddr is reduced to the segment number, 0x00034000 >> 16 = 3. The settings below use
 			// full linear addresses.
-			GroupOfVariables tmpGr1 = new GroupOfVariables(SegmentCellType.Word, addrInWords: (ushort)(iAddr = iAddr >> 16), name: "Настройки");
+			GroupOfVariables tmpGr1 = new GroupOfVariables(SegmentCellType.Word, (ushort)(iAddr = iAddr >> 16), "Настройки");
 			tmpGr1.AddVariable(new SlaveVar_Integer(0x00034000, S_UInt16Type, m_InitOptions_Reg, "Начало суток", "ч"));
 			tmpGr1.AddVariable(new SlaveVar_Integer(0x00034001, S_UInt16Type, m_InitOptions_Reg, "Расчётные сутки"));
 			tmpGr1.AddVariable(new SlaveVar_Integer(0x00034002, S_UInt16Type, m_InitOptions_Reg, "Период опроса ПП", "сек"));
@@ -149,10 +148,10 @@ namespace GALDELIX.DataIO.SlaveDevices
 			// m_DeviceDateTime_Read is a read-only copy of it, used by the device report to read
 			// the clock.
 			m_DeviceDateTime_Write = new SlaveVar_DateTime(0x00034013, SlaveVar_DateTime.ValueTypes.DT_AKO, m_InitOptions_Reg, "Дата/время по прибору");
-			m_DeviceDateTime_Write.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
+			m_DeviceDateTime_Write.SetReadWriteAccess(true, true);
 			tmpGr1.AddVariable(m_DeviceDateTime_Write);
 			m_DeviceDateTime_Read = new SlaveVar_DateTime(m_DeviceDateTime_Write);
-			m_DeviceDateTime_Read.SetReadWriteAccess(isReadOnly: true);
+			m_DeviceDateTime_Read.SetReadWriteAccess(true, false);
 			tmpGr1.AddVariable(new SlaveVar_Float(0x00034058, S_Float32Type, m_InitOptions_Reg, "Диаметр трубы (внутр.)", "мм", "N3"));
 			tmpGr1.AddVariable(new SlaveVar_Float(0x0003405A, S_Float32Type, m_InitOptions_Reg, "Барометрическо давление", "МПа", "N6"));
 			tmpGr1.AddVariable(new SlaveVar_Float(0x0003405C, S_Float32Type, m_InitOptions_Reg, "Договорное давление", "МПа", "N6"));
@@ -167,7 +166,7 @@ namespace GALDELIX.DataIO.SlaveDevices
 			tmpGr1.AddVariable(new SlaveVar_Float(0x00034074, S_Float32Type, m_InitOptions_Reg, "Нижний предел измерения давления ДД", "МПа", "N6"));
 			// Settings can be read and written, and writing needs the password variable at
 			// 0x00034009.
-			tmpGr1.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
+			tmpGr1.SetReadWriteAccess(true, true);
 			tmpGr1.PasswordVariableForWriteGroup = writeParamsPasswordVar;
 			GroupsOfVariables.Add(tmpGr1);
 			// Настройки и управление
@@ -175,13 +174,13 @@ namespace GALDELIX.DataIO.SlaveDevices
 
 			iAddr = 0x00034024;
 			// Группа Диапазоны
-			GroupOfVariables tmpGr2 = new GroupOfVariables(SegmentCellType.Word, addrInWords: (ushort)(iAddr = iAddr >> 16), name: "Диапазоны");
+			GroupOfVariables tmpGr2 = new GroupOfVariables(SegmentCellType.Word, (ushort)(iAddr = iAddr >> 16), "Диапазоны");
 			tmpGr2.AddVariable(new SlaveVar_Float(0x00034024, S_Float32Type, m_InitOptions_Reg, "Минимальный расход", "м³/ч"));
 			tmpGr2.AddVariable(new SlaveVar_Float(0x00034026, S_Float32Type, m_InitOptions_Reg, "Максимальный расход", "м³/ч"));
 			tmpGr2.AddVariable(new SlaveVar_Float(0x00034028, S_Float32Type, m_InitOptions_Reg, "Порог отсечки по расходу", "м³/ч"));
 			tmpGr2.AddVariable(new SlaveVar_Float(0x0003402A, S_Float32Type, m_InitOptions_Reg, "Договорной расход", "м³/ч"));
 			tmpGr2.AddVariable(new SlaveVar_Float(0x0003402C, S_Float32Type, m_InitOptions_Reg, "Договорной минимальный расход", "м³/ч"));
-			tmpGr2.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
+			tmpGr2.SetReadWriteAccess(true, true);
 			tmpGr2.PasswordVariableForWriteGroup = writeParamsPasswordVar;
 			GroupsOfVariables.Add(tmpGr2);
 
@@ -207,27 +206,27 @@ namespace GALDELIX.DataIO.SlaveDevices
 			m_Var_GM_Density = new SlaveVar_Float(0x00034052, S_Float32Type, m_InitOptions_Reg, "Плотность газа", "кг/м³");
 			m_Var_GM_Humidity = new SlaveVar_Float(0x00034054, S_Float32Type, m_InitOptions_Reg, "Влажность газа");
 			m_Var_GM_Method = new SlaveVar_Integer(0x00034056, S_UInt32Type, m_InitOptions_Reg, "Метод расчета");
-			m_Var_GM_Metan.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_Etan.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_Propan.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_ButanN.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_ButanI.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_PentanN.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_PentanI.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_PentanNeo.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_Gexan.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_Geptan.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_H2.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_H2O.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_H2S.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_Helium.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_Argon.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_Azot.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_Oxigen.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_CO2.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_Density.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_Humidity.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			m_Var_GM_Method.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
+			m_Var_GM_Metan.SetReadWriteAccess(true, true);
+			m_Var_GM_Etan.SetReadWriteAccess(true, true);
+			m_Var_GM_Propan.SetReadWriteAccess(true, true);
+			m_Var_GM_ButanN.SetReadWriteAccess(true, true);
+			m_Var_GM_ButanI.SetReadWriteAccess(true, true);
+			m_Var_GM_PentanN.SetReadWriteAccess(true, true);
+			m_Var_GM_PentanI.SetReadWriteAccess(true, true);
+			m_Var_GM_PentanNeo.SetReadWriteAccess(true, true);
+			m_Var_GM_Gexan.SetReadWriteAccess(true, true);
+			m_Var_GM_Geptan.SetReadWriteAccess(true, true);
+			m_Var_GM_H2.SetReadWriteAccess(true, true);
+			m_Var_GM_H2O.SetReadWriteAccess(true, true);
+			m_Var_GM_H2S.SetReadWriteAccess(true, true);
+			m_Var_GM_Helium.SetReadWriteAccess(true, true);
+			m_Var_GM_Argon.SetReadWriteAccess(true, true);
+			m_Var_GM_Azot.SetReadWriteAccess(true, true);
+			m_Var_GM_Oxigen.SetReadWriteAccess(true, true);
+			m_Var_GM_CO2.SetReadWriteAccess(true, true);
+			m_Var_GM_Density.SetReadWriteAccess(true, true);
+			m_Var_GM_Humidity.SetReadWriteAccess(true, true);
+			m_Var_GM_Method.SetReadWriteAccess(true, true);
 			// Humidity is marked to appear empty in reports.
 			m_Var_GM_Humidity.SpecialApplicable |= SpecialApplicableOfSlaveVar.UseInReport_HisData_Empty;
 		}
@@ -651,7 +650,7 @@ namespace GALDELIX.DataIO.SlaveDevices
 			res_GroupOfVariables.AddVariable(retVar_AlarmTimes);
 
 			// Доступ только на чтение
-			res_GroupOfVariables.SetReadWriteAccess(isReadOnly: true);
+			res_GroupOfVariables.SetReadWriteAccess(true, false);
 
 			retVar_CurVolume.ToolTip = "Vст,\u00A0" + tmpUnitText;
 			retVar_RepairedCurVolume.ToolTip = "Vств,\u00A0" + tmpUnitText;
@@ -742,8 +741,8 @@ namespace GALDELIX.DataIO.SlaveDevices
 		{
 			// The channel number register at 0x3401A is set before a data archive is read.
 			SlaveVar_Integer tmpVar = new SlaveVar_Integer(0x0003401A, SlaveVar_Integer.ValueTypes.UInt16, m_InitOptions_Reg, "ChannelN");
-			tmpVar.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
-			new HPTask_WriteSingleVariable(this, tmpVar, (UInt16)channel, trBeginCallback: trBeginCallback, trDoneCallback: trDoneCallback, tag: tag);
+			tmpVar.SetReadWriteAccess(true, true);
+			new HPTask_WriteSingleVariable(this, tmpVar, (UInt16)channel, passwordStr: null, trBeginCallback: trBeginCallback, trDoneCallback: trDoneCallback, tag: tag);
 			return null;
 		}
 
@@ -1263,7 +1262,7 @@ namespace GALDELIX.DataIO.SlaveDevices
 				TaskMaxTimeToLife_Sec = 15.0; // время жизни свыше которого поставленная задача не будет выполнена
 
 				m_RequestDTVar = new SlaveVar_DateTime(0x0003401B, SlaveVar_DateTime.ValueTypes.DT_AKO, m_InitOptions_Reg, "Дата/время запр. записи");
-				m_RequestDTVar.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
+				m_RequestDTVar.SetReadWriteAccess(true, true);
 
 				for (int iA = 0; iA < varsForArchRecord.Count; iA++)
 					if (m_RecordDTVar == null && (varsForArchRecord[iA] is SlaveVar_DateTime) && (varsForArchRecord[iA].SpecialApplicable & SpecialApplicableOfSlaveVar.HisData_RecordDateTime) == SpecialApplicableOfSlaveVar.HisData_RecordDateTime)
@@ -2056,7 +2055,7 @@ namespace GALDELIX.DataIO.SlaveDevices
 				}
 
 				m_IndexOfRequestingRecordVar = new SlaveVar_Integer(0x00034022, SlaveVar_Integer.ValueTypes.UInt32, m_InitOptions_Reg, "Номер события в журнале");
-				m_IndexOfRequestingRecordVar.SetReadWriteAccess(isReadOnly: true, isWriteOnly: true);
+				m_IndexOfRequestingRecordVar.SetReadWriteAccess(true, true);
 
 				// Организуем одну основную группу закрытых переменных
 				List<ASlaveVariable> tmpVarsForInfoRead = new List<ASlaveVariable>(10);
@@ -2077,7 +2076,7 @@ namespace GALDELIX.DataIO.SlaveDevices
 				for (int iV = 0; iV < tmpVarsForInfoRead.Count; iV++)
 				{
 					tmpVarsForInfoRead[iV].CellStoreType = SegmentCellType.Word;
-					tmpVarsForInfoRead[iV].SetReadWriteAccess(isReadOnly: true);
+					tmpVarsForInfoRead[iV].SetReadWriteAccess(true, false);
 				}
 
 				List<KeyValuePair<ASlaveVariable, object>> tmpVarsForInfoWrite = new List<KeyValuePair<ASlaveVariable, object>>();

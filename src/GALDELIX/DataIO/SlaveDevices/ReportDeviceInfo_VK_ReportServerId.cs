@@ -10,7 +10,7 @@ namespace GALDELIX.DataIO.SlaveDevices
 	#region отчёты - другие
 	/// <summary>От пакета Report Slave Id
 	/// </summary>
-	class ReportDeviceInfo_VK_ReportServerId : GeneralModBusTask.HPTask_DeviceReport
+	class ReportDeviceInfo_VK_ReportServerId : HPTask_DeviceReport
 	{
 		/// <summary>
 		/// Ids need not be contiguous, so lookup is by key and not by index.

@@ -19,7 +19,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             curAddress = 0x03100A;
             m_CommonSettings = new GroupOfVariables(SegmentCellType.Word, (ushort)(curAddress >> 16),
                 "Общие настройки");
-            m_CommonSettings.SetReadWriteAccess(isReadable: true, isWriteableWithPwd: canWrite);
+            m_CommonSettings.SetReadWriteAccess(true, canWrite);
             m_CommonSettings.PasswordVariableForWriteGroup = writeParamsPasswordVar;
             {
                 //дата/время
@@ -54,7 +54,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 // flags variable on the next add starts at the same address, so both read the same
                 // 32-bit control register.
                 Var_CtrlReg.CellStoreType = SegmentCellType.Word;
-                Var_CtrlReg.SetReadWriteAccess(isReadable: true, isWriteableWithPwd: canWrite);
+                Var_CtrlReg.SetReadWriteAccess(true, canWrite);
 
                 //регистр управления
                 curAddress = m_CommonSettings.AddVariable(
@@ -134,14 +134,14 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             // A change to access or value through either group applies to both.
             for (int idx = idxFreq1Start; idx < idxFreq1End; idx++)
                 m_FreqOut1_Settings.AddVariable(m_CommonSettings.VariablesList[idx]);
-            m_FreqOut1_Settings.SetReadWriteAccess(isReadable: true, isWriteableWithPwd: canWrite);
+            m_FreqOut1_Settings.SetReadWriteAccess(true, canWrite);
             m_FreqOut1_Settings.PasswordVariableForWriteGroup = writeParamsPasswordVar;
 
             m_FreqOut2_Settings = new GroupOfVariables(SegmentCellType.Word, (ushort)(curAddress >> 16),
                 "Настройки частотного выхода 2");
             for (int idx = idxFreq2Start; idx < idxFreq2End; idx++)
                 m_FreqOut2_Settings.AddVariable(m_CommonSettings.VariablesList[idx]);
-            m_FreqOut2_Settings.SetReadWriteAccess(isReadable: true, isWriteableWithPwd: canWrite);
+            m_FreqOut2_Settings.SetReadWriteAccess(true, canWrite);
             m_FreqOut2_Settings.PasswordVariableForWriteGroup = writeParamsPasswordVar;
 
             GroupsOfVariables.Add(m_CommonSettings);
@@ -157,7 +157,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 
                 GroupOfVariables gQVVariablesVK = new GroupOfVariables(SegmentCellType.Word,
                     (ushort)(curAddress >> 16), "Выход на связь");
-                gQVVariablesVK.SetReadWriteAccess(isReadable: true, isWriteableWithPwd: canWrite);
+                gQVVariablesVK.SetReadWriteAccess(true, canWrite);
                 gQVVariablesVK.PasswordVariableForWriteGroup = writeParamsPasswordVar;
                 {
                     curAddress = gQVVariablesVK.AddVariable(
@@ -276,7 +276,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                     // This group's access is set again here, after its nested group is done. With
                     // canWrite true it is readable and writeable with the password, as it was
                     // before.
-                    gQVVariablesVK.SetReadWriteAccess(isReadable: canWrite, isWriteableWithPwd: canWrite);
+                    gQVVariablesVK.SetReadWriteAccess(canWrite, canWrite);
                     gQVVariablesVK.PasswordVariableForWriteGroup = writeParamsPasswordVar;
                     GroupsOfVariables.Add(gQVVariablesVK);
                
@@ -293,7 +293,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             System.Collections.Generic.List<ASlaveVariable> refVars = null;
 
             m_CommonSettings = new GroupOfVariables(SegmentCellType.Word, (ushort)0x0003, "Общие настройки");
-            m_CommonSettings.SetReadWriteAccess(isReadable: true, isWriteableWithPwd: true);
+            m_CommonSettings.SetReadWriteAccess(true, true);
             m_CommonSettings.PasswordVariableForWriteGroup = writeParamsPasswordVar;
             
             // The clock variable is placed first and marked DontRestore, so restoring saved
@@ -335,7 +335,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 Var_CtrlReg = new SlaveVar_Integer(0x031014, SlaveVar_Integer.ValueTypes.UInt32,
                     m_InitOptions_Reg, "Регистр управления (HEX)", "X8");
                 Var_CtrlReg.CellStoreType = m_CommonSettings.CellStoreType;
-                Var_CtrlReg.SetReadWriteAccess(isReadable: true, isWriteableWithPwd: (m_Applicable != SoftwareApplicationEnum.CommercialUser));
+                Var_CtrlReg.SetReadWriteAccess(true, (m_Applicable != SoftwareApplicationEnum.CommercialUser));
                 m_CommonSettings.AddVariable(new SlaveVar_Flags(0x031014,
                     SlaveVar_Flags.ValueTypes.F_UInt32, m_InitOptions_Reg, "Регистр управления", m_ControlRegisterCodesImpl));
             }
@@ -387,7 +387,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 Var_EnableTransport.PasswordVariableForWriteGroup = writeParamsPasswordVar;
                 
                 // The relay switch is configured here but never added to this group.
-                Var_EnableTransport.SetReadWriteAccess(isReadable: true, isWriteableWithPwd: (m_Applicable != SoftwareApplicationEnum.CommercialUser));
+                Var_EnableTransport.SetReadWriteAccess(true, (m_Applicable != SoftwareApplicationEnum.CommercialUser));
             }
 
             {
@@ -474,7 +474,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             cfgMemOf = freqOutGrp.AddVariable(new SlaveVar_Float(cfgMemOf,
                 S_Float32Type, m_InitOptions_Reg, "Усиление Переменной частотного выхода " + valNum));
 
-            freqOutGrp.SetReadWriteAccess(isReadable: true, isWriteableWithPwd: true);
+            freqOutGrp.SetReadWriteAccess(true, true);
             freqOutGrp.PasswordVariableForWriteGroup = writeParamsPasswordVar;
 
             // Minimum frequency and pulse factor are set read-only after they are added. The group
@@ -510,7 +510,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             {
                 m_CurrentOut_Settings = new GroupOfVariables(SegmentCellType.Word, (ushort)0x0003, "Настройки токового выхода");
                 m_CurrentOut_Settings.PasswordVariableForWriteGroup = writeParamsPasswordVar;
-                m_CurrentOut_Settings.SetReadWriteAccess(isReadable: true, isWriteableWithPwd: true);
+                m_CurrentOut_Settings.SetReadWriteAccess(true, true);
 
                 m_CurrentOut_Settings.AddVariable(new SlaveVar_Float(0x031052, S_Float32Type,
                     m_InitOptions_Reg, "Значение расхода для тока 4 мА", "м³/ч"));
@@ -551,7 +551,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 m_bthSettingsGrp.AddVariable(m_BthNameVarRef);
                 m_bthSettingsGrp.AddVariable(new SlaveVar_String_ACSII(0x031065, 8, false, true, "Пинкод для блютуз"));
                 m_bthSettingsGrp.AddVariable(btType);
-                btType.SetReadWriteAccess(isReadable: true, isWriteableWithPwd: false);
+                btType.SetReadWriteAccess(true, false);
             }
             
             SlaveVar_Integer slaveVar_BT_Time = null;

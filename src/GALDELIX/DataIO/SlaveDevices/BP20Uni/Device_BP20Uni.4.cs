@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 #endregion
 
-using App.ReportsCreator;
 
 namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 {
@@ -20,7 +19,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             // Variables in this list are left out of the settings report stored for identifier 2.
             List<ASlaveVariable> listOfExcludedFromSettingsReport = new List<ASlaveVariable>();
             // [BP20] 200720..0x3340 Технологические параметры
-            GroupOfVariables varOfGrp = new GroupOfVariables(GroupOfVariables.SegmentCellType.Word, 3, "Технологические параметры");
+            GroupOfVariables varOfGrp = new GroupOfVariables(SegmentCellType.Word, 3, "Технологические параметры");
             varOfGrp.SetReadWriteAccess(true, true);
             varOfGrp.PasswordVariableForWriteGroup = writeParamsPasswordVar;
 
@@ -41,7 +40,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             listOfExcludedFromSettingsReport.Add(vInsideNumber);
             // DontRestore keeps the internal number from being overwritten when saved settings are
             // written back to a device.
-            vInsideNumber.SpecialApplicable |= ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore;
+            vInsideNumber.SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
 
             // [BP20] 200817..0x3350 Интервал опроса ПП в автономном режиме
             varOfGrp.AddVariable(
@@ -68,12 +67,12 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             varOfGrp.AddVariable(vVar_BattIspCap);
             // Used capacity is measured by the device; restoring it from saved settings would
             // overwrite the current figure.
-            vVar_BattIspCap.SpecialApplicable |= ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore;
+            vVar_BattIspCap.SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
 
             // [BP20] 200827..0x3364 Среднее потребление прибора, мА
             SlaveVar_Float vVar_AverCurrCons_mA = new SlaveVar_Float(200827, S_Float32Type, m_InitOptions_Reg, "Среднее потребление прибора, мА", "мА");
             varOfGrp.AddVariable(vVar_AverCurrCons_mA);
-            vVar_AverCurrCons_mA.SpecialApplicable |= ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore;
+            vVar_AverCurrCons_mA.SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
 
             // [BP20] 200829..0x3368 Управление питанием
             SlaveVar_Enums vPowerMode = new SlaveVar_Enums(200829, SlaveVar_Enums.ValueTypes.E_UInt32, m_InitOptions_Reg, "Управление питанием", 0, new string[]
@@ -84,7 +83,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             varOfGrp.AddVariable(vPowerMode);
             // Power mode is excluded from restore so applying saved settings does not switch the
             // device's running mode.
-            vPowerMode.SpecialApplicable |= ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore;
+            vPowerMode.SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
 
             // [BP20] 200831..0x336C Маска скрытия экранов (рабочие варианты B1..B7)
             varOfGrp.AddVariable(
@@ -101,7 +100,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             // Command register: write-only, and the value is an operation code, not a stored
             // setting.
             vResetCounters.SetReadWriteAccess(false, true);
-            vResetCounters.SpecialApplicable |= ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore;
+            vResetCounters.SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
 
             // [BP20] 205327..0x3FFF Очистка архивов
             SortedList<long, string> tblOfResetOper_C80FH = new SortedList<long, string>(3);
@@ -114,20 +113,20 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             SlaveVar_Enums vResetArchives = new SlaveVar_Enums(205327, SlaveVar_Enums.ValueTypes.E_UInt16, m_InitOptions_Reg, "Очистка архивов", tblOfResetOper_C80FH);
             varOfGrp.AddVariable(vResetArchives);
             vResetArchives.SetReadWriteAccess(false, true);
-            vResetArchives.SpecialApplicable |= ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore;
+            vResetArchives.SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
 
             // [BP20] Это запись заводского серийного номера БП20 (кроме Серии)
             if (appInfo == SoftwareApplicationEnum.Developer || appInfo == SoftwareApplicationEnum.FirstTune)
             {
                 m_OemString = new SlaveVar_String_ACSII(200839, 12, false, true, "OEM string");
                 varOfGrp.AddVariable(m_OemString);
-                m_OemString.SpecialApplicable |= ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore;
+                m_OemString.SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
                 listOfExcludedFromSettingsReport.Add(m_OemString);
 
                 // [BP20] Серийный номер БП20 (кроме Серии)
                 m_Var_OemSerialNumber = new SlaveVar_String_ACSII(200845, 20, false, true, "OEM serial number");
                 varOfGrp.AddVariable(m_Var_OemSerialNumber);
-                m_Var_OemSerialNumber.SpecialApplicable |= ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore;
+                m_Var_OemSerialNumber.SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
                 listOfExcludedFromSettingsReport.Add(m_Var_OemSerialNumber);
             }
             // The group is always built and returned, but is added to the device's group list only
@@ -169,7 +168,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             if (createGroup)
             {
                 // [BP20] Группа регистров "Управление паролями"
-                m_ManagePasswords = new GroupOfVariables(GroupOfVariables.SegmentCellType.Word, 3, "Управление паролями");
+                m_ManagePasswords = new GroupOfVariables(SegmentCellType.Word, 3, "Управление паролями");
                 m_ManagePasswords.AddVariable(writeParamsPasswordVar);
                 m_ManagePasswords.AddVariable(m_AccessLevel_newPwd);
                 m_ManagePasswords.AddVariable(m_NewPassword1);
@@ -178,7 +177,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 m_ManagePasswords.AddVariable(m_AccessLevel_curPwd);
                 // Password registers are never restored from saved settings, so old passwords are
                 // not written back.
-                m_ManagePasswords.SetSpecialApplicable(ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore, true);
+                m_ManagePasswords.SetSpecialApplicable(SpecialApplicableOfSlaveVar.DontRestore, true);
                 GroupsOfVariables.Add(m_ManagePasswords);
             }
 
@@ -202,7 +201,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             string grpNameOut = "Выходы на связь\0";
 
             // [BP20] Группа регистров результата связи
-            GroupOfVariables varOfGrp_Result = new GroupOfVariables(GroupOfVariables.SegmentCellType.Word, 3, "Выходы на связь\0Регистры результата связи");
+            GroupOfVariables varOfGrp_Result = new GroupOfVariables(SegmentCellType.Word, 3, "Выходы на связь\0Регистры результата связи");
             varOfGrp_Result.SetReadWriteAccess(true, true);
             // [BP20] 201216		0x3F40	Подтверждение приёма пакета
             varOfGrp_Result.AddVariable(m_Reg_AckReceivedMessage = new SlaveVar_Integer(201216, S_UInt16Type, m_InitOptions_Reg, "Подтверждение приёма пакета"));
@@ -214,7 +213,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 
 
             // [BP20] Группа регистров настроек выхода на связь
-            m_ConnectionsSettings = new GroupOfVariables(GroupOfVariables.SegmentCellType.Word, 3, grpNameOut + "Настройки подключения");
+            m_ConnectionsSettings = new GroupOfVariables(SegmentCellType.Word, 3, grpNameOut + "Настройки подключения");
             m_ConnectionsSettings.SetReadWriteAccess(true, true);
             m_ConnectionsSettings.PasswordVariableForWriteGroup = writeParamsPasswordVar;
 
@@ -293,7 +292,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             // [BP20] Группа регистров расписаний ожидания входящих соединений
             curVarAddress = 213070;
             // The group segment is taken from the upper 16 bits of the start address.
-            GroupOfVariables varOfGrp_ListenConnectShedule = new GroupOfVariables(GroupOfVariables.SegmentCellType.Word, (ushort)(curVarAddress >> 16), grpNameOut + "Расписание входящих подключений");
+            GroupOfVariables varOfGrp_ListenConnectShedule = new GroupOfVariables(SegmentCellType.Word, (ushort)(curVarAddress >> 16), grpNameOut + "Расписание входящих подключений");
             varOfGrp_ListenConnectShedule.PasswordVariableForWriteGroup = writeParamsPasswordVar;
             for (int idx = 1; idx <= 3; ++idx)
             {
@@ -354,7 +353,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 
             // [BP20] Группа регистров предписания выхода на связь
             uint curVarAddress = 213088;
-            GroupOfVariables varOfGrp_Connection = new GroupOfVariables(GroupOfVariables.SegmentCellType.Word, (ushort)(curVarAddress >> 16), rootGrpName + "Выход на связь по событиям");
+            GroupOfVariables varOfGrp_Connection = new GroupOfVariables(SegmentCellType.Word, (ushort)(curVarAddress >> 16), rootGrpName + "Выход на связь по событиям");
             varOfGrp_Connection.SetReadWriteAccess(true, true);
             varOfGrp_Connection.PasswordVariableForWriteGroup = writeParamsPasswordVar;
 
@@ -410,7 +409,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             // [BP20] Группа регистров расписания #1
             for (int idx = 1; idx <= 3; ++idx)
             {
-                GroupOfVariables varOfGrp_Schedule = new GroupOfVariables(GroupOfVariables.SegmentCellType.Word, (ushort)(curVarAddress >> 16), rootGrpName + @"Расписание выхода на связь #" + idx.ToString());
+                GroupOfVariables varOfGrp_Schedule = new GroupOfVariables(SegmentCellType.Word, (ushort)(curVarAddress >> 16), rootGrpName + @"Расписание выхода на связь #" + idx.ToString());
                 varOfGrp_Schedule.SetReadWriteAccess(true, true);
                 varOfGrp_Schedule.PasswordVariableForWriteGroup = writeParamsPasswordVar;
 
@@ -463,7 +462,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             // [BP20] Группа регистров расписания #2
             for (int idx = 1; idx <= 3; ++idx)
             {
-                GroupOfVariables varOfGrp_Schedule = new GroupOfVariables(GroupOfVariables.SegmentCellType.Word, (ushort)(curVarAddress >> 16), rootGrpName + @"Расписание выхода на связь #" + idx.ToString());
+                GroupOfVariables varOfGrp_Schedule = new GroupOfVariables(SegmentCellType.Word, (ushort)(curVarAddress >> 16), rootGrpName + @"Расписание выхода на связь #" + idx.ToString());
                 varOfGrp_Schedule.SetReadWriteAccess(true, true);
                 varOfGrp_Schedule.PasswordVariableForWriteGroup = writeParamsPasswordVar;
 
@@ -570,7 +569,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 
             if (OnlyForProducer)
             {
-                varOfGrp = new GroupOfVariables(GroupOfVariables.SegmentCellType.Word, 3, "Тестирование прибора");
+                varOfGrp = new GroupOfVariables(SegmentCellType.Word, 3, "Тестирование прибора");
                 varOfGrp.SetReadWriteAccess(true, true);
                 varOfGrp.AddVariable(vPwd_ForOpenRegsTest);
                 varOfGrp.AddVariable(vVar_Keyboard);
@@ -591,7 +590,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 // start device tests.
                 for (int i = 0; i < varOfGrp.VariablesCount; ++i)
                 {
-                    varOfGrp.VariablesList[i].SpecialApplicable |= ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore;
+                    varOfGrp.VariablesList[i].SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
                 }
 
                 GroupsOfVariables.Add(varOfGrp);
@@ -626,10 +625,10 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 m_TestPTZ_Debug_T.PasswordVariableForWriteGroup = writeParamsPasswordVar;
                 m_TestPTZ_Debug_Pa.PasswordVariableForWriteGroup = writeParamsPasswordVar;
 
-                m_TestPTZ_ControlMask.SpecialApplicable |= ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore;
-                m_TestPTZ_Debug_Qwork.SpecialApplicable |= ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore;
-                m_TestPTZ_Debug_T.SpecialApplicable |= ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore;
-                m_TestPTZ_Debug_Pa.SpecialApplicable |= ASlaveVariable.SpecialApplicableOfSlaveVar.DontRestore;
+                m_TestPTZ_ControlMask.SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
+                m_TestPTZ_Debug_Qwork.SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
+                m_TestPTZ_Debug_T.SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
+                m_TestPTZ_Debug_Pa.SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
 
                 // Without the producer group the debug variables are still created and assigned to
                 // the fields but shown in no group.
@@ -662,21 +661,16 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
         }
 
         [
-        IsSlaveVariableType(ASlaveVariable.VarTypeGroupsEnum.Other, "BP-20: расписание")
+        IsSlaveVariableType(VarTypeGroupsEnum.Other, "BP-20: расписание")
         ]
         internal partial class SlaveVar_Shedule_BP20 : ASlaveVariable
         {
-            public enum ValueTypes
-            {
-                BP20UDT1 = 4
-            }
-
             public Convert8BytesBlock VariableValue;
 
             public ValueTypes ValueType = ValueTypes.BP20UDT1;
 
             public SlaveVar_Shedule_BP20(uint _PackedByteAddress, ValueTypes valueType, string _Name)
-                : base(GroupOfVariables.SegmentCellType.Word, _PackedByteAddress,
+                : base(SegmentCellType.Word, _PackedByteAddress,
                 (UInt32)valueType & 0x00FF, _Name)
             {
                 ValueType = valueType;
@@ -809,7 +803,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                     // nothing is written.
                     if (buf != null && dataOffset + this.DataSize <= buf.Length)
                     {
-                        varC.VariableValue.WriteBytes_4(buf, dataOffset, Convert4BytesBlock.BytesOrder.BE4_4321);
+                        varC.VariableValue.WriteBytes_4(buf, dataOffset, BytesOrder.BE4_4321);
                     }
                 }
                 else if (_Value is Convert8BytesBlock)
@@ -818,7 +812,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                     Convert8BytesBlock valC = (Convert8BytesBlock)_Value;
                     if (buf != null && dataOffset + this.DataSize <= buf.Length)
                     {
-                        valC.WriteBytes_4(buf, dataOffset, Convert4BytesBlock.BytesOrder.BE4_4321);
+                        valC.WriteBytes_4(buf, dataOffset, BytesOrder.BE4_4321);
                     }
                 }
                 else if (_Value is UInt32)
@@ -830,7 +824,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                     valC.DWord0 = (UInt32)_Value;
                     if (buf != null && dataOffset + this.DataSize <= buf.Length)
                     {
-                        valC.WriteBytes_4(buf, dataOffset, Convert4BytesBlock.BytesOrder.BE4_4321);
+                        valC.WriteBytes_4(buf, dataOffset, BytesOrder.BE4_4321);
                     }
                 }
                 return isLoadedRes;
@@ -842,7 +836,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 // were; the return is 1 if a value is loaded, even from an earlier read.
                 if (dataOffset + this.DataSize <= buf.Length)
                 {
-                    this.VariableValue.LoadBytes_4(buf, dataOffset, Convert4BytesBlock.BytesOrder.BE4_4321);
+                    this.VariableValue.LoadBytes_4(buf, dataOffset, BytesOrder.BE4_4321);
 
                     this.m_IsLoaded = true;
                 }
@@ -869,7 +863,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                     exportedBytesCount = (int)this.DataSize;
                     // Raw export uses little-endian order while device transfer uses big-endian;
                     // changing either breaks files or device writes made with the other.
-                    this.VariableValue.WriteBytes_4(buf, offset, Convert4BytesBlock.BytesOrder.LE4_1234);
+                    this.VariableValue.WriteBytes_4(buf, offset, BytesOrder.LE4_1234);
                 }
                 return exportedBytesCount;
             }

@@ -81,6 +81,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 /// The 0x100 bit selects little-endian word order.
                 /// </summary>
                 BP20_WC1_Rev = 288,
+                S1_2_10min = BP20_WC1_Rev,
+                S1_30s = BP20_WC1,
             }
             public ValueTypes ValueType = ValueTypes.BP20_WC1;
 
@@ -394,6 +396,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 /// little-endian order.
                 /// </summary>
                 BP20_Conn_Rev = 288,
+                S1_2_10min = BP20_Conn_Rev,
+                S1_30s = BP20_Conn,
             }
             public ValueTypes ValueType = ValueTypes.BP20_Conn;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GALDELIX.DataIO;
-using GALDELIX.Common;
 
 namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 {

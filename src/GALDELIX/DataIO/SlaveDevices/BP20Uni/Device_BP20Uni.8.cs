@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using MBSerialPort;
 
 namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 {
@@ -485,7 +484,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 // A single read/write-multiple-registers request carries both the window selection
                 // and the record read.
                 m_DeviceBP20.MakeADU_ReadWriteMultipleRegs(globalTickMS, m_ReadIntervalInfo, m_WriteSettings, sndBuf,
-                    out ret, ref _MaxWaitAnswer_MS, out _FirstAnswerBlockSize);
+                    ref ret, ref _MaxWaitAnswer_MS, ref _FirstAnswerBlockSize);
 
                 bool Bool1 = (ret > 0);
                 
@@ -729,7 +728,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 m_maskOfReverseBit = slaveRef.MaskOfReverseFlowBit;
 
                 // начиная с 4.00 к нему добавляется регистр с параметрами
-                if(slaveRef.UsedFWVersionId >= (UInt16)C_VER_4_00)
+                if(slaveRef.UsedFWVersionId >= C_VER_4_00)
                 {
                     // The 32-bit register is tested against MaskOfReverseFlowBit to detect reverse
                     // flow.
@@ -783,14 +782,14 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 {
                     // действует всегда, когда есть пароль
                     ret = TaskSource.MakeADU_WriteVariable(m_PwdVar, TaskSource.PrepareEnteredPwd(m_PasswordStr), sndBuf,
-                        out _MaxWaitAnswer_MS, out _FirstAnswerBlockSize);
+                        ref _MaxWaitAnswer_MS, ref _FirstAnswerBlockSize);
                     trDescr = "Запись пароля...";
                 }
                 else if ((m_SubGroups_ReadTasks != null) && (trNumber <= m_SubGroups_ReadTasks.Count))
                 {
                     // trNumber is 1-based for subgroups, hence the -1.
                     if (!TaskSource.MakeADU_ForUpdateObject(globalTickMS, sndBuf,
-                        out ret, ref _MaxWaitAnswer_MS, out _FirstAnswerBlockSize, m_SubGroups_ReadTasks[trNumber - 1]))
+                        ref ret, ref _MaxWaitAnswer_MS, ref _FirstAnswerBlockSize, m_SubGroups_ReadTasks[trNumber - 1]))
                     {
                         ret = 0;
                     }
@@ -867,7 +866,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                                     // при проблемах чтения мы таки получили null (но фактом чтения переменных сказали, что
                                     // пароль не требуется, то вызвали устройство от туда)
                                     if (TaskSource is SlaveDevices.UFG.Device_BP20_UFG_Ep &&
-                                        TaskSource.UsedFWVersionId < (UInt16)C_VER_4_00)
+                                        TaskSource.UsedFWVersionId < C_VER_4_00)
                                     {
                                         IsReverse = true;
                                     }

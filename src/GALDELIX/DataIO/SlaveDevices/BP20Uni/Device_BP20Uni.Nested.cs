@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using GALDELIX.DataIO.SlaveDevices.ModbusProtocol;
 using GALDELIX.CVT;//convertors
 using System.Collections.Concurrent;
 using GALDELIX.DataIO.SlaveDevices;

@@ -1,18 +1,10 @@
 using System;
 using System.Management;
 using System.Windows.Forms;
-using DynamicGUI;
 using System.IO;
 using GALDELIX.DataIO;
 using GALDELIX.Dialogs;
-using GALDELIX.Services;
-using GALDELIX.Tools;
-using VK_UTSW_Ver8.Gost30319;
-using VK_UTSW_Ver8.TraceDataObjs;
-using VK_UTSW_Ver8.TechUtilsValuesPieces;
 using VK_UTSW_Ver8.GasPropsCalcs;
-using System.Data.Common.Constraint.VK47_DataModel;
-using GALDELIX.DataIO.ADU;
 using System.Linq;
 
 namespace GALDELIX.DataIO.SlaveDevices.BP20Uni

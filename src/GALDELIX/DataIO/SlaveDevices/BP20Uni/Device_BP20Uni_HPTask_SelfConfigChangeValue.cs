@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using GALDELIX.DataIO_ModbusMap;
-using GALDELIX.DataIO.SlaveDevices.Forms.NDevManPages.ConsoleControls;
-using GALDELIX.DataIO.SlaveDevices.Forms.NDevManPages.FirmwarePanel;
-using GALDELIX.DataIO.SlaveDevices.Forms.NDevManPages.SlaveVarEditor;
 
 namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 {

@@ -7,6 +7,8 @@ using System.Collections.Generic;
 
 namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 {
+    [ASlaveDeviceInstrumentForm(SoftwareApplicationEnum.Calibrate | SoftwareApplicationEnum.SupportService | SoftwareApplicationEnum.DeviceCheck,
+        Device_BP20_Form_Test_P.C_FormName, "Поверка канала давления", null, true)]
     internal class Device_BP20_Form_Test_P : Form
     {
         private const string C_FormName = "Поверка канала P";

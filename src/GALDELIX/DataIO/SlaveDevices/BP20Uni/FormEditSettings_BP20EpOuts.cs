@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using GALDELIX.Dialogs;
-using GALDELIX.TransactionTasks;
-using GALDELIX.TransactionTasks.Helpers;
 namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 {
     [ASlaveDeviceInstrumentForm(SoftwareApplicationEnum.ResourceProvider | SoftwareApplicationEnum.Calibrate | SoftwareApplicationEnum.DeviceCheck, "Выходные цепи ВР-20", "Настройка выходов ВР-20", null, true)]

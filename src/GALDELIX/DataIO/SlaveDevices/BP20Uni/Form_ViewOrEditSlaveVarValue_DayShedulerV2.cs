@@ -8,7 +8,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 	using System.Drawing;
 	using System.Linq;
 	using System.Windows.Forms;
-	using GALDELIX.DataIO.SlaveDevices.BP20Uni.Device_BP20Uni;
+	using static GALDELIX.DataIO.SlaveDevices.BP20Uni.Device_BP20Uni;
 
 	/// <summary>
 	/// Класс формы просмотра и редактирования расписания выхода на связь

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using GALDELIX.DataIO.SlaveDevices.MyProtocols;
 using VK_UTSW_Ver8;
-using VK_UTSW_Ver8.VariableConscept;
-using VK_UTSW_Ver8.VariableConscept.VariablesDesigner;
-using GALDELIX.DataIO.SlaveDevices.Grands.Forms;
 using VK_UTSW_Ver8.GasPropsCalcs;
 
 namespace GALDELIX.DataIO.SlaveDevices.Grands
 {
-    [I_Am_SlaveDeviceImplAttribute(
+    [I_Am_SlaveDeviceImpl(
                         null,
                         AvailableDevicesFamiliesEnum.Group_UFG,
                         Device_GrandUfg.C_DeviceName,
@@ -19,8 +15,6 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
     class Device_GrandUfg : Device_GrandUni, IHasGasMix_v2
     {
         #region Параметры/справочники ASync_Device
-        public override string DeviceName { get { return C_DeviceName; } }
-        public override string DeviceShortName { get { return C_DeviceNameShort; } }
         #endregion Параметры/справочники ASync_Device
 
         #region GUID/SPI
@@ -83,8 +77,8 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
         /// this model's short name.
         /// </summary>
         internal override HPTask_DeviceReport GetDeviceReportTask(
-            HighPriorityTask.TransactionBeginEventDLG trBeginCallback,
-            HighPriorityTask.TransactionDoneEventDLG trDoneCallback,
+            TransactionBeginEventDLG trBeginCallback,
+            TransactionDoneEventDLG trDoneCallback,
             object tag
             )
         {
@@ -113,17 +107,17 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 // On 2.24+ the write password becomes this hash register, replacing the inherited
                 // writeParamsPasswordVar. Every group below that gets
                 // PasswordVariableForWriteGroup then points here.
-                m_PasswordHash = new SlaveVar_Integer(0x3008A, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Текущий пароль для доступа (хэш-код)", null, null);
+                m_PasswordHash = new SlaveVar_Integer(0x3008A, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Текущий пароль для доступа (хэш-код)", null, null);
                 m_PasswordHash.CellStoreType = SegmentCellType.Word;
                 writeParamsPasswordVar = m_PasswordHash;
                 // Group id 3 matches the 0x3xxxx addresses of its members (0x3008A >> 16 = 3).
                 writeParamsPasswordGrp = new GroupOfVariables(m_PasswordHash.CellStoreType, (ushort)3, "Новые пароли");
                 writeParamsPasswordGrp.AddVariable(m_PasswordHash);
-                writeParamsPasswordGrp.AddVariable(this.m_AccessLevel_newPwd = new SlaveVar_Integer(0x3008C, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Уровень доступа для нового пароля", null, null));
-                writeParamsPasswordGrp.AddVariable(this.m_NewPassword1 = new SlaveVar_Integer(0x3008D, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Новый пароль заданного уровня (хэш-код)", null, null));
-                writeParamsPasswordGrp.AddVariable(this.m_NewPassword2 = new SlaveVar_Integer(0x3008F, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Подтверждение нового пароля при записи (хэш-код)", null, null));
+                writeParamsPasswordGrp.AddVariable(this.m_AccessLevel_newPwd = new SlaveVar_Integer(0x3008C, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Уровень доступа для нового пароля", null, null));
+                writeParamsPasswordGrp.AddVariable(this.m_NewPassword1 = new SlaveVar_Integer(0x3008D, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Новый пароль заданного уровня (хэш-код)", null, null));
+                writeParamsPasswordGrp.AddVariable(this.m_NewPassword2 = new SlaveVar_Integer(0x3008F, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Подтверждение нового пароля при записи (хэш-код)", null, null));
                 // В 2-ом ТОМе написано, что это нужно писать сразу же, равнозначно сохранению паролей. Так эта переменая будет записываться вместе с парольной.
-                writeParamsPasswordGrp.AddVariable(this.m_AccessLevel_curPwd = new SlaveVar_Integer(0x30091, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Уровень доступа для текущего пароля", null, null));
+                writeParamsPasswordGrp.AddVariable(this.m_AccessLevel_curPwd = new SlaveVar_Integer(0x30091, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Уровень доступа для текущего пароля", null, null));
 
                 // The group is opened for read and write first. The following lines then narrow
                 // each member: the hashes become write-only and the current access level becomes
@@ -161,20 +155,20 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
 
             // Must run after the password variable is settled for this version, because every
             // gas-mix variable is bound to it for writing.
-            GasMix.Init(this.m_InitOptions_Reg, writeParamsPasswordVar);
+            GasMix.Init(m_InitOptions_Reg, writeParamsPasswordVar);
 
-            this.Var_WorkNumber64 = new SlaveVar_Integer(0x31001, Device_GrandUniV_v3.S_UInt64Type, m_InitOptions_Reg, "Заводской номер", null, null);
-            this.Var_MinimumTemperatureC = new SlaveVar_Float(0x300B3, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Минимальная температура", "°C", null);
-            this.Var_MaximumTemperatureC = new SlaveVar_Float(0x300B5, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Максимальная температура", "°C", null);
-            this.Var_CustomTemperatureC = new SlaveVar_Float(0x300B7, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Договорная температура", "°C", null);
-            this.Var_MinimumPressureMPa = new SlaveVar_Float(0x300BD, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Минимальное давление", "МПа", null);
+            this.Var_WorkNumber64 = new SlaveVar_Integer(0x31001, Device_GrandUni.S_UInt64Type, m_InitOptions_Reg, "Заводской номер", null, null);
+            this.Var_MinimumTemperatureC = new SlaveVar_Float(0x300B3, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Минимальная температура", "°C", null);
+            this.Var_MaximumTemperatureC = new SlaveVar_Float(0x300B5, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Максимальная температура", "°C", null);
+            this.Var_CustomTemperatureC = new SlaveVar_Float(0x300B7, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Договорная температура", "°C", null);
+            this.Var_MinimumPressureMPa = new SlaveVar_Float(0x300BD, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Минимальное давление", "МПа", null);
             // The register addresses are not in name order: maximum pressure 0x300B9, custom
             // 0x300BB, minimum 0x300BD. Keep the addresses when reordering the lines.
-            this.Var_MaximumPressureMPa = new SlaveVar_Float(0x300B9, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Максимальное давление", "МПа", null);
-            this.Var_CustomPressureMPa = new SlaveVar_Float(0x300BB, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Договорное давление", "МПа", null);
-            this.Var_Freq_ErrOpen = new SlaveVar_Float(0x31005, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Граничная частота", "Гц", null);
-            this.Var_ArchivesInit = new SlaveVar_Integer(0x31000, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "инициализация архивов", null, null);
-            this.Var_ArchiveOfEventsInit = new SlaveVar_Integer(0x3100C, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "инициализация архива событий", null, null);
+            this.Var_MaximumPressureMPa = new SlaveVar_Float(0x300B9, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Максимальное давление", "МПа", null);
+            this.Var_CustomPressureMPa = new SlaveVar_Float(0x300BB, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Договорное давление", "МПа", null);
+            this.Var_Freq_ErrOpen = new SlaveVar_Float(0x31005, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Граничная частота", "Гц", null);
+            this.Var_ArchivesInit = new SlaveVar_Integer(0x31000, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "инициализация архивов", null, null);
+            this.Var_ArchiveOfEventsInit = new SlaveVar_Integer(0x3100C, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "инициализация архива событий", null, null);
             SortedList<long, string> slResetOpts = new SortedList<long, string>();
             // Keys are the raw command codes written to 0x3100E. Only "no action" and "reset
             // values" exist before 2.24.
@@ -193,12 +187,12 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
 
             /// Переменные архивов
             this.Var_ArchRecord_DateTime = new SlaveVar_DateTime(0x30100, SlaveVar_DateTime.ValueTypes.Date_SpiGr, m_InitOptions_Reg, "Дата архивной записи", null);
-            this.Var_ArchRecord_SumVolume_L = new SlaveVar_Integer(0x30102, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Vнак", "л", null);
-            this.Var_ArchRecord_DayVolume_L = new SlaveVar_Integer(0x30104, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Vсут", "л", null);
-            this.Var_ArchRecord_T_C = new SlaveVar_Float(0x30106, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "T", "°C", null);
-            this.Var_ArchRecord_P_MPa = new SlaveVar_Float(0x30108, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "P", "МПа", null);
-            this.Var_ArchRecord_Ksg = new SlaveVar_Float(0x3010A, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Ксж", null, null);
-            this.Var_ArchRecord_Kper = new SlaveVar_Float(0x3010C, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Кпер", null, null);
+            this.Var_ArchRecord_SumVolume_L = new SlaveVar_Integer(0x30102, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Vнак", "л", null);
+            this.Var_ArchRecord_DayVolume_L = new SlaveVar_Integer(0x30104, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Vсут", "л", null);
+            this.Var_ArchRecord_T_C = new SlaveVar_Float(0x30106, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "T", "°C", null);
+            this.Var_ArchRecord_P_MPa = new SlaveVar_Float(0x30108, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "P", "МПа", null);
+            this.Var_ArchRecord_Ksg = new SlaveVar_Float(0x3010A, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Ксж", null, null);
+            this.Var_ArchRecord_Kper = new SlaveVar_Float(0x3010C, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Кпер", null, null);
 
             // Every variable shared between the archive record and the producer groups. The loop
             // below forces each to word storage with read and write access, whatever the init
@@ -258,11 +252,11 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
             if (m_Applicable == SoftwareApplicationEnum.Developer)
             {
                 // The block-address register is shown only in Developer mode.
-                grpCurrentValues.AddVariable(new SlaveVar_Integer(unix_address, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Адрес блока", null, null));
+                grpCurrentValues.AddVariable(new SlaveVar_Integer(unix_address, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Адрес блока", null, null));
             }
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Integer(unix_address + 0x01, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Накопленный объем, приведенный к стандартным условиям", "л", null)
+                tmpVar = new SlaveVar_Integer(unix_address + 0x01, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Накопленный объем, приведенный к стандартным условиям", "л", null)
                 );
             // The last argument orders the auto-updated columns. Addresses do not follow it
             // (standard density 13, working density 12), and the alarm flags and balance both use
@@ -270,71 +264,71 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
             tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions("Vсум.ст, л", AutoUpdateAppEnum.AU_WithoutUserView, null, 1);
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Integer(unix_address + 0x03, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Рабочий накопленный объем", "л", null)
+                tmpVar = new SlaveVar_Integer(unix_address + 0x03, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Рабочий накопленный объем", "л", null)
                 );
             tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions("Vсум.р, л", AutoUpdateAppEnum.AU_WithoutUserView, null, 2);
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Float(unix_address + 0x05, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Мгновенный расход по стандартным условиям", "м³/ч", null)
+                tmpVar = new SlaveVar_Float(unix_address + 0x05, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Мгновенный расход по стандартным условиям", "м³/ч", null)
                 );
-            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUniV_v3.S_ShortName_Qst, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 3);
+            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUni.S_ShortName_Qst, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 3);
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Float(unix_address + 0x07, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Мгновенный рабочий расход", "м³/ч", null)
+                tmpVar = new SlaveVar_Float(unix_address + 0x07, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Мгновенный рабочий расход", "м³/ч", null)
                 );
-            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUniV_v3.S_ShortName_Qwr, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 4);
+            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUni.S_ShortName_Qwr, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 4);
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Float(unix_address + 0x09, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Температура газа", "°C", null)
+                tmpVar = new SlaveVar_Float(unix_address + 0x09, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Температура газа", "°C", null)
                 );
-            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUniV_v3.S_ShortName_T_C, AutoUpdateAppEnum.AU_WithoutUserView, "N2", 5);
+            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUni.S_ShortName_T_C, AutoUpdateAppEnum.AU_WithoutUserView, "N2", 5);
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Float(unix_address + 0x0B, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Абсолютное давление газа", "МПа", null)
+                tmpVar = new SlaveVar_Float(unix_address + 0x0B, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Абсолютное давление газа", "МПа", null)
                 );
-            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUniV_v3.S_ShortName_Pabs_MPA, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 6);
+            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUni.S_ShortName_Pabs_MPA, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 6);
 
             grpCurrentValues.AddVariable(
-                new SlaveVar_Integer(unix_address + 0x0D, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Флаги причин выхода на связь", null, "X8")
+                new SlaveVar_Integer(unix_address + 0x0D, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Флаги причин выхода на связь", null, "X8")
                 );
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Integer(unix_address + 0x0F, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Флаги предупреждений", null, "X8")
+                tmpVar = new SlaveVar_Integer(unix_address + 0x0F, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Флаги предупреждений", null, "X8")
                 );
             tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions("Предупр.", AutoUpdateAppEnum.AU_WithoutUserView, null, 7);
 
             // Float64 starting at 0x4002D, so it spans 0x4002D..0x40030, before mass flow at
             // 0x40031.
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Float(unix_address + 0x2D, Device_GrandUniV_v3.S_Float64Type, m_InitOptions_Reg, "Стандартный суммарный объём", "м³", null)
+                tmpVar = new SlaveVar_Float(unix_address + 0x2D, Device_GrandUni.S_Float64Type, m_InitOptions_Reg, "Стандартный суммарный объём", "м³", null)
                 );
-            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUniV_v3.S_ShortName_VolSt_F64, AutoUpdateAppEnum.AU_WithoutUserView, "N3", 8);
+            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUni.S_ShortName_VolSt_F64, AutoUpdateAppEnum.AU_WithoutUserView, "N3", 8);
             
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Float(unix_address + 0x31, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Текущий массовый расход", "кг/ч", null)
+                tmpVar = new SlaveVar_Float(unix_address + 0x31, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Текущий массовый расход", "кг/ч", null)
                 );
-            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUniV_v3.S_ShortName_MassFlow, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 9);
+            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUni.S_ShortName_MassFlow, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 9);
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Float(unix_address + 0x33, Device_GrandUniV_v3.S_Float64Type, m_InitOptions_Reg, "Суммарная масса", "кг", null)
+                tmpVar = new SlaveVar_Float(unix_address + 0x33, Device_GrandUni.S_Float64Type, m_InitOptions_Reg, "Суммарная масса", "кг", null)
                 );
-            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUniV_v3.S_ShortName_MassSum, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 10);
+            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUni.S_ShortName_MassSum, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 10);
 
             // Время измерения интегральных данных - Time Stamp
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Integer(unix_address + 0x37, Device_GrandUniV_v3.S_UInt64Type, m_InitOptions_Reg, "Штамп времени", "мс", null)
+                tmpVar = new SlaveVar_Integer(unix_address + 0x37, Device_GrandUni.S_UInt64Type, m_InitOptions_Reg, "Штамп времени", "мс", null)
                 );
-            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUniV_v3.S_ShortName_VolSt_TS1, AutoUpdateAppEnum.AU_WithoutUserView, null, 11);
+            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUni.S_ShortName_VolSt_TS1, AutoUpdateAppEnum.AU_WithoutUserView, null, 11);
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Float(unix_address + 0x3B, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Плотность при стандартных условиях", "кг/м³", null)
+                tmpVar = new SlaveVar_Float(unix_address + 0x3B, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Плотность при стандартных условиях", "кг/м³", null)
                 );
-            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUniV_v3.S_ShortName_StdDencity, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 13);
+            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUni.S_ShortName_StdDencity, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 13);
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Float(unix_address + 0x3D, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Плотность при рабочих условиях", "кг/м³", null)
+                tmpVar = new SlaveVar_Float(unix_address + 0x3D, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Плотность при рабочих условиях", "кг/м³", null)
                 );
-            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUniV_v3.S_ShortName_CurDencity, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 12);
+            tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(Device_GrandUni.S_ShortName_CurDencity, AutoUpdateAppEnum.AU_WithoutUserView, "N4", 12);
 
             string[] slNOSAlarms = new string[32];
             slNOSAlarms[0] = "проблемы с температурой (выход за диапазон)";
@@ -357,7 +351,7 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
             tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions("Тревоги", AutoUpdateAppEnum.AU_WithoutUserView, null, 0);
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Integer(unix_address + 0x13, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Баланс абонента", "л", null)
+                tmpVar = new SlaveVar_Integer(unix_address + 0x13, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Баланс абонента", "л", null)
                 );
             tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions("Баланс, л", AutoUpdateAppEnum.AU_WithoutUserView, null, 0);
 
@@ -370,66 +364,66 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 );
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Float(unix_address + 0x19, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "К-т сжимаемости (z/zс)", null, null)
+                tmpVar = new SlaveVar_Float(unix_address + 0x19, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "К-т сжимаемости (z/zс)", null, null)
                 );
             tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions("z/zc", AutoUpdateAppEnum.AU_WithoutUserView, "N4", 14);
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Float(unix_address + 0x4A, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "К-т сжимаемости при стандартных условиях (zс)", null, null)
+                tmpVar = new SlaveVar_Float(unix_address + 0x4A, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "К-т сжимаемости при стандартных условиях (zс)", null, null)
                 );
             tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions("zc", AutoUpdateAppEnum.AU_WithoutUserView, "N4", 15);
 
             grpCurrentValues.AddVariable(
-                tmpVar = new SlaveVar_Float(unix_address + 0x4C, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "К-т сжимаемости при рабочих условиях (z)", null, null)
+                tmpVar = new SlaveVar_Float(unix_address + 0x4C, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "К-т сжимаемости при рабочих условиях (z)", null, null)
                 );
             tmpVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions("z", AutoUpdateAppEnum.AU_WithoutUserView, "N4", 16);
 
             grpCurrentValues.AddVariable(
-                new SlaveVar_Float(unix_address + 0x1B, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "К-т перевода", null, null)
+                new SlaveVar_Float(unix_address + 0x1B, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "К-т перевода", null, null)
                 );
 
             grpCurrentValues.AddVariable(
-                new SlaveVar_Integer(unix_address + 0x1D, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Количество подключений", null, null)
+                new SlaveVar_Integer(unix_address + 0x1D, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Количество подключений", null, null)
                 );
 
             grpCurrentValues.AddVariable(
-                new SlaveVar_Integer(unix_address + 0x1E, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Количество успешных подключений", null, null)
+                new SlaveVar_Integer(unix_address + 0x1E, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Количество успешных подключений", null, null)
                 );
 
             grpCurrentValues.AddVariable(
-                new SlaveVar_Integer(unix_address + 0x1F, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Количество открытий внешнего клапана", null, null)
+                new SlaveVar_Integer(unix_address + 0x1F, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Количество открытий внешнего клапана", null, null)
                 );
 
             grpCurrentValues.AddVariable(
-                new SlaveVar_Integer(unix_address + 0x21, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Количество закрытий внешнего клапана", null, null)
+                new SlaveVar_Integer(unix_address + 0x21, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Количество закрытий внешнего клапана", null, null)
                 );
 
             grpCurrentValues.AddVariable(
-                new SlaveVar_Integer(unix_address + 0x23, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Напряжение батареи под нагрузкой", "мВ", null)
+                new SlaveVar_Integer(unix_address + 0x23, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Напряжение батареи под нагрузкой", "мВ", null)
                 );
 
             grpCurrentValues.AddVariable(
                 new SlaveVar_Integer(unix_address + 0x28, 
-                    Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "MCC", null, null)
+                    Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "MCC", null, null)
                 );
 
             grpCurrentValues.AddVariable(
                 new SlaveVar_Integer(unix_address + 0x29, 
-                    Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "MNC", null, null)
+                    Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "MNC", null, null)
                 );
 
             grpCurrentValues.AddVariable(
                 new SlaveVar_Integer(unix_address + 0x2A,
-                    Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "LAC", null, null)
+                    Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "LAC", null, null)
                 );
 
             grpCurrentValues.AddVariable(
                 new SlaveVar_Integer(unix_address + 0x2B,
-                    Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "CI", null, null)
+                    Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "CI", null, null)
                 );
 
             SlaveVar_Integer brBtryChrg = new SlaveVar_Integer(unix_address + 0x2C,
-                    Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Текущий заряд батареи", "%", "N2");
+                    Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Текущий заряд батареи", "%", "N2");
             // The raw value is hundredths of a percent: raw 5000 × 0.01 + 0 = 50.00 %.
             brBtryChrg.MyRescaler = new Rescaler_Integer_Linear((decimal)0.01, (decimal)0.0);
             grpCurrentValues.AddVariable(brBtryChrg);
@@ -445,7 +439,7 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
             Var_ArchRecord_FirstArchDate.CellStoreType = SegmentCellType.Word;
 
 
-            Var_ArchRecord_ArchRead = new SlaveVar_Integer(0x30085, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "ArchRead", null, null);
+            Var_ArchRecord_ArchRead = new SlaveVar_Integer(0x30085, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "ArchRead", null, null);
             this.Var_ArchRecord_ArchRead.SetReadWriteAccess(true, (m_Applicable == SoftwareApplicationEnum.CommercialUser) ? false : true);
             Var_ArchRecord_ArchRead.CellStoreType = SegmentCellType.Word;
 
@@ -465,21 +459,21 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 );
             SlaveVar_Integer br;
             grpConfigParams.AddVariable(
-                br = new SlaveVar_Integer(unix_address + 0x26, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Время работы дисплея после нажатия кнопки", "сек", null)
+                br = new SlaveVar_Integer(unix_address + 0x26, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Время работы дисплея после нажатия кнопки", "сек", null)
                 );
             // Display time is limited to 10..30000 s, default 60.
             br.SetMaxMinAndDefault("30000", "10", "60");
 
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x27, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Максимальный расход", "м³/ч", null)
+                new SlaveVar_Float(unix_address + 0x27, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Максимальный расход", "м³/ч", null)
                 );
 
             grpConfigParams.AddVariable(
-                new SlaveVar_Integer(unix_address + 0x29, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Время контроля безопасности после открывания клапана", "сек", null)
+                new SlaveVar_Integer(unix_address + 0x29, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Время контроля безопасности после открывания клапана", "сек", null)
                 );
 
             grpConfigParams.AddVariable(
-                new SlaveVar_Integer(unix_address + 0x2A, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Интервал между пробами расхода", "сек", null)
+                new SlaveVar_Integer(unix_address + 0x2A, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Интервал между пробами расхода", "сек", null)
                 );
 
             // The balance top-up register is shown and written only in producer mode. The offsets
@@ -487,7 +481,7 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
             if (OnlyForProducer)
             {
                 grpConfigParams.AddVariable(
-                    new SlaveVar_Integer(unix_address + 0x2B, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Пополняемый баланс", null, null)
+                    new SlaveVar_Integer(unix_address + 0x2B, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Пополняемый баланс", null, null)
                     );
             }
 
@@ -507,119 +501,119 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
             if (OnlyForProducer)
             {
                 grpConfigParams.AddVariable(
-                    new SlaveVar_Float(unix_address + 0x2F, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Давление избыточное константа (не используется)", "МПа", null)
+                    new SlaveVar_Float(unix_address + 0x2F, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Давление избыточное константа (не используется)", "МПа", null)
                     );
 
                 grpConfigParams.AddVariable(
-                    new SlaveVar_Float(unix_address + 0x31, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Давление атмосферное константа", "МПа", null)
+                    new SlaveVar_Float(unix_address + 0x31, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Давление атмосферное константа", "МПа", null)
                     );
             }
 
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x33, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Температура минимальная", "°C", null)
+                new SlaveVar_Float(unix_address + 0x33, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Температура минимальная", "°C", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x35, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Температура максимальная", "°C", null)
+                new SlaveVar_Float(unix_address + 0x35, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Температура максимальная", "°C", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x37, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Температура договорная", "°C", null)
+                new SlaveVar_Float(unix_address + 0x37, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Температура договорная", "°C", null)
                 );
 
 
             // The order is maximum 0x300B9, custom 0x300BB, minimum 0x300BD, the same registers as
             // the Var_*PressureMPa range variables.
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x39, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Давление максимальное", "МПа", null)
+                new SlaveVar_Float(unix_address + 0x39, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Давление максимальное", "МПа", null)
                 );
 
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x3B, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Давление договорное", "МПа", null)
+                new SlaveVar_Float(unix_address + 0x3B, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Давление договорное", "МПа", null)
                 );
 
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x3D, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Давление минимальное", "МПа", null)
+                new SlaveVar_Float(unix_address + 0x3D, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Давление минимальное", "МПа", null)
                 );
 
             grpConfigParams.AddVariable(
-                new SlaveVar_Integer(unix_address + 0x3F, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "BalanceCloseValveFlag", null, null)
+                new SlaveVar_Integer(unix_address + 0x3F, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "BalanceCloseValveFlag", null, null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Integer(unix_address + 0x40, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "BalanceConnectFlag", null, null)
+                new SlaveVar_Integer(unix_address + 0x40, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "BalanceConnectFlag", null, null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Integer(unix_address + 0x41, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Период опроса ДТ (MaxTempCounter)", "сек", null)
+                new SlaveVar_Integer(unix_address + 0x41, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Период опроса ДТ (MaxTempCounter)", "сек", null)
                 );
             // 0x300DE falls between the X2 factor (0x300DC) and the blink block (0x300DF),
             // although it is declared earlier.
             grpConfigParams.AddVariable(
-                new SlaveVar_Integer(unix_address + 0x5E, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Период опроса ДД (MaxPressCounter)", "сек", null)
+                new SlaveVar_Integer(unix_address + 0x5E, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Период опроса ДД (MaxPressCounter)", "сек", null)
                 );
 
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x42, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Температура Т0", "°C", null)
+                new SlaveVar_Float(unix_address + 0x42, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Температура Т0", "°C", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x44, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Температура Т+-1", "°C", null)
+                new SlaveVar_Float(unix_address + 0x44, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Температура Т+-1", "°C", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x46, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Давление P0", "МПа", null)
+                new SlaveVar_Float(unix_address + 0x46, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Давление P0", "МПа", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x48, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Давление P+-1", "МПа", null)
+                new SlaveVar_Float(unix_address + 0x48, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Давление P+-1", "МПа", null)
                 );
 
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x4A, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Коэффициент B0", "", null)
+                new SlaveVar_Float(unix_address + 0x4A, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Коэффициент B0", "", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x4C, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Коэффициент B1", "", null)
+                new SlaveVar_Float(unix_address + 0x4C, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Коэффициент B1", "", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x4E, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Коэффициент B2", "", null)
+                new SlaveVar_Float(unix_address + 0x4E, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Коэффициент B2", "", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x50, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Коэффициент B12", "", null)
+                new SlaveVar_Float(unix_address + 0x50, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Коэффициент B12", "", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x52, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Коэффициент B11", "", null)
+                new SlaveVar_Float(unix_address + 0x52, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Коэффициент B11", "", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x54, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Коэффициент B22", "", null)
+                new SlaveVar_Float(unix_address + 0x54, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Коэффициент B22", "", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x56, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Параметр B", "", null)
+                new SlaveVar_Float(unix_address + 0x56, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Параметр B", "", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x58, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Параметр C", "", null)
+                new SlaveVar_Float(unix_address + 0x58, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Параметр C", "", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x5A, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Фактор X1 (температура)", "", null)
+                new SlaveVar_Float(unix_address + 0x5A, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Фактор X1 (температура)", "", null)
                 );
             grpConfigParams.AddVariable(
-                new SlaveVar_Float(unix_address + 0x5C, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Фактор X2 (давление)", "", null)
+                new SlaveVar_Float(unix_address + 0x5C, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Фактор X2 (давление)", "", null)
                 );
 
             SlaveVar_Integer item128, item129, item130, item131, item132, item133;
             SlaveVar_Enums item134;
             grpConfigParams.AddVariable(
-                item128 = new SlaveVar_Integer(unix_address + (0x5f), Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Время активности дисплея в режиме 'мигания'", "сек", null)
+                item128 = new SlaveVar_Integer(unix_address + (0x5f), Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Время активности дисплея в режиме 'мигания'", "сек", null)
                 );
             // The blink registers jump from +0x5F to +0x62. 0x300E0..0x300E1 are used by the
             // pressure offset in the calibration group.
             grpConfigParams.AddVariable(
-                item129 = new SlaveVar_Integer(unix_address + (0x62), Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Время погашенного дисплея в режиме 'мигания'", "сек", null)
+                item129 = new SlaveVar_Integer(unix_address + (0x62), Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Время погашенного дисплея в режиме 'мигания'", "сек", null)
                 );
             grpConfigParams.AddVariable(
-                item130 = new SlaveVar_Integer(unix_address + (0x63), Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Час начала режима 'мигания'", null, null)
+                item130 = new SlaveVar_Integer(unix_address + (0x63), Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Час начала режима 'мигания'", null, null)
                 );
             grpConfigParams.AddVariable(
-                item131 = new SlaveVar_Integer(unix_address + (0x64), Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Минуты начала режима 'мигания'", null, null)
+                item131 = new SlaveVar_Integer(unix_address + (0x64), Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Минуты начала режима 'мигания'", null, null)
                 );
             grpConfigParams.AddVariable(
-                item132 = new SlaveVar_Integer(unix_address + (0x65), Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Час окончания режима 'мигания'", null, null)
+                item132 = new SlaveVar_Integer(unix_address + (0x65), Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Час окончания режима 'мигания'", null, null)
                 );
             grpConfigParams.AddVariable(
-                item133 = new SlaveVar_Integer(unix_address + (0x66), Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Минуты окончания режима 'мигания'", null, null)
+                item133 = new SlaveVar_Integer(unix_address + (0x66), Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Минуты окончания режима 'мигания'", null, null)
                 );
             grpConfigParams.AddVariable(
                 item134 = new SlaveVar_Enums(unix_address + (0x67), SlaveVar_Enums.ValueTypes.E_UInt16, m_InitOptions_Reg, "Режим 'мигания'", 0, new string[] { "ВЫКЛ", "ВКЛ" })
@@ -651,7 +645,7 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
 
             // Created without a group. The producer flags group below maps the same register,
             // 0x1000 + 0x0B = 0x100B, as three named bits.
-            DebugMode.Var_CtrlReg = new SlaveVar_Integer(0x100B, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Наличие ДД, ДТ, внешнего клапана", null, null);
+            DebugMode.Var_CtrlReg = new SlaveVar_Integer(0x100B, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Наличие ДД, ДТ, внешнего клапана", null, null);
 
             #endregion
 
@@ -674,9 +668,9 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 grpConfigParams2.AddVariable(this.Var_ResetVolume);
 
                 // 0x1000 + 0x11 = 0x1011. The battery capacity registers are 0x104F and 0x1051.
-                grpConfigParams2.AddVariable(new SlaveVar_Integer(addr + 0x11, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Установить объём", "л", null));
-                grpConfigParams2.AddVariable(new SlaveVar_Float(addr + 0x4F, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Ёмкость батареи", "мА*час", null));
-                grpConfigParams2.AddVariable(new SlaveVar_Float(addr + 0x51, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Израсходованная ёмкость батареи", "мА*час", null));
+                grpConfigParams2.AddVariable(new SlaveVar_Integer(addr + 0x11, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Установить объём", "л", null));
+                grpConfigParams2.AddVariable(new SlaveVar_Float(addr + 0x4F, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Ёмкость батареи", "мА*час", null));
+                grpConfigParams2.AddVariable(new SlaveVar_Float(addr + 0x51, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Израсходованная ёмкость батареи", "мА*час", null));
 
                 grpConfigParams2.SetReadWriteAccess(true, (m_Applicable == SoftwareApplicationEnum.CommercialUser) ? false : true);
                 if (verID >= Device_GrandUfg.C_DeviceVer_2_24)
@@ -738,19 +732,19 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 GroupOfVariables grp64 = new GroupOfVariables(SegmentCellType.Word, (ushort)((unix_address) >> 16), "Таблица калибровки 1");
                 // The return value of AddVariable becomes the next address, so the table packs
                 // contiguously from 0x39002.
-                unix_address = grp64.AddVariable(new SlaveVar_Integer(unix_address, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Кол-во точек калибровки", null, null));
+                unix_address = grp64.AddVariable(new SlaveVar_Integer(unix_address, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Кол-во точек калибровки", null, null));
 
                 // The loop runs i = 1..30, giving 30 Q/F pairs. If each float takes 2 registers,
                 // the count is 0x39002..0x39003 and the pairs end at 0x3907B.
                 for (int i = 1; i < 31; i++)
                 {
-                    unix_address = grp64.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Q" + i, "м³/ч", null));
-                    unix_address = grp64.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "F" + i, "Гц", null));
+                    unix_address = grp64.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Q" + i, "м³/ч", null));
+                    unix_address = grp64.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "F" + i, "Гц", null));
                 }
                 // Leaves two registers unmapped before the valve frequency. With the sizes above,
                 // the frequency lands at 0x3907E.
                 unix_address += 2; // Tmin;
-                unix_address = grp64.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "частота открытия клапана - для первого диапазона", "Гц", null));
+                unix_address = grp64.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "частота открытия клапана - для первого диапазона", "Гц", null));
                 grp64.SetReadWriteAccess(true, (m_Applicable == SoftwareApplicationEnum.CommercialUser) ? false : true);
                 if (verID >= Device_GrandUfg.C_DeviceVer_2_24)
                 {
@@ -766,15 +760,15 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 //TableQ2F // Таблица задается 2-мя строками по 30 значений (uint) float и тд..
                 unix_address += 2;
                 GroupOfVariables grp65 = new GroupOfVariables(SegmentCellType.Word, (ushort)((unix_address) >> 16), "Таблица калибровки 2");
-                unix_address = grp65.AddVariable(new SlaveVar_Integer(unix_address, Device_GrandUniV_v3.S_UInt32Type, m_InitOptions_Reg, "Кол-во точек калибровки", null, null));
+                unix_address = grp65.AddVariable(new SlaveVar_Integer(unix_address, Device_GrandUni.S_UInt32Type, m_InitOptions_Reg, "Кол-во точек калибровки", null, null));
 
                 for (int i = 1; i < 31; i++)
                 {
-                    unix_address = grp65.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Q" + i, "м³/ч", null));
-                    unix_address = grp65.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "F" + i, "Гц", null));
+                    unix_address = grp65.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Q" + i, "м³/ч", null));
+                    unix_address = grp65.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "F" + i, "Гц", null));
                 }
                 unix_address += 2; // Tmin;
-                unix_address = grp65.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "частота закрытия клапана - для второго диапазона", "Гц", null));
+                unix_address = grp65.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "частота закрытия клапана - для второго диапазона", "Гц", null));
                 grp65.SetReadWriteAccess(true, (m_Applicable == SoftwareApplicationEnum.CommercialUser) ? false : true);
 
                 if (verID >= Device_GrandUfg.C_DeviceVer_2_24)
@@ -798,7 +792,7 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                     new SlaveVar_Enums(unix_address, SlaveVar_Enums.ValueTypes.E_UInt16, m_InitOptions_Reg, "Режим калибровки", valveOpts)
                     );
                 calibrPressureGroup.AddVariable(
-                    Var_PressureADCRead = new SlaveVar_Float(unix_address + 1, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "PressureADCRead", null, null)
+                    Var_PressureADCRead = new SlaveVar_Float(unix_address + 1, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "PressureADCRead", null, null)
                     );
                 Var_PressureADCRead.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions("Padc", AutoUpdateAppEnum.AU_ACCTableAndTrends, null, 0);
               
@@ -806,12 +800,12 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 // This offset register uses an absolute address, 0xE0, not an offset from 0x2000.
                 // Its group id is still 3.
                 calibrPressureGroup.AddVariable(
-                    Var_PressureADCoffset = new SlaveVar_Float(0xe0, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Pсмещения", null, null)
+                    Var_PressureADCoffset = new SlaveVar_Float(0xe0, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Pсмещения", null, null)
                     );
                 Var_PressureADCoffset.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions("Pсмещ", AutoUpdateAppEnum.AU_ACCTableAndTrends, null, 0);
 
                 calibrPressureGroup.AddVariable(
-                    Var_PressureMgnValue = new SlaveVar_Float(unix_address + 0x1F, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Мгновенное значение давления", null, null)
+                    Var_PressureMgnValue = new SlaveVar_Float(unix_address + 0x1F, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Мгновенное значение давления", null, null)
                     ); // Pmgn
                 Var_PressureMgnValue.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions("Pмгн", AutoUpdateAppEnum.AU_ACCTableAndTrends, null, 0);
                 Var_PressureMgnValue.SetReadWriteAccess(true, false);
@@ -821,8 +815,8 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 unix_address = 0x32003;
                 for (int i = 1; i < 8; i++)
                 {
-                    unix_address = calibrPressureGroup.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, string.Format("Точка {0}. Измеренное прибором", i), "МПа", null));
-                    unix_address = calibrPressureGroup.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, string.Format("Точка {0}. Калибровочное значение", i), "МПа", null));
+                    unix_address = calibrPressureGroup.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, string.Format("Точка {0}. Измеренное прибором", i), "МПа", null));
+                    unix_address = calibrPressureGroup.AddVariable(new SlaveVar_Float(unix_address, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, string.Format("Точка {0}. Калибровочное значение", i), "МПа", null));
                 }
 
                 calibrPressureGroup.SetReadWriteAccess(true, (m_Applicable == SoftwareApplicationEnum.CommercialUser) ? false : true);
@@ -854,20 +848,20 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
             grp_net.AddVariable(new SlaveVar_String_ACSII(0x31027, 40, true, false, "APN: Логин"));
             grp_net.AddVariable(new SlaveVar_String_ACSII(0x3103B, 40, true, false, "APN: Пароль"));
             grp_net.AddVariable(this.Var_ServerIP = new SlaveVar_IPAddress(0x3009C, SlaveVar_IPAddress.ValueTypes.IpV4, "IP–адрес сервера"));
-            grp_net.AddVariable(this.Var_ServerPort = new SlaveVar_Integer(0x3009E, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Порт сервера", null, null));
+            grp_net.AddVariable(this.Var_ServerPort = new SlaveVar_Integer(0x3009E, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Порт сервера", null, null));
 
             // On 2.24+ the first two timeouts are in seconds. The timeout between later attempts
             // is in minutes on every version.
             string s_minuts = (verID >= Device_GrandUfg.C_DeviceVer_2_24) ? "сек" : "мин";
             SlaveVar_Integer sv_tmWaitConnModem, sv_tmModemContinueSession, sv_tmWaitConnModem2;
             grp_net.AddVariable(sv_tmWaitConnModem = new SlaveVar_Integer(
-                0x3009F, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Таймаут соединения с сервером", s_minuts, null)
+                0x3009F, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Таймаут соединения с сервером", s_minuts, null)
                 );
             grp_net.AddVariable(sv_tmModemContinueSession = new SlaveVar_Integer(
-                0x300A0, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Таймаут после первой попытки подключения", s_minuts, null)
+                0x300A0, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Таймаут после первой попытки подключения", s_minuts, null)
                 );
             grp_net.AddVariable(sv_tmWaitConnModem2 = new SlaveVar_Integer(
-                0x300A1, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Таймаут между попытками подключения (последующие)", "мин", null)
+                0x300A1, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Таймаут между попытками подключения (последующие)", "мин", null)
                 );
             if (verID >= Device_GrandUfg.C_DeviceVer_2_24)
             {
@@ -885,16 +879,16 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 grp_net.AddVariable(new SlaveVar_IPAddress(
                     0x300E8, SlaveVar_IPAddress.ValueTypes.IpV4, "IP–адрес резервного сервера"));
                 grp_net.AddVariable(new SlaveVar_Integer(
-                    0x300EA, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Порт резервного сервера", null, null));
+                    0x300EA, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Порт резервного сервера", null, null));
                 SlaveVar_Integer sv_tmWaitConnModem_DLMS, sv_tmModemContinueSession_DLMS, sv_tmWaitConnModem2_DLMS;
                 grp_net.AddVariable(sv_tmWaitConnModem_DLMS = new SlaveVar_Integer(
-                    0x300EB, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Таймаут соединения с сервером обновлений", s_minuts, null)
+                    0x300EB, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Таймаут соединения с сервером обновлений", s_minuts, null)
                     );
                 grp_net.AddVariable(sv_tmModemContinueSession_DLMS = new SlaveVar_Integer(
-                    0x300EC, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Таймаут после первой попытки подключения к серверу обновлений", s_minuts, null)
+                    0x300EC, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Таймаут после первой попытки подключения к серверу обновлений", s_minuts, null)
                     );
                 grp_net.AddVariable(sv_tmWaitConnModem2_DLMS = new SlaveVar_Integer(
-                    0x300ED, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Таймаут между попытками подключения к серверу обновлений (последующие)", "мин", null)
+                    0x300ED, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Таймаут между попытками подключения к серверу обновлений (последующие)", "мин", null)
                     );
 
                 sv_tmWaitConnModem_DLMS.SetMaxMinAndDefault("600", "30", "60");
@@ -904,7 +898,7 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 grp_net.AddVariable(new SlaveVar_Shedule_Grand(0x300EE, SlaveVar_Shedule_Grand.ValueTypes.GR_UDT2, "Повтор выхода на связь с сервером обновлений"));
 
                 grp_net.AddVariable(new SlaveVar_IPAddress(0x300F2, SlaveVar_IPAddress.ValueTypes.IpV4, "IP–адрес сервера обновлений"));
-                grp_net.AddVariable(new SlaveVar_Integer(0x300F4, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Порт сервера обновлений", null, null));
+                grp_net.AddVariable(new SlaveVar_Integer(0x300F4, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Порт сервера обновлений", null, null));
                 SortedList<long, string> slCntrlOper = new SortedList<long, string>();
                 slCntrlOper.Add(0x00000000, "Нет действия");
                 // Writing this code to 0x30081 ends the session. 0 means no action.
@@ -966,12 +960,12 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
 
             #endregion Конфигурация для производства
 
-            DebugMode.Debug_Qwork = new SlaveVar_Float(0x3003F, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Подстановка расхода", "м³/ч", null);
+            DebugMode.Debug_Qwork = new SlaveVar_Float(0x3003F, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Подстановка расхода", "м³/ч", null);
             // The overrides are consecutive floats at 0x3003F, 0x30041 and 0x30043, with the flags
             // at 0x30045.
-            DebugMode.Debug_T = new SlaveVar_Float(0x3003F + 2, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Подстановка температуры", "°С", null);
-            DebugMode.Debug_P = new SlaveVar_Float(0x3003F + 4, Device_GrandUniV_v3.S_Float32Type, m_InitOptions_Reg, "Подстановка давления", "МПа", null);
-            DebugMode.Debug_Flags = new SlaveVar_Integer(0x3003F + 6, Device_GrandUniV_v3.S_UInt16Type, m_InitOptions_Reg, "Флаги управления", null, null);
+            DebugMode.Debug_T = new SlaveVar_Float(0x3003F + 2, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Подстановка температуры", "°С", null);
+            DebugMode.Debug_P = new SlaveVar_Float(0x3003F + 4, Device_GrandUni.S_Float32Type, m_InitOptions_Reg, "Подстановка давления", "МПа", null);
+            DebugMode.Debug_Flags = new SlaveVar_Integer(0x3003F + 6, Device_GrandUni.S_UInt16Type, m_InitOptions_Reg, "Флаги управления", null, null);
 
             DebugMode.WriteParamsPasswordVar = writeParamsPasswordVar;
             DebugMode.m_DebugMode_Grp = new GroupOfVariables(SegmentCellType.Word, (ushort)3, "Режим отладки");
@@ -1008,8 +1002,8 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
         {
             public ReportDeviceInfo_GrandUFG(
                 SlaveDevice_UniModbus src,
-                HighPriorityTask.TransactionBeginEventDLG trBeginCallback,
-                HighPriorityTask.TransactionDoneEventDLG trDoneCallback,
+                TransactionBeginEventDLG trBeginCallback,
+                TransactionDoneEventDLG trDoneCallback,
                 object tag = null)
                 : base(src, trBeginCallback, trDoneCallback, tag)
             {
@@ -1094,37 +1088,37 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 curInitOpts.CanRead = true;
                 curInitOpts.CanWrite = true;
 
-                int addr;
-                m_SelectedGasMixCalculatorIdVariable = new SlaveVar_Integer(0x33001, Device_GrandUniV_v3.S_UInt16Type, curInitOpts, "Номер метода расчёта", null, null);
+                uint addr;
+                m_SelectedGasMixCalculatorIdVariable = new SlaveVar_Integer(0x33001, Device_GrandUni.S_UInt16Type, curInitOpts, "Номер метода расчёта", null, null);
 
                 // Density sits at 0x33002 and is also the base address: the components start at
                 // 0x33004 and step 2 registers per float, up to argon at 0x3302C.
-                this.m_GasMix_density = new SlaveVar_Float(0x33002, Device_GrandUniV_v3.S_Float32Type, curInitOpts, "Плотность при С.У.", "кг/м³", "N4");
+                this.m_GasMix_density = new SlaveVar_Float(0x33002, Device_GrandUni.S_Float32Type, curInitOpts, "Плотность при С.У.", "кг/м³", "N4");
 
-                this.m_GasMix_Ksg = new SlaveVar_Float(0x30099, Device_GrandUniV_v3.S_Float32Type, curInitOpts, "Коэффициент сжимаемости: константа", null, null);
+                this.m_GasMix_Ksg = new SlaveVar_Float(0x30099, Device_GrandUni.S_Float32Type, curInitOpts, "Коэффициент сжимаемости: константа", null, null);
 
                 addr = 0x33002;
-                this.m_GasMix_Azot = new SlaveVar_Float(addr + 2, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Азот), "мол.%", "N4");
-                this.m_GasMix_CO2 = new SlaveVar_Float(addr + 4, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.ДиоксидУглерода), "мол.%", "N4");
-                this.m_GasMix_Metan = new SlaveVar_Float(addr + 6, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Метан), "мол.%", "N4");
-                this.m_GasMix_Etan = new SlaveVar_Float(addr + 8, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Этан), "мол.%", "N4");
-                this.m_GasMix_Propan = new SlaveVar_Float(addr + 0xa, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Пропан), "мол.%", "N4");
-                this.m_GasMix_Butan1 = new SlaveVar_Float(addr + 0xc, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Бутан), "мол.%", "N4");
-                this.m_GasMix_Butan2 = new SlaveVar_Float(addr + 0xe, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.И_Бутан), "мол.%", "N4");
-                this.m_GasMix_Pentan1 = new SlaveVar_Float(addr + 0x10, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Пентан), "мол.%", "N4");
-                this.m_GasMix_Pentan2 = new SlaveVar_Float(addr + 0x12, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.И_Пентан), "мол.%", "N4");
-                this.m_GasMix_Gexan = new SlaveVar_Float(addr + 0x14, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Гексан), "мол.%", "N4");
-                this.m_GasMix_Geptan = new SlaveVar_Float(addr + 0x16, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Гептан), "мол.%", "N4");
-                this.m_GasMix_Octan = new SlaveVar_Float(addr + 0x18, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Октан), "мол.%", "N4");
-                this.m_GasMix_Nonan = new SlaveVar_Float(addr + 0x1a, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Нонан), "мол.%", "N4");
-                this.m_GasMix_Decan = new SlaveVar_Float(addr + 0x1c, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Декан), "мол.%", "N4");
-                this.m_GasMix_Hydrogen = new SlaveVar_Float(addr + 0x1e, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Водород), "мол.%", "N4");
-                this.m_GasMix_Oxigen = new SlaveVar_Float(addr + 0x20, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Кислород), "мол.%", "N4");
-                this.m_GasMix_CO = new SlaveVar_Float(addr + 0x22, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.МоноксидУглерода), "мол.%", "N4");
-                this.m_GasMix_H2O = new SlaveVar_Float(addr + 0x24, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Вода), "мол.%", "N4");
-                this.m_GasMix_H2S = new SlaveVar_Float(addr + 0x26, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Сероводород), "мол.%", "N4");
-                this.m_GasMix_Helium = new SlaveVar_Float(addr + 0x28, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Гелий), "мол.%", "N4");
-                this.m_GasMix_Argon = new SlaveVar_Float(addr + 0x2a, Device_GrandUniV_v3.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Аргон), "мол.%", "N4");
+                this.m_GasMix_Azot = new SlaveVar_Float(addr + 2, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Азот), "мол.%", "N4");
+                this.m_GasMix_CO2 = new SlaveVar_Float(addr + 4, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.ДиоксидУглерода), "мол.%", "N4");
+                this.m_GasMix_Metan = new SlaveVar_Float(addr + 6, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Метан), "мол.%", "N4");
+                this.m_GasMix_Etan = new SlaveVar_Float(addr + 8, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Этан), "мол.%", "N4");
+                this.m_GasMix_Propan = new SlaveVar_Float(addr + 0xa, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Пропан), "мол.%", "N4");
+                this.m_GasMix_Butan1 = new SlaveVar_Float(addr + 0xc, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Бутан), "мол.%", "N4");
+                this.m_GasMix_Butan2 = new SlaveVar_Float(addr + 0xe, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.И_Бутан), "мол.%", "N4");
+                this.m_GasMix_Pentan1 = new SlaveVar_Float(addr + 0x10, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Пентан), "мол.%", "N4");
+                this.m_GasMix_Pentan2 = new SlaveVar_Float(addr + 0x12, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.И_Пентан), "мол.%", "N4");
+                this.m_GasMix_Gexan = new SlaveVar_Float(addr + 0x14, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Гексан), "мол.%", "N4");
+                this.m_GasMix_Geptan = new SlaveVar_Float(addr + 0x16, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Гептан), "мол.%", "N4");
+                this.m_GasMix_Octan = new SlaveVar_Float(addr + 0x18, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Октан), "мол.%", "N4");
+                this.m_GasMix_Nonan = new SlaveVar_Float(addr + 0x1a, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Нонан), "мол.%", "N4");
+                this.m_GasMix_Decan = new SlaveVar_Float(addr + 0x1c, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Н_Декан), "мол.%", "N4");
+                this.m_GasMix_Hydrogen = new SlaveVar_Float(addr + 0x1e, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Водород), "мол.%", "N4");
+                this.m_GasMix_Oxigen = new SlaveVar_Float(addr + 0x20, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Кислород), "мол.%", "N4");
+                this.m_GasMix_CO = new SlaveVar_Float(addr + 0x22, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.МоноксидУглерода), "мол.%", "N4");
+                this.m_GasMix_H2O = new SlaveVar_Float(addr + 0x24, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Вода), "мол.%", "N4");
+                this.m_GasMix_H2S = new SlaveVar_Float(addr + 0x26, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Сероводород), "мол.%", "N4");
+                this.m_GasMix_Helium = new SlaveVar_Float(addr + 0x28, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Гелий), "мол.%", "N4");
+                this.m_GasMix_Argon = new SlaveVar_Float(addr + 0x2a, Device_GrandUni.S_Float32Type, curInitOpts, WorkWithGasMixProps_Common.GetGasComponentNameById(GasMixComponentsEnum_VK.Аргон), "мол.%", "N4");
 
                 // Cleared so a repeated Init does not leave stale variables from a previous
                 // version.
@@ -1247,8 +1241,8 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
         /// Returns null, so there is no separate task for applying gas-mix changes.
         /// </summary>
         HighPriorityTask IHasGasMix_v2.GetTaskForApplyChanges(
-            HighPriorityTask.TransactionBeginEventDLG trBeginCallback,
-            HighPriorityTask.TransactionDoneEventDLG trDoneCallback,
+            TransactionBeginEventDLG trBeginCallback,
+            TransactionDoneEventDLG trDoneCallback,
             object tag)
         {
             return null;

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDELIX.DataIO.SlaveDevices.UFGModels;
 using System.Windows.Forms;
-using WinFormsTDbg;
 using GALDELIX.DataIO.SlaveDevices.BP20Uni;
 
 namespace GALDELIX.DataIO.SlaveDevices.Grands

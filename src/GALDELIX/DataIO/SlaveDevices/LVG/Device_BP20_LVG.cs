@@ -437,7 +437,7 @@ namespace GALDELIX.DataIO.SlaveDevices.LVG
                         varAndValues_i.Key.SetReadWriteAccess(true, true);
                     }
                 }
-                IList<SubGroupWriteTask> DataSubGrp;
+                IList<KeyValuePair<ASlaveVariable, object>> DataSubGrp;
                 this.m_PreRequestDataSubGrp = SubGroupWriteTask.GetSubgroupsFromListOfVariables(src, varsAndValues, out DataSubGrp);
 
                 // The segment is 0x00032000 >> 16 = 3. Record fields are placed by their low
@@ -589,7 +589,7 @@ namespace GALDELIX.DataIO.SlaveDevices.LVG
                 switch (newTrNumber)
                 {
                     case 0:
-                        lastTrRes = TaskSource.LoadDataFromBuf_TSAFE(this.m_PreRequestDataSubGrp[0], globalTickMS, sndBuf, sendedBytes, isAnswerApduInBuf: true, rcvBuf: rcvBuf, receivedBytes: receivedBytes);
+                        lastTrRes = TaskSource.LoadDataFromBuf_TSAFE(this.m_PreRequestDataSubGrp[0], globalTickMS, sndBuf, sendedBytes, true, rcvBuf, receivedBytes);
                         break;
                     case 1:
                         lastTrRes = TaskSource.LoadDataFromBuf_TSAFE(this.SingleRecGroupOfVariables, globalTickMS, sndBuf, sendedBytes, true, rcvBuf, receivedBytes);
@@ -1062,10 +1062,10 @@ namespace GALDELIX.DataIO.SlaveDevices.LVG
 
             public override TransactionResult ProcessAnswer(long globalTickMS, ref int newTrNumber, byte[] sndBuf, int sendedBytes, byte[] rcvBuf, int receivedBytes)
             {
-                TransactionResult lastTrRes = HighPriorityTask.TransactionResult.Undefined;
+                TransactionResult lastTrRes = TransactionResult.Undefined;
 
                 if (receivedBytes == 0)
-                    lastTrRes = HighPriorityTask.TransactionResult.NoAnswer;
+                    lastTrRes = TransactionResult.NoAnswer;
 
                 // The shift here must match WriteCommandToSndBuf. Once the step number reaches 3
                 // it is no longer 0, so the shift is applied only once per task.
@@ -1079,7 +1079,7 @@ namespace GALDELIX.DataIO.SlaveDevices.LVG
                         break;
                     case 1:
                         lastTrRes = TaskSource.LoadDataFromBuf_TSAFE(m_RecsQuantityInMonthVar, globalTickMS, sndBuf, sendedBytes, true, rcvBuf, receivedBytes);
-                        if (HighPriorityTask.TransactionResult.Done == lastTrRes)
+                        if (TransactionResult.Done == lastTrRes)
                             m_RecsQuantityInMonth = (uint)m_RecsQuantityInMonthVar.GetAsInt64;
                         break;
                     case 2:
@@ -1087,7 +1087,7 @@ namespace GALDELIX.DataIO.SlaveDevices.LVG
                         break;
                     case 3:
                         lastTrRes = TaskSource.LoadDataFromBuf_TSAFE(this.m_ReadedEventRecord, globalTickMS, sndBuf, sendedBytes, true, rcvBuf, receivedBytes);
-                        if (lastTrRes == HighPriorityTask.TransactionResult.Done)
+                        if (lastTrRes == TransactionResult.Done)
                         {
                             // Builds the raw parameter bytes from the five 16-bit data words, low
                             // byte first in each word. Only bytes 0..9 are filled. Bytes 10..19
@@ -1110,7 +1110,7 @@ namespace GALDELIX.DataIO.SlaveDevices.LVG
                 #region Решение, что делать далее(таймауты, ретраи, переход к следущей транзакции...)
                 // Success resets the retry counter. Step 3 ends the task; any other step moves to
                 // the next one.
-                if (lastTrRes == HighPriorityTask.TransactionResult.Done)
+                if (lastTrRes == TransactionResult.Done)
                 {
                     m_retryCnt = 0;
                     if (newTrNumber == 3)
@@ -1119,7 +1119,7 @@ namespace GALDELIX.DataIO.SlaveDevices.LVG
                         newTrNumber++;
                 }
                 else //If Not Success...
-                    if (HighPriorityTask.TransactionResult.Undefined != lastTrRes)
+                    if (TransactionResult.Undefined != lastTrRes)
                 {
                     m_retryCnt++;
                     // With m_MaxRetriesHPTr = 3, a step is tried up to three times. A

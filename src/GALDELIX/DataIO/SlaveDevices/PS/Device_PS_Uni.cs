@@ -361,7 +361,7 @@ namespace GALDELIX.DataIO.SlaveDevices.PS
             ModbusProtocol = ModbusType.ModbusRTU;
             m_SpecialInstruments = new SlaveDeviceSpecialInstruments[]
             { 
-                LoadSpecialInstrumentInfo_FromFormType(typeof (Dialogs.FormSettings_AOut), true, C_DeviceVersion_130M2)
+                LoadSpecialInstrumentInfo_FromFormType(typeof (FormSettings_AOut), true, C_DeviceVersion_130M2)
             };
         }
         #endregion

@@ -4,12 +4,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using GALDELIX.Data.DevicesRegisters.HPTasks;
-using GALDELIX.Data.DevicesRegisters.RegisterVariables;
-using GALDELIX.DataIO.SlaveDevices.Attributes;
 
-using SwA = GALDELIX.Buisness.Attributes.SoftwareApplicationEnum;
-using SwR = GALDELIX.Buisness.Attributes.EnDisableModeEnum;
+using SwA = GALDELIX.DataIO.SoftwareApplicationEnum;
 
 namespace GALDELIX.DataIO.SlaveDevices.PS
 {
@@ -127,7 +123,7 @@ namespace GALDELIX.DataIO.SlaveDevices.PS
             }
         }
 
-        public FormSettings_AOut(SwA swApplicable, GALDELIX.Data.DevicesRegisters.HPDevices.SlaveDevice_v3 slaveDeviceRef)
+        public FormSettings_AOut(SwA swApplicable, SlaveDevice_v3 slaveDeviceRef)
             : this()
         {
             // Load and Accept use this reference without a null check, so the device passed must

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using GALDELIX.DataIO.SlaveDevices;
-using GALDELIX.DataIO.SlaveModel_v3;
-using GALDELIX.DataIO.SlaveModel_v3.Reports;
 
 
 namespace GALDELIX.DataIO.SlaveDevices.RS2M
@@ -425,7 +423,7 @@ namespace GALDELIX.DataIO.SlaveDevices.RS2M
                 #region TransNumber=0 - запись номера канала и типа архива
                 if (curTransNumber == 0)
                 {
-                    answerLength = TaskSource.MakeADU_WriteVariable(m_ArchivChannelAndType, m_ArchivChannelAndTypeValue, sndBuf, out _MaxWaitAnswer_MS, out _FirstAnswerBlockSize);
+                    answerLength = TaskSource.MakeADU_WriteVariable(m_ArchivChannelAndType, m_ArchivChannelAndTypeValue, sndBuf, ref _MaxWaitAnswer_MS, ref _FirstAnswerBlockSize);
                     // Steps: 0 writes the channel and type, 1 writes the requested date, and 2
                     // onward read the record.
                     trDescr = string.Format("Запись номера канала ({0}) и типа архива ({1})...", ChannelNum, ArchRecordType);
@@ -437,7 +435,7 @@ namespace GALDELIX.DataIO.SlaveDevices.RS2M
                 #region TransNumber>=1 - запись даты/времени и чтение данных архива
                 if (curTransNumber == 1)
                 {
-                    answerLength = TaskSource.MakeADU_WriteVariable(m_Arhiv_RequestedDataDateTime, RequestedRecordDateTime, sndBuf, out _MaxWaitAnswer_MS, out _FirstAnswerBlockSize);
+                    answerLength = TaskSource.MakeADU_WriteVariable(m_Arhiv_RequestedDataDateTime, RequestedRecordDateTime, sndBuf, ref _MaxWaitAnswer_MS, ref _FirstAnswerBlockSize);
                     trDescr = string.Format("Запись даты/времени запрашиваемой записи ({0})...", RequestedRecordDateTime);
 
                     if (answerLength != 0)
@@ -449,7 +447,7 @@ namespace GALDELIX.DataIO.SlaveDevices.RS2M
                 // MaxTransactionsCount.
                 if ((curTransNumber >= 2) && (curTransNumber < SubGroupReadTaskList.Count + 2))
                 {
-                    curOpResult = TaskSource.MakeADU_ForUpdateObject(globalTickMS, sndBuf, out answerLength, out _MaxWaitAnswer_MS, out _FirstAnswerBlockSize, SubGroupReadTaskList[curTransNumber - 2]);
+                    curOpResult = TaskSource.MakeADU_ForUpdateObject(globalTickMS, sndBuf, ref answerLength, ref _MaxWaitAnswer_MS, ref _FirstAnswerBlockSize, SubGroupReadTaskList[curTransNumber - 2]);
                     trDescr = "Чтение данных архива...";
                     // The archive data read gets a longer 10 s wait, which replaces the value the
                     // read builder returned.
@@ -1118,7 +1116,7 @@ namespace GALDELIX.DataIO.SlaveDevices.RS2M
                         // index write and 6000 ms for the record read. Steps 0 and 1 set the wait
                         // before the builder call, so the builder's out value replaces it.
                         _MaxWaitAnswer_MS = 2000;
-                        curOpResult = TaskSource.MakeADU_ForUpdateObject(globalTickMS, sndBuf, out answerLength, out _MaxWaitAnswer_MS, out _FirstAnswerBlockSize, m_SummaryEventArchInfo);
+                        curOpResult = TaskSource.MakeADU_ForUpdateObject(globalTickMS, sndBuf, ref answerLength, ref _MaxWaitAnswer_MS, ref _FirstAnswerBlockSize, m_SummaryEventArchInfo);
                         trDescr = "Запрос сведений об архиве событий...";
                         break;
                     #endregion
@@ -1127,7 +1125,7 @@ namespace GALDELIX.DataIO.SlaveDevices.RS2M
                         _MaxWaitAnswer_MS = 1500;
                         if (m_RequestedRecordNumber != null)
                         {
-                            answerLength = TaskSource.MakeADU_WriteVariable(m_IndexOfRequestingRecordVar, m_RequestedRecordNumber.Value, sndBuf, out _MaxWaitAnswer_MS, out _FirstAnswerBlockSize);
+                            answerLength = TaskSource.MakeADU_WriteVariable(m_IndexOfRequestingRecordVar, m_RequestedRecordNumber.Value, sndBuf, ref _MaxWaitAnswer_MS, ref _FirstAnswerBlockSize);
                             trDescr = string.Format("Запись номера запрашиваемой записи ({0})...", m_RequestedRecordNumber);
                             curOpResult = (answerLength != 0);
                         }
@@ -1136,7 +1134,7 @@ namespace GALDELIX.DataIO.SlaveDevices.RS2M
                             // With no requested number, the record count is written as the index,
                             // so the index of the last record is taken to equal the count. This
                             // needs the summary to be loaded, which step 0 ensures.
-                            answerLength = TaskSource.MakeADU_WriteVariable(m_IndexOfRequestingRecordVar, (uint)m_SEA_QuantityOfRecordsVar.GetAsUInt64_Raw, sndBuf, out _MaxWaitAnswer_MS, out _FirstAnswerBlockSize);
+                            answerLength = TaskSource.MakeADU_WriteVariable(m_IndexOfRequestingRecordVar, (uint)m_SEA_QuantityOfRecordsVar.GetAsUInt64_Raw, sndBuf, ref _MaxWaitAnswer_MS, ref _FirstAnswerBlockSize);
                             trDescr = string.Format("Запись номера последней записи ({0})...", m_SEA_QuantityOfRecordsVar.GetAsUInt64_Raw);
                             curOpResult = (answerLength != 0);
                         }
@@ -1146,7 +1144,7 @@ namespace GALDELIX.DataIO.SlaveDevices.RS2M
                     #region TransNumber=2 - Чтение данных записи события
                     case 2:
                         {
-                            curOpResult = TaskSource.MakeADU_ForUpdateObject(globalTickMS, sndBuf, out answerLength, out _MaxWaitAnswer_MS, out _FirstAnswerBlockSize, m_ReadedEventRecord);
+                            curOpResult = TaskSource.MakeADU_ForUpdateObject(globalTickMS, sndBuf, ref answerLength, ref _MaxWaitAnswer_MS, ref _FirstAnswerBlockSize, m_ReadedEventRecord);
                             trDescr = "Запрос сведений...";
                             _MaxWaitAnswer_MS = 6000;
                         }

@@ -2,16 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GALDELIX.FillingDataStorage;
-using GALDELIX.DiagramViewControl;
-using GALDELIX.CommonUtils.DynObjects;
-using GALDELIX.DriversCommonProtocol;
-using GALDELIX.ServiceCoreFunctions.ControlSystem;
-using GALDELIX.ServiceCoreFunctions.ControlSystem.DeviceIdentification;
 #if use_contant_string_dictionary_for_type_of_archrecord_enum
-using ArchTypeOfInfo = GALDELIX.DataIO.FillingDataStorage.I_ArchiveInfo.TypeOfInfo;
-using GALDELIX.DriversCommonProtocol.UniModbus;
-using GALDELIX.ServiceCoreFunctions.Plugins;
 #endif
 
 namespace GALDELIX.DataIO.SlaveDevices.VT {

@@ -445,9 +445,9 @@ namespace GALDELIX.DataIO.SlaveDevices.VT
             {
 
                 // где писать и читать единицы измерения для давление
-                m_GrpOfVars_Settings_Terminal.AddVariable(new SlaveVar_Integer(address: 0x3100A, valueInfo: S_UInt16Type, initOptions: m_InitOptions_Reg, name: "Единицы измерения давления"));
+                m_GrpOfVars_Settings_Terminal.AddVariable(new SlaveVar_Integer(0x3100A, S_UInt16Type, m_InitOptions_Reg, "Единицы измерения давления"));
                 // Время опроса вычислителя.
-                m_GrpOfVars_Settings_Terminal.AddVariable(new SlaveVar_Integer(address: 0x3100B, valueInfo: S_UInt32Type, initOptions: m_InitOptions_Reg, name: "Период опроса вычислителя", measUnitStr: "мс"));
+                m_GrpOfVars_Settings_Terminal.AddVariable(new SlaveVar_Integer(0x3100B, S_UInt32Type, m_InitOptions_Reg, "Период опроса вычислителя", "мс"));
 
 
             }

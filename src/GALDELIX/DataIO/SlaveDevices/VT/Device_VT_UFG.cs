@@ -2,15 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using RDC_CommonUni;
-using RDCrazy_v3;
-using GALDELIX.WorkEntity;
-using VK_DbData;
 
-using VK_CompDocAddInfos;
-using GALDELIX.WorkEntity.DataHistory;
 
-using Utils;
 
 
 namespace GALDELIX.DataIO.SlaveDevices.VT

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using GALDELIX.DataIO.SlaveDevices.VT75;
 using System;
 using GALDELIX.DataIO.SlaveDevices.BP20Uni;
 
