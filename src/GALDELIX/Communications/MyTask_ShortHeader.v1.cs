@@ -1,6 +1,5 @@
 using System;
 using GALDELIX.Hash;
-using GALDELIX.GlobalMy.MyClasses;
 
 namespace GALDELIX.Communications
 {

@@ -225,7 +225,7 @@ namespace GALDELIX.DataIO
         }
 
         /// <param name="_PackedByteAddress">Упакованный адрес: сегмент в старших 16 битах, смещение в младших</param>
-        protected ASlaveVariable(SegmentCellType cellType, uint _PackedByteAddress, uint _QuantityOfBits, string _Name, string measUnitStr, string _FormatStr)
+        protected ASlaveVariable(SegmentCellType cellType, uint _PackedByteAddress, uint _QuantityOfBits, string _Name, string measUnitStr = null, string _FormatStr = null)
         {
             // Without explicit options, all multi-byte values are taken as big-endian.
             m_InitOptions = new SlaveVariableInitOptions(cellType, BytesOrder.BE2_21, BytesOrder.BE4_4321, BytesOrder.BE8_87654321);

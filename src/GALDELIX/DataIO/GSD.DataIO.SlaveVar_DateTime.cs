@@ -40,7 +40,7 @@ namespace GALDELIX.DataIO
         /// An empty format string selects a default pattern here and may be changed below according
         /// to the encoding.
         /// </summary>
-        public SlaveVar_DateTime(UInt32 _PackedByteAddress, ValueTypes valueType, SlaveVariableInitOptions initOptions, string _Name, string _FormatStr)
+        public SlaveVar_DateTime(UInt32 _PackedByteAddress, ValueTypes valueType, SlaveVariableInitOptions initOptions, string _Name, string _FormatStr = null)
             : base(initOptions, _PackedByteAddress, (UInt32)valueType & 0xFF, _Name, null, String.IsNullOrEmpty(_FormatStr) ? S_DateTimeFormat_1 : _FormatStr)
         {
             if (String.IsNullOrEmpty(_FormatStr))

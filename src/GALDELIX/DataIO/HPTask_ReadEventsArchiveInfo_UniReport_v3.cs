@@ -28,7 +28,7 @@ namespace GALDELIX.DataIO
         internal int m_QuantityItemsOfArchive;
 
 
-        protected HPTask_ReadEventsArchiveInfo_UniReport_v3(SlaveDevice_v3 src, EventTypeEnum _ArchEventType, ArchiveTypeEnum _ArchiveType, TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, int? userWaitAnswerTime_MS, object tag)
+        protected HPTask_ReadEventsArchiveInfo_UniReport_v3(SlaveDevice_v3 src, EventTypeEnum _ArchEventType, ArchiveTypeEnum _ArchiveType, TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, int? userWaitAnswerTime_MS = null, object tag = null)
             : base(src, tag, trBeginCallback, trDoneCallback, userWaitAnswerTime_MS)
         {
             EventType = _ArchEventType;

@@ -35,7 +35,7 @@ namespace GALDELIX.DataIO
         /// At most one link is set, depending on the runtime type of prevTask; any other type or
         /// null leaves both links null.
         /// </summary>
-        protected HPTask_ReadEventsArchiveRecord_UniReport_v3(SlaveDevice_v3 src, HighPriorityTask prevTask, TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, int? userWaitAnswerTime_MS, object tag)
+        protected HPTask_ReadEventsArchiveRecord_UniReport_v3(SlaveDevice_v3 src, HighPriorityTask prevTask, TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, int? userWaitAnswerTime_MS = null, object tag = null)
             : base(src, tag, trBeginCallback, trDoneCallback, userWaitAnswerTime_MS)
         {
             if (prevTask is HPTask_ReadEventsArchiveInfo_UniReport_v3)

@@ -65,7 +65,7 @@ namespace GALDELIX.DataIO
 
 		internal volatile int Progress100;
 
-		protected HighPriorityTask( SlaveDevice_v3 _TaskSource, object tag, TransactionBeginEventDLG _Callback_TransactionBegin, TransactionDoneEventDLG _Callback_TransactionDone, int? userWaitAnswerMS )
+		protected HighPriorityTask( SlaveDevice_v3 _TaskSource, object tag, TransactionBeginEventDLG _Callback_TransactionBegin, TransactionDoneEventDLG _Callback_TransactionDone, int? userWaitAnswerMS = null )
 		{
 			this.TaskSource = _TaskSource;
 			this.Tag = tag;

@@ -49,7 +49,7 @@ namespace GALDELIX.DataIO
 		} // end CalculateBytesSpeed
 
 		//AdditDelay_ms
-		public LinkChannelSettings_SerialPort( string _PortName, int _Baudrate, Parity _Parity, StopBits _StopBits, int _additDelay )
+		public LinkChannelSettings_SerialPort( string _PortName, int _Baudrate, Parity _Parity, StopBits _StopBits, int _additDelay = 0 )
 			: base(IOChannelType.SerialPort_RS422, true, _additDelay)
 		{
 			this.PortName  		= _PortName;
@@ -59,7 +59,7 @@ namespace GALDELIX.DataIO
 		} // end ctor
 
         //AdditDelay_ms
-        public LinkChannelSettings_SerialPort( string _PortName, int _Baudrate, Parity _Parity, StopBits _StopBits, Handshake _Handshake, bool? _DtrEnable, bool? _RtsEnable, int _additDelay, bool _HasEchoData = false )
+        public LinkChannelSettings_SerialPort( string _PortName, int _Baudrate, Parity _Parity, StopBits _StopBits, Handshake _Handshake, bool? _DtrEnable, bool? _RtsEnable, int _additDelay = 0, bool _HasEchoData = false )
             : base( IOChannelType.SerialPort_RS232, true, _additDelay )
 		{
 			this.PortName  = _PortName;

@@ -40,14 +40,14 @@ namespace GALDELIX.DataIO
 		public string VariableMaxValue;
 
 		#region Constructors
-		public SlaveVar_Float(UInt32 _PackedByteAddress, ValueTypes valueType, BytesOrder bytesOrder, string _Name, string measUnitStr, string _FormatStr)
+		public SlaveVar_Float(UInt32 _PackedByteAddress, ValueTypes valueType, BytesOrder bytesOrder, string _Name, string measUnitStr = null, string _FormatStr = null)
 			: base(SegmentCellType.Byte, _PackedByteAddress, ((UInt32)valueType & 0xFF), _Name, measUnitStr, _FormatStr)
 		{
 			this.ValueType = valueType;
 			this.BytesOrder = bytesOrder;
 		}
 
-		public SlaveVar_Float(UInt32 _PackedByteAddress, ValueTypes valueType, SlaveVariableInitOptions initOptions, string _Name, string measUnitStr, string _FormatStr)
+		public SlaveVar_Float(UInt32 _PackedByteAddress, ValueTypes valueType, SlaveVariableInitOptions initOptions, string _Name, string measUnitStr = null, string _FormatStr = null)
 			: base(initOptions, _PackedByteAddress, ((UInt32)valueType & 0xFF), _Name, measUnitStr, _FormatStr)
 		{
 			this.ValueType = valueType;

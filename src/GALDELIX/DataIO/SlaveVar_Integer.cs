@@ -181,7 +181,7 @@ namespace GALDELIX.DataIO
 
     //=============================================================================================================================================
 
-    public SlaveVar_Integer(uint _PackedByteAddress, ValueTypes valueType, BytesOrder bytesOrder, string _Name, string _FormatStr)
+    public SlaveVar_Integer(uint _PackedByteAddress, ValueTypes valueType, BytesOrder bytesOrder, string _Name, string _FormatStr = null)
       : base(SegmentCellType.Byte, _PackedByteAddress, (uint)valueType & 0xFF, _Name, null, _FormatStr)
     {
       this.ValueType = valueType;
@@ -226,8 +226,8 @@ namespace GALDELIX.DataIO
       ValueTypes valueType,
       SlaveVariableInitOptions initOptions,
       string _Name,
-      string measUnitStr,
-      string _FormatStr
+      string measUnitStr = null,
+      string _FormatStr = null
       )
       : base(initOptions, _PackedByteAddress, (uint)valueType & 0xFF, _Name, measUnitStr, _FormatStr)
     {

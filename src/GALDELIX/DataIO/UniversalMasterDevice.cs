@@ -871,7 +871,7 @@ namespace GALDELIX.DataIO
                 if (auVariablesCashe.Count != 0)
                 {
                     DateTime beginTime = DateTime.Now;
-                    HPTask_ReadListOfVariables readTask = new HPTask_ReadListOfVariables(slaveDevice, auVariablesCashe, null, null, null, new int?(slaveDevice.MaxCellsToRead_OneTransaction((ushort)auVariablesCashe[0].Segment) >> 1));
+                    HPTask_ReadListOfVariables readTask = new HPTask_ReadListOfVariables(slaveDevice, auVariablesCashe, null, null, null, new int?((int)(slaveDevice.MaxCellsToRead_OneTransaction((ushort)auVariablesCashe[0].Segment) >> 1)));
                     string error = RunAutoUpdateTransaction(readTask, iIOChannel, hpet_watcher_local, hpet_watcher_packet_to_packet);
                     DateTime endTime = DateTime.Now;
                     long endTick = hpet_watcher_local.ElapsedMilliseconds;

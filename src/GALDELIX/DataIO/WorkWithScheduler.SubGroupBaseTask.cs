@@ -72,7 +72,7 @@ namespace GALDELIX.DataIO
             ListOfVariablesRef = new List<ASlaveVariable>();
         }
 
-        public void SetTransactionResultForVariables(TransactionResult tr, string errorStr)
+        public void SetTransactionResultForVariables(TransactionResult tr, string errorStr = null)
         {
             m_LastTr = tr;
             for (int i = 0; i < ListOfVariablesRef.Count; i++)
