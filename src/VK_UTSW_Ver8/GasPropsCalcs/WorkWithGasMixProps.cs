@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using static VK_UTSW_Ver8.GasStateProps.MiscData.DBWorkSettingsData;
 
 namespace VK_UTSW_Ver8.GasPropsCalcs
 {

@@ -71,6 +71,7 @@ namespace VK_UTSW_Ver8.GasPropsCalcs
 
         /// <summary>
         /// Returns null for a name not matched by any case, so callers must check the result.
+        /// "ГСССД МР 273-2018" and "ГСССД МР 118-05" have no calculator here and give null.
         /// </summary>
         internal static WorkWithGasMixProps_Common CreateCalculator(string calcName)
         {
@@ -83,16 +84,14 @@ namespace VK_UTSW_Ver8.GasPropsCalcs
                 case "ВНИЦ СМВ": { calculator = new VK_ВНИЦ_СМВ(); break; }
                 case "ГОСТ 30319.2-2015": { calculator = new VK_GOST30319p2_2015(); break; }
                 case "ГОСТ 30319.3-2015": { calculator = new VK_GOST30319p3_2015(); break; }
-                case "ГСССД МР 273-2018": { calculator = new VK_GSSSD_MR273(); break; }
-                case "ГСССД МР 118-05": { calculator = new VK_ГСССД_МР118(); break; }
             }
 
             return calculator;
         }
 
         /// <summary>
-        /// Lists the names offered for selection; "ГСССД МР 118-05" is handled by CreateCalculator
-        /// but is not in this list.
+        /// Lists the names offered for selection; CreateCalculator gives null for a name it has no
+        /// calculator for, and callers skip it.
         /// </summary>
         public static readonly string[] AvailableWorkers = new string[]
         {

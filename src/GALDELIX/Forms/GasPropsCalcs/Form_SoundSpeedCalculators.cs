@@ -1099,7 +1099,7 @@ namespace GALDELIX.Forms.GasPropsCalcs
             DataGridView grd0 = null;
             // A new calculator is created on each click, so no composition carries over between
             // runs.
-            WorkWithGasMixProps_Common worker = new VK_ГСССД_МР118();
+            WorkWithGasMixProps_Common worker = WorkWithGasMixProps_Common.CreateCalculator("ГСССД МР 118-05");
             GSSSD_118_TestRecord[] testRecords = null;
             SortedList<GasMixComponentsEnum_VK, double> gasCmps = new SortedList<GasMixComponentsEnum_VK, double>();
             grd0 = dataGridView_ГСССД_118_05;
@@ -1166,7 +1166,7 @@ namespace GALDELIX.Forms.GasPropsCalcs
             {
                 grd0.Rows.Clear();
             }
-            if (testRecords != null && grd0 != null)
+            if (testRecords != null && grd0 != null && worker != null)
             {
                 // The composition is given to the calculator first. Only when it returns an empty
                 // string are the grid refilled and the points run.
