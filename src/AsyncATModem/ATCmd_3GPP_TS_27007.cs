@@ -128,6 +128,8 @@ namespace AsyncATModem
 
             ATS0 = 0x4000004AU,
 
+            // Признак команды, которую модем может не знать: такие проверяются чтением значения
+            UnknownManufCommand = C_ReadOnlyValue,
         }
 
         #region Static bits

@@ -1,0 +1,4 @@
+namespace AsyncATModem
+{
+    internal delegate void DLG_DataSendedOrReceived(object sender, DataSendedOrReceivedEventArg e);
+}

@@ -1,0 +1,4 @@
+namespace AsyncATModem
+{
+    internal delegate void DLG_ModemStateReport(object sender, ModemStateReportEventArg e);
+}

@@ -1,0 +1,4 @@
+namespace AsyncATModem
+{
+    internal delegate void DLG_TaskStateReport(object sender, TaskStateReportEventArg e);
+}
