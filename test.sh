@@ -5,10 +5,13 @@ set -u
 cd "$(dirname "$0")"
 dotnet build stubs/Stubs.slnx -c Debug -v q -nologo || exit 1
 dotnet build tests/VK_UTSW_Ver8.Tests/VK_UTSW_Ver8.Tests.csproj -c Debug -v q -nologo || exit 1
+# Mono's SerialPort opens the fake modem's pty only with the modem-line shim preloaded.
+mkdir -p stubs/ptyshim/bin
+gcc -shared -fPIC -O2 -o stubs/ptyshim/bin/libptyshim.so stubs/ptyshim/ptyshim.c -ldl || exit 1
 out=tests/VK_UTSW_Ver8.Tests/bin/Debug/net48
 xml=$(mktemp /tmp/vk_tests.XXXXXX.xml)
 export MONO_IOMAP=all
-xvfb-run -a -s "-screen 0 1600x1000x24" mono "$out/xunit.console.exe" "$out/VK_UTSW_Ver8.Tests.dll" \
+xvfb-run -a -s "-screen 0 1600x1000x24" env LD_PRELOAD="$PWD/stubs/ptyshim/bin/libptyshim.so" mono "$out/xunit.console.exe" "$out/VK_UTSW_Ver8.Tests.dll" \
     -noshadow -parallel none -xml "$xml" "$@"
 rc=$?
 python3 - "$xml" <<'PY'
