@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
+using System.IO.Ports;
+using System.Windows.Forms;
 using System.Threading;
 using AsyncATModem;
 using Xunit;
@@ -76,6 +76,50 @@ namespace VK_UTSW_Ver8.Tests
             {
                 worker.Dispose();
                 StopFakeModem(modem);
+            }
+        }
+            [Fact]
+        public void ModemWorker_PortNotListed_ReportsErrorAndStops()
+        {
+            var worker = new ATModemWorker();
+            var states = new List<IOChannelState>();
+            worker.IOChannelStateChanged_Thr += (s, e) => { lock (states) states.Add(e.NewState); };
+            try
+            {
+                worker.StartWorker(new ModemConnectionInfo { SerialPortName = "/dev/ttyUSB_none" });
+                for (int i = 0; i < 50 && (worker.IsWorking || !states.Contains(IOChannelState.Error)); i++)
+                    Thread.Sleep(100);
+                Assert.False(worker.IsWorking);
+                Assert.Contains(IOChannelState.Error, states);
+                Assert.DoesNotContain(IOChannelState.Connected, states);
+            }
+            finally
+            {
+                worker.Dispose();
+            }
+        }
+            [Fact]
+        public void ModemSettings_OK_GivesEditedCopy()
+        {
+            var src = new ModemConnectionInfo { SerialPortName = "/dev/ttyUSB0" };
+            using (var form = new ModemSettings(src))
+            {
+                form.Show();
+                form.Controls["cbbx_PortName"].Text = "/dev/ttyACM1";
+                form.Controls["cbbx_BaudRate"].Text = "9600";
+                ((ComboBox)form.Controls["cbbx_Handshake"]).SelectedItem = Handshake.None;
+                ((CheckBox)form.Controls["chbx_IsIncomingConnCSD"]).Checked = true;
+                ((Button)form.Controls["btn_OK"]).PerformClick();
+
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                ModemConnectionInfo res = form.ResultConnInfo;
+                Assert.NotSame(src, res);
+                Assert.Equal("/dev/ttyACM1", res.SerialPortName);
+                Assert.Equal(9600, res.BaudRate);
+                Assert.Equal(8, res.DataBits);
+                Assert.Equal(Handshake.None, res.Handshake);
+                Assert.True(res.IsIncomingConnCSD);
+                Assert.Equal("/dev/ttyUSB0", src.SerialPortName);
             }
         }
     }
