@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Management;
 using System.Windows.Forms;
 using GALDELIX.DataIO;
-using GALDELIX.Forms.Dialogs;
 using System.Linq;
 using System.IO;
 using GALDELIX.Communications;
@@ -41,7 +40,7 @@ namespace VK_UTSW_Ver8
         [NonSerialized]
         public SlaveDevice_v3 SelectedSlaveDevice;
         [NonSerialized]
-        UfgCymeNoSettings m_MainFormSettingsRef;
+        TelteNexSoftSettings m_MainFormSettingsRef;
         /// <summary>
         /// Together with ConnectToLastDeviceAfterLoading, this allows the automatic connect in
         /// Load.
@@ -78,7 +77,7 @@ namespace VK_UTSW_Ver8
         /// The settings object is shared, not copied. Load reorders and fills its list, and closing
         /// rewrites it.
         /// </summary>
-        public FormDeviceConnectDisconnect_v2(bool _IsFirstCall, SortedList<string, Type> _SupportedSlaveDevices, UniversalMasterDevice _PacketSheduler, UfgCymeNoSettings _MySettings, SoftwareApplicationEnum _swApplicable, SlaveDeviceConnectionInfo ar_deviceToAutoconnectInfo, WorkWith_WrapplerBTLE btleWrappler)
+        public FormDeviceConnectDisconnect_v2(bool _IsFirstCall, SortedList<string, Type> _SupportedSlaveDevices, UniversalMasterDevice _PacketSheduler, TelteNexSoftSettings _MySettings, SoftwareApplicationEnum _swApplicable, SlaveDeviceConnectionInfo ar_deviceToAutoconnectInfo, WorkWith_WrapplerBTLE btleWrappler)
             : this()
         {
             if (!this.DesignMode)

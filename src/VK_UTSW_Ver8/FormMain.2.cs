@@ -5,14 +5,10 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using GALDELIX.DataIO;
 using GALDELIX.Forms;
-using GALDELIX.UFG;
-using encrypt_utilities;
-using MethodInvokator;
 
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
-using GALDELIX.Annotations;
 using Databases;
 
 namespace VK_UTSW_Ver8
@@ -155,7 +151,7 @@ namespace VK_UTSW_Ver8
         /// </summary>
         private void Call_FormDeviceConnectDisconnect(object sender, EventArgs e)
         {
-            GALDELIX.Forms.FormDeviceConnectDisconnect_v2 form_Conn =
+            FormDeviceConnectDisconnect_v2 form_Conn =
                                                     new FormDeviceConnectDisconnect_v2(e == null,
                                                             S_SupportedSlaveDevices,
                                                             m_PacketSheduler, m_MySettings, m_swApplicable, ar_deviceToAutoconnectInfo, m_bt40_NativeAdapter_Worker);

@@ -11,25 +11,18 @@ using GALDELIX.DataIO;
 using GALDELIX.Forms;
 using System.Drawing;
 using System.Threading;
-using GALDELIX.Utils;
-using GALDELIX.UserControls;
 using AsyncATModem;
 
 namespace VK_UTSW_Ver8
 {
-    using GALDELIX.Params;
-    using Params;
-    using STORAGE;
 
     using System.Xml.Serialization;
 
     using System.Drawing.Imaging;
-    using GALDELIX.Printing;
 
     using System.Data;
     using System.Data.SqlClient;
 
-    using GALDELIX.Time;
     using System.Windows.Forms.DataVisualization;
     using System.Net.NetworkInformation;
 
@@ -254,7 +247,7 @@ namespace VK_UTSW_Ver8
                                 }
 
                                 ar_SlaveDeviceRef.Address = m_autoRunParams.ar_address;
-                                ar_SlaveDeviceRef.SetMapOfParamsVersionToUse(ar_paramsMapVersion, this.m_swApplicable);
+                                ar_SlaveDeviceRef.SetMapOfParamsVersionToUse(ar_paramsMapVersion, m_swApplicable);
                             }
                         }
                         catch (Exception ex)

@@ -10,8 +10,6 @@ using System.Windows.Forms.DataVisualization.Charting;
 using System.IO.Ports;
 using GALDELIX.DataIO;
 using GALDELIX.DataIO.SlaveDevices.UFG;
-using GALDELIX.DataIO.SlaveDevices.AuditGasMix;
-using GALDELIX.DataIO.SlaveDevices.Other;
 
 namespace VK_UTSW_Ver8
 {

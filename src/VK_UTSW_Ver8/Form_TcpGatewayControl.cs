@@ -27,10 +27,10 @@ namespace VK_UTSW_Ver8 {
 
 		private int m_WaitStoppedPass = 0;
 		private bool m_AutostartEnabled = false;
-		private UfgCymeNoSettings m_MySettings = null;
+		private TelteNexSoftSettings m_MySettings = null;
 
 		public Form_TcpGatewayControl(UniversalMasterDevice m_PacketSheduler,
-				UfgCymeNoSettings m_MySettings,
+				TelteNexSoftSettings m_MySettings,
 				bool autostartEnabled)
 				: this()  {
 			modbusTcpGatewayRef = m_PacketSheduler;

@@ -1,18 +1,13 @@
 using System;
 using GALDELIX.DataIO;
 using GALDELIX.Forms;
-namespace VK_ZALLAZO_Ver8 {
+namespace VK_UTSW_Ver8 {
     internal partial class FormMain : System.Windows.Forms.Form, GALDELIX.Forms.IRootFormObject {
         /// <summary>
         /// Warning timeout in milliseconds: 15000 is 15 seconds.
         /// </summary>
         internal static Int32 S_TimeFor_Red_MS = 15000;
         internal static GALDELIX.DataIO.SoftwareApplicationEnum m_swApplicable = GALDELIX.DataIO.SoftwareApplicationEnum.CommercialUser;
-        /// <summary>
-        /// Set to -1 as a marker that no scale factor has been computed yet, since a real scale
-        /// rate is positive.
-        /// </summary>
-        private static double scaleRate_X1 = -1;
         /// <summary>
         /// Holds the values for connecting to one device at startup; fields are readonly, so they
         /// are fixed once constructed.

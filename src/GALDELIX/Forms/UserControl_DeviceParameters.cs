@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using GALDELIX.DataIO;
+
+namespace GALDELIX.Forms
+{
+    /// <summary>
+    /// Вкладка параметров устройства: группы параметров подключённых устройств и значения
+    /// параметров выбранной группы; группа читается из устройства по кнопке или при выборе.
+    /// </summary>
+    internal partial class UserControl_DeviceParameters : UserControl
+    {
+        private GlobalMainFormCache m_GlobalMainFormCache;
+        private DeviceParametersViewSettings m_ViewSettings = new DeviceParametersViewSettings();
+        private bool m_IOChannelReady;
+
+        public UserControl_DeviceParameters()
+        {
+            InitializeComponent();
+        }
+
+        internal void UpdateMyAppSettings(GlobalMainFormCache _globalMainFormCache, DeviceParametersViewSettings _viewSettings)
+        {
+            m_GlobalMainFormCache = _globalMainFormCache;
+            m_ViewSettings = _viewSettings ?? new DeviceParametersViewSettings();
+            dataGridView_Params.Font = new System.Drawing.Font(dataGridView_Params.Font.FontFamily, m_ViewSettings.TableFontSize);
+        }
+
+        internal void UdpateByIOChannelReady(bool _isReady)
+        {
+            m_IOChannelReady = _isReady;
+            button_Read.Enabled = _isReady && treeView_Groups.SelectedNode != null && treeView_Groups.SelectedNode.Tag is GroupOfVariables;
+        }
+
+        /// <summary>
+        /// Добавляет узел устройства с его группами параметров (_groupsFilter = null - все группы).
+        /// </summary>
+        internal void LoadSlaveDevice_New(SlaveDevice_v3 _slaveDev, IList<GroupOfVariables> _groupsFilter)
+        {
+            RemoveSlaveDevice_New(_slaveDev);
+            TreeNode devNode = new TreeNode(_slaveDev.DeviceName);
+            devNode.Tag = _slaveDev;
+            IList<GroupOfVariables> groups = _groupsFilter ?? _slaveDev.GroupsOfVariables;
+            for (int i = 0; i < groups.Count; i++)
+            {
+                TreeNode grpNode = new TreeNode(groups[i].GroupName);
+                grpNode.Tag = groups[i];
+                devNode.Nodes.Add(grpNode);
+            }
+            treeView_Groups.Nodes.Add(devNode);
+            devNode.Expand();
+        }
+
+        internal void RemoveSlaveDevice_New(SlaveDevice_v3 _slaveDev)
+        {
+            for (int i = treeView_Groups.Nodes.Count - 1; i >= 0; i--)
+            {
+                if (treeView_Groups.Nodes[i].Tag == _slaveDev)
+                {
+                    if (treeView_Groups.SelectedNode != null && (treeView_Groups.SelectedNode == treeView_Groups.Nodes[i] ||
+                        treeView_Groups.SelectedNode.Parent == treeView_Groups.Nodes[i]))
+                    {
+                        dataGridView_Params.Rows.Clear();
+                    }
+                    treeView_Groups.Nodes.RemoveAt(i);
+                }
+            }
+        }
+
+        private void treeView_Groups_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            GroupOfVariables grp = e.Node.Tag as GroupOfVariables;
+            dataGridView_Params.Rows.Clear();
+            button_Read.Enabled = m_IOChannelReady && grp != null;
+            if (grp != null)
+            {
+                for (int i = 0; i < grp.VariablesList.Count; i++)
+                {
+                    int row = dataGridView_Params.Rows.Add();
+                    dataGridView_Params.Rows[row].Tag = grp.VariablesList[i];
+                }
+                ShowValues();
+                if (m_IOChannelReady && m_ViewSettings.UseReadParamsAfterClick)
+                {
+                    ReadGroup(e.Node);
+                }
+            }
+        }
+
+        private void button_Read_Click(object sender, EventArgs e)
+        {
+            if (treeView_Groups.SelectedNode != null)
+            {
+                ReadGroup(treeView_Groups.SelectedNode);
+            }
+        }
+
+        private void ReadGroup(TreeNode _grpNode)
+        {
+            GroupOfVariables grp = _grpNode.Tag as GroupOfVariables;
+            SlaveDevice_v3 slaveDev = _grpNode.Parent != null ? _grpNode.Parent.Tag as SlaveDevice_v3 : null;
+            if (grp != null && slaveDev != null)
+            {
+                if (m_ViewSettings.ClearVariablesValues_OnBeginRead)
+                {
+                    for (int i = 0; i < dataGridView_Params.Rows.Count; i++)
+                    {
+                        dataGridView_Params.Rows[i].Cells[Column_Value.Index].Value = null;
+                    }
+                }
+                button_Read.Enabled = false;
+                new HPTask_ReadListOfVariables(slaveDev, null, null, grp, null, ReadGroup_Done, grp).Start();
+            }
+        }
+
+        private void ReadGroup_Done(object sender, TransactionCompletedEventArgs args)
+        {
+            if (IsDisposed || !IsHandleCreated)
+            {
+                return;
+            }
+            BeginInvoke(new MethodInvoker(() =>
+            {
+                button_Read.Enabled = m_IOChannelReady;
+                ShowValues();
+                if (args.TrResult != TransactionResult.Done)
+                {
+                    label_Result.Text = "Чтение не выполнено: " + args.TrResult.ToString();
+                }
+                else
+                {
+                    label_Result.Text = "Прочитано " + DateTime.Now.ToLongTimeString();
+                }
+            }));
+        }
+
+        private void ShowValues()
+        {
+            for (int i = 0; i < dataGridView_Params.Rows.Count; i++)
+            {
+                ASlaveVariable sv = dataGridView_Params.Rows[i].Tag as ASlaveVariable;
+                if (sv != null)
+                {
+                    dataGridView_Params.Rows[i].Cells[Column_Name.Index].Value = sv.Name;
+                    dataGridView_Params.Rows[i].Cells[Column_Value.Index].Value = sv.IsLoaded ? sv.GetFormattedValue() : null;
+                    dataGridView_Params.Rows[i].Cells[Column_MeasUnit.Index].Value = sv.MeasUnitStr;
+                }
+            }
+        }
+    }
+}
