@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using GALDELIX;
-using GALDELIX.CustomControls;
 using GALDELIX.DataIO;
 using VK_UTSW_Ver8.GasPropsCalcs;
 

@@ -1,0 +1,94 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace GALDELIX.Forms
+{
+    partial class Form_ViewOrEditSlaveVarValue_SingleFlag
+    {
+        private IContainer components = null;
+        private CheckBox checkBox1;
+        private Button buttonCancel;
+        private Button buttonWriteNow;
+        private Button buttonWriteAfter;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.checkBox1 = new CheckBox();
+            this.buttonCancel = new Button();
+            this.buttonWriteNow = new Button();
+            this.buttonWriteAfter = new Button();
+            this.SuspendLayout();
+            // 
+            // checkBox1
+            // 
+            this.checkBox1.AutoSize = true;
+            this.checkBox1.Location = new Point(15, 16);
+            this.checkBox1.Name = "checkBox1";
+            this.checkBox1.Size = new Size(381, 21);
+            this.checkBox1.TabIndex = 0;
+            this.checkBox1.UseVisualStyleBackColor = true;
+            // 
+            // buttonCancel
+            // 
+            this.buttonCancel.DialogResult = DialogResult.Cancel;
+            this.buttonCancel.Location = new Point(15, 54);
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Size = new Size(114, 33);
+            this.buttonCancel.TabIndex = 1;
+            this.buttonCancel.Text = "Отмена";
+            this.buttonCancel.UseVisualStyleBackColor = true;
+            // 
+            // buttonWriteNow
+            // 
+            this.buttonWriteNow.Enabled = false;
+            this.buttonWriteNow.Location = new Point(135, 54);
+            this.buttonWriteNow.Name = "buttonWriteNow";
+            this.buttonWriteNow.Size = new Size(114, 33);
+            this.buttonWriteNow.TabIndex = 2;
+            this.buttonWriteNow.Text = "Записать";
+            this.buttonWriteNow.UseVisualStyleBackColor = true;
+            this.buttonWriteNow.Click += new System.EventHandler(this.buttonWriteAfter_Click);
+            // 
+            // buttonWriteAfter
+            // 
+            this.buttonWriteAfter.Enabled = false;
+            this.buttonWriteAfter.Location = new Point(255, 54);
+            this.buttonWriteAfter.Name = "buttonWriteAfter";
+            this.buttonWriteAfter.Size = new Size(141, 33);
+            this.buttonWriteAfter.TabIndex = 3;
+            this.buttonWriteAfter.Text = "Записать позже";
+            this.buttonWriteAfter.UseVisualStyleBackColor = true;
+            this.buttonWriteAfter.Click += new System.EventHandler(this.buttonWriteAfter_Click);
+            // 
+            // Form_ViewOrEditSlaveVarValue_SingleFlag
+            // 
+            this.AcceptButton = this.buttonWriteAfter;
+            this.AutoScaleDimensions = new SizeF(8F, 16F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.CancelButton = this.buttonCancel;
+            this.ClientSize = new Size(408, 104);
+            this.Controls.Add(this.checkBox1);
+            this.Controls.Add(this.buttonWriteAfter);
+            this.Controls.Add(this.buttonWriteNow);
+            this.Controls.Add(this.buttonCancel);
+            this.Font = new Font("Microsoft Sans Serif", 10F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
+            this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
+            this.Margin = new Padding(4);
+            this.Name = "Form_ViewOrEditSlaveVarValue_SingleFlag";
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Load += new System.EventHandler(this.Form_Load);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}
