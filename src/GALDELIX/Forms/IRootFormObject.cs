@@ -4,41 +4,33 @@ using System.Windows.Forms;
 namespace GALDELIX.Forms
 {
     /// <summary>
-    /// Смена языка интерфейса главного окна
+    /// Смена локали интерфейса.
     /// </summary>
-    internal delegate void LocaleChangedEventDLG(int newLocaleId, CultureInfo newLocale);
+    public delegate void LocaleChangedEventHandler(int newLocaleId, CultureInfo newLocale);
 
     /// <summary>
-    /// Услуги главного окна программы для вложенных в него элементов и окон
+    /// Службы главного окна программы для его вкладок и дочерних форм.
     /// </summary>
     internal interface IRootFormObject
     {
-        /// <summary>
-        /// Настройки программы
-        /// </summary>
+        /// <summary> Настройки программы </summary>
         VK_UTSW_Ver8.TelteNexSoftSettings MySettings { get; }
 
-        event LocaleChangedEventDLG LocaleChanged;
+        /// <summary> Смена локали интерфейса </summary>
+        event LocaleChangedEventHandler LocaleChanged;
 
-        /// <summary>
-        /// Текст в строке состояния главного окна
-        /// </summary>
+        /// <summary> Текст в строке состояния главного окна </summary>
         void UpdateToolStripStatusLabel(object sender, string newText, bool needRepaint);
 
-        /// <summary>
-        /// Сохранение содержимого таблицы в текстовый файл (файл выбирает пользователь)
-        /// </summary>
-        void SaveTableContentToFile_WithDialog(object sender, string dialogTitle, DataGridView dgv, string rowHeadersCaption);
+        /// <summary> Сохранение содержимого таблицы в файл (выбор файла в диалоге) </summary>
+        void SaveTableContentToFile_WithDialog(object sender, string dialogTitle, DataGridView sourceTable, string rowsHeaderColumnName);
 
         /// <summary>
-        /// Чтение текстового файла (файл выбирает пользователь).
-        /// Возвращает текст ошибки или null при успехе.
+        /// Чтение строк текстового файла, выбранного в диалоге; возвращает текст ошибки (null - прочитан или не выбран).
         /// </summary>
-        string ReadTxtFileContent_WithDialog(object sender, string dialogTitle, bool splitToLines, out string[] fileLines, out string fileName);
+        string ReadTxtFileContent_WithDialog(object sender, string dialogTitle, bool textFilesOnly, out string[] fileLines, out string fileName);
 
-        /// <summary>
-        /// Главное окно закрывается
-        /// </summary>
+        /// <summary> Главное окно закрывается </summary>
         bool FormClosing { get; }
     }
 }
