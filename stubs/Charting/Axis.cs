@@ -206,9 +206,10 @@ namespace System.Windows.Forms.DataVisualization.Charting
             return v_Steps;
         }
 
-        internal List<KeyValuePair<double, string>> GetLabels()
+        // Position, text and colour of each label in view.
+        internal List<Tuple<double, string, Color>> GetLabels()
         {
-            List<KeyValuePair<double, string>> v_Labels = new List<KeyValuePair<double, string>>();
+            List<Tuple<double, string, Color>> v_Labels = new List<Tuple<double, string, Color>>();
             if (!this.LabelStyle.Enabled || !this.HasRange)
             { return v_Labels; }
             double v_Min = this.ScaleView.ViewMinimum, v_Max = this.ScaleView.ViewMaximum;
@@ -218,7 +219,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 {
                     double v_Middle = (v_Label.FromPosition + v_Label.ToPosition) / 2d;
                     if (v_Middle >= v_Min && v_Middle <= v_Max)
-                    { v_Labels.Add(new KeyValuePair<double, string>(v_Middle, v_Label.Text)); }
+                    { v_Labels.Add(Tuple.Create(v_Middle, v_Label.Text, v_Label.ForeColor)); }
                 }
                 return v_Labels;
             }
@@ -228,7 +229,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
             {
                 if (!this.LabelStyle.IsEndLabelVisible && (Math.Abs(v_Step - v_Min) < v_Eps || Math.Abs(v_Step - v_Max) < v_Eps))
                 { continue; }
-                v_Labels.Add(new KeyValuePair<double, string>(v_Step, this.FormatValue(v_Step, v_Interval)));
+                v_Labels.Add(Tuple.Create(v_Step, this.FormatValue(v_Step, v_Interval), Color.Black));
             }
             return v_Labels;
         }

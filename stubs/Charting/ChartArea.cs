@@ -211,13 +211,13 @@ namespace System.Windows.Forms.DataVisualization.Charting
             if (!_axis.m_Used)
             { return _unused; }
             float v_Margin = this.TickOutside(_axis) + 2f;
-            List<KeyValuePair<double, string>> v_Labels = _axis.GetLabels();
+            List<Tuple<double, string, Color>> v_Labels = _axis.GetLabels();
             if (v_Labels.Count != 0)
             {
                 float v_Size = 0f;
-                foreach (KeyValuePair<double, string> v_Label in v_Labels)
+                foreach (Tuple<double, string, Color> v_Label in v_Labels)
                 {
-                    SizeF v_Text = _g.MeasureString(v_Label.Value, _font);
+                    SizeF v_Text = _g.MeasureString(v_Label.Item2, _font);
                     v_Size = Math.Max(v_Size, _axis.m_Vertical ? v_Text.Width : v_Text.Height);
                 }
                 v_Margin += v_Size;
@@ -409,16 +409,17 @@ namespace System.Windows.Forms.DataVisualization.Charting
             }
 
             float v_LabelsSize = 0f;
-            foreach (KeyValuePair<double, string> v_Label in _axis.GetLabels())
+            foreach (Tuple<double, string, Color> v_Label in _axis.GetLabels())
             {
-                SizeF v_Size = _g.MeasureString(v_Label.Value, _font);
+                SizeF v_Size = _g.MeasureString(v_Label.Item2, _font);
                 v_LabelsSize = Math.Max(v_LabelsSize, v_Vertical ? v_Size.Width : v_Size.Height);
-                float v_P = _axis.ValueToPixel(v_Label.Key);
+                float v_P = _axis.ValueToPixel(v_Label.Item1);
                 float v_Start = v_Edge + v_Out * (v_TickOut + 2f);
                 PointF v_At = v_Vertical
                     ? new PointF(v_Out > 0 ? v_Start : v_Start - v_Size.Width, v_P - v_Size.Height / 2f)
                     : new PointF(v_P - v_Size.Width / 2f, v_Out > 0 ? v_Start : v_Start - v_Size.Height);
-                _g.DrawString(v_Label.Value, _font, Brushes.Black, v_At);
+                using (Brush v_Brush = new SolidBrush(v_Label.Item3.IsEmpty ? Color.Black : v_Label.Item3))
+                { _g.DrawString(v_Label.Item2, _font, v_Brush, v_At); }
             }
             foreach (CustomLabel v_Custom in _axis.CustomLabels)
             {
