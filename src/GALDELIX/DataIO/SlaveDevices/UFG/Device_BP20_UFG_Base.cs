@@ -3,14 +3,10 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using GALDELIX.Common;
 using GALDELIX.DataIO;
 using GALDELIX.Forms;
 using GALDELIX.Forms.Devices.UFG;
-using GALDELIX.ProjectControls;
-using VK_NativeLib;
 using VK_UTSW_Ver8.GasPropsCalcs;
-using VK_UTSW_Ver9.GasMix;
 
 #endregion
 

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using RusUtilsUI_Ver03;
 using System.Windows.Forms;
-using mtrClientIOLib;
-using GALDELIX.ClientComponents.LocalPCDevices;
 using GALDELIX.DataIO.SlaveDevices.BP20Uni;
-using VK_Calculations.GasPropsCalcs;
 using VK_UTSW_Ver8.GasPropsCalcs;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG
@@ -14,9 +10,10 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
     /// <summary>
     /// ВП расходомера-счётчика UFG
     /// </summary>
-    internal class Device_BP20_UFG_Ep : Device_BP20_UFG_Base, GALDELIX.ClientComponents.LocalPCDevices.IHasGasMix_v2,
-        GALDELIX.ClientComponents.LocalPCDevices.ISpecificVisualizations_v2, IDisposable,
-        GALDELIX.ClientComponents.LocalPCDevices.IHasArchivesAndReports_v3
+    [I_Am_SlaveDeviceImpl(null, AvailableDevicesFamiliesEnum.Group_UFG, Device_BP20_UFG_Ep.C_DeviceName, FeaturesFlagsEnum.AutoIdentificateFWVer | FeaturesFlagsEnum.HasDeviceInfoReport, null)]
+    internal class Device_BP20_UFG_Ep : Device_BP20_UFG_Base, IHasGasMix_v2,
+        ISpecificVisualizations_v2, IDisposable,
+        IHasArchivesAndReports_v3
     {
         #region Для IHasGasMix_v2
 
@@ -1153,7 +1150,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
             private int m_TaskOffset_readPassport;
             private int m_passportBlocks;
 
-            internal override mtrClientIOLib.TransactionResult LastTransactionResult
+            internal override TransactionResult LastTransactionResult
             {
                 set { m_LastTransactionResult = value; }
             }
@@ -1287,7 +1284,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                 return sendedBufBytes;
             }
 
-            public override mtrClientIOLib.TransactionResult ProcessAnswer(long globalTickMS, ref int newTrNumber, byte[] sndBuf, int sendedBytes, byte[] rcvBuf, int receivedBytes)
+            public override TransactionResult ProcessAnswer(long globalTickMS, ref int newTrNumber, byte[] sndBuf, int sendedBytes, byte[] rcvBuf, int receivedBytes)
             {
                 TransactionResult result = TransactionResult.Undefined;
 
@@ -1418,7 +1415,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
             private int m_TaskOffset_writePassport;
             private int m_passportBlocks;
 
-            internal override mtrClientIOLib.TransactionResult LastTransactionResult
+            internal override TransactionResult LastTransactionResult
             {
                 set { m_LastTransactionResult = value; }
             }
@@ -1538,7 +1535,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                 return sendedBufBytes;
             }
 
-            public override mtrClientIOLib.TransactionResult ProcessAnswer(long globalTickMS, ref int newTrNumber, byte[] sndBuf, int sendedBytes, byte[] rcvBuf, int receivedBytes)
+            public override TransactionResult ProcessAnswer(long globalTickMS, ref int newTrNumber, byte[] sndBuf, int sendedBytes, byte[] rcvBuf, int receivedBytes)
             {
                 TransactionResult result = TransactionResult.Undefined;
 
@@ -1630,7 +1627,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
             private int m_MaxCalibrationsCount;
             private int m_CalibrationsUsed;
 
-            internal override mtrClientIOLib.TransactionResult LastTransactionResult
+            internal override TransactionResult LastTransactionResult
             {
                 set { m_LastTransactionResult = value; }
             }
@@ -1737,7 +1734,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                 return sendedBufBytes;
             }
 
-            public override mtrClientIOLib.TransactionResult ProcessAnswer(long globalTickMS, ref int newTrNumber, byte[] sndBuf, int sendedBytes, byte[] rcvBuf, int receivedBytes)
+            public override TransactionResult ProcessAnswer(long globalTickMS, ref int newTrNumber, byte[] sndBuf, int sendedBytes, byte[] rcvBuf, int receivedBytes)
             {
                 TransactionResult result = TransactionResult.Undefined;
 
@@ -1849,7 +1846,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
             private readonly byte[] m_DataOfCal;
             private readonly Device_BP20_UFG_Ep m_SlaveRef_BP20_UFG_Ep;
 
-            internal override mtrClientIOLib.TransactionResult LastTransactionResult
+            internal override TransactionResult LastTransactionResult
             {
                 set { m_LastTransactionResult = value; }
             }
@@ -1969,7 +1966,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                 return sendedBufBytes;
             }
 
-            public override mtrClientIOLib.TransactionResult ProcessAnswer(long globalTickMS, ref int newTrNumber, byte[] sndBuf, int sendedBytes, byte[] rcvBuf, int receivedBytes)
+            public override TransactionResult ProcessAnswer(long globalTickMS, ref int newTrNumber, byte[] sndBuf, int sendedBytes, byte[] rcvBuf, int receivedBytes)
             {
                 TransactionResult result = TransactionResult.Undefined;
 
@@ -2051,7 +2048,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
         {
             private readonly Device_BP20_UFG_Ep m_SlaveRef_BP20_UFG_Ep;
 
-            internal override mtrClientIOLib.TransactionResult LastTransactionResult
+            internal override TransactionResult LastTransactionResult
             {
                 set { m_LastTransactionResult = value; }
             }
@@ -2141,7 +2138,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                 return sendedBufBytes;
             }
 
-            public override mtrClientIOLib.TransactionResult ProcessAnswer(long globalTickMS, ref int newTrNumber, byte[] sndBuf, int sendedBytes, byte[] rcvBuf, int receivedBytes)
+            public override TransactionResult ProcessAnswer(long globalTickMS, ref int newTrNumber, byte[] sndBuf, int sendedBytes, byte[] rcvBuf, int receivedBytes)
             {
                 TransactionResult result = TransactionResult.Undefined;
 
@@ -2641,7 +2638,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
         /// Builds one read task per record time, stepping by hour, day or month from firstRecDT
         /// through lastRecDT. An archive type with no step gives null instead of a list.
         /// </summary>
-        IList<ClientComponents.LocalPCDevices.HighPriorityTask> IHasArchivesAndReports_v3.GetTasksForReadArchive_Data(ArchiveTypeEnum _ArchRecordType, int channel, HighPriorityTask completedPrepareTask, IList<ASlaveVariable> varsForArchRecord, DateTime firstRecDT, DateTime lastRecDT, int? maxRecordsCnt, TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag)
+        IList<HighPriorityTask> IHasArchivesAndReports_v3.GetTasksForReadArchive_Data(ArchiveTypeEnum _ArchRecordType, int channel, HighPriorityTask completedPrepareTask, IList<ASlaveVariable> varsForArchRecord, DateTime firstRecDT, DateTime lastRecDT, int? maxRecordsCnt, TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag)
         {
             List<HighPriorityTask> result = new List<HighPriorityTask>();
 
@@ -2723,7 +2720,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
         /// before, so it can continue from that task's position. Returns null when there are no
         /// records.
         /// </summary>
-        IList<ClientComponents.LocalPCDevices.HighPriorityTask> IHasArchivesAndReports_v3.GetTasksForReadArchive_Event(HPTask_ReadEventsArchiveInfo_UniReport_v3 eventArchInfoTaskRef)
+        IList<HighPriorityTask> IHasArchivesAndReports_v3.GetTasksForReadArchive_Event(HPTask_ReadEventsArchiveInfo_UniReport_v3 eventArchInfoTaskRef)
         {
             List<HighPriorityTask> result = null;
            

@@ -1,18 +1,4 @@
 using System.Collections.Generic;
-using GALDELIX.CommonBaseTypes.TypesCollectionDefinitions;
-using GALDELIX.Core.CodeReferenceSearch;
-using GALDELIX.DataIO.SlaveDevices.UFG.AutoUpdateHelpers;
-using GALDELIX.DataIO.SlaveDevices.UFG.EventsArchives.EventsManage.EventsArchives;
-using GALDELIX.DataIO.SlaveDevices.UFG.Tunings;
-using GALDELIX.DataIO.SlaveDevices.UFG.Visualization.Oscillograms;
-using GALDELIX.DataIO.SlaveDevices.UFG.Visualization.Verification;
-using GALDELIX.Identification.EntityFramework.IdentificationDataSet.BodyTypes;
-using GALDELIX.Identification.EntityFramework.IdentificationDataSet.DebugDevices;
-using GALDELIX.Identification.EntityFramework.IdentificationDataSet.ProtectionTypes;
-using GALDELIX.Platform.Common.SlaveDevices;
-using GALDELIX.Platform.Common.SlaveVariables.SlaveVarCommon;
-using GALDELIX.Platform.Common.SlaveVariables.SlaveVarTypes;
-using GALDELIX.DMP4.DataUploading.DMP4Uploading.ProductReports.ProductReportDeviceInfo;
 using GALDELIX.DataIO.SlaveDevices;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG

@@ -1,27 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GALDELIX.DataIO.Controls;
-using GALDELIX.DataIO.GlobalDB.MetrologySettings;
-using GALDELIX.DataIO.GlobalDB.Utilities;
-using GALDELIX.DataIO.Interfaces;
-using GALDELIX.DataIO.MosaicVisualization.Values.Charts;
-using GALDELIX.DataIO.MosaicVisualization.Values.Charts.ScaleMeasures;
-using GALDELIX.DataIO.MosaicVisualization.Values.FlowChart;
-using GALDELIX.DataIO.MosaicVisualization.Values.HDLC;
-using GALDELIX.DataIO.MosaicVisualization.Values.ModbusV2;
-using GALDELIX.DataIO.MosaicVisualization.Values.ModbusV3;
-using GALDELIX.DataIO.MosaicVisualization.Values.VK;
-using GALDELIX.DataIO.MosaicVisualization.Values.VK.SuperLoop;
-using GALDELIX.DataIO.MosaicVisualization.Values.VK.UserForm;
-using GALDELIX.DataIO.MosaicVisualization.Values.Settings;
-using GALDELIX.DataIO.MosaicVisualization.Values.Settings.DeviceDetails;
-using GALDELIX.DataIO.MosaicVisualization.Values.Settings.DeviceState;
-using GALDELIX.DataIO.MosaicVisualization.Visualization.ElementsVisualizations;
-using GALDELIX.DataIO.SlaveDevices.Areas_v4;
-using GALDELIX.DataIO.SlaveDevices.UFG.Quickly;
-using GALDELIX.DataIO.SlaveDevices.UFG.Reports;
-using GALDELIX.DataIO.SlaveDevices.UFG.Utilities;
-using GALDELIX.DataIO.SlaveDevices.UFG.v2;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG {
     internal partial class Device_UFG_Renladex_Hidden : SlaveDevice_UniModbus, IGetOscillogramm, IUfgDiagnosticData, ISpecificVisualizations_v2, IDisposable, IHasArchivesAndReports_v3 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GALDELIX.DataIO.SlaveDevices.Common;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG
 {

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GALDELIX.HighPrecisionTimer;
-using GALDELIX.DeviceHandle.Drivers;
-using GALDELIX.UFGView.Graphing;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG
 {

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using GALDELIX.Devices;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG
 {
-	using Windows.PlugForms;
 
-	using Consts = GALDELIX.Consts;
 	using DataIO;
 
 	/// <summary>

@@ -1,25 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Resources;
-using GALDELIX.DataIO.CellStore;
-using GALDELIX.DataIO.DataIndexLite;
-using GALDELIX.DataIO.CellStore.Data;
-using GALDELIX.DataIO.CellStore.Description;
-using GALDELIX.DataIO.CellStore.ExtraInfo;
-using GALDELIX.DataIO.CellStore.Flash;
-using GALDELIX.DataIO.CellStore.Limit;
-using GALDELIX.DataIO.CellStore.Memories;
-using GALDELIX.DataIO.CellStore.PinMapping;
-using GALDELIX.DataIO.CellStore.Read;
-using GALDELIX.DataIO.CellStore.Write;
-using GALDELIX.DataIO.SlaveDevices.UFG.Properties;
-using GALDELIX.GUI.MainWindow;
-using GALDELIX.Protocols.ModbusRTUTypes;
-using GALDELIX.UFG.LinearityDebug;
 using System.Windows.Forms;
-using GALDELIX.Services.NetPackages;
 using System.Linq;
-using GALDELIX.DataIO.CellStore.Print;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG
 {

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using GALDELIX.DataIO;
 using GALDELIX.DataIO.SlaveDevices;
-using GALDELIX.DataIO.VarTypes;
-using GALDELIX.DataIO.VarViews;
-using GALDELIX.DataIO.DriverManagers;
-using GALDELIX.DataIO.FileManagers;
-using GALDELIX.UltraFlowGasView_v2.OscilloControl;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG
 {

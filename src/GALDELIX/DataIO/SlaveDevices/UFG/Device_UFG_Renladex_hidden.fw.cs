@@ -1,50 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using GALDELIX.Core.MDM.Config;
-using GALDELIX.Core.Model.Interfaces;
-using GALDELIX.DataIO.Interfaces;
-using GALDELIX.Core.DesignTime;
-using GALDELIX.Core.TimeUtils;
-using GALDELIX.DataIO.Config;
-using GALDELIX.Core.Utils.Bit;
-using GALDELIX.Core.MDM.Journal;
-using GALDELIX.Entity.Core;
-using GALDELIX.DataIO.ValuesRepresentation;
-using GALDELIX.Core.Model.Entity;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG
 {
     internal partial class Device_UFG_Renladex_Hidden : SlaveDevice_UniModbus, IGetOscillogramm, IUfgDiagnosticData, ISpecificVisualizations_v2, IDisposable, IHasArchivesAndReports_v3
     {
-        private class MyHPTask_ReadEventArchiveRecord_Impl_fw43 : HPTask_ReadEventsArchiveRecord_UniReport_v3
+        private partial class MyHPTask_ReadEventArchiveRecord_Impl_fw43 : HPTask_ReadEventsArchiveRecord_UniReport_v3
         {
-            protected readonly ushort JournalId;
-            protected readonly int m_QuantityOfRecords;
-
-            protected readonly int m_FirstIndexOfArchive;
-            protected readonly int m_QuantityItemsOfArchive;
-
-            protected readonly int PrevTask_IdxBegin;
-            protected readonly int PrevTask_IdxEnd;
-
-            protected int MyTask_IdxBegin;
-            protected int MyTask_IdxEnd;
-
-            private Device_UFG_Renladex_Hidden m_Device_Ufg_RenladexH;
-            public SubGroupWriteTask m_WriteSettings;
-
-            public SlaveVar_Integer m_R2500_ArchType_Var;
-
-            public SlaveVar_Integer m_R2500_IdxOfFirstRec_Var;
-            public SubGroupReadTask m_ReadIntervalInfo;
-
-            /// <summary>
-            /// Массив прочтенных записей журнала.
-            /// </summary>
-            List<SingleJournalRecord> m_ReadedRecords;
-
-
             public MyHPTask_ReadEventArchiveRecord_Impl_fw43(HighPriorityTask prevTaskRef, int myTaskIdx_Begin, int myTaskIdx_End)
               : base(prevTaskRef.TaskSource, prevTaskRef, prevTaskRef.Callback_TransactionBegin, prevTaskRef.Callback_TransactionDone)
             {

@@ -531,7 +531,7 @@ internal class Device_UFG_VRG : SlaveDevice_UniModbus, IHasGasMix_v2, IHasArchiv
 
 
 		m_Settings_1_GrpVariablesRef.AddVariable(m_DeviceDateTime_Read = m_DeviceDateTime_Write = new SlaveVar_DateTime(
-		  curAddr, GALDELIX.DataIO.SlaveDevices.BP20Uni.SlaveVar_DateTime.ValueTypes.DT_AKO, m_InitOptions_Reg, "Дата/время")
+		  curAddr, SlaveVar_DateTime.ValueTypes.DT_AKO, m_InitOptions_Reg, "Дата/время")
 		);
 		m_DeviceDateTime_Write.PasswordVariableForWriteGroup = m_PasswordVar_Write;
 		m_DeviceDateTime_Write.SpecialApplicable |= SpecialApplicableOfSlaveVar.DontRestore;
@@ -1079,7 +1079,7 @@ internal class Device_UFG_VRG : SlaveDevice_UniModbus, IHasGasMix_v2, IHasArchiv
 			// has three values, and WriteCommandToSndBuf sets Values[2].
 			if (recNumber == null)
 			{
-				vars2writeList.Add(new KeyValuePair<ASlaveVariable, object>(new SlaveVar_DateTime(0x32003u, GALDELIX.DataIO.SlaveDevices.BP20Uni.SlaveVar_DateTime.ValueTypes.DT_AKO, Device_UFG_VRG.m_InitOptions_Reg, "Дата/время запр. записи"), DateTime.Now));
+				vars2writeList.Add(new KeyValuePair<ASlaveVariable, object>(new SlaveVar_DateTime(0x32003u, SlaveVar_DateTime.ValueTypes.DT_AKO, Device_UFG_VRG.m_InitOptions_Reg, "Дата/время запр. записи"), DateTime.Now));
 			}
 
 			foreach (var p in vars2writeList)
@@ -1093,7 +1093,7 @@ internal class Device_UFG_VRG : SlaveDevice_UniModbus, IHasGasMix_v2, IHasArchiv
 			m_PreRequestDataSubGrp = SubGroupWriteTask.GetSubgroupsFromListOfVariables(src, vars2writeList, out remainedVars);
 
 			SingleRecGroupOfVariables = new GroupOfVariables(SegmentCellType.Word, (ushort)3, 2);
-			m_RecordDTVar = new SlaveVar_DateTime(0x2003u, GALDELIX.DataIO.SlaveDevices.BP20Uni.SlaveVar_DateTime.ValueTypes.DT_AKO, Device_UFG_VRG.m_InitOptions_Reg, "Дата/время записи");
+			m_RecordDTVar = new SlaveVar_DateTime(0x2003u, SlaveVar_DateTime.ValueTypes.DT_AKO, Device_UFG_VRG.m_InitOptions_Reg, "Дата/время записи");
 			m_RecordNumberVar = new SlaveVar_Integer(0x2002u, SlaveVar_Integer.ValueTypes.UInt16, BytesOrder.BE2_21, "Номер записи");
 
 			SingleRecGroupOfVariables.AddVariables(
@@ -1176,22 +1176,22 @@ internal class Device_UFG_VRG : SlaveDevice_UniModbus, IHasGasMix_v2, IHasArchiv
 						_MaxWaitAnswer_MS = 10 * 1000;
 						switch (ArchRecordType)
 						{
-							case GALDELIX.DataIO.SlaveDevices.Grands.ArchiveTypeEnum.Hour:
+							case ArchiveTypeEnum.Hour:
 								{
 									val = 0;
 								}
 								break;
-							case GALDELIX.DataIO.SlaveDevices.Grands.ArchiveTypeEnum.Day:
+							case ArchiveTypeEnum.Day:
 								{
 									val = 1;
 								}
 								break;
-							case GALDELIX.DataIO.SlaveDevices.Grands.ArchiveTypeEnum.Month:
+							case ArchiveTypeEnum.Month:
 								{
 									val = 2;
 								}
 								break;
-							case GALDELIX.DataIO.SlaveDevices.Grands.ArchiveTypeEnum.Interval_ByRecNum:
+							case ArchiveTypeEnum.Interval_ByRecNum:
 								{
 									val = 4;//Интервальный архив задан в параметре и надо просто читать нужный.
 								}
@@ -1231,22 +1231,22 @@ internal class Device_UFG_VRG : SlaveDevice_UniModbus, IHasGasMix_v2, IHasArchiv
 					trDescr = "Чтение данных архива...";
 					switch (this.ArchRecordType)
 					{
-						case GALDELIX.DataIO.SlaveDevices.Grands.ArchiveTypeEnum.Hour:
+						case ArchiveTypeEnum.Hour:
 							{
 								_MaxWaitAnswer_MS = 10 * 1000;
 							}
 							break;
-						case GALDELIX.DataIO.SlaveDevices.Grands.ArchiveTypeEnum.Day:
+						case ArchiveTypeEnum.Day:
 							{
 								_MaxWaitAnswer_MS = 20 * 1000;
 							}
 							break;
-						case GALDELIX.DataIO.SlaveDevices.Grands.ArchiveTypeEnum.Month:
+						case ArchiveTypeEnum.Month:
 							{
 								_MaxWaitAnswer_MS = 60 * 1000;
 							}
 							break;
-						case GALDELIX.DataIO.SlaveDevices.Grands.ArchiveTypeEnum.Interval_ByRecNum:
+						case ArchiveTypeEnum.Interval_ByRecNum:
 							{
 								_MaxWaitAnswer_MS = 10 * 1000;
 							}
@@ -1310,14 +1310,14 @@ internal class Device_UFG_VRG : SlaveDevice_UniModbus, IHasGasMix_v2, IHasArchiv
 						else
 						{
 							this.ReadedRecordDateTime = this.m_RecordDTVar.VariableValue;
-							if (this.ArchRecordType == GALDELIX.DataIO.SlaveDevices.Grands.ArchiveTypeEnum.Day)
+							if (this.ArchRecordType == ArchiveTypeEnum.Day)
 							{
 								if (this.ReadedRecordDateTime.Date != this.RequestedRecordDateTime.Date)
 								{
 									result = TransactionResult.ArchiveRecordNotPresented;
 								}
 							}
-							if (this.ArchRecordType == GALDELIX.DataIO.SlaveDevices.Grands.ArchiveTypeEnum.Hour)
+							if (this.ArchRecordType == ArchiveTypeEnum.Hour)
 							{
 								if (this.ReadedRecordDateTime.Date != this.RequestedRecordDateTime.Date
 									||
@@ -2131,8 +2131,8 @@ internal class Device_UFG_VRG : SlaveDevice_UniModbus, IHasGasMix_v2, IHasArchiv
 			{
 				m_SummaryEventArchInfo = new GroupOfVariables(SegmentCellType.Word, (ushort)3, 1);
 				m_SummaryEventArchInfo.AddVariable(m_SEA_QuantityOfRecordsVar = new SlaveVar_Integer(0x2100u, S_UInt32Type, S_BytesOrder32, "Кол-во записей", null, null));
-				m_SummaryEventArchInfo.AddVariable(m_SEA_FirstRecordDateTimeVar = new SlaveVar_DateTime(0x2102u, GALDELIX.DataIO.SlaveDevices.BP20Uni.SlaveVar_DateTime.ValueTypes.DT_AKO, m_InitOptions_Reg, "Дата/время первой записи"));
-				m_SummaryEventArchInfo.AddVariable(m_SEA_LastRecordDateTimeVar = new SlaveVar_DateTime(0x2109u, GALDELIX.DataIO.SlaveDevices.BP20Uni.SlaveVar_DateTime.ValueTypes.DT_AKO, m_InitOptions_Reg, "Дата/время последней записи"));
+				m_SummaryEventArchInfo.AddVariable(m_SEA_FirstRecordDateTimeVar = new SlaveVar_DateTime(0x2102u, SlaveVar_DateTime.ValueTypes.DT_AKO, m_InitOptions_Reg, "Дата/время первой записи"));
+				m_SummaryEventArchInfo.AddVariable(m_SEA_LastRecordDateTimeVar = new SlaveVar_DateTime(0x2109u, SlaveVar_DateTime.ValueTypes.DT_AKO, m_InitOptions_Reg, "Дата/время последней записи"));
 			}
 			else
 			{
@@ -2150,7 +2150,7 @@ internal class Device_UFG_VRG : SlaveDevice_UniModbus, IHasGasMix_v2, IHasArchiv
 
 			m_ReadedEventRecord = new GroupOfVariables(SegmentCellType.Word, (ushort)3, 2);
 			m_ReadedEventRecord.AddVariable(m_IndexOfReadedRecordVar = new SlaveVar_Integer(0x2200u, S_UInt32Type, S_BytesOrder32, "Номер события", null, null));
-			m_ReadedEventRecord.AddVariable(m_RER_RecordDateTimeVar = new SlaveVar_DateTime(0x2202u, GALDELIX.DataIO.SlaveDevices.BP20Uni.SlaveVar_DateTime.ValueTypes.DT_AKO, m_InitOptions_Reg, "Дата/время записи"));
+			m_ReadedEventRecord.AddVariable(m_RER_RecordDateTimeVar = new SlaveVar_DateTime(0x2202u, SlaveVar_DateTime.ValueTypes.DT_AKO, m_InitOptions_Reg, "Дата/время записи"));
 			m_ReadedEventRecord.AddVariable(m_RER_EventCodeVar = new SlaveVar_Integer(0x2209u, S_UInt16Type, S_BytesOrder16, "Код события", null, null));
 			m_ReadedEventRecord.AddVariable(m_RER_ParamTypeVar = new SlaveVar_Integer(0x220Au, S_UInt16Type, S_BytesOrder16, "Тип параметра", null, null));
 			m_ReadedEventRecord.AddVariable(m_RER_ParamCodeVar = new SlaveVar_Integer(0x220Bu, S_UInt16Type, S_BytesOrder16, "Код параметра", null, null));

@@ -15,7 +15,8 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
      * Строки хранятся в кодировке 1251
     */
 
-    public enum DiagDB_Type : byte { None = 0, Chetirevka = 1, Vosmerka = 2, Krest_32_Ray = 3, Krest_16_Ray = 4 }
+    public enum DiagDB_Type : byte { None = 0, Chetirevka = 1, Vosmerka = 2, Krest_32_Ray = 3, Krest_16_Ray = 4,
+        StandartReference = 1, StandartCurrent = 2, ExtendedReference = 3, ExtendedCurrent = 4 }
 
     public enum DiagDB_Field_Type : byte { None = 0, String = 1, DateTime = 2, Long = 3, Double = 4, Byte = 5 }
 

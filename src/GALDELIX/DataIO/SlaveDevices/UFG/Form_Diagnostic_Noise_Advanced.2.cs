@@ -1,6 +1,5 @@
 #region using
 
-using MessagingToolkit.QRCode.Codec;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -9,22 +8,7 @@ using System.Net.Sockets;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Xml.Serialization;
-using GALDELIX.DataIO.SlaveDevices.UFG.HardwareVersioning;
-using GALDELIX.DataIO.SlaveDevices.VersionsControl;
-using GALDELIX.FileFormat.ESD600.MLParametersTuning;
 using GALDELIX.Hash;
-using GALDELIX.UI.Utils;
-using GALDELIX.UI.Utils.ProgressWindow;
-using GALDELIX.UTSW.UFG.UserForms.UFG_UHM.Common;
-using GALDELIX.UTSW_Ver8.MLParametersControl;
-using GALDELIX.Utils;
-using GALDELIX.Utils.EventLogger;
-using GALDELIX.Utils.General;
-using GALDELIX.Utils.IO;
-using GALDELIX.Utils.Reports;
-using GALDELIX.Utils.UTSSoundSpeedAlgs;
-using GALDELIX.Utils.UTSSoundSpeedAlgs.DeviceSoundSpeedCalcAlgs;
-using GALDELIX.XmlSerialize.Serializers;
 
 #endregion using
 

@@ -7,7 +7,6 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 {
     using GALDELIX.Forms;
     using GALDELIX.Forms.Devices.UFG;
-    using DataIO.Logger;
 
     /// <summary>
     /// A diagnostic summary window. Four groups of status icons are filled from a

@@ -71,7 +71,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 
             for (int i = 0; i < m_VariablesToRead.Count; i++)
             {
-                m_VariablesToRead[i].CellStoreType = DataStorage.SegmentCellType.Word;
+                m_VariablesToRead[i].CellStoreType = SegmentCellType.Word;
             }
 
             m_ToReadMBSubGroups = SubGroupReadTask.GetSubgroupsFromListOfVariables(src, m_VariablesToRead);

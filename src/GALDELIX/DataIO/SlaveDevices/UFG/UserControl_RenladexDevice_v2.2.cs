@@ -1,11 +1,7 @@
 using System;
-using GALDELIX.Protocols.ModbusRtu;
-using GALDELIX.TimingEvents;
-using RefMan;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Drawing;
-using GALDELIX.Displays.Controls;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using GALDELIX.Dialogs;
 using GALDELIX.DataIO.SlaveDevices.UFG;
-using GALDELIX.DataIO.SlaveDevices.UFG.Properties;
 using GALDELIX.Forms.Devices.UFG;
 using VK_UTSW_Ver8;
 

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using GALDELIX.Forms.Devices.UFG;
-using GALDELIX.Mirror;
-using GALDELIX.UControls;
 using VK_UTSW_Ver8;
 using System.IO;
 

@@ -1,10 +1,8 @@
 using GALDELIX.DataIO.SlaveDevices.UFG;
-using GALDELIX.DataIO.SlaveDevices.UFG.HotMessages;
 
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using GALDELIX.Libraries.Data;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG
 {

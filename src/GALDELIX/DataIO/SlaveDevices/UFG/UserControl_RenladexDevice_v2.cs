@@ -2,23 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using AGaugeApp;
-using MessagingToolkit.QRCode.Codec;
-using GALDELIX.CommonSimpleLogger;
-using GALDELIX.DataIO.MdmDevices.MC;
-using GALDELIX.Diagnostic;
-using GALDELIX.Forms.CommonForms;
-using GALDELIX.Forms.Diagnostics;
-using GALDELIX.Forms.Diagnostics.RayDiagnostics.RayAEpure;
-using GALDELIX.Forms.Diagnostics.RayDiagnostics.RayAEpureLight;
-using GALDELIX.Forms.Diagnostics.RayDiagnostics.RayBEpure;
-using GALDELIX.Forms.Diagnostics.RayDiagnostics.RayBEpureLight;
-using GALDELIX.Forms.Diagnostics.RayDiagnostics.DiagFilesList;
-using GALDELIX.Forms.Diagnostics.RayDiagnostics.GraphicsSimple;
-using GALDELIX.Forms.Diagnostics.RayDiagnostics.RawGraphics;
 using GALDELIX.Forms.Devices.UFG;
-using GALDELIX.ReadingModel.DataFromServer.Control;
-using GALDELIX.Tools;
-using GALDELIX.Forms.Diagnostics.RayDiagnostics.DiagRecords;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG
 {

@@ -2,18 +2,11 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using GALDELIX.Common;
-using GALDELIX.Devices;
-using GALDELIX.Devices.Tasks;
-using GALDELIX.Diagnostics;
 using GALDELIX.DataIO;
 using GALDELIX.DataIO.SlaveDevices.UFG;
 using GALDELIX.Dialogs;
 using GALDELIX.Forms.Devices.UFG;
 using GALDELIX.Forms;
-using GALDELIX.Interfaces;
-using GALDELIX.Interfaces.Prj;
-using GALDELIX.RwCatalogs.PrjObjects;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG
 {

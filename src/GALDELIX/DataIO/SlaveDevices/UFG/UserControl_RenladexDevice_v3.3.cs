@@ -1,20 +1,7 @@
 using System;
 using System.Windows.Forms;
-using GALDELIX.DataIO.MasterDevices;
 using stDev = GALDELIX.DataIO.SlaveDevices;
 using System.Drawing;
-using GALDELIX.Core.DatabaseCore.QueryDatabase;
-using GALDELIX.GUI.Visualization.SomeRPS;
-using GALDELIX.GUI.Visualization.PanelReportViewer;
-using VC = GALDELIX.Core.CoreSupport.CoreConst;
-using GALDELIX.Core.CoreSupport.General;
-using GALDELIX.Core.CoreSupport.ActionHandling;
-using UFG.Settings.Helpers;
-using GALDELIX.GUI.Controls.CheckBox;
-using GALDELIX.Core.RemoteLink.OmegaServerDataModels;
-using GALDELIX.Core.RemoteLinkServerLink.Tunnel;
-using UFG.QuadroEthernetChannel;
-using GALDELIX.Communication.Sockets;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG
 {

@@ -2,13 +2,7 @@ using System;
 using System.Windows.Forms;
 
 
-using GALDELIX.MathTools;
-using GALDELIX.DataFlow;
-using GALDELIX.DataIO.Common;
-using GALDELIX.Common;
 using GALDELIX.Forms.Devices.UFG;
-using GALDELIX.MathTools.ExtremumsSearch;
-using GALDELIX.UserControls.PlantInformation.UFM;
 
 
 

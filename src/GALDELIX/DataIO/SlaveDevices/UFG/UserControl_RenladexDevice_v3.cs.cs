@@ -7,8 +7,6 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 	using System.Windows.Forms.DataVisualization.Charting;
 	
 	using GALDELIX.DataIO;
-	using GALDELIX.Components;
-	using GALDELIX.DataObject;
 	using StateOfValueEnum = GALDELIX.Forms.Devices.UFG.StateOfValueEnum;
 	internal partial class UserControl_RenladexDevice_v3 : System.Windows.Forms.UserControl
 	{

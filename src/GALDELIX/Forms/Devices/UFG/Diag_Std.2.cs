@@ -7,7 +7,6 @@ using System.Windows.Forms.DataVisualization.Charting;
 using GALDELIX.DataIO.SlaveDevices.UFG;
 using Microsoft.Reporting.WinForms;
 using Microsoft.Win32;
-using MessagingToolkit.QRCode.Codec;
 
 namespace GALDELIX.Forms.Devices.UFG
 {

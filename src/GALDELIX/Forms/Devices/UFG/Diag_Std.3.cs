@@ -2,21 +2,12 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
-using Modbus.Data;
-using Modbus.Utility;
-using EasyModbus;
-using Modbus;
-using GALDELIX.DataIO.General.ModBus;
-using GALDELIX.DataIO.Data;
 using GALDELIX.DataIO;
 using GALDELIX.DataIO.SlaveDevices.UFG;
-using GALDELIX.BoardSupport;
-using GALDELIX.Forms.Devices.UST;
 using System.Xml.Linq;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Drawing.Printing;
 using Microsoft.Reporting.WinForms;
-using GALDELIX.DataIO.Database;
 
 namespace GALDELIX.Forms.Devices.UFG
 {

@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
-using GALDELIX.Controls.PrintReport;
 using GALDELIX.DataIO.SlaveDevices.UFG;
-using GALDELIX.Controls;
 using System.ComponentModel;
 
 #endregion
