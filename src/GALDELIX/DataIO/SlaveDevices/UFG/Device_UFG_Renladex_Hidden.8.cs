@@ -114,6 +114,119 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 
         #region IUfgDiagnosticData
 
+        int IUfgDiagnosticData.C_MaxRaysQuantity { get { return C_MaxRaysQuantity; } }
+        int IUfgDiagnosticData.AvailableRaysMask { get { return m_UfgDiagnosticData.AvailableRaysMask; } }
+        byte[] IUfgDiagnosticData.ChannelsStatuses { get { return m_UfgDiagnosticData.vis_ChannelsStatuses; } }
+        uint[] IUfgDiagnosticData.vis_rayCommonStatuses { get { return m_UfgDiagnosticData.vis_rayCommonStatuses; } }
+        string[] IUfgDiagnosticData.vis_rayCommonStatusesFlags { get { return m_UfgDiagnosticData.vis_rayCommonStatusesFlags; } }
+        ushort[] IUfgDiagnosticData.vis_rayAgcIndexes { get { return m_UfgDiagnosticData.vis_rayAgcIndexes; } }
+        float[] IUfgDiagnosticData.vis_raySpeeds { get { return m_UfgDiagnosticData.vis_raySpeeds; } }
+        float[] IUfgDiagnosticData.vis_flowSpeeds { get { return m_UfgDiagnosticData.vis_flowSpeeds; } }
+        float[] IUfgDiagnosticData.vis_snrValues { get { return m_UfgDiagnosticData.vis_snrValues; } }
+        float IUfgDiagnosticData.vis_FirstGain_RG { get { return m_UfgDiagnosticData.vis_FirstGain_RG; } }
+        float IUfgDiagnosticData.vis_Criteria_1 { get { return m_UfgDiagnosticData.vis_Criteria_1; } }
+        float IUfgDiagnosticData.vis_Criteria_2 { get { return m_UfgDiagnosticData.vis_Criteria_2; } }
+        int IUfgDiagnosticData.vis_SOSErrorRaysMask { get { return m_UfgDiagnosticData.vis_SOSErrorRaysMask; } }
+        float IUfgDiagnosticData.vis_AbsPressure_MPa { get { return m_UfgDiagnosticData.vis_PressureA; } }
+        float IUfgDiagnosticData.vis_Temperature_C { get { return m_UfgDiagnosticData.vis_Temper; } }
+        uint IUfgDiagnosticData.vis_AlarmCode { get { return m_UfgDiagnosticData.m_vis_AlarmCode; } }
+        /// <summary>
+        /// Все биты кода тревог учитываются.
+        /// </summary>
+        uint IUfgDiagnosticData.vis_AlarmsMask { get { return uint.MaxValue; } }
+        uint IUfgDiagnosticData.vis_WarningCode { get { return m_UfgDiagnosticData.m_vis_WarningCode; } }
+        string[] IUfgDiagnosticData.vis_AlarmCodeFlagsImpl
+        {
+            get
+            {
+                SlaveVar_Flags flagsVar = auto_UserFormVariables.GetVariableRefByShortName(C_ShortName_AlarmsFlags) as SlaveVar_Flags;
+                return (flagsVar != null) ? flagsVar.FlagValuesArray : null;
+            }
+        }
+        string[] IUfgDiagnosticData.vis_WarningCodeFlagsImpl { get { return null; } }
+
+        /// <summary>
+        /// Без подключённых датчиков P,T - null; иначе T прочитана и биты 0..1 кода тревог сброшены.
+        /// </summary>
+        bool? IUfgDiagnosticData.vis_Sensor_T_IsOK
+        {
+            get
+            {
+                if (!m_UfgDiagnosticData.m_SensorsPTavailable)
+                    return null;
+                return !float.IsNaN(m_UfgDiagnosticData.vis_Temper) && ((m_UfgDiagnosticData.m_vis_AlarmCode & 0x00000003u) == 0);
+            }
+        }
+
+        bool? IUfgDiagnosticData.vis_Sensor_P_IsOK
+        {
+            get
+            {
+                if (!m_UfgDiagnosticData.m_SensorsPTavailable)
+                    return null;
+                return !float.IsNaN(m_UfgDiagnosticData.vis_PressureA) && ((m_UfgDiagnosticData.m_vis_AlarmCode & 0x0000000Cu) == 0);
+            }
+        }
+
+        /// <summary>
+        /// Бит 0x20 статусов: имеются отключенные лучи.
+        /// </summary>
+        StateOfValueEnum IUfgDiagnosticData.vis_US_TooManyErrors
+        {
+            get
+            {
+                return ((m_UfgDiagnosticData.m_vis_AlarmCode & 0x00000020u) != 0) ? StateOfValueEnum.Alarm : StateOfValueEnum.OK;
+            }
+        }
+
+        /// <summary>
+        /// Признака Zc у ИСП нет.
+        /// </summary>
+        StateOfValueEnum IUfgDiagnosticData.vis_StateOfZc { get { return StateOfValueEnum.Off; } }
+
+        float IUfgDiagnosticData.vis_SpeedOfSound_Meas { get { return m_UfgDiagnosticData.SpeedOfSound_Meas; } }
+        float IUfgDiagnosticData.vis_SpeedOfSound_Calc { get { return m_UfgDiagnosticData.SpeedOfSound_Calc; } }
+
+        /// <summary>
+        /// Относительное отклонение расчётной скорости звука от измеренной, %.
+        /// </summary>
+        float IUfgDiagnosticData.vis_SpeedOfSound_RErr
+        {
+            get
+            {
+                float meas = m_UfgDiagnosticData.SpeedOfSound_Meas;
+                float calc = m_UfgDiagnosticData.SpeedOfSound_Calc;
+                if (float.IsNaN(meas) || float.IsNaN(calc) || meas == 0 || calc == 0)
+                    return float.NaN;
+                return (float)Math.Round(100 * (calc - meas) / meas, 2);
+            }
+        }
+
+        /// <summary>
+        /// Пределов расхода и скорости потока у ИСП нет.
+        /// </summary>
+        StateOfValueEnum IUfgDiagnosticData.vis_FlowRate_State { get { return StateOfValueEnum.Undefined; } }
+        StateOfValueEnum IUfgDiagnosticData.vis_FlowSpeed_State { get { return StateOfValueEnum.Undefined; } }
+
+        /// <summary>
+        /// Бит 0x800 статусов: отклонение скорости звука одного из лучей от средней.
+        /// </summary>
+        StateOfValueEnum IUfgDiagnosticData.vis_SoundSpeed_State
+        {
+            get
+            {
+                return ((m_UfgDiagnosticData.m_vis_AlarmCode & 0x00000800u) != 0) ? StateOfValueEnum.Fail : StateOfValueEnum.OK;
+            }
+        }
+
+        /// <summary>
+        /// Состава газа у ИСП нет: расчёт скорости звука не запускается.
+        /// </summary>
+        bool IUfgDiagnosticData.vis_BeginInit_SpeedOfSoundCalculator()
+        {
+            return false;
+        }
+
         StateOfValueEnum IUfgDiagnosticData.vis_US_TooManyPollution
         {
             get

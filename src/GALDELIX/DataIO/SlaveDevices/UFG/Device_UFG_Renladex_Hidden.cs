@@ -166,6 +166,12 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
         UserControl_RenladexDevice_v2 m_Visualization_Uctrl_1;
 
         /// <summary>
+        /// Значок вкладки "Диагностика" (PNG 48x48; пустой).
+        /// </summary>
+        internal static readonly byte[] S_DiagnosticIconImage_Raw = Convert.FromBase64String(
+            "iVBORw0KGgoAAAANSUhEUgAAADAAAAAwCAYAAABXAvmHAAAAH0lEQVR42u3BAQEAAACCIP+vbkhAAQAAAAAAAAAALwYkMAABdG+8JQAAAABJRU5ErkJggg==");
+
+        /// <summary>
         /// Bit mask of the rays that are present; one bit per ray.
         /// </summary>
         private int AvailableRaysMask;
