@@ -128,7 +128,7 @@ namespace GALDELIX.DataIO
                 m_InitOptions.SpecialApplicableOfSlaveVar = value;
             }
         }
-        public void SetMaxMinAndDefault(string maxValueStr, string minValueStr, string defValueStr)
+        public void SetMaxMinAndDefault(string maxValueStr, string minValueStr, string defValueStr = null)
         {
             MaximumValueStr = maxValueStr;
             MinimumValueStr = minValueStr;

@@ -133,9 +133,9 @@ namespace GALDELIX.DataIO
         public HPTask_ReadListOfVariables(
             SlaveDevice_v3 slaveRef,
             IList<ASlaveVariable> varsToRead,
-            TransactionBeginEventDLG trBeginCallback,
-            TransactionDoneEventDLG trDoneCallback,
-            object tag, int? maxDummyCells = null) :
+            TransactionBeginEventDLG trBeginCallback = null,
+            TransactionDoneEventDLG trDoneCallback = null,
+            object tag = null, int? maxDummyCells = null) :
             this(slaveRef, null, null, null, varsToRead, trBeginCallback, trDoneCallback, tag, maxDummyCells)
         {
         }

@@ -10,6 +10,14 @@ namespace GALDELIX.DataIO
     /// </summary>
     internal class GroupOfVariables : WorkWithSheduler
     {
+        /// <summary>
+        /// Особые идентификаторы групп в SetIdentifierOfSettingsDB (вне номеров групп настроек 0..14).
+        /// </summary>
+        internal enum SettingsControlIdentifier : byte
+        {
+            SCI_DELVAL = 15,
+        }
+
         public int GroupID;
         public readonly uint Segment;
         public string GroupPath;
@@ -318,7 +326,7 @@ namespace GALDELIX.DataIO
                 VariablesList[i].SetSpecialApplicable(specApplType, isSet);
             }
         }
-        internal void SetIdentifierOfSettingsDB(uint id, List<ASlaveVariable> excludedFromSettingsReport)
+        internal void SetIdentifierOfSettingsDB(uint id, List<ASlaveVariable> excludedFromSettingsReport = null)
         {
             for (int i = 0; i < VariablesCount; i++)
             {

@@ -765,7 +765,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
             // The int array is the lowest firmware for which each tool is offered.
             l_specInstr.Add(LoadSpecialInstrumentInfo_FromFormType(typeof(FormEditSettings_BP20EpOuts), true, new int[] { C_VER_2_48 }));
             l_specInstr.Add(LoadSpecialInstrumentInfo_FromFormType(typeof(Device_BP20_EditForm_Pbar_NoISP), true, new int[] { C_VER_2_48 }));
-            l_specInstr.Add(LoadSpecialInstrumentInfo_FromFormType(typeof(FormEditSettings_Check_Q), true, new int[] { C_VER_2_48 }));
+            l_specInstr.Add(LoadSpecialInstrumentInfo_FromFormType(typeof(Form_BP20_Check_Q_v2), true, new int[] { C_VER_2_48 }));
             l_specInstr.Add(LoadSpecialInstrumentInfo_FromFormType(typeof(Device_BP20_Form_ViewROM), true, new int[] { C_VER_4_24 }));
             l_specInstr.Add(LoadSpecialInstrumentInfo_FromFormType(typeof(Device_BP20_Form_ViewCAL), true, new int[] { C_VER_4_24 }));
             l_specInstr.Add(LoadSpecialInstrumentInfo_FromFormType(typeof(Device_BP20_Form_Test_T), true, new int[] { C_VER_2_48 }));

@@ -96,7 +96,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
             m_DiameterOfPipeVar.SetReadWriteAccess(true, chnVer);
             // Auto-updated with an update period of 100, unlike the other auto-updated values
             // here, which use the default period.
-            m_DiameterOfPipeVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(m_DiameterOfPipeVar.Name, AutoUpdateAppEnum.AU_UserView, updatePeriod: 100);
+            m_DiameterOfPipeVar.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(m_DiameterOfPipeVar.Name, AutoUpdateAppEnum.AU_UserView, _Order: 100);
             m_DiameterOfPipeVar.SetSpecialApplicable(SpecialApplicableOfSlaveVar.UseInReport_MetrologicSettings, true);
             m_DiameterOfPipeVar.IdentifierOfSettingsDB = 2;
 

@@ -57,12 +57,12 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                 m_R2500_ArchType_Var.CellStoreType = SegmentCellType.Word;
                 m_R2500_ArchType_Var.SetReadWriteAccess(
                     canRead: true,
-                    canModify: true);
+                    canWrite: true);
 
                 m_R2500_IdxOfFirstRec_Var.CellStoreType = SegmentCellType.Word;
                 m_R2500_IdxOfFirstRec_Var.SetReadWriteAccess(
                     canRead: true,
-                    canModify: true);
+                    canWrite: true);
 
 
 
@@ -139,14 +139,14 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                     (LIST_R2503R2512[idx] as ASlaveVariable).CellStoreType = SegmentCellType.Word;
                     (LIST_R2503R2512[idx] as ASlaveVariable).SetReadWriteAccess(
                         canRead: true,
-                        canModify: false);
+                        canWrite: false);
                 }
 
 
                 IList<SubGroupReadTask> subgroups_R2503R2512 = SubGroupReadTask.GetSubgroupsFromListOfVariables(
                   m_Device_Ufg_RenladexH,
-                  DELAY_MS: 0,
-                  _list_of_variables: LIST_R2503R2512
+                  _MaxDummyCellsToRead: 0,
+                  varsList: LIST_R2503R2512
                   );
                 if (subgroups_R2503R2512 != null && subgroups_R2503R2512.Count == 1)
                 {
