@@ -731,10 +731,10 @@ namespace Databases
                         // makes SQLite enforce the REFERENCES clauses on this connection.
                         if (currentPwd != null)
                             LocalDB_SQLite_Connection = new System.Data.SQLite.SQLiteConnection(
-                               string.Format("Data Source={0};Version=3;Password={1};foreign keys=True;", LocalDB_SQLite_dbFileName, currentPwd));
+                               string.Format("Data Source={0};Version=3;Password={1};foreign keys=True;", System.IO.Path.Combine(LocalDB_SQLite_dbPath, LocalDB_SQLite_dbFileName), currentPwd));
                         else
                             LocalDB_SQLite_Connection = new System.Data.SQLite.SQLiteConnection(
-                               string.Format("Data Source={0};Version=3;foreign keys=True;", LocalDB_SQLite_dbFileName));
+                               string.Format("Data Source={0};Version=3;foreign keys=True;", System.IO.Path.Combine(LocalDB_SQLite_dbPath, LocalDB_SQLite_dbFileName)));
 
                         LocalDB_SQLite_Connection.Open();
 
