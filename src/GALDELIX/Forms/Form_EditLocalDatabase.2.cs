@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using GALDELIX.Databases.EntityDB_SettingsDB_SQLite;
-using MyContext = GALDELIX.Databases.MyContext.LocalDB_Context_SQLite;
+using static Databases.EntityDB_SettingsDB_SQLite;
 namespace GALDELIX.Forms
 {
     public partial class Form_EditLocalDatabase : Form
@@ -20,7 +19,7 @@ namespace GALDELIX.Forms
             {
                 DataTable query = null;
 
-                var ordered_Objects = from ab in GALDELIX.Databases.MyContext.LocalDB_Context_SQLite.Table_Abonents
+                var ordered_Objects = from ab in Databases.MyContext.LocalDB_Context_SQLite.Table_Abonents
                                       orderby ab.Id
                                       select ab;
 
@@ -46,18 +45,18 @@ namespace GALDELIX.Forms
                     // The picker's Tag holds the entities in the same name order as the strings in
                     // DataSource, so a selected index maps back to an entity. Both lists must keep
                     // the same ordering for that lookup to stay correct.
-                    var objs = MyContext.Table_Abonents.OrderBy(x => x.AbonentName).ToList();
+                    var objs = Databases.MyContext.LocalDB_Context_SQLite.Table_Abonents.OrderBy(x => x.AbonentName).ToList();
                     this.cmbx_Device_Abonent.Tag = objs;
                     this.cmbx_Device_Abonent.DataSource = objs.Select(x=> x.AbonentName).ToList();
                     // The type list names every entity whose columns appear in the projection,
                     // grid and query together.
                     DataTableExtensionAddons.FormatDataInResultsTable(dgv_Abonents_ContentDB, query, new List<Type> {
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.Abonents),
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.Countries),
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.Regions),
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.Cities),
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.Districts),
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.Streets)
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.Abonents),
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.Countries),
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.Regions),
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.Cities),
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.Districts),
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.Streets)
                     }
                       );
                 }
@@ -81,7 +80,7 @@ namespace GALDELIX.Forms
             try
             {
                 DataTable query = null;
-                var select_Objects = MyContext.Table_DevTypes.OrderBy(devT => devT.Id).ToList();
+                var select_Objects = Databases.MyContext.LocalDB_Context_SQLite.Table_DevTypes.OrderBy(devT => devT.Id).ToList();
                 if (select_Objects.Count > 0)
                     query = select_Objects.ConvertToDataTable();
                 if (query != null)
@@ -97,7 +96,7 @@ namespace GALDELIX.Forms
                     this.cmbx_Device_DeviceType.Tag = objs;
                     this.cmbx_Device_DeviceType.DataSource = objs.Select(x => x.DevTypeName).ToList();
                     DataTableExtensionAddons.FormatDataInResultsTable(dgv_DevType_ContentDB, query, new List<Type> {
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.DevTypes)
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.DevTypes)
                     }
                       );
                 }
@@ -120,7 +119,7 @@ namespace GALDELIX.Forms
             {
                 DataTable query = null;
 
-                var ordered_Objects = from obj in GALDELIX.Databases.MyContext.LocalDB_Context_SQLite.Table_Objects
+                var ordered_Objects = from obj in Databases.MyContext.LocalDB_Context_SQLite.Table_Objects
                                       orderby obj.ObjectName
                                       select obj;
 
@@ -141,16 +140,16 @@ namespace GALDELIX.Forms
                     query = select_Objects.ToList().ConvertToDataTable();
                 if (query != null)
                 {
-                    var objs = MyContext.Table_Objects.OrderBy(x => x.ObjectName).ToList();
+                    var objs = Databases.MyContext.LocalDB_Context_SQLite.Table_Objects.OrderBy(x => x.ObjectName).ToList();
                     this.cmbx_Device_Object.Tag = objs;
                     this.cmbx_Device_Object.DataSource = objs.Select(x => x.ObjectName).ToList();
                     DataTableExtensionAddons.FormatDataInResultsTable(dgv_Objects_ContentDB, query, new List<Type> {
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.Objects),
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.Countries),
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.Regions),
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.Cities),
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.Districts),
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.Streets)
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.Objects),
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.Countries),
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.Regions),
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.Cities),
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.Districts),
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.Streets)
                     }
                       );
                 }
@@ -172,7 +171,7 @@ namespace GALDELIX.Forms
             {
                 DataTable query = null;
 
-                var ordered_Objects = from rep in GALDELIX.Databases.MyContext.LocalDB_Context_SQLite.Table_ReportSettings
+                var ordered_Objects = from rep in Databases.MyContext.LocalDB_Context_SQLite.Table_ReportSettings
                                       orderby rep.ReportName
                                       select rep;
 
@@ -194,12 +193,12 @@ namespace GALDELIX.Forms
                 this.dgv_Reports_ContentDB.DataSource = query;
                 if (query != null)
                 {
-                    var objs = MyContext.Table_ReportSettings.OrderBy(x => x.ReportName).ToList();
+                    var objs = Databases.MyContext.LocalDB_Context_SQLite.Table_ReportSettings.OrderBy(x => x.ReportName).ToList();
                     this.cmbx_Device_Report.Tag = objs;
                     this.cmbx_Device_Report.DataSource = objs.Select(x => x.ReportName).ToList();
                     DataTableExtensionAddons.FormatDataInResultsTable(dgv_Reports_ContentDB, query, new List<Type> {
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.ReportSettings),
-                        typeof(GALDELIX.Databases.EntityDB_SettingsDB_SQLite.DevTypes)
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.ReportSettings),
+                        typeof(Databases.EntityDB_SettingsDB_SQLite.DevTypes)
                     }
                       );
                 }

@@ -4,22 +4,10 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Databases;
-using Databases.EntityDB_SQLite;
-using Databases.EntityDB_SettingsDB_SQLite;
-using MessagingToolkit.QRCode.Codec;
-using MessagingToolkit.QRCode.Codec.Data;
-using MessagingToolkit.QRCode.Helper;
-
-
-using GALDELIX.DataAccess;
+using static Databases.EntityDB_SettingsDB_SQLite;
 
 using System.Data.SQLite;
 using System.Data.Entity;
-using GALDELIX.AodbSync.SQLiteModel;
-using UFGDataAccess;
-using MetaL_VK;
-using GALDELIX.Aodbmodel;
-using UFGView;
 
 namespace GALDELIX.Forms
 {
@@ -386,11 +374,11 @@ namespace GALDELIX.Forms
 				reportsID = dbReports[this.cmbx_Device_Report.SelectedIndex].Id;
 			}
 
-			Devices updating = null;
+			EntityDB_SettingsDB_SQLite.Devices updating = null;
 
 			if (isNewRecord)
 			{
-				updating = new Devices();
+				updating = new EntityDB_SettingsDB_SQLite.Devices();
 			}
 			else
 			{

@@ -12,7 +12,6 @@ namespace GALDELIX.Forms
     using System.Reflection;
 
     using System.Windows.Forms;
-    using System.Windows.Forms.DataVisualization.Charting;
 
     using Databases;
     using static Databases.EntityDB_SettingsDB_SQLite;
@@ -102,7 +101,7 @@ namespace GALDELIX.Forms
                     {
                         long selectedRecordID = (long)m_Devices_SelectedRow.Cells[0].Value;
 
-                        Devices foundRecord_Device =
+                        EntityDB_SettingsDB_SQLite.Devices foundRecord_Device =
                             MyContext.LocalDB_Context_SQLite.Table_Devices.
                                 DefaultIfEmpty(null).
                                     FirstOrDefault(x => x.Id == selectedRecordID);
