@@ -1,9 +1,5 @@
-using System.Data.Entity.Migrations;
 using System.Drawing;
 using System.Windows.Forms;
-using UltrasonicFlawDetector;
-using UltrasonicFlawDetector.DBModel;
-using ConstProcessing; 
 namespace GALDELIX.Forms
 {
     // Реализация от класса вывода на печать таблицы

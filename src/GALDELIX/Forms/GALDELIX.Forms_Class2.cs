@@ -1,7 +1,4 @@
 using System.Drawing;
-using UltrasonicFlawDetector;
-using UltrasonicFlawDetector.DBModel;
-using ConstProcessing; 
 namespace GALDELIX.Forms
 {
     // Реализация от класса вывода на печать таблицы вместе с текстом

@@ -138,7 +138,7 @@ namespace GALDELIX.Forms
         public Brush TextBrush;
         public StringFormat MyFormat;
 
-        public PrintableTask_TextLine_R1(Font fnt, String content, float Xmm, float Ymm, float _Width_mm, float _Height_mm, 
+        public PrintableTask_TextLine_R1(Font fnt, String content, float Xmm, float Ymm, float _Width_mm = float.NaN, float _Height_mm = float.NaN, 
             APrintableTask_R1 prevObjectRef = null, bool enablePartialDraw = false)
                 : base(enablePartialDraw, Xmm, Ymm, _Width_mm, _Height_mm, prevObjectRef)
         {

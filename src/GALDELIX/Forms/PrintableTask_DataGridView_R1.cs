@@ -817,7 +817,7 @@ namespace GALDELIX.Forms
                 for (int i = 0; i < this.ColumnsWidthInfo.Length; i++)
                 {
                     // Если выбрана опция нахождения оптимального значения ячейки, то от нее ничего не отнимаем
-                    if (this.ColumnsWidthInfo[i].Mode == ModeOfColumnWidth.FixedWidth)
+                    if (this.ColumnsWidthInfo[i].Mode == GALDELIX.Forms.ModeOfColumnWidth.Fixed)
                     {
                         m_WidthOfColumns[i] = this.ColumnsWidthInfo[i].FixedWidth_mm * this.Scale_mm2gptX;
                         allColsOfFixedWidth_gpt += m_WidthOfColumns[i];
@@ -833,7 +833,7 @@ namespace GALDELIX.Forms
                     for (int i = 0; i < this.ColumnsWidthInfo.Length; i++)
                     {
                         // Если выбрана опция нахождения оптимальных значений ячеек, то от нее вычисляем оптимальное значение и отнимаем
-                        if (this.ColumnsWidthInfo[i].Mode == ModeOfColumnWidth.AutoWidth_AllCells_OneLine)
+                        if (this.ColumnsWidthInfo[i].Mode == GALDELIX.Forms.ModeOfColumnWidth.AutoWidth_AllCells_OneLine)
                         {
                             // Index i here is a column, yet font choice tests i == 0, so the first
                             // column, not the header row, is measured with the header font.
@@ -869,7 +869,7 @@ namespace GALDELIX.Forms
                     for (int i = 0; i < this.ColumnsWidthInfo.Length; i++)
                     {
                         // Если выбрана опция нахождения оптимальных значений ячеек, то от нее вычисляем оптимальное значение и отнимаем
-                        if (this.ColumnsWidthInfo[i].Mode == ModeOfColumnWidth.AutoWidth_AllCells_MultiLine)
+                        if (this.ColumnsWidthInfo[i].Mode == GALDELIX.Forms.ModeOfColumnWidth.AutoWidth_AllCells_MultiLine)
                         {
                             float maxWidth = 0f;
                             for (int j = 0; j < this.m_ValuesOfCells.GetLength(0); j++)
@@ -893,7 +893,7 @@ namespace GALDELIX.Forms
                         for (int i = 0; i < this.ColumnsWidthInfo.Length; i++)
                         {
                             // Если выбрана опция нахождения оптимальных значений ячеек, то от нее вычисляем оптимальное значение и отнимаем
-                            if (this.ColumnsWidthInfo[i].Mode == ModeOfColumnWidth.AutoWidth_AllCells_MultiLine)
+                            if (this.ColumnsWidthInfo[i].Mode == GALDELIX.Forms.ModeOfColumnWidth.AutoWidth_AllCells_MultiLine)
                             {
                                 m_WidthOfColumns[i] *= koefMultyLineCol;
                             }
@@ -913,7 +913,7 @@ namespace GALDELIX.Forms
                     for (int i = 0; i < this.ColumnsWidthInfo.Length; i++)
                     {
                         // Если выбрана опция нахождения оптимальных значений ячеек, то от нее вычисляем оптимальное значение и отнимаем
-                        if (this.ColumnsWidthInfo[i].Mode == ModeOfColumnWidth.AutoWidth_AllCells_OneLine)
+                        if (this.ColumnsWidthInfo[i].Mode == GALDELIX.Forms.ModeOfColumnWidth.AutoWidth_AllCells_OneLine)
                         {
                             freeWidth_gpt += m_WidthOfColumns[i];
                             freeColsCnt++;
@@ -928,7 +928,7 @@ namespace GALDELIX.Forms
                         for (int i = 0; i < this.ColumnsWidthInfo.Length; i++)
                         {
                             // Если выбрана опция нахождения оптимальных значений ячеек, то от нее вычисляем оптимальное значение и отнимаем
-                            if (this.ColumnsWidthInfo[i].Mode == ModeOfColumnWidth.AutoWidth_AllCells_OneLine)
+                            if (this.ColumnsWidthInfo[i].Mode == GALDELIX.Forms.ModeOfColumnWidth.AutoWidth_AllCells_OneLine)
                             {
                                 m_WidthOfColumns[i] *= WidthRatio;
                             }
