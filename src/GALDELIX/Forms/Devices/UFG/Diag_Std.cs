@@ -34,7 +34,7 @@ namespace GALDELIX.Forms.Devices.UFG
         /// The list is appended to without a null check here, so it must already exist before the
         /// first file is loaded.
         /// </summary>
-        public static List<GALDELIX.DataIO.SlaveDevices.UFG.DiagDB> ReferenceCurrent;
+        public static List<GALDELIX.DataIO.SlaveDevices.UFG.DiagDB> ReferenceCurrent = new List<GALDELIX.DataIO.SlaveDevices.UFG.DiagDB>();
         public static int Reference;
         public static int Current;
 
