@@ -425,7 +425,7 @@ namespace GALDELIX.DataIO
 		}
 
 		public HPTask_ReadSingleVariable( SlaveDevice_v3 src, ASlaveVariable singleVar,
-				TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag )
+				TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag = null )
 			: base( src, tag, trBeginCallback, trDoneCallback, null )
 		{
 			VariableToRead = singleVar;

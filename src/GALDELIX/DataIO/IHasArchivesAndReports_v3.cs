@@ -10,11 +10,11 @@ namespace GALDELIX.DataIO
     {
         EventTypeEnum[] EventArchives { get; }
         ArchiveTypeEnum[] DataArchives { get; }
-        HPTask_ReadDataArchiveInfo_UniReport_v3 GetTaskForRead_DataArchiveInfo(TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag);
+        HPTask_ReadDataArchiveInfo_UniReport_v3 GetTaskForRead_DataArchiveInfo(TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag = null);
         IList<ASlaveVariable> GetVariablesForArchiveRecord(ArchiveTypeEnum archiveType, out object recordContainer);
-        HighPriorityTask GetTask_PrepareReadArchive_Data(ArchiveTypeEnum archiveType, int channel, DateTime dateBegin, DateTime dateEnd, TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag);
-        IList<HighPriorityTask> GetTasksForReadArchive_Data(ArchiveTypeEnum archiveType, int channel, HighPriorityTask completedPrepareTask, IList<ASlaveVariable> varsForArchRecord, DateTime firstRecDT, DateTime lastRecDT, int? maxRecordsCnt, TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag);
-        HighPriorityTask GetTask_PrepareReadArchive_Event(EventTypeEnum eventType, int channel, DateTime dateBegin, DateTime dateEnd, TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag);
+        HighPriorityTask GetTask_PrepareReadArchive_Data(ArchiveTypeEnum archiveType, int channel, DateTime dateBegin, DateTime dateEnd, TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag = null);
+        IList<HighPriorityTask> GetTasksForReadArchive_Data(ArchiveTypeEnum archiveType, int channel, HighPriorityTask completedPrepareTask, IList<ASlaveVariable> varsForArchRecord, DateTime firstRecDT, DateTime lastRecDT, int? maxRecordsCnt, TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag = null);
+        HighPriorityTask GetTask_PrepareReadArchive_Event(EventTypeEnum eventType, int channel, DateTime dateBegin, DateTime dateEnd, TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag = null);
         IList<HighPriorityTask> GetTasksForReadArchive_Event(HPTask_ReadEventsArchiveInfo_UniReport_v3 eventArchInfoTaskRef);
     }
 }

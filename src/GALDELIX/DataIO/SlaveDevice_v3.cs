@@ -1949,7 +1949,7 @@ namespace GALDELIX.DataIO
 
         #region Аварии
 
-        internal virtual HPTask_DeviceReport GetDeviceReportTask(TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag)
+        internal virtual HPTask_DeviceReport GetDeviceReportTask(TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag = null)
         {
             return null;
         }

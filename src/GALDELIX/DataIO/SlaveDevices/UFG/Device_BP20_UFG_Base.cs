@@ -46,7 +46,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG {
     #endregion
 
     #region Methods
-    internal override HPTask_DeviceReport GetDeviceReportTask(TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag) {
+    internal override HPTask_DeviceReport GetDeviceReportTask(TransactionBeginEventDLG trBeginCallback, TransactionDoneEventDLG trDoneCallback, object tag = null) {
       return new ReportDeviceInfo_BP20_UFG(this, trBeginCallback, trDoneCallback, tag);
     }
 
