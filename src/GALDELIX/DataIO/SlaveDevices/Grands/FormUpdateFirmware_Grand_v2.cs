@@ -1,22 +1,23 @@
-using System.Windows.Forms;
+using GALDELIX.DataIO.SlaveDevices.BP20Uni;
 
 namespace GALDELIX.DataIO.SlaveDevices.Grands
 {
     /// <summary>
-    /// Окно-инструмент "Обновление ПО" (пока пустое окно: содержимое - отдельная задача).
+    /// Окно-инструмент "Обновление ПО" счётчика: окно обновления ПО ВР-20 с задачей записи блока
+    /// Device_GrandUni.HPTask_FirmwareBlock_v2.
     /// </summary>
     [ASlaveDeviceInstrumentForm(SoftwareApplicationEnum.Developer | SoftwareApplicationEnum.FirstTune | SoftwareApplicationEnum.SupportService,
         "Обновление ПО", "Обновление встроенного ПО счётчика", null, true)]
-    internal class FormUpdateFirmware_Grand_v2 : Form
+    internal class FormUpdateFirmware_Grand_v2 : FormUpdateFirmware_BP20
     {
-        private readonly SoftwareApplicationEnum m_swApplicable;
-        private readonly SlaveDevice_v3 m_slaveDeviceRef;
-
         public FormUpdateFirmware_Grand_v2(SoftwareApplicationEnum swApplicable, SlaveDevice_v3 slaveDeviceRef)
+            : base(swApplicable, slaveDeviceRef)
         {
-            m_swApplicable = swApplicable;
-            m_slaveDeviceRef = slaveDeviceRef;
-            Text = "Обновление ПО";
+        }
+
+        protected override HighPriorityTask CreateBlockTask(ushort blockNum, byte[] blockData)
+        {
+            return new Device_GrandUni.HPTask_FirmwareBlock_v2(m_slaveDeviceRef, blockNum, blockData, null, TransactionDoneEventInvoke, null, null, C_BlockSize, false);
         }
     }
 }

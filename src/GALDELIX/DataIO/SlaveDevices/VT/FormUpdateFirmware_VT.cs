@@ -1,22 +1,23 @@
-using System.Windows.Forms;
+using GALDELIX.DataIO.SlaveDevices.BP20Uni;
 
 namespace GALDELIX.DataIO.SlaveDevices.VT
 {
     /// <summary>
-    /// Окно-инструмент "Обновление ПО" (пока пустое окно: содержимое - отдельная задача).
+    /// Окно-инструмент "Обновление ПО" терминала: окно обновления ПО ВР-20 с задачей записи блока
+    /// Device_VT_Uni.HPTask_FirmwareBlock.
     /// </summary>
     [ASlaveDeviceInstrumentForm(SoftwareApplicationEnum.Developer | SoftwareApplicationEnum.FirstTune | SoftwareApplicationEnum.SupportService,
         "Обновление ПО", "Обновление встроенного ПО терминала", null, true)]
-    internal class FormUpdateFirmware_VT : Form
+    internal class FormUpdateFirmware_VT : FormUpdateFirmware_BP20
     {
-        private readonly SoftwareApplicationEnum m_swApplicable;
-        private readonly SlaveDevice_v3 m_slaveDeviceRef;
-
         public FormUpdateFirmware_VT(SoftwareApplicationEnum swApplicable, SlaveDevice_v3 slaveDeviceRef)
+            : base(swApplicable, slaveDeviceRef)
         {
-            m_swApplicable = swApplicable;
-            m_slaveDeviceRef = slaveDeviceRef;
-            Text = "Обновление ПО";
+        }
+
+        protected override HighPriorityTask CreateBlockTask(ushort blockNum, byte[] blockData)
+        {
+            return new Device_VT_Uni.HPTask_FirmwareBlock(m_slaveDeviceRef, blockNum, blockData, null, TransactionDoneEventInvoke, null, null, C_BlockSize, false);
         }
     }
 }
