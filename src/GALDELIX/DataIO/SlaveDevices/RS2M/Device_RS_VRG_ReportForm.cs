@@ -1,18 +1,15 @@
-using System.Windows.Forms;
+using GALDELIX.DataIO.SlaveDevices.LVG;
 
 namespace GALDELIX.DataIO.SlaveDevices.RS2M
 {
     /// <summary>
-    /// Окно отчётов прибора (пока пустое окно: содержимое - отдельная задача).
+    /// Окно отчётов прибора: то же окно чтения архивов, что у ЛВГ.
     /// </summary>
-    internal class Device_RS_VRG_ReportForm : Form
+    internal class Device_RS_VRG_ReportForm : Device_LVG_BP20_ReportForm
     {
-        private readonly SlaveDevice_v3 m_slaveDeviceRef;
-
         public Device_RS_VRG_ReportForm(SlaveDevice_v3 slaveDeviceRef)
+            : base(slaveDeviceRef)
         {
-            m_slaveDeviceRef = slaveDeviceRef;
-            Text = "Отчёты";
         }
     }
 }
