@@ -1,18 +1,15 @@
-using System.Windows.Forms;
+using GALDELIX.DataIO.SlaveDevices.LVG;
 
 namespace GALDELIX.DataIO.SlaveDevices.UFG
 {
     /// <summary>
-    /// Окно отчётов вычислителя UFG (пока пустое окно: содержимое - отдельная задача).
+    /// Окно отчётов прибора: то же окно чтения архивов, что у ЛВГ.
     /// </summary>
-    internal class Device_UFG_VRG_ReportForm : Form
+    internal class Device_UFG_VRG_ReportForm : Device_LVG_BP20_ReportForm
     {
-        private readonly SlaveDevice_v3 m_slaveDeviceRef;
-
         public Device_UFG_VRG_ReportForm(SlaveDevice_v3 slaveDeviceRef)
+            : base(slaveDeviceRef)
         {
-            m_slaveDeviceRef = slaveDeviceRef;
-            Text = "Отчёты";
         }
     }
 }
