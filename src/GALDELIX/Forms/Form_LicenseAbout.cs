@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Data.SQLite;
 using System.Drawing;
 using GALDELIX.Forms;
-using GALDELIX.Spravochnik;
 
 namespace GALDELIX.Forms {
     public partial class Form_LicenseAbout : Form, IPrintableForm {
