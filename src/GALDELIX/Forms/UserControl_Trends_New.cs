@@ -875,7 +875,7 @@ namespace GALDELIX.Forms
 
         }
 
-        internal void UpdateMyAppSettings(VK_UTSW_Ver8.UfgCymeNoSettings appSettings)
+        internal void UpdateMyAppSettings(VK_UTSW_Ver8.TelteNexSoftSettings appSettings)
         {
             if (appSettings.FormsSkinSettingsEnabled)
             {
