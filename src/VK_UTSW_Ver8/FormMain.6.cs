@@ -160,6 +160,103 @@ namespace VK_UTSW_Ver8
             toolStrip1.Visible = toolStripMenuItem_ShowLeftPanel.Checked;
         }
 
+        /// <summary>
+        /// "Настройки программы": диалог настроек; по OK настройки применяются.
+        /// </summary>
+        private void настройкиПрограммыToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            FormMainSettings fms = new FormMainSettings(this);
+            if (fms.ShowDialog() == DialogResult.OK)
+            {
+                ApplyMySettings(fms.NeedReloadDevicesList);
+            }
+            fms.Dispose();
+        }
+
+        /// <summary>
+        /// "Информация об устройстве": запрос отчёта основного устройства и показ его текста.
+        /// </summary>
+        private void DeviceInfoX11_ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (m_PrimarySlaveDevice != null)
+            {
+                HPTask_DeviceReport reportTask = m_PrimarySlaveDevice.GetDeviceReportTask(null, m_DeviceInfoReport_Done_THR2_Invoke, sender);
+                if (reportTask != null)
+                {
+                    UpdateToolStripStatusLabel("Чтение информации об устройстве...", false);
+                    reportTask.Start();
+                }
+            }
+        }
+
+        private void m_DeviceInfoReport_Done_THR2_Invoke(object sender, TransactionCompletedEventArgs args)
+        {
+            if (!mv_InvokeEnabled || this.Disposing || this.IsDisposed) return;
+            try
+            {
+                this.BeginInvoke(new TransactionDoneEventDLG(m_DeviceInfoReport_Done_THR2_Impl), new object[] { sender, args });
+            }
+            catch
+            {
+                mv_InvokeErrors++;
+            }
+        }
+
+        private void m_DeviceInfoReport_Done_THR2_Impl(object sender, TransactionCompletedEventArgs args)
+        {
+            HPTask_DeviceReport report = args.TrObject as HPTask_DeviceReport;
+            if (report == null) return;
+            if (args.TrResult != TransactionResult.Done)
+            {
+                MessageBox.Show("Информация об устройстве не получена: " + args.TrResult_Txt, "Информация об устройстве",
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            sb.AppendLine("Устройство: " + report.DeviceName);
+            sb.AppendLine("Серийный номер: " + report.DeviceSerialNum);
+            sb.AppendLine("Версия ПО (метрологическая часть): " + report.DeviceMtrFWVer);
+            sb.AppendLine("Версия ПО (неметрологическая часть): " + report.DeviceNonMtrFWVer);
+            if (report.DateTimeByDevice.HasValue)
+            {
+                sb.AppendLine("Дата/время прибора: " + report.DateTimeByDevice.Value.ToString("dd.MM.yyyy HH:mm:ss") +
+                    (report.DeviceClockSetToUTC ? " (UTC)" : String.Empty));
+            }
+            if (report.ServerIdValues != null)
+            {
+                for (int ii = 0; ii < report.ServerIdValues.GetLength(0); ii++)
+                {
+                    sb.AppendLine(report.ServerIdValues[ii, 0] + ": " + report.ServerIdValues[ii, 1]);
+                }
+            }
+            MessageBox.Show(sb.ToString(), "Информация об устройстве", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        /// <summary>
+        /// Щелчок по уровню сигнала модема: окно монитора модема (одно, немодальное).
+        /// </summary>
+        private void toolStripStatusLabel_ModemSigLevel_Click(object sender, EventArgs e)
+        {
+            if (m_ModemMonitor != null && (m_ModemMonitor.Disposing || m_ModemMonitor.IsDisposed))
+            {
+                m_ModemMonitor = null;
+            }
+            if (m_ModemMonitor == null)
+            {
+                m_ModemMonitor = new FormModemMonitor();
+                m_ModemMonitor.UpdateInfo(m_ModemMonitorInfoLast);
+                m_ModemMonitor.Show(this);
+            }
+            else
+            {
+                if (m_ModemMonitor.WindowState == FormWindowState.Minimized)
+                {
+                    m_ModemMonitor.WindowState = FormWindowState.Normal;
+                }
+                m_ModemMonitor.BringToFront();
+            }
+        }
+
         #region IRootFormObject
 
         public TelteNexSoftSettings MySettings { get { return m_MySettings; } }

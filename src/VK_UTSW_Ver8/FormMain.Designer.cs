@@ -203,6 +203,7 @@ namespace VK_UTSW_Ver8
             this.DeviceInfoX11_ToolStripMenuItem.Name = "DeviceInfoX11_ToolStripMenuItem";
             this.DeviceInfoX11_ToolStripMenuItem.Text = "Информация об устройстве...";
             this.DeviceInfoX11_ToolStripMenuItem.Enabled = false;
+            this.DeviceInfoX11_ToolStripMenuItem.Click += new System.EventHandler(this.DeviceInfoX11_ToolStripMenuItem_Click);
             // 
             // ToolStripMenuItem_Reports
             // 
@@ -285,6 +286,7 @@ namespace VK_UTSW_Ver8
             // 
             this.настройкиПрограммыToolStripMenuItem.Name = "настройкиПрограммыToolStripMenuItem";
             this.настройкиПрограммыToolStripMenuItem.Text = "Настройки программы...";
+            this.настройкиПрограммыToolStripMenuItem.Click += new System.EventHandler(this.настройкиПрограммыToolStripMenuItem_Click);
             // 
             // парольToolStripMenuItem
             // 
@@ -392,6 +394,7 @@ namespace VK_UTSW_Ver8
             this.toolStripStatusLabel_ModemSigLevel.Name = "toolStripStatusLabel_ModemSigLevel";
             this.toolStripStatusLabel_ModemSigLevel.Text = "";
             this.toolStripStatusLabel_ModemSigLevel.BorderSides = System.Windows.Forms.ToolStripStatusLabelBorderSides.All;
+            this.toolStripStatusLabel_ModemSigLevel.Click += new System.EventHandler(this.toolStripStatusLabel_ModemSigLevel_Click);
             this.toolStripStatusLabel_CurState.Name = "toolStripStatusLabel_CurState";
             this.toolStripStatusLabel_CurState.Text = "";
             this.toolStripStatusLabel_CurState.BorderSides = System.Windows.Forms.ToolStripStatusLabelBorderSides.All;
