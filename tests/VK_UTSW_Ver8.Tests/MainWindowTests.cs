@@ -1,0 +1,105 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GALDELIX.DataIO;
+using Xunit;
+
+namespace VK_UTSW_Ver8.Tests
+{
+    public class MainWindowTests
+    {
+        private static FormMain OpenMainWindow()
+        {
+            var settings = new TelteNexSoftSettings();
+            settings.ConnectToLastDeviceAfterLoading = false;
+            var form = new FormMain(null, "test", settings, null,
+                SlaveDevice_v3.S_GetSupportedSlaveDeviceTypes(settings.UsedDevicesFamily), null);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        private static object Field(object obj, string name)
+        {
+            return obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(obj);
+        }
+
+        /// <summary>
+        /// The settings file written by SaveToRegistryOrFile is read back by LoadFromRegistryOrFile
+        /// with the saved connection list and gateway port.
+        /// </summary>
+        [Fact]
+        public void Settings_SavedAndLoadedBack_KeepTheirValues()
+        {
+            string subType = "test_" + Guid.NewGuid().ToString("N");
+            try
+            {
+                var settings = new TelteNexSoftSettings();
+                settings.TcpGateway_LastPort = 5123;
+                var conn = new SlaveDeviceConnectionInfo();
+                conn.DeviceName = "Прибор";
+                conn.DeviceAddress = 7;
+                conn.ConnectionStr = "127.0.0.1,5020";
+                settings.LastUfgDeviceConnectionsInfo2.Add(conn);
+                Assert.Null(settings.SaveToRegistryOrFile(subType, null));
+
+                string hash;
+                var loaded = TelteNexSoftSettings.LoadFromRegistryOrFile(subType, out hash);
+                Assert.NotNull(loaded);
+                Assert.Equal(5123, loaded.TcpGateway_LastPort);
+                Assert.Single(loaded.LastUfgDeviceConnectionsInfo2);
+                Assert.Equal("Прибор", loaded.LastUfgDeviceConnectionsInfo2[0].DeviceName);
+                Assert.Equal((ushort?)7, loaded.LastUfgDeviceConnectionsInfo2[0].DeviceAddress);
+                Assert.Equal("127.0.0.1,5020", loaded.LastUfgDeviceConnectionsInfo2[0].ConnectionStr);
+            }
+            finally
+            {
+                string dir = TelteNexSoftSettings.GetMySerializedDataPath(subType);
+                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// The main window opens (Load runs) and hosts the parameter, gas-mix, archive, report,
+        /// accumulated-data and trend pages.
+        /// </summary>
+        [Fact]
+        public void MainWindow_Opens_WithItsTabs()
+        {
+            using (FormMain form = OpenMainWindow())
+            {
+                var tabs = (TabControl)Field(form, "tabControl1");
+                Assert.True(form.Visible);
+                Assert.Contains((TabPage)Field(form, "tabPage_DeviceParams"), tabs.TabPages.Cast<TabPage>());
+                Assert.True(tabs.TabPages.Count >= 6);
+                form.Close();
+            }
+        }
+
+        /// <summary>
+        /// With the I/O log window open, each frame the scheduler reports is listed in it.
+        /// </summary>
+        [Fact]
+        public void IOLog_ListsTheFramesSentAndReceived()
+        {
+            using (FormMain form = OpenMainWindow())
+            {
+                MethodInfo show = typeof(FormMain).GetMethod("ToolStripMenuItem_ShowIOForm_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+                show.Invoke(form, new object[] { null, EventArgs.Empty });
+                MethodInfo frame = typeof(FormMain).GetMethod("m_MasterDev_DataSendedOrReceived_THR1_Impl", BindingFlags.Instance | BindingFlags.NonPublic);
+                frame.Invoke(form, new object[] { null, new DataSendedOrReceivedEventArgs(10, IODataViewType.SendedData, 8, "01 03 10 00 00 02 C0 CB", null) });
+                frame.Invoke(form, new object[] { null, new DataSendedOrReceivedEventArgs(20, IODataViewType.ReceivedData, 9, "01 03 04 00 01 00 02 2A 32", null) });
+
+                var log = (Form)Field(form, "m_FormViewIOOperations");
+                var list = (ListBox)Field(log, "listBox_Log");
+                Assert.Equal(2, list.Items.Count);
+                Assert.Contains("Send 8 byte(s): DataStr=01 03 10 00 00 02 C0 CB", (string)list.Items[0]);
+                Assert.Contains("Recv 9 byte(s)", (string)list.Items[1]);
+                log.Close();
+                form.Close();
+            }
+        }
+    }
+}
