@@ -12,6 +12,7 @@ using GALDELIX.Forms;
 using System.Drawing;
 using System.Threading;
 using AsyncATModem;
+using GALDELIX.Communications;
 
 namespace VK_UTSW_Ver8
 {

@@ -1,7 +1,7 @@
 using System.Globalization;
 using System.Threading;
 
-namespace SWL2
+namespace VK_UTSW_Ver8
 {
     /// <summary>
     /// Идентификаторы строк, выдаваемых Localization_1.GetLocalizedString_ById.
