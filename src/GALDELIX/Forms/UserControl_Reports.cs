@@ -2670,7 +2670,7 @@ namespace GALDELIX.Forms
 						m_TableSettingsGasMix[3, addCol].Value = readGasComponents.SlaveVariablesList[j].MeasUnitStr;
 
 						// Объёмная или массовая доля может применяться для суммирования: либо доля в %, либо целочисленное значение
-						if(VK_UTSW_Ver8.GasPropsCalcs.WorkWithGasMixProps_Common.GetGasComponentIdByName(readGasComponents.SlaveVariablesList[j].Name) != GasProtocol.Standards.Messages.ComponentCode.NotAComponent &&
+						if(VK_UTSW_Ver8.GasPropsCalcs.WorkWithGasMixProps_Common.GetGasComponentIdByName(readGasComponents.SlaveVariablesList[j].Name) != VK_UTSW_Ver8.GasPropsCalcs.GasMixComponentsEnum_VK.NotSet &&
 							m_IGasMix.IsFullParts(selectedMethodQualif))
 						{
 							// The sum uses the format and unit of the first component given in

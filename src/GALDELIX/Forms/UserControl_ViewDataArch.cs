@@ -744,7 +744,7 @@ namespace GALDELIX.Forms
                         {
                             HPTask_ReadEventsArchiveInfo_UniReport_v3 readArchTask = (HPTask_ReadEventsArchiveInfo_UniReport_v3)args.TrObject;
 
-                            if (readArchTask.EventType == ArchiveEventType.Archive_Data)
+                            if (readArchTask.EventType == EventTypeEnum.IntervalData)
                             {
                                 int? recordsCount = null;
 
