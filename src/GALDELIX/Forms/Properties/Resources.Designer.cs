@@ -408,26 +408,6 @@ namespace GALDELIX.Forms.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static System.Drawing.Bitmap exclamation_16x {
-            get {
-                object obj = ResourceManager.GetObject("exclamation_16x", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap circle_red {
-            get {
-                object obj = ResourceManager.GetObject("circle_red", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
         internal static System.Drawing.Bitmap ReadFromChip_32 {
             get {
                 object obj = ResourceManager.GetObject("ReadFromChip_32", resourceCulture);
@@ -451,16 +431,6 @@ namespace GALDELIX.Forms.Properties {
         internal static System.Drawing.Bitmap calendar_edit {
             get {
                 object obj = ResourceManager.GetObject("calendar_edit", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized resource of type System.Drawing.Bitmap.
-        /// </summary>
-        internal static System.Drawing.Bitmap reports_stack_icon {
-            get {
-                object obj = ResourceManager.GetObject("reports_stack_icon", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
