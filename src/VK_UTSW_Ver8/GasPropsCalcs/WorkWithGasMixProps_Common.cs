@@ -63,7 +63,7 @@ namespace VK_UTSW_Ver8.GasPropsCalcs
 
         public abstract GasMixComponentsEnum_VK[] GetRequiredGasCmps();
 
-        public abstract string SetGasMolarPart(GasMixComponentsEnum_VK component, double value100, bool needRecalculate = true);
+        public abstract string SetGasMolarPart(GasMixComponentsEnum_VK component, double value100, bool recalc = true);
 
         public abstract string RecalculateCoeffs_WithGasMix();
 

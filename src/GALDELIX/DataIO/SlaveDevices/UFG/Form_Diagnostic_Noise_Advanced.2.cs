@@ -455,6 +455,45 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 
     #endregion TransactionDoneImpl
 
+    #region TransactionBeginImpl
+
+    // ReSharper disable once IdentifierTypo
+    private void M_TransactionBeginEventImpl(Object sender, TransactionBeginEventArgs args)
+    {
+      if (!mv_UpdateEnabled || IsDisposed || Disposing)
+      {
+        return;
+      }
+
+      if (this.InvokeRequired)
+      {
+        Invoke(new TransactionBeginEventDLG(M_TransactionBeginEventImpl), sender, args);
+        return;
+      }
+
+      // The running task is remembered for the progress shown by the status timer and for Cancel.
+      HighPriorityTask v_task = args.TrObject as HighPriorityTask;
+      m_CurrentTask = v_task;
+      if (v_task is HPTask_DeviceReport)
+      {
+        UpdateToolStripStatusLabel("Чтение сведений о приборе...", 0, true);
+      }
+      else if (v_task is HPTask_ReadGasMix_v2)
+      {
+        UpdateToolStripStatusLabel("Чтение состава газа...", 0, true);
+      }
+      else if (v_task != null && dataGridView1 == v_task.Tag)
+      {
+        UpdateToolStripStatusLabel("Чтение параметров диагностики...", 0, true);
+      }
+      else if (v_task != null && v_task.Tag is String)
+      {
+        UpdateToolStripStatusLabel("Чтение: " + (String)v_task.Tag, 0, true);
+      }
+    }
+
+    #endregion TransactionBeginImpl
+
     #region TransactionBeginImpl_2
 
     // ReSharper disable once IdentifierTypo

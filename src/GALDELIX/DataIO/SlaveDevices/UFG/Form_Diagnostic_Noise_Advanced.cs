@@ -427,6 +427,273 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
         }
         #endregion
 
+        #region <Отображение данных и итоги проверки>
+        /// <summary>
+        /// Очередное свежее вычитывание прибора во время проверки измерителя скорости звука: точки
+        /// лучей на графики, отклонение расчётной скорости звука от измеренной; по истечении времени
+        /// анализа - итоги проверки.
+        /// </summary>
+        void UpdateMyView(IUfgDiagnosticData slave_Ref)
+        {
+            if (!m_SoundSpeedAnalyz_Enabled || slave_Ref == null)
+                return;
+
+            // Отмена прерывает и анализ, как и цепочку задач
+            if (!button_Cancel.Enabled)
+            {
+                m_SoundSpeedAnalyz_Enabled = false;
+                UpdateToolStripStatusLabel("Проверка измерителя скорости звука прервана", 10000, true);
+                AllOperationsDone();
+                return;
+            }
+
+            long elapsed_MS = m_MyTicker.ElapsedMilliseconds - m_SoundSpeedAnalyz_BeginTick;
+            double t_s = Math.Round(elapsed_MS / 1000.0, 1);
+            AccDataRecord rec = new AccDataRecord(elapsed_MS, slave_Ref);
+            m_AccDataRecordList.Add(rec);
+
+            m_FirstGain_RG = slave_Ref.vis_FirstGain_RG;
+            m_SOSErrorRaysMask |= slave_Ref.vis_SOSErrorRaysMask;
+            m_AlarmFlags |= slave_Ref.vis_AlarmCode;
+            // Критерии ИСП (если не считаны из группы диагностики) - из данных прибора, в процентах
+            if (Double.IsNaN(m_SSTestCrit_1) || Double.IsNaN(m_SSTestCrit_2))
+            {
+                m_SSTestCrit_1 = slave_Ref.vis_Criteria_1 * 100.0;
+                m_SSTestCrit_2 = slave_Ref.vis_Criteria_2 * 100.0;
+            }
+
+            // средняя скорость звука по доступным лучам
+            int raysCnt = 0;
+            double meanSS = 0;
+            for (int i = 0; i < rec.SpeedsOfSound.Length && i < 8; i++)
+            {
+                if ((rec.AvailableRaysMask & (1 << i)) != 0)
+                {
+                    meanSS += rec.SpeedsOfSound[i];
+                    raysCnt++;
+                }
+            }
+            if (raysCnt != 0)
+                meanSS /= raysCnt;
+
+            for (int i = 0; i < rec.SpeedsOfSound.Length && i < 8; i++)
+            {
+                if ((rec.AvailableRaysMask & (1 << i)) == 0)
+                    continue;
+                string n = (i + 1).ToString();
+                S_AddPoint(chart_SoundSpeeds.Series["Series" + n], t_s, meanSS != 0 ? 100.0 * (rec.SpeedsOfSound[i] - meanSS) / meanSS : Double.NaN);
+                S_AddPoint(chart_SnrAgc.Series["Series_SNR_" + n], t_s, rec.SNRValues[i]);
+                S_AddPoint(chart_SnrAgc.Series["Series_AGC_" + n], t_s, rec.AGCValues[i]);
+                S_AddPoint(chart_FlowSpeeds.Series["Series_RD_" + n], t_s, i < slave_Ref.vis_flowSpeeds.Length ? slave_Ref.vis_flowSpeeds[i] : Double.NaN);
+                S_AddPoint(chart_reserved.Series["Series_RU_" + n], t_s, i < slave_Ref.vis_PercOfErrors.Length ? slave_Ref.vis_PercOfErrors[i] : Double.NaN);
+            }
+
+            // Расчётная скорость звука: заданная вручную либо по считанному составу газа
+            double calcSS = Double.NaN;
+            if (checkBox1.Checked)
+                calcSS = (double)numericUpDown_Vs.Value;
+            else if (m_SoundSpeedCalculator != null)
+            {
+                VK_UTSW_Ver8.GasPropsCalcs.GasMixPropsResult res = new VK_UTSW_Ver8.GasPropsCalcs.GasMixPropsResult();
+                res.CalculateAllProps = true;
+                if (String.IsNullOrEmpty(m_SoundSpeedCalculator.CalculateProperties(slave_Ref.vis_Temperature_C, slave_Ref.vis_AbsPressure_MPa, 0, ref res)))
+                    calcSS = res.SpeedOfSound;
+            }
+            double measSS = slave_Ref.vis_SpeedOfSound_Meas;
+            if (measSS != 0)
+                S_AddPoint(chart_SoundSpeeds.Series["Series_CheckSS"], t_s, 100.0 * (calcSS - measSS) / measSS);
+
+            long analyz_MS = (long)(numericUpDown_AnalyzTime.Value * 60000);
+            toolStripProgressBar1.Value = (int)Math.Min(100, Math.Max(0, elapsed_MS * 100 / Math.Max(1, analyz_MS)));
+            UpdateToolStripStatusLabel(String.Format("Проверка измерителя скорости звука: осталось {0} с", Math.Max(0, (analyz_MS - elapsed_MS) / 1000)), 0, false);
+
+            if (elapsed_MS >= analyz_MS)
+            {
+                m_SoundSpeedAnalyz_Enabled = false;
+                ShowResults();
+                AllOperationsDone();
+            }
+        }
+
+        /// <summary>
+        /// Итоги проверки: по лучам (отклонение скорости звука от средней, ОСШ, АРУ), по сравнению
+        /// с расчётной скоростью звука и по флагам тревог.
+        /// </summary>
+        void ShowResults()
+        {
+            Forms.Devices.UFG.StateOfValueEnum stateSS = Forms.Devices.UFG.StateOfValueEnum.Undefined;
+            Forms.Devices.UFG.StateOfValueEnum stateSNR = Forms.Devices.UFG.StateOfValueEnum.Undefined;
+            Forms.Devices.UFG.StateOfValueEnum stateAGC = Forms.Devices.UFG.StateOfValueEnum.Undefined;
+
+            dataGridView_Results.Rows.Clear();
+            for (int i = 0; i < 8; i++)
+            {
+                if ((m_AvailableRaysMask & (1 << i)) == 0)
+                    continue;
+                string n = (i + 1).ToString();
+                double dSS = S_MeanAbs(chart_SoundSpeeds.Series["Series" + n]);
+                double snr = S_Mean(chart_SnrAgc.Series["Series_SNR_" + n]);
+                double agc = S_Mean(chart_SnrAgc.Series["Series_AGC_" + n]);
+
+                Forms.Devices.UFG.StateOfValueEnum sSS = S_GetState(dSS, m_SSTestCrit_1, m_SSTestCrit_2);
+                if ((m_SOSErrorRaysMask & (1 << i)) != 0)
+                    sSS = Forms.Devices.UFG.StateOfValueEnum.Alarm;
+                Forms.Devices.UFG.StateOfValueEnum sSNR = S_GetState(-snr, -C_SNR_MinValueDB2, -C_SNR_MinValueDB);
+                Forms.Devices.UFG.StateOfValueEnum sAGC = S_GetState(agc, C_AGC_MaxValueDB2, C_AGC_MaxValueDB);
+
+                int row = dataGridView_Results.Rows.Add(n, dSS.ToString("N2"), snr.ToString("N1"), agc.ToString("N1"));
+                dataGridView_Results[Column_SSTest.Index, row].Style.BackColor = S_GetColor(sSS);
+                dataGridView_Results[Column_SNRTest.Index, row].Style.BackColor = S_GetColor(sSNR);
+                dataGridView_Results[Column_AGCTest.Index, row].Style.BackColor = S_GetColor(sAGC);
+
+                if (sSS > stateSS)
+                    stateSS = sSS;
+                if (sSNR > stateSNR)
+                    stateSNR = sSNR;
+                if (sAGC > stateAGC)
+                    stateAGC = sAGC;
+            }
+            S_ShowState(label8, stateSS, null);
+            S_ShowState(label12, stateSNR, null);
+            S_ShowState(label10, stateAGC, null);
+
+            double dCalc = S_Mean(chart_SoundSpeeds.Series["Series_CheckSS"]);
+            S_ShowState(label_SSCalcTest, S_GetState(Math.Abs(dCalc), C_SSCheck_Crit_1, C_SSCheck_Crit_2), Double.IsNaN(dCalc) ? null : dCalc.ToString("N2") + "%");
+
+            S_ShowState(label_AlarmFlags, m_AlarmFlags == 0 ? Forms.Devices.UFG.StateOfValueEnum.OK : Forms.Devices.UFG.StateOfValueEnum.Alarm,
+                m_AlarmFlags == 0 ? null : "0x" + m_AlarmFlags.ToString("X8"));
+        }
+
+        /// <summary>
+        /// Завершение сеанса (по окончании, отмене или сбою проверки): прибор больше не
+        /// опрашивается для формы, органы управления снова доступны.
+        /// </summary>
+        void AllOperationsDone()
+        {
+            m_SoundSpeedAnalyz_Enabled = false;
+            m_CurrentTask = null;
+            if (m_Bp20SlaveDeviceRef != null)
+                m_Bp20SlaveDeviceRef.auto_UserFormVariables.UpdateEnabled = false;
+
+            toolStripProgressBar1.Value = 0;
+            toolStripProgressBar1.Visible = false;
+            button_Start.Enabled = true;
+            button_Cancel.Enabled = false;
+            button_SaveSession.Enabled = true;
+            checkBox_EnableOscills.Enabled = true;
+            numericUpDown_AnalyzTime.Enabled = true;
+            checkBox1.Enabled = true;
+            numericUpDown_SSTest_Warning.Enabled = true;
+            numericUpDown_SSTest_Alarm.Enabled = true;
+            numericUpDown_Vs.Enabled = true;
+            UpdateToolStripStatusLabel("Все операции завершены", 10000, true);
+        }
+
+        /// <summary>
+        /// Бит i маски - луч i+1: его переключатель осциллограммы показан.
+        /// </summary>
+        void SetRaysMaskVisible(int raysMask)
+        {
+            for (int i = 0; i < myCB.Length; i++)
+                myCB[i].Visible = (raysMask & (1 << i)) != 0;
+        }
+
+        /// <summary>
+        /// Переключатели лучей маски становятся доступными или нет; остальные не меняются.
+        /// </summary>
+        void SetRaysMaskEnabled(int raysMask, bool enabled)
+        {
+            for (int i = 0; i < myCB.Length; i++)
+                if ((raysMask & (1 << i)) != 0)
+                    myCB[i].Enabled = enabled;
+        }
+
+        /// <summary>
+        /// Показ считанной осциллограммы луча (номер с 1): каскад 0 - предварительный, 1 -
+        /// оконечный; направление - по выбору "по потоку" / "против потока".
+        /// </summary>
+        void LoadRayOscillogramms(int ray, int cascade)
+        {
+            flowLayoutPanel1.Tag = ray;
+            Series s = chart_Oscill.Series[0];
+            s.Points.Clear();
+            double[,] osc = m_OscContainer != null ? m_OscContainer.F_Af_Ab : null;
+            int row = 4 * (ray - 1) + 1 + (radioButton_Fwd.Checked ? 0 : 2) + cascade;
+            if (osc == null || ray < 1 || row >= osc.GetLength(0))
+                return;
+
+            s.LegendText = String.Format("Луч {0} {1}, {2}", ray, radioButton_Fwd.Checked ? "по потоку" : "против потока", cascade == 0 ? "предварит." : "оконечный");
+            for (int i = 0; i < osc.GetLength(1); i++)
+                S_AddPoint(s, osc[0, i], osc[row, i]);
+            chart_Oscill.ChartAreas[0].AxisX.Maximum = m_OscContainer.MaxX;
+        }
+
+        static void S_AddPoint(Series s, double x, double y)
+        {
+            if (Double.IsNaN(y) || Double.IsInfinity(y))
+                return;
+            s.Enabled = true;
+            s.Points.AddXY(x, y);
+        }
+
+        static double S_Mean(Series s)
+        {
+            double sum = 0;
+            for (int i = 0; i < s.Points.Count; i++)
+                sum += s.Points[i].YValues[0];
+            return s.Points.Count == 0 ? Double.NaN : sum / s.Points.Count;
+        }
+
+        static double S_MeanAbs(Series s)
+        {
+            double sum = 0;
+            for (int i = 0; i < s.Points.Count; i++)
+                sum += Math.Abs(s.Points[i].YValues[0]);
+            return s.Points.Count == 0 ? Double.NaN : sum / s.Points.Count;
+        }
+
+        /// <summary>
+        /// Больше warning - предупреждение, больше alarm - тревога; NaN - не определено.
+        /// </summary>
+        static Forms.Devices.UFG.StateOfValueEnum S_GetState(double value, double warning, double alarm)
+        {
+            if (Double.IsNaN(value) || Double.IsNaN(warning) || Double.IsNaN(alarm))
+                return Forms.Devices.UFG.StateOfValueEnum.Undefined;
+            if (value > alarm)
+                return Forms.Devices.UFG.StateOfValueEnum.Alarm;
+            if (value > warning)
+                return Forms.Devices.UFG.StateOfValueEnum.Warning;
+            return Forms.Devices.UFG.StateOfValueEnum.OK;
+        }
+
+        static Color S_GetColor(Forms.Devices.UFG.StateOfValueEnum state)
+        {
+            switch (state)
+            {
+                case Forms.Devices.UFG.StateOfValueEnum.OK:
+                    return UserControl_RenladexDevice_v2.S_Color_Normal;
+                case Forms.Devices.UFG.StateOfValueEnum.Warning:
+                    return UserControl_RenladexDevice_v2.S_Color_Warning;
+                case Forms.Devices.UFG.StateOfValueEnum.Alarm:
+                    return UserControl_RenladexDevice_v2.S_Color_Alarm;
+            }
+            return SystemColors.ControlDark;
+        }
+
+        static void S_ShowState(Label label, Forms.Devices.UFG.StateOfValueEnum state, string value)
+        {
+            string text = "-";
+            if (state == Forms.Devices.UFG.StateOfValueEnum.OK)
+                text = C_NORMAL_TEXT;
+            else if (state == Forms.Devices.UFG.StateOfValueEnum.Warning)
+                text = C_ATTENTION_TEXT;
+            else if (state == Forms.Devices.UFG.StateOfValueEnum.Alarm)
+                text = C_ALARM_TEXT;
+            label.Text = value == null ? text : value + " " + text;
+            label.BackColor = S_GetColor(state);
+        }
+        #endregion
+
         private void timer_StatusText_Tick(object sender, EventArgs e)
         {
             Timer t = (Timer)sender;
@@ -513,6 +780,14 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                 this.timer_StatusText.Tag = m_MyTicker.ElapsedMilliseconds + timeToShow_MS;
             else
                 this.timer_StatusText.Tag = null;
+        }
+
+        /// <summary>
+        /// Текст в строке состояния на заданное время, без немедленной перерисовки.
+        /// </summary>
+        public void UpdateToolStripStatusLabel(string newText, int milliseconds)
+        {
+            UpdateToolStripStatusLabel(newText, milliseconds, false);
         }
     }
 }
