@@ -237,24 +237,13 @@ namespace VK_UTSW_Ver8
         /// </summary>
         private void toolStripStatusLabel_ModemSigLevel_Click(object sender, EventArgs e)
         {
-            if (m_ModemMonitor != null && (m_ModemMonitor.Disposing || m_ModemMonitor.IsDisposed))
-            {
-                m_ModemMonitor = null;
-            }
-            if (m_ModemMonitor == null)
+            if (m_ModemMonitor == null || m_ModemMonitor.IsDisposed)
             {
                 m_ModemMonitor = new FormModemMonitor();
                 m_ModemMonitor.UpdateInfo(m_ModemMonitorInfoLast);
                 m_ModemMonitor.Show(this);
             }
-            else
-            {
-                if (m_ModemMonitor.WindowState == FormWindowState.Minimized)
-                {
-                    m_ModemMonitor.WindowState = FormWindowState.Normal;
-                }
-                m_ModemMonitor.BringToFront();
-            }
+            m_ModemMonitor.BringToFront();
         }
 
         #region IRootFormObject
