@@ -60,8 +60,8 @@ namespace VK_UTSW_Ver8
                 if (m_ModemMonitor != null && !m_ModemMonitor.Disposing && !m_ModemMonitor.IsDisposed)
                 {
                     m_ModemMonitor.UpdateInfo(e);
-                    m_ModemMonitorInfoLast = e;
                 }
+                m_ModemMonitorInfoLast = e;
 
                 // A SINAD of zero is taken as no reading and leaves the label as it was.
                 if (e.SINAD != 0)

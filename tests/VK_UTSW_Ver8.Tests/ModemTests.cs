@@ -7,6 +7,7 @@ using System.IO.Ports;
 using System.Windows.Forms;
 using System.Threading;
 using System.Net;
+using System.Reflection;
 using AsyncATModem;
 using GALDELIX.DataIO;
 using GALDELIX.DataIO.SlaveDevices.VT;
@@ -125,6 +126,49 @@ namespace VK_UTSW_Ver8.Tests
                 master.Dispose();
                 StopFakeModem(modem);
                 standIn.Kill();
+            }
+        }
+
+        /// <summary>
+        /// From the main window: the modem menu starts the worker against the fake modem, the
+        /// signal level shows in the status bar, a click on it opens the monitor with the modem's
+        /// state; the menu stops the worker again.
+        /// </summary>
+        [Fact]
+        public void MainWindow_ModemMenu_StartsWorker_MonitorShowsState()
+        {
+            Process modem = StartFakeModem(null, out string link);
+            var settings = new TelteNexSoftSettings { ConnectToLastDeviceAfterLoading = false };
+            settings.ModemConnectionInfo = new ModemConnectionInfo { SerialPortName = link };
+            var form = new FormMain(null, "test", settings, null, SlaveDevice_v3.S_GetSupportedSlaveDeviceTypes(settings.UsedDevicesFamily), null);
+            Func<string, object> field = n => typeof(FormMain).GetField(n, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            try
+            {
+                form.Show();
+                var menu = (ToolStripMenuItem)field("ToolStripMenuItem_ModemConnectDisconnect");
+                var sigLevel = (ToolStripStatusLabel)field("toolStripStatusLabel_ModemSigLevel");
+                menu.PerformClick();
+                for (int i = 0; i < 300 && sigLevel.Text != "34%"; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(100);
+                }
+                Assert.Equal("34%", sigLevel.Text);                // -75 dBm on the -115..0 scale
+
+                sigLevel.PerformClick();
+                var monitor = (Form)field("m_ModemMonitor");
+                Assert.True(monitor.Visible);
+                Assert.Equal("SIM-карта: READY\r\nСеть: RegInHomeNet\r\nУровень сигнала: -75\r\nBER: < 0,2% ", monitor.Controls[0].Text);
+
+                menu.PerformClick();
+                Assert.Equal("Модем отключен", monitor.Controls[0].Text);
+                Assert.False(((ATModemWorker)field("m_ATModemWorker")).IsWorking);
+            }
+            finally
+            {
+                form.Close();
+                form.Dispose();
+                StopFakeModem(modem);
             }
         }
 
