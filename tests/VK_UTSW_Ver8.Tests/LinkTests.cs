@@ -166,5 +166,127 @@ namespace VK_UTSW_Ver8.Tests
                 StopStandIn(standIn);
             }
         }
+
+        /// <summary>
+        /// A request the device refuses: a unit with no ident block answers Report Slave ID with
+        /// the illegal-function exception, which the code maps to ProtocolException.
+        /// </summary>
+        [Fact]
+        public void Tcp_RefusedRequest_GivesProtocolException()
+        {
+            Device_VT_UFG dev = NewTerminal();
+            Process standIn = StartStandIn(new[] { "meter = " + dev.Address, "0x31000 = 1" }, out int port);
+            UniversalMasterDevice master = StartMaster(dev, new LinkChannelSettings_INET_TCP(true, true, IPAddress.Loopback, port, 0));
+            try
+            {
+                var r = Run(d => dev.GetDeviceReportTask(null, d, null));
+                Assert.Equal(TransactionResult.ProtocolException, r.TrResult);
+            }
+            finally
+            {
+                StopMaster(master);
+                StopStandIn(standIn);
+            }
+        }
+
+        /// <summary>
+        /// The TCP gateway: a Modbus TCP request from a client socket goes through the scheduler
+        /// to the device and its answer comes back with the client's transaction id.
+        /// </summary>
+        [Fact]
+        public void TcpGateway_ForwardsModbusTcpRequest()
+        {
+            Device_VT_UFG dev = NewTerminal();
+            Process standIn = StartStandIn(new[] { "meter = " + dev.Address, "0x31000 = 0x1234 0x5678" }, out int port);
+            UniversalMasterDevice master = StartMaster(dev, new LinkChannelSettings_INET_TCP(true, true, IPAddress.Loopback, port, 0));
+            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int gwPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            try
+            {
+                Assert.Null(master.StartTcpServer(new[] { new IPEndPoint(IPAddress.Loopback, gwPort) }));
+                using (var client = new System.Net.Sockets.TcpClient())
+                {
+                    client.Connect(IPAddress.Loopback, gwPort);
+                    client.ReceiveTimeout = 10000;
+                    var s = client.GetStream();
+                    byte[] req = { 0x00, 0x2A, 0, 0, 0, 6, (byte)dev.Address, 0x03, 0x10, 0x00, 0x00, 0x02 };
+                    s.Write(req, 0, req.Length);
+                    byte[] ans = new byte[13];
+                    int n = 0;
+                    while (n < ans.Length) { int k = s.Read(ans, n, ans.Length - n); if (k <= 0) break; n += k; }
+                    Assert.Equal(new byte[] { 0x00, 0x2A, 0, 0, 0, 7, (byte)dev.Address, 0x03, 4, 0x12, 0x34, 0x56, 0x78 }, ans);
+                }
+            }
+            finally
+            {
+                StopMaster(master);
+                StopStandIn(standIn);
+            }
+        }
+
+        static int S_NextTty = 80 + Process.GetCurrentProcess().Id % 8;
+
+        /// <summary>
+        /// The serial link: socat's pty stands in for the cable to the stand-in; the scheduler
+        /// opens it as a serial port (LD_PRELOAD shim under Mono) and identifies and reads the
+        /// device in Modbus RTU.
+        /// </summary>
+        [Fact]
+        public void SerialPty_IdentifiesAndReads()
+        {
+            Device_VT_UFG dev = NewTerminal();
+            Process standIn = StartStandIn(S_TerminalIdent.Concat(new[] { "meter = " + dev.Address, "0x31000 = 7" }), out int port);
+            string tty = "/dev/ttyUSB" + (S_NextTty++);
+            var psi = new ProcessStartInfo("socat", string.Format("pty,link={0},raw,echo=0 tcp:127.0.0.1:{1}", tty, port)) { UseShellExecute = false };
+            psi.EnvironmentVariables.Remove("LD_PRELOAD");
+            Process socat = Process.Start(psi);
+            UniversalMasterDevice master = null;
+            try
+            {
+                for (int i = 0; i < 50 && !File.Exists(tty); i++) Thread.Sleep(100);
+                master = StartMaster(dev, new LinkChannelSettings_SerialPort(tty, 9600, System.IO.Ports.Parity.None, System.IO.Ports.StopBits.One));
+                var r = Run(d => dev.GetDeviceReportTask(null, d, null));
+                Assert.Equal(TransactionResult.Done, r.TrResult);
+                ASlaveVariable v = dev.GroupsOfVariables.SelectMany(g => g.VariablesList).First(x => x.LinearBeginAddress == 0x31000);
+                r = Run(d => new HPTask_ReadListOfVariables(dev, new[] { v }, null, d));
+                Assert.Equal(TransactionResult.Done, r.TrResult);
+                Assert.Equal(7L, Convert.ToInt64(v.GetValueObj()));
+            }
+            finally
+            {
+                if (master != null) StopMaster(master);
+                if (!socat.HasExited) socat.Kill();
+                StopStandIn(standIn);
+            }
+        }
+
+        /// <summary>
+        /// The CSD call: IOChannel_ATModem_Small dials through the fake modem, which connects the
+        /// call to the stand-in; the device is identified over the call.
+        /// </summary>
+        [Fact]
+        public void ModemCsdCall_IdentifiesDevice()
+        {
+            Device_VT_UFG dev = NewTerminal();
+            Process standIn = StartStandIn(S_TerminalIdent.Concat(new[] { "meter = " + dev.Address }), out int port);
+            Process modem = ModemTests.StartFakeModem("127.0.0.1:" + port, out string link);
+            UniversalMasterDevice master = null;
+            try
+            {
+                master = StartMaster(dev, new LinkChannelSettings_GSMModem("+70000000001", 0),
+                    new AsyncATModem.ModemConnectionInfo { SerialPortName = link }, 60000);
+                var r = Run(d => dev.GetDeviceReportTask(null, d, null), 30000);
+                Assert.Equal(TransactionResult.Done, r.TrResult);
+            }
+            finally
+            {
+                if (master != null) StopMaster(master);
+                modem.StandardInput.Close();
+                if (!modem.WaitForExit(5000)) modem.Kill();
+                StopStandIn(standIn);
+            }
+        }
     }
 }
