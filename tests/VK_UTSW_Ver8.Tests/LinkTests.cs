@@ -7,15 +7,17 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using GALDELIX.DataIO;
+using GALDELIX.DataIO.SlaveDevices.TFG;
 using GALDELIX.DataIO.SlaveDevices.VT;
 using Xunit;
 
 namespace VK_UTSW_Ver8.Tests
 {
     /// <summary>
-    /// The link jobs through the program's own scheduler (UniversalMasterDevice) and a UFG-family
-    /// device class the type scan offers (the UFG terminal), against stubs/DeviceStandIn on
-    /// 127.0.0.1. The stand-in's register bank is built from the device class's own variable map.
+    /// The link jobs through the program's own scheduler (UniversalMasterDevice) and real device
+    /// classes the type scan offers (the TFG meter on BP20, the UFG terminal at unit 77, which
+    /// frames Modbus RTU on every link), against stubs/DeviceStandIn on 127.0.0.1. The stand-in's
+    /// register bank is built from the device class's own variable map.
     /// </summary>
     public class LinkTests
     {
@@ -48,7 +50,8 @@ namespace VK_UTSW_Ver8.Tests
         /// The stand-in's register file from a device's variable map: the meter's unit address is
         /// the device's own (the terminal's is 77), then one line a variable,
         /// 0x{LinearBeginAddress:X5} = #{bytes}, the bytes written by the variable's own codec
-        /// from its default value (or 1 where it has none).
+        /// from its default value (or 1 where it has none); a variable that takes neither (a date)
+        /// gets no line and reads zeros.
         /// </summary>
         internal static List<string> RegisterFileFromMap(SlaveDevice_v3 dev, Dictionary<ASlaveVariable, byte[]> written)
         {
@@ -60,8 +63,9 @@ namespace VK_UTSW_Ver8.Tests
                     if (v.DataSize == 0 || written.ContainsKey(v)) continue;
                     byte[] buf = new byte[v.DataSize];
                     object o;
-                    if (!v.TryLoadFormattedValueAndWriteToBuf(v.DefaultValueStr ?? "1", buf, 0, out o))
-                        v.TryLoadFormattedValueAndWriteToBuf("1", buf, 0, out o);
+                    if (!v.TryLoadFormattedValueAndWriteToBuf(v.DefaultValueStr ?? "1", buf, 0, out o)
+                        && !v.TryLoadFormattedValueAndWriteToBuf("1", buf, 0, out o))
+                        continue;
                     written[v] = buf;
                     lines.Add(string.Format("0x{0:X5} = #{1}", v.LinearBeginAddress, BitConverter.ToString(buf).Replace("-", "")));
                 }
@@ -123,22 +127,25 @@ namespace VK_UTSW_Ver8.Tests
         static readonly string[] S_TerminalIdent = { "ident.type=32", "ident.model=1.0", "ident.serial=4711" };
 
         /// <summary>
-        /// Over TCP: the scheduler connects, the device is identified by its 0x11 block, a
-        /// variable group is read and each variable gives back what its codec put in the
-        /// stand-in; a setting written is read back changed.
+        /// Over TCP (Modbus TCP frames): the scheduler connects, the TFG meter is identified by
+        /// its 0x11 block as firmware 4.03, a variable group is read and each variable gives back
+        /// what its codec put in the stand-in; a setting written is read back changed.
         /// </summary>
         [Fact]
         public void Tcp_IdentifiesReadsGroup_WritesSettingAndReadsItBack()
         {
-            Device_VT_UFG dev = NewTerminal();
+            var types = SlaveDevice_v3.S_GetSupportedSlaveDeviceTypes(AvailableDevicesFamiliesEnum.Group_TFG);
+            SlaveDevice_v3 dev = SlaveDevice_v3.S_CreateSlaveDeviceByName(types, types.Keys[types.IndexOfValue(typeof(Device_BP20_TFG_Ep))]);
+            Assert.True(dev.SetMapOfParamsVersionToUse(dev.GetSupportedFWVersions()[0], SoftwareApplicationEnum.CommercialUser));
             var written = new Dictionary<ASlaveVariable, byte[]>();
-            Process standIn = StartStandIn(RegisterFileFromMap(dev, written).Concat(S_TerminalIdent), out int port);
+            var ident = new[] { "ident.type=16", "ident.model=4.3", "ident.version=2.48" };
+            Process standIn = StartStandIn(RegisterFileFromMap(dev, written).Concat(ident), out int port);
             UniversalMasterDevice master = StartMaster(dev, new LinkChannelSettings_INET_TCP(true, true, IPAddress.Loopback, port, 0));
             try
             {
                 var r = Run(d => dev.GetDeviceReportTask(null, d, null));
                 Assert.Equal(TransactionResult.Done, r.TrResult);
-                Assert.True(master.M_ChannelReady);
+                Assert.Equal("4.03.2.48", ((HPTask_DeviceReport)r.TrObject).ParamsMapVersionDetected);
 
                 GroupOfVariables grp = dev.GroupsOfVariables.First(g => g.CanRead && g.VariablesList.Count > 1 && g.Segment == 3);
                 r = Run(d => new HPTask_ReadListOfVariables(dev, null, null, grp, null, d, null));
