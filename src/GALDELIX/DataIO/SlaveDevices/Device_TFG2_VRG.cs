@@ -742,8 +742,7 @@ namespace GALDELIX.DataIO.SlaveDevices
 			// The channel number register at 0x3401A is set before a data archive is read.
 			SlaveVar_Integer tmpVar = new SlaveVar_Integer(0x0003401A, SlaveVar_Integer.ValueTypes.UInt16, m_InitOptions_Reg, "ChannelN");
 			tmpVar.SetReadWriteAccess(true, true);
-			new HPTask_WriteSingleVariable(this, tmpVar, (UInt16)channel, passwordStr: null, trBeginCallback: trBeginCallback, trDoneCallback: trDoneCallback, tag: tag);
-			return null;
+			return new HPTask_WriteSingleVariable(this, tmpVar, (UInt16)channel, passwordStr: null, trBeginCallback: trBeginCallback, trDoneCallback: trDoneCallback, tag: tag);
 		}
 
 		/// <summary>

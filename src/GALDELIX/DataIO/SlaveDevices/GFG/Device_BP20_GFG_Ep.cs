@@ -162,7 +162,7 @@ namespace GALDELIX.DataIO.SlaveDevices.GFG
             {
                 SlaveVar_Integer _SaveCurCntrs = new SlaveVar_Integer(209034u, Device_BP20Uni.S_UInt32Type, Device_BP20Uni.m_InitOptions_Reg, "\u041F\u0440\u0438\u043C\u0435\u043D\u0438\u0442\u044C \u043D\u043E\u0432\u044B\u0439 \u0441\u043E\u0441\u0442\u0430\u0432 \u0433\u0430\u0437\u0430", null, null);
                 _SaveCurCntrs.SetReadWriteAccess(false, true);
-                new HPTask_WriteSingleVariable(this, _SaveCurCntrs, 1u, null, trBeginCallback, trDoneCallback, tag);
+                return new HPTask_WriteSingleVariable(this, _SaveCurCntrs, 1u, null, trBeginCallback, trDoneCallback, tag);
             }
             return null;
         }

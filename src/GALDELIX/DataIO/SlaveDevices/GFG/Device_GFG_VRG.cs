@@ -619,8 +619,7 @@ namespace GALDELIX.DataIO.SlaveDevices.GFG
       {
       SlaveVar_Integer channelVar = new SlaveVar_Integer(0x3401A, SlaveVar_Integer.ValueTypes.UInt16, m_InitOptions_Reg, "ChannelN", null, null);
       channelVar.SetReadWriteAccess(true, true);
-      new HPTask_WriteSingleVariable(this, channelVar, (ushort)channel, null, trBeginCallback, trDoneCallback, tag);
-      return null;
+      return new HPTask_WriteSingleVariable(this, channelVar, (ushort)channel, null, trBeginCallback, trDoneCallback, tag);
       }
 
     /// <summary>
