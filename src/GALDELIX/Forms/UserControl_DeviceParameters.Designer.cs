@@ -64,6 +64,7 @@ namespace GALDELIX.Forms
             this.dataGridView_Params.Name = "dataGridView_Params";
             this.dataGridView_Params.ReadOnly = true;
             this.dataGridView_Params.RowHeadersVisible = false;
+            this.dataGridView_Params.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView_Params_CellDoubleClick);
             // 
             // Column_Name
             // 

@@ -2,12 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using GALDELIX.DataIO;
+using GALDELIX.Dialogs;
 
 namespace GALDELIX.Forms
 {
     /// <summary>
     /// Вкладка параметров устройства: группы параметров подключённых устройств и значения
-    /// параметров выбранной группы; группа читается из устройства по кнопке или при выборе.
+    /// параметров выбранной группы; группа читается из устройства по кнопке или при выборе,
+    /// двойной щелчок по параметру открывает его редактор.
     /// </summary>
     internal partial class UserControl_DeviceParameters : UserControl
     {
@@ -131,6 +133,59 @@ namespace GALDELIX.Forms
                 else
                 {
                     label_Result.Text = "Прочитано " + DateTime.Now.ToLongTimeString();
+                }
+            }));
+        }
+
+        /// <summary>
+        /// Редактор параметра (только просмотр, если параметр не записывается или нет связи);
+        /// "Записать" сразу записывает новое значение в прибор (с паролем группы, если он нужен),
+        /// после записи группа перечитывается.
+        /// </summary>
+        private void dataGridView_Params_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            ASlaveVariable sv = e.RowIndex >= 0 ? dataGridView_Params.Rows[e.RowIndex].Tag as ASlaveVariable : null;
+            TreeNode grpNode = treeView_Groups.SelectedNode;
+            SlaveDevice_v3 slaveDev = grpNode != null && grpNode.Parent != null ? grpNode.Parent.Tag as SlaveDevice_v3 : null;
+            Form form = sv != null && slaveDev != null ? sv.GetSpecialViewAndEditingControl(!(sv.CanWrite && m_IOChannelReady)) : null;
+            if (form == null)
+            {
+                return;
+            }
+            ISlaveVariableEditingControl editor = form as ISlaveVariableEditingControl;
+            if (form.ShowDialog(this) == DialogResult.Yes && editor != null && editor.M_WriteNow)
+            {
+                ASlaveVariable pwdVar = sv.PasswordVariableForWriteGroup ?? (sv.OwnerGroup != null ? sv.OwnerGroup.PasswordVariableForWriteGroup : null);
+                string pwd = null;
+                if (pwdVar != null)
+                {
+                    FormEnterPassword fep = new FormEnterPassword(pwdVar, null);
+                    pwd = fep.ShowDialog(this) == DialogResult.OK ? fep.M_RetPassword : null;
+                    fep.Dispose();
+                }
+                if (pwdVar == null || pwd != null)
+                {
+                    label_Result.Text = "Запись: " + sv.Name;
+                    new HPTask_WriteSingleVariable(slaveDev, sv, editor.M_NewValueObj, pwd, null, WriteValue_Done, grpNode).Start();
+                }
+            }
+            form.Dispose();
+        }
+
+        private void WriteValue_Done(object sender, TransactionCompletedEventArgs args)
+        {
+            if (IsDisposed || !IsHandleCreated)
+            {
+                return;
+            }
+            BeginInvoke(new MethodInvoker(() =>
+            {
+                label_Result.Text = args.TrResult == TransactionResult.Done ? "Записано " + DateTime.Now.ToLongTimeString() :
+                    "Запись не выполнена: " + args.TrResult.ToString();
+                HPTask_WriteSingleVariable wrTask = args.TrObject as HPTask_WriteSingleVariable;
+                if (args.TrResult == TransactionResult.Done && wrTask != null && wrTask.Tag == treeView_Groups.SelectedNode)
+                {
+                    ReadGroup(treeView_Groups.SelectedNode);
                 }
             }));
         }
