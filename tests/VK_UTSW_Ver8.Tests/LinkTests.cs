@@ -246,6 +246,7 @@ namespace VK_UTSW_Ver8.Tests
             Device_VT_UFG dev = NewTerminal();
             Process standIn = StartStandIn(S_TerminalIdent.Concat(new[] { "meter = " + dev.Address, "0x31000 = 7" }), out int port);
             string tty = "/dev/ttyUSB" + (S_NextTty++);
+            File.Delete(tty);       // a link left by a killed socat would point at another pty
             var psi = new ProcessStartInfo("socat", string.Format("pty,link={0},raw,echo=0 tcp:127.0.0.1:{1}", tty, port)) { UseShellExecute = false };
             psi.EnvironmentVariables.Remove("LD_PRELOAD");
             Process socat = Process.Start(psi);
@@ -265,6 +266,7 @@ namespace VK_UTSW_Ver8.Tests
             {
                 if (master != null) StopMaster(master);
                 if (!socat.HasExited) socat.Kill();
+                File.Delete(tty);
                 StopStandIn(standIn);
             }
         }
