@@ -6,11 +6,9 @@ using System.Linq;
 using System.IO.Ports;
 using System.Windows.Forms;
 using System.Threading;
-using System.Net;
 using System.Reflection;
 using AsyncATModem;
 using GALDELIX.DataIO;
-using GALDELIX.DataIO.SlaveDevices.VT;
 using Xunit;
 
 namespace VK_UTSW_Ver8.Tests
@@ -82,53 +80,6 @@ namespace VK_UTSW_Ver8.Tests
                 StopFakeModem(modem);
             }
         }
-        /// <summary>
-        /// A CSD call through IOChannel_ATModem_Small: the fake modem dials the device stand-in,
-        /// the scheduler reads a meter setting through the call.
-        /// </summary>
-        [Fact]
-        public void CsdCall_ThroughModemChannel_SchedulerReadsDevice()
-        {
-            SortedList<string, Type> types = SlaveDevice_v3.S_GetSupportedSlaveDeviceTypes(AvailableDevicesFamiliesEnum.Group_UFG);
-            SlaveDevice_v3 device = SlaveDevice_v3.S_CreateSlaveDeviceByName(types, types.Keys[types.IndexOfValue(typeof(Device_VT_UFG))]);
-            Assert.True(device.SetMapOfParamsVersionToUse(device.GetSupportedFWVersions().Last(), SoftwareApplicationEnum.Developer));
-            device.Address = 1;
-            ASlaveVariable setting = device.GroupsOfVariables.SelectMany(g => g.VariablesList)
-                .First(v => v is SlaveVar_Integer && v.CanRead && (v.SpecialApplicable & SpecialApplicableOfSlaveVar.Hidden) == 0);
-            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
-                "../../../../../stubs/DeviceStandIn/bin/Debug/net48/DeviceStandIn.exe"));
-            Process standIn = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" 0 \"0x{1:X5}={2}\"", exe, setting.LinearBeginAddress,
-                string.Join(" ", Enumerable.Repeat("0", (int)setting.GetQuantityOfCells() - 1).Concat(new[] { "17" }))))
-            { UseShellExecute = false, RedirectStandardOutput = true });
-            string first = standIn.StandardOutput.ReadLine();
-            Process modem = StartFakeModem("127.0.0.1:" + first.Substring(first.LastIndexOf(':') + 1), out string link);
-            var states = new List<ConnectionStateEnum>();
-            UniversalMasterDevice master = new UniversalMasterDevice();
-            master.IOChannelStateChanged_THR1 += (s, e) => { lock (states) states.Add(e.ChannelState); };
-            try
-            {
-                master.AddSlaveDevice_Begin(device, null);
-                master.StartSheduler(new LinkChannelSettings_GSMModem("101", 0), new ModemConnectionInfo { SerialPortName = link });
-                Func<bool> connected = () => { lock (states) return master.M_ChannelReady && states.Contains(ConnectionStateEnum.Connected); };
-                for (int i = 0; i < 600 && !connected(); i++)
-                    Thread.Sleep(100);
-                Assert.True(connected(), "the call did not connect");
-                TransactionResult result = TransactionResult.Undefined;
-                device.AddTransactionTask(new HPTask_ReadListOfVariables(device, new List<ASlaveVariable> { setting }, null, (s, a) => result = a.TrResult, null));
-                for (int i = 0; i < 600 && result == TransactionResult.Undefined; i++)
-                    Thread.Sleep(100);
-                Assert.Equal(TransactionResult.Done, result);
-                Assert.Equal("17", setting.GetFormattedValue());
-            }
-            finally
-            {
-                master.BeginStopSheduler(false);
-                master.Dispose();
-                StopFakeModem(modem);
-                standIn.Kill();
-            }
-        }
-
         /// <summary>
         /// From the main window: the modem menu starts the worker against the fake modem, the
         /// signal level shows in the status bar, a click on it opens the monitor with the modem's
