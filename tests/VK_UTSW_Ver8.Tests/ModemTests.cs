@@ -80,6 +80,7 @@ namespace VK_UTSW_Ver8.Tests
                 StopFakeModem(modem);
             }
         }
+
         /// <summary>
         /// From the main window: the modem menu starts the worker against the fake modem, the
         /// signal level shows in the status bar, a click on it opens the monitor with the modem's
