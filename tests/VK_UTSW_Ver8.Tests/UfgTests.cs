@@ -1,6 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using GALDELIX.DataIO;
 using GALDELIX.DataIO.SlaveDevices.UFG;
 using Xunit;
 
@@ -8,6 +14,156 @@ namespace VK_UTSW_Ver8.Tests
 {
     public class UfgTests
     {
+        /// <summary>
+        /// Стенд-заменитель прибора (stubs/DeviceStandIn) с данными строк; возвращает порт.
+        /// </summary>
+        static Process StartStandIn(out int _port, params string[] _lines)
+        {
+            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+                "../../../../../stubs/DeviceStandIn/bin/Debug/net48/DeviceStandIn.exe"));
+            string args = "\"" + exe + "\" 0 " + string.Join(" ", _lines.Select(l => "\"" + l + "\""));
+            Process p = Process.Start(new ProcessStartInfo("mono", args) { UseShellExecute = false, RedirectStandardOutput = true });
+            string first = p.StandardOutput.ReadLine();
+            _port = int.Parse(first.Substring(first.LastIndexOf(':') + 1));
+            return p;
+        }
+
+        /// <summary>
+        /// Строка регистров стенда для значения переменной, как её пишет сама программа.
+        /// </summary>
+        static string RegLine(ASlaveVariable _var, object _value)
+        {
+            byte[] buf = new byte[Math.Max(_var.DataSize, 8)];
+            Assert.True(_var.TryLoadValueAndWriteToBuf(_value, buf, 0));
+            return string.Format("0x{0:X5}=#{1}", _var.LinearBeginAddress, BitConverter.ToString(buf, 0, (int)_var.DataSize).Replace("-", ""));
+        }
+
+        /// <summary>
+        /// Запускает задачу через планировщик и ждёт её завершения.
+        /// </summary>
+        static TransactionCompletedEventArgs Run(Func<TransactionDoneEventDLG, HighPriorityTask> _make)
+        {
+            TransactionCompletedEventArgs done = null;
+            HighPriorityTask task = _make((s, a) => done = a);
+            task.Start();
+            for (int i = 0; i < 600 && done == null; i++) Thread.Sleep(50);
+            Assert.True(done != null, "no answer: " + task.GetType().Name);
+            return done;
+        }
+
+        /// <summary>
+        /// Добавляет устройство в планировщик и ждёт, пока оно добавится.
+        /// </summary>
+        static void Add(UniversalMasterDevice _master, SlaveDevice_v3 _dev)
+        {
+            bool added = false;
+            _master.AddSlaveDevice_Begin(_dev, (s, d, r) => added = true);
+            for (int i = 0; i < 200 && !added; i++) Thread.Sleep(50);
+            Assert.True(added);
+        }
+
+        const string C_Ident = "ident.type=12 ident.model=4.24 ident.version=3.0 ident.serial=12345 ident.hardware=BP20-UFG_1";
+
+        /// <summary>
+        /// Поиск по семейству UFG предлагает ВР-20; прибор опознаётся по ответу 0x11 (тип UFG.F,
+        /// аппаратная часть BP20-UFG_, модель 4.24 и МЗЧ 3.0 дают карту "4.24.3.0"), а при
+        /// чужой аппаратной части версия не определяется.
+        /// </summary>
+        [Fact]
+        public void Bp20Ufg_OfferedByScan_IdentifiedFrom0x11_PicksMapByFirmware()
+        {
+            SortedList<string, Type> types = SlaveDevice_v3.S_GetSupportedSlaveDeviceTypes(AvailableDevicesFamiliesEnum.Group_UFG);
+            Assert.Contains(typeof(Device_BP20_UFG_Ep), types.Values);
+
+            foreach (string hardware in new[] { "BP20-UFG_1", "BP20-TFG_1" })
+            {
+                int port;
+                Process standIn = StartStandIn(out port, C_Ident.Split(' ').Concat(new[] { "ident.hardware=" + hardware }).ToArray());
+                UniversalMasterDevice master = new UniversalMasterDevice();
+                try
+                {
+                    Device_BP20_UFG_Ep bp20 = (Device_BP20_UFG_Ep)SlaveDevice_v3.S_CreateSlaveDeviceByName(types, types.Keys[types.IndexOfValue(typeof(Device_BP20_UFG_Ep))]);
+                    bp20.Address = 1;
+                    master.StartSheduler(new LinkChannelSettings_INET_TCP(true, true, IPAddress.Loopback, port, 0), null);
+                    Add(master, bp20);
+
+                    TransactionCompletedEventArgs args = Run(d => bp20.GetDeviceReportTask(null, d));
+                    Assert.Equal(TransactionResult.Done, args.TrResult);
+                    HPTask_DeviceReport report = (HPTask_DeviceReport)args.TrObject;
+                    Assert.Equal("12345", report.DeviceSerialNum);
+                    if (hardware == "BP20-UFG_1")
+                    {
+                        Assert.Equal("4.24.3.0", report.ParamsMapVersionDetected);
+                        Assert.True(bp20.SetMapOfParamsVersionToUse(report.ParamsMapVersionDetected, SoftwareApplicationEnum.CommercialUser));
+                        Assert.Equal(Device_BP20_UFG_Ep.C_VER_4_24, bp20.UsedFWVersionId);
+                    }
+                    else
+                    {
+                        Assert.Null(report.ParamsMapVersionDetected);
+                    }
+                }
+                finally
+                {
+                    master.BeginStopSheduler(false);
+                    master.Dispose();
+                    standIn.Kill();
+                    standIn.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Скрытое устройство ПП создаётся по адресу, который сообщает вычислитель (регистр
+        /// "Сетевой адрес ПП"), и читает свою группу диагностики; осциллограмма луча
+        /// (HPTask_RenladexGetOscillogramms_New) возвращает отсчёты, которые держит стенд.
+        /// </summary>
+        [Fact]
+        public void HiddenSensor_AtReportedAddress_ReadsDiagnosticGroupAndOscillogram()
+        {
+            Device_BP20_UFG_Ep bp20 = new Device_BP20_UFG_Ep();
+            Assert.True(bp20.SetMapOfParamsVersionToUse("4.24.3.0", SoftwareApplicationEnum.Developer));
+            bp20.Address = 1;
+            Device_UFG_Renladex_Hidden isp = new Device_UFG_Renladex_Hidden();
+            Assert.True(isp.SetMapOfParamsVersionToUse(isp.GetSupportedFWVersions().Last(), SoftwareApplicationEnum.Developer));
+            ASlaveVariable diagVar = isp.GroupOfAdvancedDebugVars.VariablesList.First(v => v is SlaveVar_Float);
+            // Отсчёты осциллограммы: 12 бит со сдвигом 2048.
+            ushort[] samples = Enumerable.Range(0, isp.OscillPoints).Select(i => (ushort)(2048 + (i % 200) - 100)).ToArray();
+
+            int port;
+            Process standIn = StartStandIn(out port, "sensor=23", RegLine(bp20.Var_IspAddress, (ushort)23), "[unit 23]",
+                RegLine(diagVar, 123.5f), string.Format("0x{0:X5}={1}", isp.OscillBeginAddr, string.Join(",", samples)));
+            UniversalMasterDevice master = new UniversalMasterDevice();
+            try
+            {
+                master.StartSheduler(new LinkChannelSettings_INET_TCP(true, true, IPAddress.Loopback, port, 0), null);
+                Add(master, bp20);
+
+                TransactionCompletedEventArgs args = Run(d => new HPTask_ReadSingleVariable(bp20, bp20.Var_IspAddress, null, d, null));
+                Assert.Equal(TransactionResult.Done, args.TrResult);
+                isp.Address = (ushort)((SlaveVar_Integer)((HPTask_ReadSingleVariable)args.TrObject).VariableToRead).GetAsInt32;
+                Assert.Equal(23, isp.Address);
+                Add(master, isp);
+
+                args = Run(d => new HPTask_ReadListOfVariables(isp, null, null, isp.GroupOfAdvancedDebugVars, null, d, null, 16));
+                Assert.Equal(TransactionResult.Done, args.TrResult);
+                Assert.Equal(123.5f, ((SlaveVar_Float)diagVar).GetAsFloat32);
+
+                args = Run(d => new HPTask_RenladexGetOscillogramms_New(isp, 0, 0, 1u << 2, null, d));
+                Assert.Equal(TransactionResult.Done, args.TrResult);
+                HPTask_RenladexGetOscillogramms_New osc = (HPTask_RenladexGetOscillogramms_New)args.TrObject;
+                float[] got = Enumerable.Range(0, isp.OscillPoints).Select(i => osc.OscillPointsY[0, i]).ToArray();
+                Assert.Equal(samples.Select(v => (float)(v - 2048)).OrderBy(v => v), got.OrderBy(v => v));
+                Assert.True(osc.OscillPointsX[1] > osc.OscillPointsX[0]);
+            }
+            finally
+            {
+                master.BeginStopSheduler(false);
+                master.Dispose();
+                standIn.Kill();
+                standIn.Dispose();
+            }
+        }
+
         [Fact]
         public void DiagDB_WrittenAndReadBack_KeepsTypeAndValues()
         {
