@@ -17,7 +17,7 @@ namespace VK_UTSW_Ver8.Tests
         /// <summary>
         /// Стенд-заменитель прибора (stubs/DeviceStandIn) с данными строк; возвращает порт.
         /// </summary>
-        static Process StartStandIn(out int _port, params string[] _lines)
+        internal static Process StartStandIn(out int _port, params string[] _lines)
         {
             string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
                 "../../../../../stubs/DeviceStandIn/bin/Debug/net48/DeviceStandIn.exe"));
@@ -31,7 +31,7 @@ namespace VK_UTSW_Ver8.Tests
         /// <summary>
         /// Строка регистров стенда для значения переменной, как её пишет сама программа.
         /// </summary>
-        static string RegLine(ASlaveVariable _var, object _value)
+        internal static string RegLine(ASlaveVariable _var, object _value)
         {
             byte[] buf = new byte[Math.Max(_var.DataSize, 8)];
             Assert.True(_var.TryLoadValueAndWriteToBuf(_value, buf, 0));
@@ -41,7 +41,7 @@ namespace VK_UTSW_Ver8.Tests
         /// <summary>
         /// Запускает задачу через планировщик и ждёт её завершения.
         /// </summary>
-        static TransactionCompletedEventArgs Run(Func<TransactionDoneEventDLG, HighPriorityTask> _make)
+        internal static TransactionCompletedEventArgs Run(Func<TransactionDoneEventDLG, HighPriorityTask> _make)
         {
             TransactionCompletedEventArgs done = null;
             HighPriorityTask task = _make((s, a) => done = a);
@@ -54,7 +54,7 @@ namespace VK_UTSW_Ver8.Tests
         /// <summary>
         /// Добавляет устройство в планировщик и ждёт, пока оно добавится.
         /// </summary>
-        static void Add(UniversalMasterDevice _master, SlaveDevice_v3 _dev)
+        internal static void Add(UniversalMasterDevice _master, SlaveDevice_v3 _dev)
         {
             bool added = false;
             _master.AddSlaveDevice_Begin(_dev, (s, d, r) => added = true);
@@ -62,7 +62,7 @@ namespace VK_UTSW_Ver8.Tests
             Assert.True(added);
         }
 
-        const string C_Ident = "ident.type=12 ident.model=4.24 ident.version=3.0 ident.serial=12345 ident.hardware=BP20-UFG_1";
+        internal const string C_Ident = "ident.type=12 ident.model=4.24 ident.version=3.0 ident.serial=12345 ident.hardware=BP20-UFG_1";
 
         /// <summary>
         /// Поиск по семейству UFG предлагает ВР-20; прибор опознаётся по ответу 0x11 (тип UFG.F,
