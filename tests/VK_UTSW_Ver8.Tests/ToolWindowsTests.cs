@@ -51,8 +51,10 @@ namespace VK_UTSW_Ver8.Tests
         {
             device.Address = 1;
             UniversalMasterDevice master = new UniversalMasterDevice();
-            master.AddSlaveDevice_Begin(device, null);
+            bool added = false;
+            master.AddSlaveDevice_Begin(device, (s, d, r) => added = true);
             master.StartSheduler(new LinkChannelSettings_INET_TCP(true, true, IPAddress.Loopback, port, 0), null);
+            PumpUntil(() => added);
             return master;
         }
 
@@ -156,7 +158,7 @@ namespace VK_UTSW_Ver8.Tests
                         form.Show();
                         form.LoadFirmwareFile(fwFile);
                         form.StartWrite();
-                        PumpUntil(() => File.Exists(outFile) && new FileInfo(outFile).Length >= firmware.Length);
+                        PumpUntil(() => form.Controls.Find("buttonOpen", true)[0].Enabled);
                         Assert.Contains("записана", form.Controls.Find("label_Result", true)[0].Text);
                     }
                     master.BeginStopSheduler(false);

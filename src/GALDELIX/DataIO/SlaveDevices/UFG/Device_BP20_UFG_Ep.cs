@@ -1302,9 +1302,9 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                     {
                         //Данные получены, обрабатываем
                         int dataOffset = m_SlaveRef_BP20_UFG_Ep.PDUOffset + 1;
-                        // The answer length minus the two trailing bytes and the header gives the
-                        // payload size that LoadFromRaw expects.
-                        m_DevicePassportStorageInfo = BP20_DevicePassportStorageInfo.LoadFromRaw(rcvBuf, dataOffset, receivedBytes - 2 - dataOffset);
+                        // The answer length minus the header and the RTU CRC (none in Modbus TCP) gives
+                        // the payload size that LoadFromRaw expects.
+                        m_DevicePassportStorageInfo = BP20_DevicePassportStorageInfo.LoadFromRaw(rcvBuf, dataOffset, receivedBytes - (m_SlaveRef_BP20_UFG_Ep.ModbusProtocol == ModbusType.ModbusTCP ? 0 : 2) - dataOffset);
 
                         if (m_DevicePassportStorageInfo != null)
                         {
@@ -1756,7 +1756,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                     {
                         //Данные получены, обрабатываем
                         int dataOffset = m_SlaveRef_BP20_UFG_Ep.PDUOffset + 1;
-                        m_DevicePassportStorageInfo = BP20_DevicePassportStorageInfo.LoadFromRaw(rcvBuf, dataOffset, receivedBytes - 2 - dataOffset);
+                        m_DevicePassportStorageInfo = BP20_DevicePassportStorageInfo.LoadFromRaw(rcvBuf, dataOffset, receivedBytes - (m_SlaveRef_BP20_UFG_Ep.ModbusProtocol == ModbusType.ModbusTCP ? 0 : 2) - dataOffset);
 
                         if (m_DevicePassportStorageInfo != null)
                         {
