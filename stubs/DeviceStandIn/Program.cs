@@ -315,7 +315,7 @@ namespace DeviceStandIn
             if (mbap && _n >= 6)
             {
                 int len = (_b[4] << 8) | _b[5];
-                if (len >= 2 && len <= 1024)
+                if (len >= 2 && len <= 2048)
                 {
                     if (_n < 6 + len) return 0;
                     _isTcp = true;
