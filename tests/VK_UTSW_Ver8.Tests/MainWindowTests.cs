@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -62,18 +62,21 @@ namespace VK_UTSW_Ver8.Tests
         }
 
         /// <summary>
-        /// The main window opens (Load runs) and hosts the parameter, gas-mix, archive, report,
-        /// accumulated-data and trend pages.
+        /// The main window opens (Load runs) with no device: it hosts the parameter, report,
+        /// accumulated-data and trend pages; the gas-mix, archive and oscillogram pages wait for
+        /// a device that has them.
         /// </summary>
         [Fact]
         public void MainWindow_Opens_WithItsTabs()
         {
             using (FormMain form = OpenMainWindow())
             {
-                var tabs = (TabControl)Field(form, "tabControl1");
+                var tabs = ((TabControl)Field(form, "tabControl1")).TabPages.Cast<TabPage>().ToList();
                 Assert.True(form.Visible);
-                Assert.Contains((TabPage)Field(form, "tabPage_DeviceParams"), tabs.TabPages.Cast<TabPage>());
-                Assert.True(tabs.TabPages.Count >= 6);
+                foreach (string page in new[] { "tabPage_DeviceParams", "tabPage_Reports", "tabPageDataAcc", "tabPage_NewTrends" })
+                    Assert.Contains((TabPage)Field(form, page), tabs);
+                foreach (string page in new[] { "tabPageGasMix", "tabPage_Archives", "tabPageOscilogramms" })
+                    Assert.DoesNotContain((TabPage)Field(form, page), tabs);
                 form.Close();
             }
         }

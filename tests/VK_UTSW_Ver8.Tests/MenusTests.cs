@@ -1,0 +1,224 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using GALDELIX.DataIO;
+using GALDELIX.Forms;
+using Xunit;
+
+namespace VK_UTSW_Ver8.Tests
+{
+    /// <summary>
+    /// The main window's menu jobs against the device stand-in (stubs/DeviceStandIn): a UFG (ВР-20)
+    /// meter at unit 1, whose Qр (first header value, 0x40002) holds 10.5.
+    /// </summary>
+    public class MenusTests : IDisposable
+    {
+        private const BindingFlags C_BF = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        private readonly Process m_StandIn;
+        private readonly int m_Port;
+
+        public MenusTests()
+        {
+            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+                "../../../../../stubs/DeviceStandIn/bin/Debug/net48/DeviceStandIn.exe"));
+            m_StandIn = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 0 ident.type=12 ident.model=4.24 ident.version=3.0 ident.serial=12345 ident.hardware=BP20-UFG_1 0x40002=#41280000")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            });
+            string first = m_StandIn.StandardOutput.ReadLine();
+            m_Port = int.Parse(first.Substring(first.LastIndexOf(':') + 1));
+        }
+
+        public void Dispose()
+        {
+            if (!m_StandIn.HasExited)
+                m_StandIn.Kill();
+            m_StandIn.Dispose();
+        }
+
+        private static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, C_BF).GetValue(obj);
+        }
+
+        private static void Call(object obj, string method, object sender)
+        {
+            obj.GetType().GetMethod(method, C_BF).Invoke(obj, new object[] { sender, EventArgs.Empty });
+        }
+
+        private static void PumpUntil(Func<bool> done, int timeoutMs)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!done() && sw.ElapsedMilliseconds < timeoutMs)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// The main window, connected the way a user does it: "Подключиться к прибору", "Добавить"
+        /// (FormNewOrEditConnection_v2: the ВР-20 meter over TCP to the stand-in), then "Подключить".
+        /// </summary>
+        private FormMain OpenAndConnect(TelteNexSoftSettings settings)
+        {
+            settings.ConnectToLastDeviceAfterLoading = false;
+            settings.AutoUpdateHearedEnabled = true;
+            FormMain form = new FormMain(null, "test", settings, null,
+                SlaveDevice_v3.S_GetSupportedSlaveDeviceTypes(AvailableDevicesFamiliesEnum.Group_UFG), null);
+            form.Show();
+            Application.DoEvents();
+
+            bool addClicked = false;
+            using (Timer user = new Timer { Interval = 200 })
+            {
+                user.Tick += (s, e) =>
+                {
+                    List<Form> open = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+                    FormNewOrEditConnection_v2 editor = open.OfType<FormNewOrEditConnection_v2>().FirstOrDefault();
+                    FormDeviceConnectDisconnect_v2 dialog = open.OfType<FormDeviceConnectDisconnect_v2>().FirstOrDefault();
+                    if (editor != null)
+                    {
+                        ComboBox devices = Field<ComboBox>(editor, "comboBoxSelectedDevice");
+                        devices.SelectedIndex = devices.Items.IndexOf("Расходомер-счётчик газа 'UFG' (ВР-20)");
+                        Field<TabControl>(editor, "tabControl1").SelectedTab = Field<TabPage>(editor, "tabPage_TcpIp");
+                        Field<ComboBox>(editor, "comboBoxIPEndPoints").Text = "127.0.0.1," + m_Port;
+                        Field<Button>(editor, "buttonAddSlaveDevice").PerformClick();
+                    }
+                    else if (dialog != null && !addClicked)
+                    {
+                        addClicked = true;
+                        // The editor is modal: it is opened after this tick returns, so the timer
+                        // goes on ticking inside its loop.
+                        dialog.BeginInvoke((Action)(() => Call(dialog, "button_AddOrEdit2_Click", Field<Button>(dialog, "button_AddDevice"))));
+                    }
+                    else if (dialog != null && addClicked)
+                    {
+                        ListView list = Field<ListView>(dialog, "listView_AllConnectionsTable");
+                        if (list.Items.Count > 0)
+                        {
+                            list.Items[0].Selected = true;
+                            Call(dialog, "button_Connect_Click", Field<Button>(dialog, "button_Connect"));
+                        }
+                    }
+                };
+                user.Start();
+                Call(form, "Call_FormDeviceConnectDisconnect", Field<ToolStripMenuItem>(form, "CallConnectToIOToolStripMenuItem"));
+            }
+            return form;
+        }
+
+        private static void Disconnect_AndClose(FormMain form)
+        {
+            UniversalMasterDevice master = Field<UniversalMasterDevice>(form, "m_PacketSheduler");
+            master.BeginStopSheduler(false);
+            PumpUntil(() => !master.M_ChannelReady, 10000);
+            form.Close();
+            form.Dispose();
+        }
+
+        /// <summary>
+        /// A connection added in FormNewOrEditConnection_v2 is kept in the settings' connection
+        /// list, connects, and the main window's header shows the device's values.
+        /// </summary>
+        [Fact]
+        public void ConnectionAddedInTheEditor_IsSaved_Connects_AndFillsTheHeader()
+        {
+            TelteNexSoftSettings settings = new TelteNexSoftSettings();
+            FormMain form = OpenAndConnect(settings);
+            try
+            {
+                SlaveDeviceConnectionInfo saved = Assert.Single(settings.LastUfgDeviceConnectionsInfo2);
+                Assert.Equal("Расходомер-счётчик газа 'UFG' (ВР-20)", saved.DeviceName);
+                LinkChannelSettings_INET_TCP tcp = Assert.IsType<LinkChannelSettings_INET_TCP>(saved.LinkChannelSettings);
+
+                PumpUntil(() => Field<Label[,]>(form, "OperationalVarsNamesAndValues") != null
+                    && Field<Label[,]>(form, "OperationalVarsNamesAndValues")[1, 0].Text == "10.5", 30000);
+                Assert.Equal("10.5", Field<Label[,]>(form, "OperationalVarsNamesAndValues")[1, 0].Text);
+                Assert.NotNull(settings.LastUfgDeviceConnectionInfo2);
+            }
+            finally
+            {
+                Disconnect_AndClose(form);
+            }
+        }
+
+        /// <summary>
+        /// The TCP gateway window, switched on, forwards a Modbus TCP request from a client socket
+        /// to the connected device and returns its answer (Qр = 10.5 as a float).
+        /// </summary>
+        [Fact]
+        public void TcpGateway_ForwardsAClientRequest_ToTheDevice()
+        {
+            FormMain form = OpenAndConnect(new TelteNexSoftSettings());
+            try
+            {
+                PumpUntil(() => Field<SlaveDevice_v3>(form, "m_PrimarySlaveDevice") != null, 30000);
+                Call(form, "ToolStripMenuItem_TcpGateway_Click", null);
+                Form gateway = Field<Form>(form, "m_TcpGatewayForm");
+                TcpListener probe = new TcpListener(System.Net.IPAddress.Loopback, 0);
+                probe.Start();
+                int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                Field<NumericUpDown>(gateway, "numericUpDown_Port").Value = port;
+                Field<RadioButton>(gateway, "radioButtonOn").Checked = true;
+                Application.DoEvents();
+
+                byte[] answer = new byte[64];
+                int got = 0;
+                using (TcpClient client = new TcpClient())
+                {
+                    client.Connect("127.0.0.1", port);
+                    NetworkStream stream = client.GetStream();
+                    // MBAP: transaction 7, unit 1, function 4 (input registers), from 2, 2 registers.
+                    stream.Write(new byte[] { 0, 7, 0, 0, 0, 6, 1, 4, 0, 2, 0, 2 }, 0, 12);
+                    IAsyncResult read = stream.BeginRead(answer, 0, answer.Length, null, null);
+                    PumpUntil(() => read.IsCompleted, 10000);
+                    got = read.IsCompleted ? stream.EndRead(read) : 0;
+                }
+                Assert.Equal(new byte[] { 0, 7, 0, 0, 0, 7, 1, 4, 4, 0x41, 0x28, 0, 0 }, answer.Take(got).ToArray());
+                Field<RadioButton>(gateway, "radioButtonOff").Checked = true;
+                gateway.Close();
+            }
+            finally
+            {
+                Disconnect_AndClose(form);
+            }
+        }
+
+        /// <summary>
+        /// The clock sync window writes the computer's time to the device; the time read back
+        /// from it afterwards is now.
+        /// </summary>
+        [Fact]
+        public void ClockSync_WritesTheTimeToTheDevice()
+        {
+            FormMain form = OpenAndConnect(new TelteNexSoftSettings());
+            try
+            {
+                PumpUntil(() => Field<SlaveDevice_v3>(form, "m_PrimarySlaveDevice") != null, 30000);
+                using (FormSyncDateTimeOfDevices sync = new FormSyncDateTimeOfDevices(Field<List<SlaveDevice_v3>>(form, "m_SlaveDevicesList")))
+                {
+                    sync.Show();
+                    ListViewItem row = Field<ListView>(sync, "listView_Devices").Items[0];
+                    sync.SyncDateTime("1234");
+                    PumpUntil(() => row.SubItems[2].Text == "Время записано" && row.SubItems[1].Text.Length > 0, 15000);
+                    Assert.Equal("Время записано", row.SubItems[2].Text);
+                    DateTime read = DateTime.ParseExact(row.SubItems[1].Text, "dd.MM.yyyy HH:mm:ss", null);
+                    Assert.True(Math.Abs((DateTime.Now - read).TotalSeconds) < 30, row.SubItems[1].Text);
+                    sync.Close();
+                }
+            }
+            finally
+            {
+                Disconnect_AndClose(form);
+            }
+        }
+    }
+}
