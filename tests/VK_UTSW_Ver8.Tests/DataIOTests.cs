@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using GALDELIX;
 using GALDELIX.DataIO;
 using Xunit;
@@ -32,6 +33,49 @@ namespace VK_UTSW_Ver8.Tests
             var u64 = new SlaveVar_Integer(0x40010, SlaveVar_Integer.ValueTypes.UInt64, S_Compat, "U64");
             Assert.True(u64.TryLoadValueAndWriteToBuf(0x0102030405060708ul, buf, 0));
             Assert.Equal(new byte[] { 0x07, 0x08, 0x05, 0x06, 0x03, 0x04, 0x01, 0x02 }, buf);
+        }
+
+        [Fact]
+        public void VariableList_IsCutIntoRequestRanges()
+        {
+            var dev = new GALDELIX.DataIO.SlaveDevices.VT.Device_VT_UFG();
+            var a = Word(0x30010); var b = Word(0x30011); var c = Word(0x30014); var d = Word(0x30020);
+
+            // Чтение: разрыв не шире 1 + 2 "лишних" ячеек читается одним запросом, шире - делит.
+            var reads = SubGroupReadTask.GetSubgroupsFromListOfVariables(dev, 2, new ASlaveVariable[] { a, b, c, d });
+            Assert.Equal(2, reads.Count);
+            Assert.Equal(0x30010u, reads[0].FirstAddress);
+            Assert.Equal(0x30014u, reads[0].LastAddress);
+            Assert.Equal(new ASlaveVariable[] { a, b, c }, reads[0].ListOfVariablesRef);
+            Assert.Equal(0x30020u, reads[1].FirstAddress);
+
+            // Запрос не длиннее, чем устройство принимает за одну транзакцию.
+            var many = new List<ASlaveVariable>();
+            for (uint i = 0; i < 200; i++)
+                many.Add(Word(0x30100 + i));
+            reads = SubGroupReadTask.GetSubgroupsFromListOfVariables(dev, 2, many);
+            Assert.Equal(2, reads.Count);
+            Assert.Equal(dev.MaxCellsToRead_OneTransaction(3), reads[0].LastAddress - reads[0].FirstAddress + 1);
+            Assert.Equal(0x301C7u, reads[1].LastAddress);
+
+            // Запись: любой разрыв делит запрос.
+            IList<KeyValuePair<ASlaveVariable, object>> done;
+            var writes = SubGroupWriteTask.GetSubgroupsFromListOfVariables(dev, new[]
+            {
+                new KeyValuePair<ASlaveVariable, object>(a, (ushort)1),
+                new KeyValuePair<ASlaveVariable, object>(b, (ushort)2),
+                new KeyValuePair<ASlaveVariable, object>(c, (ushort)3),
+            }, out done);
+            Assert.Equal(2, writes.Count);
+            Assert.Equal(0x30011u, writes[0].LastAddress);
+            Assert.Equal(0x30014u, writes[1].FirstAddress);
+        }
+
+        static SlaveVar_Integer Word(uint address)
+        {
+            var v = new SlaveVar_Integer(address, SlaveVar_Integer.ValueTypes.UInt16, S_Compat, "W" + address.ToString("X5"));
+            v.CanRead = v.CanWrite = true;
+            return v;
         }
 
         [Fact]
