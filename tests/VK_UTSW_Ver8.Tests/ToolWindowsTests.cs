@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using GALDELIX.DataIO;
 using GALDELIX.DataIO.SlaveDevices;
+using GALDELIX.DataIO.SlaveDevices.Grands;
 using GALDELIX.DataIO.SlaveDevices.UFG;
 using GALDELIX.DataIO.SlaveDevices.VT;
 using Xunit;
@@ -127,6 +128,34 @@ namespace VK_UTSW_Ver8.Tests
                     master.Dispose();
                 }
                 Assert.Equal("17", secondSetting.GetFormattedValue());
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// A Grand's connection schedule (an 8-byte block) saved to a settings file comes back
+        /// from the file as a value the schedule's write takes, in the bytes the meter held.
+        /// </summary>
+        [Fact]
+        public void LoadSave_GrandScheduleFromFile_WritesBackAsHeld()
+        {
+            SlaveDevice_v3 device = CreateDevice(typeof(Device_GrandUfg));
+            ASlaveVariable schedule = device.GroupsOfVariables.SelectMany(g => g.VariablesList).First(v => v is Device_GrandUni.SlaveVar_Shedule_Grand);
+            byte[] held = { 0, 3, 0, 0x15, 0, 10, 0, 30 };
+            schedule.LoadDataFromBuffer(held, 0, held.Length);
+            string file = Path.GetTempFileName();
+            try
+            {
+                string message, error;
+                byte[] userData;
+                Assert.Null(device.SaveVariableValuesMap_v3(new List<ASlaveVariable> { schedule }, file, device.UsedMapOfParamsVersion, "1", null, out message));
+                SingleSavedValue sv = device.LoadVariableValuesMap_v3(File.ReadAllBytes(file), out userData, out error).GetValueByLAddr(schedule.LinearBeginAddress, (int)schedule.DataSize);
+                byte[] written = new byte[held.Length];
+                Assert.True(schedule.TryLoadValueAndWriteToBuf(schedule.LoadFromRAW(sv.ValueData, 0, sv.ValueData.Length), written, 0));
+                Assert.Equal(held, written);
             }
             finally
             {

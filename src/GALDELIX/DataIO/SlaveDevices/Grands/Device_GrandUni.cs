@@ -322,7 +322,7 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                     Convert8BytesBlock d8B;
                     d8B = new Convert8BytesBlock();
                     d8B.LoadBytes(buf, offset, dataSize);
-                    retObj = d8B.DWord0;
+                    retObj = d8B;
                 }
                 return retObj;
             }
