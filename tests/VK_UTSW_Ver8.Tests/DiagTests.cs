@@ -20,12 +20,12 @@ namespace VK_UTSW_Ver8.Tests
     /// </summary>
     public class DiagTests
     {
-        static T Field<T>(object _obj, string _name)
+        internal static T Field<T>(object _obj, string _name)
         {
             return (T)_obj.GetType().GetField(_name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_obj);
         }
 
-        static void PumpUntil(Func<bool> _done, int _timeout_MS)
+        internal static void PumpUntil(Func<bool> _done, int _timeout_MS)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (!_done() && sw.ElapsedMilliseconds < _timeout_MS)
@@ -38,7 +38,7 @@ namespace VK_UTSW_Ver8.Tests
         /// <summary>
         /// Пока идёт _action, закрывает окна сообщений и заполняет окно выбора файла путём _file.
         /// </summary>
-        static string WithDialogs(Action _action, string _file = null)
+        internal static string WithDialogs(Action _action, string _file = null)
         {
             string messages = "";
             using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 })

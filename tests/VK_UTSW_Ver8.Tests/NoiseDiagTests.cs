@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using GALDELIX.DataIO;
 using GALDELIX.DataIO.SlaveDevices.UFG;
@@ -18,21 +17,6 @@ namespace VK_UTSW_Ver8.Tests
     /// </summary>
     public class NoiseDiagTests
     {
-        static T Field<T>(object _obj, string _name)
-        {
-            return (T)_obj.GetType().GetField(_name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_obj);
-        }
-
-        static void PumpUntil(Func<bool> _done, int _timeout_MS)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!_done() && sw.ElapsedMilliseconds < _timeout_MS)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
-
         /// <summary>
         /// A run (device report, gas mix, sensor diagnostic and settings groups, then the timed
         /// sound-speed check) ends in AllOperationsDone, and the session is then saved as an
@@ -41,21 +25,13 @@ namespace VK_UTSW_Ver8.Tests
         [Fact]
         public void AdvancedDiagnostics_RunEndsInAllOperationsDone_SavesExtendedFile()
         {
-            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
-                "../../../../../stubs/DeviceStandIn/bin/Debug/net48/DeviceStandIn.exe"));
-            Process standIn = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" 0 ident.type=12 ident.model=4.24 ident.serial=12345 ident.hardware=BP20-UFG_1")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-            });
+            int port;
+            Process standIn = UfgTests.StartStandIn(out port, "ident.type=12", "ident.model=4.24", "ident.serial=12345", "ident.hardware=BP20-UFG_1");
             string dir = Path.Combine(Path.GetTempPath(), "noise_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             UniversalMasterDevice master = new UniversalMasterDevice();
             try
             {
-                string first = standIn.StandardOutput.ReadLine();
-                int port = int.Parse(first.Substring(first.LastIndexOf(':') + 1));
-
                 Device_BP20_UFG_Ep bp20 = new Device_BP20_UFG_Ep();
                 Assert.True(bp20.SetMapOfParamsVersionToUse(bp20.GetSupportedFWVersions().Last(), SoftwareApplicationEnum.Developer));
                 bp20.Address = 1;
@@ -70,36 +46,23 @@ namespace VK_UTSW_Ver8.Tests
                 {
                     form.Show();
                     typeof(Form_Diagnostic_Noise_Advanced).GetField("DiagnosticPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, dir);
-                    NumericUpDown analyzTime = Field<NumericUpDown>(form, "numericUpDown_AnalyzTime");
+                    NumericUpDown analyzTime = DiagTests.Field<NumericUpDown>(form, "numericUpDown_AnalyzTime");
                     analyzTime.Minimum = 0;
                     analyzTime.Value = 0.05M;
-                    Button start = Field<Button>(form, "button_Start");
+                    Button start = DiagTests.Field<Button>(form, "button_Start");
                     start.PerformClick();
                     Assert.False(start.Enabled);
 
-                    PumpUntil(() => start.Enabled, 60000);
+                    DiagTests.PumpUntil(() => start.Enabled, 60000);
                     Assert.True(start.Enabled);
-                    Assert.False(Field<Button>(form, "button_Cancel").Enabled);
-                    Assert.Contains("Все операции завершены", Field<ToolStripStatusLabel>(form, "toolStripStatusLabel1").Text);
+                    Assert.False(DiagTests.Field<Button>(form, "button_Cancel").Enabled);
+                    Assert.Contains("Все операции завершены", DiagTests.Field<ToolStripStatusLabel>(form, "toolStripStatusLabel1").Text);
 
                     // Проверка переключила на вкладку графиков; кнопка сохранения - на сводной.
-                    Field<TabControl>(form, "tabControl1").SelectedTab = Field<TabPage>(form, "tabPage_Summary");
+                    DiagTests.Field<TabControl>(form, "tabControl1").SelectedTab = DiagTests.Field<TabPage>(form, "tabPage_Summary");
                     Application.DoEvents();
                     // Сообщение о сохранении (окно модальное) закрывается таймером, его текст - в messages.
-                    string messages = "";
-                    using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
-                    {
-                        closer.Tick += (s, e) =>
-                        {
-                            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList())
-                            {
-                                messages += (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) + "\n";
-                                f.Close();
-                            }
-                        };
-                        closer.Start();
-                        Field<Button>(form, "button_SaveSession").PerformClick();
-                    }
+                    string messages = DiagTests.WithDialogs(() => DiagTests.Field<Button>(form, "button_SaveSession").PerformClick());
                     Assert.Contains("успешно сохранены", messages);
                 }
 

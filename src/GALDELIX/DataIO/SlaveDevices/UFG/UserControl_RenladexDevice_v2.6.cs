@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
 using AGaugeApp;
 using GALDELIX.Forms.Devices.UFG;
 
@@ -77,19 +78,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
             Device_UFG_Renladex = _device;
             m_IUfgDiagnosticData = _device as IUfgDiagnosticData;
 
-            SetPointList = new List<SetPoint>
-            {
-                m_SetPoint_Profile_4R,
-                new SetPoint(SetPointName.Symmetry, Double.NaN, 0.5, 0.75, 1.25, 1.51),
-                new SetPoint(SetPointName.Turbulence, Double.NaN, 0.5, 0.8, 1.3, 1.6),
-                new SetPoint(SetPointName.Sound, Double.NaN, 250, 300, 470, 500),
-                new SetPoint(SetPointName.FlowSpeed, Double.NaN, 0.1, 0.3, 25, 30),
-                new SetPoint(SetPointName.Voltage, Double.NaN, 2.8, 3.0, 3.9, 4.2),
-                new SetPoint(SetPointName.Battery, Double.NaN, 10, 25, Double.NaN, Double.NaN),
-                new SetPoint(SetPointName.SignalNoise, Double.NaN, C_LowSNR_Alarm, C_LowSNR_Warning, Double.NaN, Double.NaN),
-                new SetPoint(SetPointName.DeviceT, Double.NaN, -35, -25, 60, 70),
-                new SetPoint(SetPointName.SoundSpeedCheck, Double.NaN, -2, -1, 1, 2),
-            };
+            SetPointList = S_CreateSetPointList(m_SetPoint_Profile_4R);
 
             m_UpdateIfIOChannelConnectedChanged_DLG = UpdateIfIOChannelConnectedChanged_Impl;
             m_SlaveBeginDisposing_DLG = Disposing_Impl;
@@ -100,36 +89,80 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 
         private void UserControl_DeviceParameters_Load(object sender, EventArgs e)
         {
-            if (VK_UTSW_Ver8.Program.mainForm != null && VK_UTSW_Ver8.Program.mainForm.m_MySettings != null)
-            {
-                m_MaxFlowSpeed = VK_UTSW_Ver8.Program.mainForm.m_MySettings.MaxVisualFlowSpeed;
-            }
-            chart_FlowSpeeds.ChartAreas[0].AxisY.Maximum = m_MaxFlowSpeed;
-            chart_FlowSpeeds.ChartAreas[0].AxisY.Minimum = -m_MaxFlowSpeed;
-
-            SetGaugeRanges(aGauge_Profile, SetPointName.Profile, 0, 2);
-            SetGaugeRanges(aGauge_Symmetry, SetPointName.Symmetry, 0, 2);
-            SetGaugeRanges(aGauge_Swirl, SetPointName.Turbulence, 0, 2);
-            SetGaugeRanges(aGauge_CheckVss, SetPointName.SoundSpeedCheck, -15, 15);
-            SetGaugeRanges(aGauge_Device_BatteryLife, SetPointName.Battery, 0, 100);
-            SetGaugeRanges(aGauge_Upow_device, SetPointName.Voltage, 1, 5);
-            SetGaugeRanges(aGauge_Termo_Device, SetPointName.DeviceT, -40, 80);
+            m_MaxFlowSpeed = S_SetScales(m_MaxFlowSpeed, chart_FlowSpeeds, SetPointList, aGauge_Profile, aGauge_Symmetry, aGauge_Swirl,
+                aGauge_CheckVss, aGauge_Device_BatteryLife, aGauge_Upow_device, aGauge_Termo_Device);
 
             UpdateMyView(null);
         }
 
         #region Уставки
 
+        /// <summary>
+        /// Уставки диагностических величин (общие для вкладок v2 и v3): MinY/MaxY - тревога,
+        /// MinG/MaxG - предупреждение; первая - уставка профиля _profile.
+        /// </summary>
+        internal static List<SetPoint> S_CreateSetPointList(SetPoint _profile)
+        {
+            return new List<SetPoint>
+            {
+                _profile,
+                new SetPoint(SetPointName.Symmetry, Double.NaN, 0.5, 0.75, 1.25, 1.51),
+                new SetPoint(SetPointName.Turbulence, Double.NaN, 0.5, 0.8, 1.3, 1.6),
+                new SetPoint(SetPointName.Sound, Double.NaN, 250, 300, 470, 500),
+                new SetPoint(SetPointName.FlowSpeed, Double.NaN, 0.1, 0.3, 25, 30),
+                new SetPoint(SetPointName.Voltage, Double.NaN, 2.8, 3.0, 3.9, 4.2),
+                new SetPoint(SetPointName.Battery, Double.NaN, 10, 25, Double.NaN, Double.NaN),
+                new SetPoint(SetPointName.SignalNoise, Double.NaN, C_LowSNR_Alarm, C_LowSNR_Warning, Double.NaN, Double.NaN),
+                new SetPoint(SetPointName.DeviceT, Double.NaN, -35, -25, 60, 70),
+                new SetPoint(SetPointName.SoundSpeedCheck, Double.NaN, -2, -1, 1, 2),
+            };
+        }
+
+        /// <summary>
+        /// Шкалы вкладки (v2 и v3): ось графика скоростей по настройке программы (без неё -
+        /// _maxFlowSpeed), зоны стрелочных индикаторов по уставкам _setPoints; возвращает предел оси.
+        /// </summary>
+        internal static double S_SetScales(double _maxFlowSpeed, Chart _flowSpeeds, List<SetPoint> _setPoints, AGauge _profile, AGauge _symmetry,
+            AGauge _swirl, AGauge _checkVss, AGauge _battery, AGauge _voltage, AGauge _deviceT)
+        {
+            if (VK_UTSW_Ver8.Program.mainForm != null && VK_UTSW_Ver8.Program.mainForm.m_MySettings != null)
+            {
+                _maxFlowSpeed = VK_UTSW_Ver8.Program.mainForm.m_MySettings.MaxVisualFlowSpeed;
+            }
+            _flowSpeeds.ChartAreas[0].AxisY.Maximum = _maxFlowSpeed;
+            _flowSpeeds.ChartAreas[0].AxisY.Minimum = -_maxFlowSpeed;
+
+            Func<SetPointName, SetPoint> find = _name => _setPoints.Find(sp => sp.Name == _name);
+            S_SetGaugeRanges(_profile, find(SetPointName.Profile), 0, 2);
+            S_SetGaugeRanges(_symmetry, find(SetPointName.Symmetry), 0, 2);
+            S_SetGaugeRanges(_swirl, find(SetPointName.Turbulence), 0, 2);
+            S_SetGaugeRanges(_checkVss, find(SetPointName.SoundSpeedCheck), -15, 15);
+            S_SetGaugeRanges(_battery, find(SetPointName.Battery), 0, 100);
+            S_SetGaugeRanges(_voltage, find(SetPointName.Voltage), 1, 5);
+            S_SetGaugeRanges(_deviceT, find(SetPointName.DeviceT), -40, 80);
+            return _maxFlowSpeed;
+        }
+
         private SetPoint FindSetPoint(SetPointName _name)
         {
             return SetPointList.Find(sp => sp.Name == _name);
+        }
+
+        private System.Drawing.Color GetColorBySetPoint(SetPoint sp)
+        {
+            return S_GetColorBySetPoint(sp);
+        }
+
+        private void SetGaugeRanges(AGauge _gauge, SetPointName _name, int _min, int _max)
+        {
+            S_SetGaugeRanges(_gauge, FindSetPoint(_name), _min, _max);
         }
 
         /// <summary>
         /// Тревога проверяется раньше предупреждения; граница NaN не проверяется; значение NaN -
         /// нет данных.
         /// </summary>
-        private System.Drawing.Color GetColorBySetPoint(SetPoint sp)
+        internal static System.Drawing.Color S_GetColorBySetPoint(SetPoint sp)
         {
             switch (sp.GetState())
             {
@@ -144,9 +177,8 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
         /// Цветные зоны шкалы по уставке: авария - предупреждение - норма - предупреждение - авария
         /// в пределах шкалы [_min; _max]; граница NaN сводит свою зону к краю шкалы.
         /// </summary>
-        private void SetGaugeRanges(AGauge _gauge, SetPointName _name, int _min, int _max)
+        internal static void S_SetGaugeRanges(AGauge _gauge, SetPoint sp, int _min, int _max)
         {
-            SetPoint sp = FindSetPoint(_name);
             if (sp == null)
                 return;
 
@@ -194,13 +226,21 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
         {
             if (!mv_UpdateEnabled || IsDisposed || Disposing)
                 return;
-            if (InvokeRequired)
+            S_InvokeConnectedChanged(this, m_UpdateIfIOChannelConnectedChanged_DLG.Invoke, newState);
+        }
+
+        /// <summary>
+        /// Вызов _dlg(_state) в потоке интерфейса вкладки _control (v2 и v3).
+        /// </summary>
+        internal static void S_InvokeConnectedChanged(Control _control, Action<ConnectionStateEnum> _dlg, ConnectionStateEnum _state)
+        {
+            if (_control.InvokeRequired)
             {
-                BeginInvoke(m_UpdateIfIOChannelConnectedChanged_DLG, newState);
+                _control.BeginInvoke(_dlg, _state);
             }
             else
             {
-                m_UpdateIfIOChannelConnectedChanged_DLG(newState);
+                _dlg(_state);
             }
         }
 
