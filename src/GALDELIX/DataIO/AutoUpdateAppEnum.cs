@@ -9,7 +9,6 @@ namespace GALDELIX.DataIO
     [Flags]
     public enum AutoUpdateAppEnum
     {
-        AU_None = 0,
         AU_AccTable = 1,
         AU_Header = 2,
         AU_Trends = 4,

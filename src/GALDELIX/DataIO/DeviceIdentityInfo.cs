@@ -23,12 +23,11 @@ namespace GALDELIX.DataIO
         }
 
         /// <summary>
-        /// То же для версий BP-20, у которых перед номером может стоять буквенный префикс.
+        /// То же для версий BP-20 (вида "4.24.3.0").
         /// </summary>
         public int? TryCompareVK_Versions_BP20(string _version)
         {
-            return new DeviceIdentityInfo { VersionStr = VersionStr == null ? null : VersionStr.TrimStart('v', 'V', ' ') }
-                .TryCompareVK_Versions(_version == null ? null : _version.TrimStart('v', 'V', ' '));
+            return TryCompareVK_Versions(_version);
         }
     }
 }

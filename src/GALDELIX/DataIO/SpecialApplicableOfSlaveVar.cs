@@ -8,7 +8,6 @@ namespace GALDELIX.DataIO
     [Flags]
     public enum SpecialApplicableOfSlaveVar : uint
     {
-        None = 0,
         CanRead = 0x01,
         CanWrite = 0x02,
         Hidden = 0x04,
