@@ -104,5 +104,34 @@ namespace VK_UTSW_Ver8.Tests
                 form.Close();
             }
         }
+        /// <summary>
+        /// Grid export: visible columns only, ';' between fields, row header first, non-breaking
+        /// spaces dropped from the cells.
+        /// </summary>
+        [Fact]
+        public void GridExport_WritesVisibleColumnsWithTheDelimiter()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                using (var grid = new DataGridView())
+                {
+                    grid.AllowUserToAddRows = false;
+                    grid.Columns.Add("a", "Параметр");
+                    grid.Columns.Add("b", "Скрытый");
+                    grid.Columns.Add("c", "Значение");
+                    grid.Columns[1].Visible = false;
+                    grid.Rows.Add("Qст", "x", "1\u00A0234,5");
+                    grid.Rows[0].HeaderCell.Value = "1";
+
+                    Assert.Null(FormMain.S_SaveTableContentToFile(grid, file, "№", ';', true));
+                }
+                Assert.Equal(new[] { "№;Параметр;Значение", "1;Qст;1234,5" }, File.ReadAllLines(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }
