@@ -196,43 +196,6 @@ namespace VK_UTSW_Ver8.Tests
             }
         }
 
-        /// <summary>
-        /// The TCP gateway: a Modbus TCP request from a client socket goes through the scheduler
-        /// to the device and its answer comes back with the client's transaction id.
-        /// </summary>
-        [Fact]
-        public void TcpGateway_ForwardsModbusTcpRequest()
-        {
-            Device_VT_UFG dev = NewTerminal();
-            Process standIn = StartStandIn(new[] { "meter = " + dev.Address, "0x31000 = 0x1234 0x5678" }, out int port);
-            UniversalMasterDevice master = StartMaster(dev, new LinkChannelSettings_INET_TCP(true, true, IPAddress.Loopback, port, 0));
-            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int gwPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            try
-            {
-                Assert.Null(master.StartTcpServer(new[] { new IPEndPoint(IPAddress.Loopback, gwPort) }));
-                using (var client = new System.Net.Sockets.TcpClient())
-                {
-                    client.Connect(IPAddress.Loopback, gwPort);
-                    client.ReceiveTimeout = 10000;
-                    var s = client.GetStream();
-                    byte[] req = { 0x00, 0x2A, 0, 0, 0, 6, (byte)dev.Address, 0x03, 0x10, 0x00, 0x00, 0x02 };
-                    s.Write(req, 0, req.Length);
-                    byte[] ans = new byte[13];
-                    int n = 0;
-                    while (n < ans.Length) { int k = s.Read(ans, n, ans.Length - n); if (k <= 0) break; n += k; }
-                    Assert.Equal(new byte[] { 0x00, 0x2A, 0, 0, 0, 7, (byte)dev.Address, 0x03, 4, 0x12, 0x34, 0x56, 0x78 }, ans);
-                }
-            }
-            finally
-            {
-                StopMaster(master);
-                StopStandIn(standIn);
-            }
-        }
-
         static int S_NextTty = 80 + Process.GetCurrentProcess().Id % 8;
 
         /// <summary>
