@@ -1,5 +1,3 @@
-using System;
-using System.Windows.Forms;
 using GALDELIX.DataIO;
 
 namespace GALDELIX.Forms
@@ -7,58 +5,24 @@ namespace GALDELIX.Forms
     /// <summary>
     /// Форма для просмотра и редактирования значения целочисленной переменной ОУ
     /// </summary>
-    internal partial class Form_ViewOrEditSlaveVarValue_Integer : Form, ISlaveVariableEditingControl
+    internal class Form_ViewOrEditSlaveVarValue_Integer : Form_ViewOrEditSlaveVarValue_Text
     {
-        readonly bool m_viewOnly;
         readonly SlaveVar_Integer m_SlaveVar_Src;
-        public object M_NewValueObj;
-        public bool M_WriteNow;
 
-        ASlaveVariable ISlaveVariableEditingControl.SlaveVar { get { return m_SlaveVar_Src; } }
-        object ISlaveVariableEditingControl.M_NewValueObj { get { return M_NewValueObj; } }
-        bool ISlaveVariableEditingControl.M_WriteNow { get { return M_WriteNow; } set { buttonWriteNow.Visible = value; } }
+        public Form_ViewOrEditSlaveVarValue_Integer(SlaveVar_Integer slaveVar, bool viewOnly) : base(slaveVar, viewOnly) { m_SlaveVar_Src = slaveVar; }
 
-        public Form_ViewOrEditSlaveVarValue_Integer() { InitializeComponent(); }
-        public Form_ViewOrEditSlaveVarValue_Integer(SlaveVar_Integer slaveVar, bool viewOnly) : this() { m_viewOnly = viewOnly; m_SlaveVar_Src = slaveVar; }
+        protected override bool IsNumeric { get { return true; } }
 
-        void Form_Load(object sender, EventArgs e)
+        protected override object ValueFromParsed(object newValue)
         {
-            buttonCancel.Text = m_viewOnly ? "Закрыть" : "Отмена";
-            this.Text = (m_viewOnly ? "Просмотр значения" : "Изменение значения") + string.Format(" '{0}'", m_SlaveVar_Src.Name);
-
-            label1.Text = string.IsNullOrEmpty(m_SlaveVar_Src.MeasUnitStr) ? "Значение" : "Значение, " + m_SlaveVar_Src.MeasUnitStr;
-            textBox1.Text = m_SlaveVar_Src.GetFormattedValue();
-            textBox1.ReadOnly = m_viewOnly || !m_SlaveVar_Src.CanWrite;
-
-            buttonWriteNow.Enabled = m_SlaveVar_Src.CanWrite && !m_viewOnly;
-            buttonWriteAfter.Enabled = m_SlaveVar_Src.CanWrite && !m_viewOnly;
-        }
-
-        void buttonWriteAfter_Click(object sender, EventArgs e)
-        {
-            string fValue = textBox1.Text.Trim();
-            object newValue;
-            if (!m_SlaveVar_Src.CheckMinMaxDiap(fValue))
+            // Для BCD разбор значение не возвращает: берём подготовленное к записи и раскодируем
+            if (newValue == null)
             {
-                MessageBox.Show(string.Format("Значение вне диапазона: {0} ... {1}", m_SlaveVar_Src.MinimumValueStr, m_SlaveVar_Src.MaximumValueStr));
+                newValue = (m_SlaveVar_Src.ValueType == SlaveVar_Integer.ValueTypes.Bcd8)
+                    ? (object)BCDConverter.BCDToByte((byte)m_SlaveVar_Src.LastToWriteValueRaw)
+                    : (object)BCDConverter.BCDToUInt16((ushort)m_SlaveVar_Src.LastToWriteValueRaw);
             }
-            else if (!m_SlaveVar_Src.TryLoadFormattedValueAndWriteToBuf(fValue, null, 0, out newValue))
-            {
-                MessageBox.Show(string.IsNullOrEmpty(m_SlaveVar_Src.DataFormatErrorStr) ? "Неверный формат значения" : m_SlaveVar_Src.DataFormatErrorStr);
-            }
-            else
-            {
-                // Для BCD разбор значение не возвращает: берём подготовленное к записи и раскодируем
-                if (newValue == null)
-                {
-                    newValue = (m_SlaveVar_Src.ValueType == SlaveVar_Integer.ValueTypes.Bcd8)
-                        ? (object)BCDConverter.BCDToByte((byte)m_SlaveVar_Src.LastToWriteValueRaw)
-                        : (object)BCDConverter.BCDToUInt16((ushort)m_SlaveVar_Src.LastToWriteValueRaw);
-                }
-                M_NewValueObj = newValue;
-                M_WriteNow = sender == buttonWriteNow;
-                DialogResult = DialogResult.Yes;					// Записать в память
-            }
+            return newValue;
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace GALDELIX.Forms
 {
-    partial class Form_ViewOrEditSlaveVarValue_Float
+    partial class Form_ViewOrEditSlaveVarValue_Text
     {
         private IContainer components = null;
         private Label label1;
@@ -79,7 +79,7 @@ namespace GALDELIX.Forms
             this.buttonWriteAfter.UseVisualStyleBackColor = true;
             this.buttonWriteAfter.Click += new System.EventHandler(this.buttonWriteAfter_Click);
             // 
-            // Form_ViewOrEditSlaveVarValue_Float
+            // Form_ViewOrEditSlaveVarValue_Text
             // 
             this.AcceptButton = this.buttonWriteAfter;
             this.AutoScaleDimensions = new SizeF(8F, 16F);
@@ -94,7 +94,7 @@ namespace GALDELIX.Forms
             this.Font = new Font("Microsoft Sans Serif", 10F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
             this.Margin = new Padding(4);
-            this.Name = "Form_ViewOrEditSlaveVarValue_Float";
+            this.Name = "Form_ViewOrEditSlaveVarValue_Text";
             this.StartPosition = FormStartPosition.CenterParent;
             this.Load += new System.EventHandler(this.Form_Load);
             this.ResumeLayout(false);
