@@ -196,6 +196,30 @@ namespace VK_UTSW_Ver8.Tests
             }
         }
 
+        /// <summary>
+        /// The link lost: the stand-in stopped under a live TCP link, a group read ends with
+        /// ChannelNotReady within the link's timeouts (it does not go round with the send skipped).
+        /// </summary>
+        [Fact]
+        public void Tcp_StandInStopped_GroupReadEndsChannelNotReady()
+        {
+            Device_VT_UFG dev = NewTerminal();
+            Process standIn = StartStandIn(new[] { "meter = " + dev.Address }, out int port);
+            UniversalMasterDevice master = StartMaster(dev, new LinkChannelSettings_INET_TCP(true, true, IPAddress.Loopback, port, 0));
+            try
+            {
+                StopStandIn(standIn);
+                GroupOfVariables grp = dev.GroupsOfVariables.First(g => g.CanRead && g.VariablesList.Count > 1);
+                var r = Run(d => new HPTask_ReadListOfVariables(dev, null, null, grp, null, d, null));
+                Assert.Equal(TransactionResult.ChannelNotReady, r.TrResult);
+            }
+            finally
+            {
+                StopMaster(master);
+                StopStandIn(standIn);
+            }
+        }
+
         static int S_NextTty = 80 + Process.GetCurrentProcess().Id % 8;
 
         /// <summary>

@@ -532,6 +532,11 @@ namespace GALDELIX.DataIO
                                 hpet_watcher_packet_to_packet.Restart();
                             }
                         }
+                        else if (!iIOChannel.IsConnected)
+                        {
+                            highPriorityTask.LastTransactionResult = TransactionResult.ChannelNotReady;
+                            break;
+                        }
                     }
                     else
                     {
