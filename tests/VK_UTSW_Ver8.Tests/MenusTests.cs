@@ -150,6 +150,53 @@ namespace VK_UTSW_Ver8.Tests
         }
 
         /// <summary>
+        /// The accumulated-data tab's registrator in single-file mode: "Пуск" has the device's
+        /// data table polled; each poll shows Qр = 10.5 with its time in the grid and appends a
+        /// line (time, then the values, ';' between them) to the file; "Стоп" turns polling off.
+        /// </summary>
+        [Fact]
+        public void AccDataTab_Registrator_PollsTheDataTable_AndWritesALineAPoll()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "accdata_" + Guid.NewGuid().ToString("N") + ".csv");
+            TelteNexSoftSettings settings = new TelteNexSoftSettings();
+            settings.RegistratorSettings.RegistrationMode = DataRegistratorSettings.RegistrationModes.InSingleFile;
+            settings.RegistratorSettings.DumpFileName = file;
+            settings.RegistratorSettings.UpdatePeriod_MSec = 500;
+            FormMain form = OpenAndConnect(settings);
+            try
+            {
+                PumpUntil(() => Field<SlaveDevice_v3>(form, "m_PrimarySlaveDevice") != null, 30000);
+                SlaveDevice_v3 dev = Field<SlaveDevice_v3>(form, "m_PrimarySlaveDevice");
+                UserControl_AccData tab = Field<UserControl_AccData>(form, "userControl_AccData1");
+                DataGridView grid = Field<DataGridView>(tab, "dataGridView_AccData");
+                int row = grid.Rows.Cast<DataGridViewRow>().First(r => ((ASlaveVariable)r.Tag).LinearBeginAddress == 0x40002).Index;
+
+                Field<RadioButton>(tab, "radioButton_StartReg").PerformClick();
+                PumpUntil(() => File.Exists(file) && File.ReadAllLines(file).Length >= 2, 20000);
+                Field<RadioButton>(tab, "radioButton_StopReg").PerformClick();
+
+                Assert.False(dev.auto_DataTableVariables.UpdateEnabled);
+                Assert.Equal(500, dev.auto_DataTableVariables.UpdatePeriod_MS);
+                Assert.Equal("10.5", grid["Column_Value", row].Value);
+                Assert.NotNull(grid["Column_Time", row].Value);
+                string[] lines = File.ReadAllLines(file);
+                Assert.True(lines.Length >= 2, lines.Length + " line(s)");
+                foreach (string line in lines)
+                {
+                    string[] cells = line.Split(';');
+                    Assert.Equal(grid.Rows.Count + 1, cells.Length);
+                    DateTime.ParseExact(cells[0], "dd.MM.yyyy HH:mm:ss", null);
+                    Assert.Equal("10.5", cells[row + 1]);
+                }
+            }
+            finally
+            {
+                Disconnect_AndClose(form);
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
         /// The TCP gateway window, switched on, forwards a Modbus TCP request from a client socket
         /// to the connected device and returns its answer (Qр = 10.5 as a float).
         /// </summary>

@@ -17,6 +17,7 @@ namespace GALDELIX.Forms
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             this.dataGridView_AccData = new System.Windows.Forms.DataGridView();
             this.Column_Name = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Column_Value = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -24,6 +25,10 @@ namespace GALDELIX.Forms
             this.Column_Time = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.panel1 = new System.Windows.Forms.Panel();
             this.button_Registrator = new System.Windows.Forms.Button();
+            this.radioButton_StartReg = new System.Windows.Forms.RadioButton();
+            this.radioButton_StopReg = new System.Windows.Forms.RadioButton();
+            this.label_RegState = new System.Windows.Forms.Label();
+            this.timer_Registrator = new System.Windows.Forms.Timer(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView_AccData)).BeginInit();
             this.panel1.SuspendLayout();
             this.SuspendLayout();
@@ -69,6 +74,9 @@ namespace GALDELIX.Forms
             // panel1
             // 
             this.panel1.Controls.Add(this.button_Registrator);
+            this.panel1.Controls.Add(this.radioButton_StartReg);
+            this.panel1.Controls.Add(this.radioButton_StopReg);
+            this.panel1.Controls.Add(this.label_RegState);
             this.panel1.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.panel1.Name = "panel1";
             this.panel1.Size = new System.Drawing.Size(800, 36);
@@ -83,6 +91,40 @@ namespace GALDELIX.Forms
             this.button_Registrator.UseVisualStyleBackColor = true;
             this.button_Registrator.Click += new System.EventHandler(this.button_Registrator_Click);
             // 
+            // radioButton_StartReg
+            // 
+            this.radioButton_StartReg.Appearance = System.Windows.Forms.Appearance.Button;
+            this.radioButton_StartReg.Enabled = false;
+            this.radioButton_StartReg.Location = new System.Drawing.Point(150, 6);
+            this.radioButton_StartReg.Name = "radioButton_StartReg";
+            this.radioButton_StartReg.Size = new System.Drawing.Size(80, 25);
+            this.radioButton_StartReg.Text = "Пуск";
+            this.radioButton_StartReg.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.radioButton_StartReg.UseVisualStyleBackColor = true;
+            this.radioButton_StartReg.CheckedChanged += new System.EventHandler(this.radioButton_StartReg_CheckedChanged);
+            // 
+            // radioButton_StopReg
+            // 
+            this.radioButton_StopReg.Appearance = System.Windows.Forms.Appearance.Button;
+            this.radioButton_StopReg.Enabled = false;
+            this.radioButton_StopReg.Location = new System.Drawing.Point(234, 6);
+            this.radioButton_StopReg.Name = "radioButton_StopReg";
+            this.radioButton_StopReg.Size = new System.Drawing.Size(80, 25);
+            this.radioButton_StopReg.Text = "Стоп";
+            this.radioButton_StopReg.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.radioButton_StopReg.UseVisualStyleBackColor = true;
+            this.radioButton_StopReg.CheckedChanged += new System.EventHandler(this.radioButton_StartReg_CheckedChanged);
+            // 
+            // label_RegState
+            // 
+            this.label_RegState.AutoSize = true;
+            this.label_RegState.Location = new System.Drawing.Point(322, 11);
+            this.label_RegState.Name = "label_RegState";
+            // 
+            // timer_Registrator
+            // 
+            this.timer_Registrator.Tick += new System.EventHandler(this.timer_Registrator_Tick);
+            // 
             // UserControl_AccData
             // 
             this.Controls.Add(this.dataGridView_AccData);
@@ -92,6 +134,7 @@ namespace GALDELIX.Forms
             this.Size = new System.Drawing.Size(800, 480);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView_AccData)).EndInit();
             this.panel1.ResumeLayout(false);
+            this.panel1.PerformLayout();
             this.ResumeLayout(false);
         }
 
@@ -104,5 +147,9 @@ namespace GALDELIX.Forms
         private System.Windows.Forms.DataGridViewTextBoxColumn Column_Time;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Button button_Registrator;
+        private System.Windows.Forms.RadioButton radioButton_StartReg;
+        private System.Windows.Forms.RadioButton radioButton_StopReg;
+        private System.Windows.Forms.Label label_RegState;
+        private System.Windows.Forms.Timer timer_Registrator;
     }
 }
