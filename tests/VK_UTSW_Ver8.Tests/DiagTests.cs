@@ -164,6 +164,34 @@ namespace VK_UTSW_Ver8.Tests
             }
         }
 
+        /// <summary>
+        /// Вкладка «Диагностика», ни разу не показанная (окна ещё нет): потеря связи и удаление
+        /// прибора в потоке обмена не трогают её элементы и не освобождают её в чужом потоке.
+        /// </summary>
+        [Fact]
+        public void DiagnosticsTab_WithoutHandle_IsNotTouchedByTheLinkThread()
+        {
+            Device_BP20_UFG_Ep bp20 = new Device_BP20_UFG_Ep();
+            Assert.True(bp20.SetMapOfParamsVersionToUse("4.24.3.0", SoftwareApplicationEnum.Developer));
+            ISpecificVisualizations_v2 vis = bp20;
+            using (UserControl_RenladexDevice_v2 tab = (UserControl_RenladexDevice_v2)vis.CreateAndGetCustomControls()[0].MyUserControl)
+            {
+                ToolStripMenuItem save = Field<ToolStripMenuItem>(tab, "создатьЭталонныйФайлToolStripMenuItem");
+                save.Enabled = true;
+                Thread link = new Thread(() =>
+                {
+                    bp20.UpdateDeviceStateBy_IOChannel(ConnectionStateEnum.NotConnected);
+                    ((IDisposable)bp20).Dispose();
+                });
+                link.Start();
+                link.Join();
+
+                Assert.False(tab.IsHandleCreated);
+                Assert.True(save.Enabled);
+                Assert.False(tab.IsDisposed);
+            }
+        }
+
         [Fact]
         public void BigEpure_InterpolatesRaySpeeds_FromWallToWall()
         {

@@ -230,10 +230,13 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
         }
 
         /// <summary>
-        /// Вызов _dlg(_state) в потоке интерфейса вкладки _control (v2 и v3).
+        /// Вызов _dlg(_state) в потоке интерфейса вкладки _control (v2 и v3); до создания окна
+        /// вкладки (ни разу не показана) - никакого: представление очищает её Load.
         /// </summary>
         internal static void S_InvokeConnectedChanged(Control _control, Action<ConnectionStateEnum> _dlg, ConnectionStateEnum _state)
         {
+            if (!_control.IsHandleCreated)
+                return;
             if (_control.InvokeRequired)
             {
                 _control.BeginInvoke(_dlg, _state);
@@ -253,14 +256,15 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
         }
 
         /// <summary>
-        /// Устройство освобождает свои представления: окно освобождается в потоке интерфейса.
+        /// Устройство освобождает свои представления: окно освобождается в потоке интерфейса;
+        /// вкладку без окна освобождает главное окно вместе с её страницей.
         /// </summary>
         internal void Disposing_InvokeImpl()
         {
             mv_UpdateEnabled = false;
-            if (IsDisposed || Disposing)
+            if (IsDisposed || Disposing || !IsHandleCreated)
                 return;
-            if (InvokeRequired && IsHandleCreated)
+            if (InvokeRequired)
             {
                 BeginInvoke(m_SlaveBeginDisposing_DLG);
             }
