@@ -144,30 +144,23 @@ namespace GALDELIX.Forms
                 return;
             }
             m_RegSettings = settings;
-            TimeSpan wait = TimeSpan.Zero;
-            switch (m_RegSettings.RunMode)
-            {
-                case DataRegistratorSettings.RunModes.AfterWaitTime:
-                    wait = m_RegSettings.TimeToStartDump;
-                    break;
-                case DataRegistratorSettings.RunModes.AfterSystemTime:
-                    wait = m_RegSettings.StartDumpTime - DateTime.Now.TimeOfDay;
-                    if (wait < TimeSpan.Zero)
-                    {
-                        wait = wait.Add(TimeSpan.FromDays(1));
-                    }
-                    break;
-            }
             if (m_RegSettings.RunMode == DataRegistratorSettings.RunModes.Manual)
             {
                 BeginRun();
+                return;
             }
-            else
+            TimeSpan wait = m_RegSettings.TimeToStartDump;
+            if (m_RegSettings.RunMode == DataRegistratorSettings.RunModes.AfterSystemTime)
             {
-                label_RegState.Text = "Ожидание запуска: " + DateTime.Now.Add(wait).ToString("dd.MM.yyyy HH:mm:ss");
-                timer_Registrator.Interval = Math.Max(1, (int)wait.TotalMilliseconds);
-                timer_Registrator.Start();
+                wait = m_RegSettings.StartDumpTime - DateTime.Now.TimeOfDay;
+                if (wait < TimeSpan.Zero)
+                {
+                    wait = wait.Add(TimeSpan.FromDays(1));
+                }
             }
+            label_RegState.Text = "Ожидание запуска: " + DateTime.Now.Add(wait).ToString("dd.MM.yyyy HH:mm:ss");
+            timer_Registrator.Interval = Math.Max(1, (int)wait.TotalMilliseconds);
+            timer_Registrator.Start();
         }
 
         /// <summary>
