@@ -315,6 +315,7 @@ namespace AsyncATModem
         internal override void Reset()
         {
             base.Reset();
+            FailsCnt = 0;
             if (m_MyCommands != null)
             {
                 for (int index = 0; index < m_MyCommands.Count; index++)
@@ -547,11 +548,11 @@ namespace AsyncATModem
                             match = iStart + S_CONNECT_str.Length;
                         }//if
                     }//next
-                    // CONNECT is accepted only when more text follows it and the buffer ends with
-                    // CR LF. "\r\nCONNECT 9600\r\n" (16 bytes) gives match 9 < 14, so it is
-                    // accepted. A bare "\r\nCONNECT\r\n" (11 bytes) gives match 9, which is not <
-                    // 9, so the task keeps waiting.
-                    if (match > 0 && match < readedBytes - 2 && loc_RcvBuf[readedBytes - 2] == 13 && loc_RcvBuf[readedBytes - 1] == 10)
+                    // CONNECT is accepted only when the buffer ends with CR LF after it.
+                    // "\r\nCONNECT 9600\r\n" (16 bytes) gives match 9 <= 14, so it is
+                    // accepted. A bare "\r\nCONNECT\r\n" (11 bytes) gives match 9, which is <=
+                    // 9, so it is accepted too.
+                    if (match > 0 && match <= readedBytes - 2 && loc_RcvBuf[readedBytes - 2] == 13 && loc_RcvBuf[readedBytes - 1] == 10)
                     {
                         m_CallOK = true;
                         res = true;
