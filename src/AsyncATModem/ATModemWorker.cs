@@ -824,9 +824,9 @@ namespace AsyncATModem {
                     if (tmpIsRingReceived) {
                       tmpRingStr = tmpRingStr.Substring(tmpRingStr.IndexOf("+CLIP"));
                       int ncFirst = tmpRingStr.IndexOf('"');
-                      int ncLast = tmpRingStr.LastIndexOf('"');
+                      int ncLast = tmpRingStr.IndexOf('"', ncFirst + 1);
                       String tmpPhoneNumber = null;
-                      // The caller number is taken between the first and last quote after +CLIP,
+                      // The caller number is taken between the first and second quote after +CLIP,
                       // with the quotes and the plus sign removed.
                       if (ncFirst >= 0 && ncLast > ncFirst) {
                         tmpPhoneNumber = tmpRingStr.Substring(ncFirst, ncLast - ncFirst + 1);
@@ -865,7 +865,6 @@ namespace AsyncATModem {
                             modemInCallMode_CallSessionActive = false;
                             modemInCallMode_IsLineFreeAgain = true;
                             this.mv_MainLoopEnable = false;
-                            this.mv_ReporterMainLoopEnable = false;
                           }
                         }
                       }
@@ -931,7 +930,6 @@ namespace AsyncATModem {
                         modemInCallMode_CallSessionActive = true;
                         modemInCallMode_IsLineFreeAgain = false;
                       } else {
-                        this.mv_ReporterMainLoopEnable = false;
                         this.mv_MainLoopEnable = false;
                       }
                     } else if (localTask is TaskForCloseDataSession) {
@@ -940,7 +938,6 @@ namespace AsyncATModem {
                         modemInCallMode_IsLineFreeAgain = true;
                       }
                       this.mv_MainLoopEnable = false;
-                      this.mv_ReporterMainLoopEnable = false;
                     } else if (modemInCallMode_CallSessionActive) {
                       // For other tasks during a call, the timing of their answer decides whether
                       // a carrier-loss marker counts.
@@ -1082,7 +1079,7 @@ namespace AsyncATModem {
               if (readedByReceiveNextP1 == needToRead1)
                 needToRead2 = taskForModem.GetBytesInAnswerP2(curStep, loc_SndBuf, writedToBuffer, loc_RcvBuf);
               if (needToRead2 > 0)
-                readedByReceiveNext = ReceiveNext(modemIOChannel, loc_RcvBuf, 0, needToRead1,
+                readedByReceiveNext = ReceiveNext(modemIOChannel, loc_RcvBuf, readedByReceiveNextP1, needToRead2,
                   AdditionalByteToByteTimeoutMS, out IOErrorStr, hpet_watcher_local, ref lastReceivedDataTimeStamp);
             } else {
               do {
