@@ -35,7 +35,7 @@ namespace AsyncATModem
             AvailableActions = _AvailableActions;
         }
 
-        public string ModemCommand { get { return System.Text.Encoding.ASCII.GetString(m_MainCmd); } }
+        public string ModemCommand { get { return m_MainCmd == null ? "AT" : System.Text.Encoding.ASCII.GetString(m_MainCmd); } }
         public string AnswerFromModem { get { return m_AnswerFromModem; } }
         public bool AnswerError { get { return m_AnswerError; } }
 
