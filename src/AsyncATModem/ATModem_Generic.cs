@@ -154,7 +154,7 @@ namespace AsyncATModem
                 var endParamPos = cmd.AnswerFromModem.IndexOf(',', begParamPos);
                 if (endParamPos > begParamPos)
                 {
-                    if (int.TryParse(cmd.AnswerFromModem.Substring(begParamPos, endParamPos - begParamPos), out sinad))
+                    if (int.TryParse(cmd.AnswerFromModem.Substring(begParamPos, endParamPos - begParamPos), out sinad) && sinad != 99)
                     {
                         sinad = -115 + 2 * sinad;
                         parsingOK = true;
