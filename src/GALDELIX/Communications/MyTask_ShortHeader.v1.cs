@@ -134,6 +134,7 @@ namespace GALDELIX.Communications
           cvt.LoadBytes_2( dataBuf, bufOfs, BytesOrder.LE2_12 ); Packet_UserErrorCode = cvt.Word0; bufOfs += 2;
 
           cvt.LoadBytes_4( dataBuf, bufOfs, BytesOrder.LE4_1234 ); DataSize_Answer = cvt.DWord0; bufOfs += 4;
+          ret = true;
         }
       }
 
