@@ -130,7 +130,15 @@ namespace GALDELIX.Communications
                             {
                                 // A short pause after a wake-up lets bursts of reports be
                                 // collected into one batch.
-                                Thread.Sleep(C_TIME_TO_WAIT_NEXT_INFO_MS);
+                                Monitor.Exit(m_ShedulerInfos);
+                                try
+                                {
+                                    Thread.Sleep(C_TIME_TO_WAIT_NEXT_INFO_MS);
+                                }
+                                finally
+                                {
+                                    Monitor.Enter(m_ShedulerInfos);
+                                }
                                 lock (m_ShedulerInfos)
                                 {
                                     if (m_ShedulerInfos.Count != 0)
@@ -278,6 +286,7 @@ namespace GALDELIX.Communications
             if (socket == null)
             {
                 _errMsg += "Работа в качестве клиента. Связь с " + (remoteEP == null ? "???" : remoteEP.ToString());
+                currConnState = ConnectionState.Disconnected;
             }
             else
             {
@@ -430,7 +439,6 @@ namespace GALDELIX.Communications
                                 isError = true;
                                 errMsg = "!Вызов SelectRead вернул TRUE, но Available равно нулю";
                                 isExtConnMode = false;
-                                continue;
                             }
                             else
                             {
@@ -438,7 +446,7 @@ namespace GALDELIX.Communications
                                 // includes its own CRC; a short read is reported as a wrong-length
                                 // packet and skipped.
                                 int headerPacketLenght = 67;
-                                countIO_orError = socket.Receive(inDataBuf4096, 0, headerPacketLenght, SocketFlags.None);
+                                countIO_orError = ReceiveAll(socket, inDataBuf4096, 0, headerPacketLenght);
                                 Report_DataIOInfo(ticker.Elapsed, ReportId.RcvData, inDataBuf4096, 0, headerPacketLenght, countIO_orError);
                                 if (mv_DoWork_DataLink && countIO_orError == headerPacketLenght)
                                 {
@@ -487,21 +495,21 @@ namespace GALDELIX.Communications
                                             task = MyTask_ShortHeader_v1.CreateFromBuf(inDataBuf4096, countIO_orError);
                                         if (mv_DoWork_DataLink && task != null && task.TaskData_Answer.Length != 0)
                                         {
-                                            countIO_orError = socket.Receive(task.TaskData_Answer, 0, task.TaskData_Answer.Length, SocketFlags.None);
+                                            countIO_orError = ReceiveAll(socket, task.TaskData_Answer, 0, task.TaskData_Answer.Length);
                                             Report_DataIOInfo(ticker.Elapsed, ReportId.RcvData, task.TaskData_Answer, 0, task.TaskData_Answer.Length, countIO_orError);
 
-                                            // The payload's trailing 4-byte checksum is read into
-                                            // the start of the header buffer, but the CRC below
-                                            // runs over inDataBuf4096 from offset 0 for the full
-                                            // payload-plus-4 length.
-                                            countIO_orError += socket.Receive(inDataBuf4096, 0, 4, SocketFlags.None);
+                                            // The payload's trailing 4-byte little-endian checksum
+                                            // is read into the start of the header buffer and
+                                            // compared with the CRC of the payload.
+                                            countIO_orError += ReceiveAll(socket, inDataBuf4096, 0, 4);
                                             Report_DataIOInfo(ticker.Elapsed, ReportId.RcvData, inDataBuf4096, 0, 4, 4);
 
                                             if (countIO_orError == task.TaskData_Answer.Length + 4)
                                             {
                                                 // If fewer bytes than payload plus 4 arrived,
                                                 // isPacketOk keeps its header-check value.
-                                                isPacketOk = GALDELIX.Hash.CalculatorCRC32.S_CalculateCRC32(inDataBuf4096, 0, countIO_orError) == 0;
+                                                isPacketOk = GALDELIX.Hash.CalculatorCRC32.S_CalculateCRC32(task.TaskData_Answer, 0, task.TaskData_Answer.Length)
+                                                    == (UInt32)(inDataBuf4096[0] | (inDataBuf4096[1] << 8) | (inDataBuf4096[2] << 16) | (inDataBuf4096[3] << 24));
                                             }
                                         }
                                     }
@@ -649,6 +657,19 @@ namespace GALDELIX.Communications
         }
 
 
+        private static int ReceiveAll(Socket socket, byte[] buf, int offset, int size)
+        {
+            int total = 0;
+            while (total < size)
+            {
+                int n = socket.Receive(buf, offset + total, size - total, SocketFlags.None);
+                if (n == 0)
+                    break;
+                total += n;
+            }
+            return total;
+        }
+
         private void Report_IOChannelStateChanged(TimeSpan tick, ConnectionState oldState, ConnectionState newState, string msg = null)
         {
             ShedulerReportInfo rInfo = new ShedulerReportInfo(tick, oldState, newState, msg);
@@ -733,19 +754,15 @@ namespace GALDELIX.Communications
             {
                 SocketAsyncEventArgs e2 = new SocketAsyncEventArgs();
                 e2.Completed += new EventHandler<SocketAsyncEventArgs>(E_EndAccept);
-                // The link thread is started only when the next accept is pending asynchronously;
-                // if AcceptAsync completes synchronously, neither the accepted socket nor the next
-                // accept is handled.
-                if (serverSocket.AcceptAsync(e2))
+                // The link thread is started for the accepted socket; if the next AcceptAsync
+                // completes synchronously, its result is handled here directly.
+                Thread myTh = new Thread(new ParameterizedThreadStart(M_Thread_DataLinkImpl));
+                myTh.IsBackground = false;
+                lock (m_Threads_DataLinks) m_Threads_DataLinks.Add(myTh);
+                myTh.Start(e.AcceptSocket);
+                if (!serverSocket.AcceptAsync(e2))
                 {
-                    Thread myTh = new Thread(new ParameterizedThreadStart(M_Thread_DataLinkImpl));
-                    myTh.IsBackground = false;
-                    lock (m_Threads_DataLinks) m_Threads_DataLinks.Add(myTh);
-                    myTh.Start(e.AcceptSocket);
-                }
-                else
-                {
-                    AddLog("Next AcceptAsync FAIL:\t" + e2.SocketError);
+                    E_EndAccept(serverSocket, e2);
                 }
             }
         }
