@@ -39,7 +39,7 @@ namespace GALDELIX.DataIO
 					// For WaitAnswer, DataSize holds the wait time in ms, not a byte count.
 					resStr = string.Format("Tick_MS={0}; Wait {1} ms", this.Tick_MS, this.DataSize); break;
 				case IODataViewType.WaitAnswerDone:
-					resStr = string.Format("Tick_MS={0}; Avail {1} byte(s). " +  this.Msg, this.Tick_MS, this.DataSize); break;
+					resStr = string.Format("Tick_MS={0}; Avail {1} byte(s). {2}", this.Tick_MS, this.DataSize, this.Msg); break;
 				default:
 					resStr = string.Format("Tick_MS={0}; MsgType={1}; Msg={2}; DataSize={3}; DataStr={4}. " + statInfoStr, this.Tick_MS, this.MsgType, this.Msg, this.DataSize, this.DataStr);
 					break;
