@@ -71,8 +71,8 @@ namespace GALDELIX.DataIO
         {
             this.ValueType = src.ValueType;
             this.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(src.AutoUpdateOptions);
-            // This passes this object's own limit strings back in, not those of src.
-            this.SetMaxMinAndDefault(this.MaximumValueStr, this.MinimumValueStr, this.DefaultValueStr);
+            // The limit strings are taken over from src.
+            this.SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
         }
 
         public override object GetValueObj()
@@ -302,12 +302,11 @@ namespace GALDELIX.DataIO
         public override object LoadFromRAW(byte[] buf, int offset, int dataSize)
         {
             object ret = null;
-            // Accepted only if dataSize equals the device size of this encoding, while ExportAsRAW
-            // always writes 8 bytes.
-            if (dataSize == this.DataSize)
+            // Accepted only if dataSize is 8, matching what ExportAsRAW always writes.
+            if (dataSize == 8)
             {
                 Convert8BytesBlock cnv = new Convert8BytesBlock();
-                cnv.LoadBytes(buf, offset, dataSize);
+                cnv.LoadBytes_8(buf, offset, BytesOrder.LE8_12345678);
                 ret = new DateTime(cnv.SignedQWord0);
             }
             return ret;
