@@ -73,7 +73,7 @@ namespace GALDELIX.DataIO
 						uint lastSubgroupCell = cellsArray[cCnt - 1];
 						//найдем переменную ячейки которой перекрывают границу зона запроса
 						for (int i = 0; i < varsList.Count; i++)
-							if (i > 0)
+							if (i > 0 && varsList[i] != null && varsList[i - 1] != null)
 								if (varsList[i].LinearBeginAddress <= lastSubgroupCell && lastSubgroupCell < varsList[i].LinearLastAddress)
 								{
 									// This relies on varsList being ordered by address, so that
@@ -261,7 +261,7 @@ namespace GALDELIX.DataIO
 						//найдем переменную ячейки которой перекрывают границу зона запроса
 						for (int i = 0; i < newVarsAndValues.Count; i++)
 						{
-							if (i > 0
+							if (i > 0 && newVarsAndValues[i].Key != null && newVarsAndValues[i - 1].Key != null
 								&& newVarsAndValues[i].Key.LinearBeginAddress <= lastSubgroupCell
 								&& lastSubgroupCell < newVarsAndValues[i].Key.LinearLastAddress)
 							{
@@ -291,6 +291,8 @@ namespace GALDELIX.DataIO
 				{
 					for (int varIdx = 0; varIdx < newVarsAndValues.Count; varIdx++)
 					{
+						if (newVarsAndValues[varIdx].Key == null || newVarsAndValues[varIdx].Key.CellSizeBytes == 0)
+							continue;
 						uint varQntyCells = newVarsAndValues[varIdx].Key.DataSize / newVarsAndValues[varIdx].Key.CellSizeBytes + (uint)(((newVarsAndValues[varIdx].Key.DataSize % newVarsAndValues[varIdx].Key.CellSizeBytes) == 0 ? 0 : 1));
 
 						if (newVarsAndValues[varIdx].Value != null)
@@ -377,7 +379,7 @@ namespace GALDELIX.DataIO
 						break;
 					}
 			}
-			return settedValuesCnt == ListOfVariablesRef.Count;
+			return settedValuesCnt != 0 && settedValuesCnt == ListOfVariablesRef.Count;
 		}
 	}
 }
