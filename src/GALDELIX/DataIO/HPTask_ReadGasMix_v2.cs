@@ -208,7 +208,7 @@ namespace GALDELIX.DataIO {
 						trDescr ="Ошибка при формировании запроса на чтение выбранного метода расчёта";
 						adu_Len =0;
 					}
-				}else if (m_selectedMethodIndex >=0 && m_AllSubGroups_ReadTasks !=null &&  trNumber <2+m_AllSubGroups_ReadTasks[m_selectedMethodIndex ].Count  ){//здесь - идёт чтение 
+				}else if (m_selectedMethodIndex >=0 && m_AllSubGroups_ReadTasks !=null && m_AllSubGroups_ReadTasks[m_selectedMethodIndex ]!=null &&  trNumber <2+m_AllSubGroups_ReadTasks[m_selectedMethodIndex ].Count  ){//здесь - идёт чтение 
 					if (!TaskSource.MakeADU_ForUpdateObject (globalTickMS ,sndBuf ,ref adu_Len ,ref _MaxWaitAnswer_MS ,ref _FirstAnswerBlockSize,m_AllSubGroups_ReadTasks[m_selectedMethodIndex ][trNumber -2] )){
 						adu_Len =0;
 					}else{
@@ -255,12 +255,13 @@ namespace GALDELIX.DataIO {
 				// With only one calculator available it is taken even if the device's answer
 				// matches no code, or no method variable exists.
 				if (m_selectedMethodIndex <0 && m_AvailableCalculators.Length ==1) m_selectedMethodIndex=0;
-				if (m_selectedMethodIndex <0){
+				if (newTrNumber ==0) newTrNumber ++;
+				else if (m_selectedMethodIndex <0){
 					newTrNumber =-1;
 					toRet =TransactionResult .ServerError;
 					LastTrResultTxt ="Неизвестный метод расчёта #"+m_SelectedMethod .GetFormattedValue();
 				}
-				else if (newTrNumber ==m_AllSubGroups_ReadTasks[m_selectedMethodIndex ].Count +1) newTrNumber =-1;
+				else if (m_AllSubGroups_ReadTasks[m_selectedMethodIndex ]==null || newTrNumber ==m_AllSubGroups_ReadTasks[m_selectedMethodIndex ].Count +1) newTrNumber =-1;
 				else newTrNumber ++;
 			}else if (toRet !=TransactionResult.Undefined ){
 				m_retryCnt ++;
