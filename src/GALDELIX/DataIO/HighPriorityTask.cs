@@ -262,6 +262,13 @@ namespace GALDELIX.DataIO
 			// By default password rejections do not stop the list; see ProcessAnswer.
 			m_NeedRunAllTasks = true;
 			RunTasksList = new List<HighPriorityTask>();
+			// A group, when given, takes priority over newVarsAndValues.
+			IList<ASlaveVariable> varsToRead = grpVars == null ? newVarsAndValues : grpVars.VariablesList;
+			if( varsToRead != null )
+			{
+				for( int i = 0; i < varsToRead.Count; i++ )
+					RunTasksList.Add( new HPTask_ReadSingleVariable( slaveRef, varsToRead[i], trBeginCallback, trDoneCallback, tag ) );
+			}
 			m_PasswordStr = passwordStr;
 			m_PwdVar = pwdVar;
 		}
