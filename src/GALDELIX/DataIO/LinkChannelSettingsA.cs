@@ -91,7 +91,7 @@ namespace GALDELIX.DataIO
 				{
 					// Any parity letter other than E, M, O or S means none, and any stop value
 					// other than '2' means one.
-					if (_subStrs.Length >= 5
+					if (_subStrs.Length >= comPortIdx + 4
 						&& _subStrs[comPortIdx].Length > 0
 						&& _subStrs[comPortIdx + 1].Length > 0
 						&& _subStrs[comPortIdx + 2].Length == 1
