@@ -36,7 +36,7 @@ namespace GALDELIX.DataIO
             decimal x;
             // Swaps the current culture's decimal separator for the invariant one and drops group
             // separators, so input typed in the local format parses with invariant rules.
-            bool OK = Decimal.TryParse(formattedValue.Replace(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator, System.Globalization.NumberFormatInfo.InvariantInfo.NumberDecimalSeparator).Replace(System.Globalization.NumberFormatInfo.CurrentInfo.NumberGroupSeparator, String.Empty), System.Globalization.NumberStyles.Number, System.Globalization.NumberFormatInfo.InvariantInfo, out x);
+            bool OK = Decimal.TryParse(formattedValue.Replace(System.Globalization.NumberFormatInfo.CurrentInfo.NumberGroupSeparator, String.Empty).Replace(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator, System.Globalization.NumberFormatInfo.InvariantInfo.NumberDecimalSeparator), System.Globalization.NumberStyles.Number, System.Globalization.NumberFormatInfo.InvariantInfo, out x);
             if (OK)
             {
                 // Reverses the scaling: with a = 0.5 and b = 10, an input of 20 gives a raw value
