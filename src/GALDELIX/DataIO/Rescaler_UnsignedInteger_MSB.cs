@@ -85,7 +85,7 @@ namespace GALDELIX.DataIO
         bool IRescale_Integer.TryConvertFormattedValue(SlaveVar_Integer intVar, ref string formattedValue)
         {
             decimal a;
-            bool OK = Decimal.TryParse(formattedValue.Replace(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator, System.Globalization.NumberFormatInfo.InvariantInfo.NumberDecimalSeparator).Replace(System.Globalization.NumberFormatInfo.CurrentInfo.NumberGroupSeparator, String.Empty), System.Globalization.NumberStyles.Number, System.Globalization.NumberFormatInfo.InvariantInfo, out a);
+            bool OK = Decimal.TryParse(formattedValue.Replace(System.Globalization.NumberFormatInfo.CurrentInfo.NumberGroupSeparator, String.Empty).Replace(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator, System.Globalization.NumberFormatInfo.InvariantInfo.NumberDecimalSeparator), System.Globalization.NumberStyles.Number, System.Globalization.NumberFormatInfo.InvariantInfo, out a);
             if (OK == true)
             {
                 ulong signBit = 0;
@@ -109,6 +109,8 @@ namespace GALDELIX.DataIO
                 // above it is reverse-scaled and marked by setting the top bit again, so 11 with
                 // mul 2 and add 1 on UInt8 gives (11 - 1) / 2 = 5 | 0x80 = 133. Casting to ulong
                 // drops any fraction.
+                if (Decimal.Truncate(a) < 0)
+                    return false;
                 ulong x = (ulong)a;
                 if (x >= signBit)
                 {
