@@ -398,6 +398,7 @@ namespace GALDELIX.DataIO
                     }
                     if (equals)
                     {
+                        wasDone = true;
                         break;
                     }
                     // The fields of SingleSavedValue are readonly, so a change is stored as a new
@@ -407,7 +408,7 @@ namespace GALDELIX.DataIO
                     break;
                 }
             }
-            // When no entry was updated, a new entry is appended with the given nameHash. If that
+            // When no matching entry was found, a new entry is appended with the given nameHash. If that
             // hash is null, the new entry is marked as replaced.
             if (!wasDone)
             {
