@@ -928,7 +928,7 @@ namespace GALDELIX.DataIO
                 }
             }
             
-            if (newTrNumber == m_TrNumber_WritePassword)
+            if (newTrNumber == m_TrNumber_WritePassword && m_TrNumber_WritePassword != m_TrNumber_WriteDateTime)
             {
                 //--- записываем пароль
                 transRes = TaskSource.LoadDataFromBuf_TSAFE(
