@@ -407,7 +407,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             GroupsOfVariables.Add(varOfGrp_Connection);
 
             // [BP20] Группа регистров расписания #1
-            for (int idx = 1; idx <= 3; ++idx)
+            for (int idx = 1; idx <= 1; ++idx)
             {
                 GroupOfVariables varOfGrp_Schedule = new GroupOfVariables(SegmentCellType.Word, (ushort)(curVarAddress >> 16), rootGrpName + @"Расписание выхода на связь #" + idx.ToString());
                 varOfGrp_Schedule.SetReadWriteAccess(true, true);
@@ -460,7 +460,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             }
 
             // [BP20] Группа регистров расписания #2
-            for (int idx = 1; idx <= 3; ++idx)
+            for (int idx = 2; idx <= 3; ++idx)
             {
                 GroupOfVariables varOfGrp_Schedule = new GroupOfVariables(SegmentCellType.Word, (ushort)(curVarAddress >> 16), rootGrpName + @"Расписание выхода на связь #" + idx.ToString());
                 varOfGrp_Schedule.SetReadWriteAccess(true, true);
