@@ -31,13 +31,13 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             public override string GetFormattedValue(object valueObj)
             {
                 string result = null;
-                if (valueObj is Convert8BytesBlock)
+                if (valueObj is Convert8BytesBlock || valueObj is uint)
                 {
                     // The value is formatted through the parameterless overload, which reads only
                     // loaded data. The loaded flag is set just for that call and then restored, so
                     // the caller's loaded state is unchanged. VariableValue keeps the new DWord0
                     // afterwards.
-                    VariableValue.DWord0 = ((Convert8BytesBlock)valueObj).DWord0;
+                    VariableValue.DWord0 = valueObj is Convert8BytesBlock ? ((Convert8BytesBlock)valueObj).DWord0 : (uint)valueObj;
                     bool origIsLoadedVal = this.IsLoaded;
                     this.m_IsLoaded = true;
                     result = this.GetFormattedValue();
