@@ -466,10 +466,10 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 try
                 {
                     DateTime curDate = DateTime.Today;
-                    // First layout: day at [0], month at [1], a big-endian year at [2..3], then
+                    // First layout: day at [0], month at [1], a little-endian year at [2..3], then
                     // hour, minute and second, with milliseconds stored in 5 ms units at [7].
                     // Bytes 1,6,228,7,12,30,0,100 read as 2020.06.01 12:30:00.500.
-                    int localYear = (rawData[offset + 2] << 8) | rawData[offset + 3];
+                    int localYear = (rawData[offset + 3] << 8) | rawData[offset + 2];
 
                     DateTime localTime = new DateTime(localYear,
                                                       rawData[offset + 1],
