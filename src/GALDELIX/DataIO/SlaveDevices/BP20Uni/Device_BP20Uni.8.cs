@@ -718,8 +718,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             {
                 SlaveVariablesList = new List<ASlaveVariable>();
 
-                // Either contract variable can be missing here, yet both are dereferenced when the
-                // channel info is built below.
+                // Either contract variable can be missing here; the channel info below then gets
+                // null for it.
                 if (slaveRef.Var_ContractHour != null)
                     SlaveVariablesList.Add(slaveRef.Var_ContractHour);
                 if (slaveRef.Var_ContractDay != null)
@@ -876,8 +876,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                                 // всегда 1 канал активен :)
                                 LocList.Add(new KeyValuePair<int, DeviceDataArchiveSingleChannelInfo>(0, new DeviceDataArchiveSingleChannelInfo("Канал 1",
 
-                                    lOurSlave.Var_ContractHour.GetAsInt32,
-                                    lOurSlave.Var_ContractDay.GetAsInt32,
+                                    lOurSlave.Var_ContractHour != null ? lOurSlave.Var_ContractHour.GetAsInt32 : (int?)null,
+                                    lOurSlave.Var_ContractDay != null ? lOurSlave.Var_ContractDay.GetAsInt32 : (int?)null,
                                     IsReverse
 
                                     )));
