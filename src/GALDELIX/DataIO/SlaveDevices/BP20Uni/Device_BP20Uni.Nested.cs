@@ -116,6 +116,15 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                                 // A record for a different time is reported as a protocol error,
                                 // which sends it through the retry logic below.
                                 result = TransactionResult.ProtocolException;
+                                for (int i = 0; i < SingleRecVariables.Count; i++)
+                                {// возвращаем обратно сохраненные рескаллеры
+                                    SlaveVar_Integer svar_i = SingleRecVariables[i] as SlaveVar_Integer;
+                                    if (_rescaleDataCache[i] != null && svar_i != null)
+                                    {
+                                        svar_i.MyRescaler = _rescaleDataCache[i];
+                                        _rescaleDataCache[i] = null;
+                                    }
+                                }
                             }
                         }
                     }
@@ -252,8 +261,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                     {
                         virtVar = new SlaveVariable_Virtual();
                         virtVar.Address = 4294639602u;
-                        virtVar.Name = "Vст - Vст.обр";
-                        virtVar.ToolTip = "∆Vст," + measUnitVolume_m3;
+                        virtVar.Name = "M - M.обр";
+                        virtVar.ToolTip = "∆M," + measUnitMass_kg;
                         virtVar.SpecialApplicable = lastMassVariable.SpecialApplicable;
                         VirtualValuesMap.Add(virtVar.Address, virtVar);
                     }
@@ -338,7 +347,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 // Without a device time variable the time read is skipped; the month shift is then
                 // never worked out, and the month number written is the calendar month from the
                 // constructor.
-                if (trNumber == 0 && m_DeviceBP20.m_DeviceDateTime_Read == null) { trNumber = 1; }//нет переменной даты/времени прибора - сразу запись номера месяца
+                if (trNumber == 0 && m_DeviceBP20.m_DeviceDateTime_Read == null) { trNumber = 1; _trNumber = trNumber; }//нет переменной даты/времени прибора - сразу запись номера месяца
                 switch (trNumber)
                 {
                     case 0:
