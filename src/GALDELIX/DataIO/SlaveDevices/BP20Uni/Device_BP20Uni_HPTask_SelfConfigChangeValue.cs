@@ -28,8 +28,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 
                 // Initial register count: 2 registers for the CRC32 plus the data words of an even
                 // share of the block. For example, 2048 bytes in 2 sub-blocks gives 2 + 512 = 514.
-                // The BP20 path recomputes it for each sub-block, but the Jalrelia path sends it as
-                // is.
+                // The BP20 path recomputes it for each sub-block, and the Jalrelia path recomputes
+                // it for the whole block.
                 m_RegsQuantity = 2 + (BlockData.Length / m_SubBlocks) / 2 + (needAppendZeroByte? 1 : 0);
 
                 m_BP20DeviceRef = slaveRef as Device_BP20Uni;
@@ -257,8 +257,9 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                             sndBuf[ptr++] = 0x30; //команда записи в память
 
                             // This path sends the whole block in one packet under BlockNum and
-                            // ignores the sub-block index. m_RegsQuantity here is the value set in
-                            // the constructor.
+                            // ignores the sub-block index. m_RegsQuantity here covers the whole
+                            // block.
+                            m_RegsQuantity = 2 + BlockData.Length / 2 + (needAppendZeroByte ? 1 : 0);
                             sndBuf[ptr++] = (byte)(BlockNum >> 8);
                             sndBuf[ptr++] = (byte)(BlockNum & 255);
 
@@ -357,7 +358,14 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                         {
                             // Step 1 parses the answer only through the BP20 reference. Done means
                             // the block is already equal on the device, so all writes are skipped.
-                            trRes = m_BP20DeviceRef.LoadDataFromBuf_SubGroupTask_TSAFE(m_sgWriteTask, globalTickMS, sndBuf, sendedBytes, true, rcvBuf, receivedBytes);
+                            if (m_BP20DeviceRef != null)
+                            {
+                                trRes = m_BP20DeviceRef.LoadDataFromBuf_SubGroupTask_TSAFE(m_sgWriteTask, globalTickMS, sndBuf, sendedBytes, true, rcvBuf, receivedBytes);
+                            }
+                            else if (m_JalreliaDeviceRef != null)
+                            {
+                                trRes = m_JalreliaDeviceRef.LoadDataFromBuf_SubGroupTask_TSAFE(m_sgWriteTask, globalTickMS, sndBuf, sendedBytes, true, rcvBuf, receivedBytes);
+                            }
 
                             // On any other result, a 0x15 exception text on the first variable is
                             // taken as Done, which moves on to the block writes.
@@ -392,6 +400,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                         {
                             // Advance only on success, so a retry resends the same sub-block.
                             m_SubBlockIdx += 1;
+                            // The Jalrelia path sends the whole block in one packet.
+                            if (m_JalreliaDeviceRef != null) { m_SubBlockIdx = m_SubBlocks; }
                         }
 
                         //Если вернули исключение - дальше ничего не делаем
