@@ -309,8 +309,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                     storageData[nRow, nCol] = ((dataGridView_MeasPoints[nCol, 4 + nRow].Tag is double)) ? (double)dataGridView_MeasPoints[nCol, 4 + nRow].Tag : 0;
 
 
-            TSinglePointResultStorage resultStorage = (TSinglePointResultStorage)dataGridView_MeasPoints.Tag;
-            double Q_et = 1;
+            TSinglePointResultStorage resultStorage;
+            double Q_et;
 
             // The running mean cannot drop a deleted reading, so the statistics are rebuilt by
             // clearing to the four summary rows and adding back each remaining reading.
@@ -321,7 +321,12 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             {
                 AddMeasuredData(storageData[nRow, 0]);
             }
+            resultStorage = (TSinglePointResultStorage)dataGridView_MeasPoints.Tag;
+            if (resultStorage == null)
+                return;
             int pointIndex = (int)numericUpDown_PointNumber.Value - 1;
+            if (!double.TryParse(Convert.ToString(dataGridView_CheckPoints[checkPointsTable_Qet.Index, pointIndex].Value).Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out Q_et))
+                Q_et = double.NaN;
 
             dataGridView_CheckPoints.Rows[pointIndex].Tag = resultStorage;    //Сохраянем настоящие данные
 
@@ -330,9 +335,10 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 
             if (Q_et > 0d)
                 qerr = (qufg - Q_et) * 100.0 / Q_et;
-            dataGridView_CheckPoints[checkPointsTable_Qet.Index, pointIndex].Value = Q_et;
+            if (!double.IsNaN(Q_et))
+                dataGridView_CheckPoints[checkPointsTable_Qet.Index, pointIndex].Value = Q_et;
             dataGridView_CheckPoints[checkPointsTable_Qufg.Index, pointIndex].Value = qufg;
-            dataGridView_CheckPoints[checkPointsTable_RError.Index, pointIndex].Value = qerr;
+            dataGridView_CheckPoints[checkPointsTable_RError.Index, pointIndex].Value = double.IsNaN(qerr) ? (object)"-" : qerr;
 
             dataGridView_CheckPoints[checkPointsTable_N.Index, pointIndex].Value = resultStorage.PointsQuantity;
             dataGridView_CheckPoints[checkPointsTable_E0.Index, pointIndex].Value = resultStorage.GetRatioSQM();
@@ -376,6 +382,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
         {
             NumericUpDown numericUpDown_CheckPoints = (NumericUpDown)sender;
 
+            decimal pointNumber = numericUpDown_PointNumber.Value;
             numericUpDown_PointNumber.Maximum = numericUpDown_CheckPoints.Value;
 
             // The check point grid is sized only after the summary rows exist. The designer sets
@@ -413,8 +420,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                             {
                                 deltaValue = Math.Abs(deltaValue) - 1;
                                 dataGridView_CheckPoints.Rows.RemoveAt(deltaValue);
-                                if (deltaValue + 1 <= numericUpDown_PointNumber.Value)
-                                    numericUpDown_PointNumber.Value -= 1;
+                                if (deltaValue + 1 <= pointNumber)
+                                    numericUpDown_PointNumber.Value = pointNumber - 1;
                             }
 
                         }
@@ -482,6 +489,9 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 int selectedIndex = dataGrid.SelectedCells[0].RowIndex + 1;
                 if (sender == удалитьТочкуКалибровкиToolStripMenuItem)
                     selectedIndex = -selectedIndex;
+
+                if (selectedIndex > 0 && numericUpDown_CheckPoints.Value >= numericUpDown_CheckPoints.Maximum)
+                    return;
 
                 // Tag must be set before Value changes, because the ValueChanged handler reads and
                 // consumes it.
