@@ -71,7 +71,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             m_CurOut_1_Values = new TextBox[] { textBox_31, textBox_32, textBox_33, textBox_34, textBox_35, textBox_36 };
 
             // Labels beyond the variable count keep the text set by the designer.
-            for (int i = 0; i < m_FreqOut_1_Labels.Length && i < m_slaveDeviceRef.m_FreqOut1_Settings.VariablesCount; i++)
+            for (int i = 0; m_slaveDeviceRef != null && m_slaveDeviceRef.m_FreqOut1_Settings != null && i < m_FreqOut_1_Labels.Length && i < m_slaveDeviceRef.m_FreqOut1_Settings.VariablesCount; i++)
             {
                 m_FreqOut_1_Labels[i].Text =
                     (string.IsNullOrEmpty(m_slaveDeviceRef.m_FreqOut1_Settings.VariablesList[i].MeasUnitStr)) ?
@@ -81,7 +81,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 m_FreqOut_1_Values[i].ReadOnly = !m_slaveDeviceRef.m_FreqOut1_Settings.VariablesList[i].CanWrite;
             }
 
-            for (int i = 0; i < m_FreqOut_2_Labels.Length && i < m_slaveDeviceRef.m_FreqOut2_Settings.VariablesCount; i++)
+            for (int i = 0; m_slaveDeviceRef != null && m_slaveDeviceRef.m_FreqOut2_Settings != null && i < m_FreqOut_2_Labels.Length && i < m_slaveDeviceRef.m_FreqOut2_Settings.VariablesCount; i++)
             {
                 m_FreqOut_2_Labels[i].Text =
                     (string.IsNullOrEmpty(m_slaveDeviceRef.m_FreqOut2_Settings.VariablesList[i].MeasUnitStr)) ?
@@ -89,7 +89,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                     m_slaveDeviceRef.m_FreqOut2_Settings.VariablesList[i].Name + ", " + m_slaveDeviceRef.m_FreqOut2_Settings.VariablesList[i].MeasUnitStr;
                 m_FreqOut_2_Values[i].ReadOnly = !m_slaveDeviceRef.m_FreqOut2_Settings.VariablesList[i].CanWrite;
             }
-            for (int i = 0; m_slaveDeviceRef.m_CurrentOut_Settings != null && i < m_CurOut_1_Labels.Length && i < m_slaveDeviceRef.m_CurrentOut_Settings.VariablesCount; i++)
+            for (int i = 0; m_slaveDeviceRef != null && m_slaveDeviceRef.m_CurrentOut_Settings != null && i < m_CurOut_1_Labels.Length && i < m_slaveDeviceRef.m_CurrentOut_Settings.VariablesCount; i++)
             {
                 m_CurOut_1_Labels[i].Text =
                     (string.IsNullOrEmpty(m_slaveDeviceRef.m_CurrentOut_Settings.VariablesList[i].MeasUnitStr)) ?
@@ -104,7 +104,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 
             // With no current output settings the tab is removed, and timer1_Tick does not read it
             // either.
-            if (m_slaveDeviceRef.m_CurrentOut_Settings == null)
+            if (m_slaveDeviceRef != null && m_slaveDeviceRef.m_CurrentOut_Settings == null)
                 tabControl1.TabPages.Remove(tabPage3);
             // The timer is one-shot because its Tick handler stops it. The first reads start 333
             // ms after Load instead of inside it.
