@@ -103,8 +103,14 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 					{
 						initOk = slaveVar.VariableValue.Byte1 < 24 && slaveVar.VariableValue.Byte0 < 60;
 					}
-					numericUpDown_Hour.Value = (decimal)slaveVar.VariableValue.Byte1;
-					numericUpDown_Minute.Value = (decimal)slaveVar.VariableValue.Byte0;
+					if(slaveVar.VariableValue.Byte1 < 24)
+					{
+						numericUpDown_Hour.Value = (decimal)slaveVar.VariableValue.Byte1;
+					}
+					if(slaveVar.VariableValue.Byte0 < 60)
+					{
+						numericUpDown_Minute.Value = (decimal)slaveVar.VariableValue.Byte0;
+					}
 				}
 				else
 				{
