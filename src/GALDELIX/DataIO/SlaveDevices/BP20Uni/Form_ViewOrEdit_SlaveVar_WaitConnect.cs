@@ -120,8 +120,10 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 {
                     valid = (sv.VariableValue.Byte1 < 24) && (sv.VariableValue.Byte0 < 60);
                 }
-                numericUpDown_Hour.Value = sv.VariableValue.Byte1;
-                numericUpDown_Minute.Value = sv.VariableValue.Byte0;                
+                if (sv.VariableValue.Byte1 < 24)
+                    numericUpDown_Hour.Value = sv.VariableValue.Byte1;
+                if (sv.VariableValue.Byte0 < 60)
+                    numericUpDown_Minute.Value = sv.VariableValue.Byte0;                
             }
             else
             {
@@ -166,6 +168,9 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                         {
                             block.Byte2 = (byte)numericUpDown_DayOrWeekDay.Value;
                         }                        
+                        break;
+                    case 5:     // всегда, если есть внешнее питание
+                        block.Byte2 = (byte)numericUpDown_DayOrWeekDay.Value;
                         break;
                     default:
                         block.Byte2 = 0;
