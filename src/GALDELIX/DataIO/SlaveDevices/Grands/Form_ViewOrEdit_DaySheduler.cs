@@ -51,8 +51,8 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
             bool isParamOk = false;
             if (m_SlaveVar_Src is Device_GrandUni.SlaveVar_Shedule_Grand)
             {
-                buttonWriteNow.Enabled = m_SlaveVar_Src.CanWrite;
-                buttonWriteAfter.Enabled = m_SlaveVar_Src.CanWrite;
+                buttonWriteNow.Enabled = m_SlaveVar_Src.CanWrite && !m_viewOnly;
+                buttonWriteAfter.Enabled = m_SlaveVar_Src.CanWrite && !m_viewOnly;
                 Device_GrandUni.SlaveVar_Shedule_Grand svar = (Device_GrandUni.SlaveVar_Shedule_Grand)m_SlaveVar_Src;
                 // Word3 indexes the five modes, 0 off to 4 monthly. A larger value falls back to
                 // off and is reported as invalid.
@@ -183,8 +183,8 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
             {
                 Device_GrandUni.SlaveVar_Shedule_Grand grSvar = (Device_GrandUni.SlaveVar_Shedule_Grand)m_SlaveVar_Src;
                 // A GR_UDT1 variable cannot be written in off mode, so both write buttons are
-                // disabled for that choice.
-                buttonWriteNow.Enabled = !((grSvar.ValueType == Device_GrandUni.SlaveVar_Shedule_Grand.ValueTypes.GR_UDT1) && (comboIndex == 0));
+                // disabled for that choice, as they are for a read-only variable or view-only form.
+                buttonWriteNow.Enabled = grSvar.CanWrite && !m_viewOnly && !((grSvar.ValueType == Device_GrandUni.SlaveVar_Shedule_Grand.ValueTypes.GR_UDT1) && (comboIndex == 0));
                 buttonWriteAfter.Enabled = buttonWriteNow.Enabled;
             }
 
