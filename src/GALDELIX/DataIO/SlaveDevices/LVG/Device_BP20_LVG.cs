@@ -291,6 +291,7 @@ namespace GALDELIX.DataIO.SlaveDevices.LVG
             SlaveVar_Integer freqOutCode2 = new SlaveVar_Integer(currReadAddr, S_UInt16Type, m_InitOptions_Reg, @"Код ошибки частотного выхода 2", null, "X8");
             currReadAddr = grpDiapSettings2.AddVariable(freqOutCode2);
             freqOutCode2.CanWrite = false;
+            GroupsOfVariables.Add(grpDiapSettings2);
             #endregion [.Настройки диапазонов-2.]
             // The header updates only if some header variables exist. The table and trend updates
             // stay off after loading.
@@ -445,8 +446,9 @@ namespace GALDELIX.DataIO.SlaveDevices.LVG
                 SingleRecGroupOfVariables = new GroupOfVariables(SegmentCellType.Word, (ushort)(0x00032000 >> 16), 2);
 
                 m_RecordDTVar = new SlaveVar_DateTime(0x00002003, SlaveVar_DateTime.ValueTypes.DT_SpiGr, Device_BP20Uni.m_InitOptions_Reg, "Дата/время записи");
-                // The record-number field is in the read group only for by-number archives.
-                if (_ArchRecordType == ArchiveTypeEnum.Interval_ByRecNum)
+                // The record-number field is in the read group only for by-number archives or
+                // when a record number is requested.
+                if (_ArchRecordType == ArchiveTypeEnum.Interval_ByRecNum || recNumber.HasValue)
                 {
                     m_RecordNumberVar = new SlaveVar_Integer(0x00002002, SlaveVar_Integer.ValueTypes.UInt16, BytesOrder.BE2_21, "Номер записи");
                     SingleRecGroupOfVariables.AddVariables(this.m_RecordNumberVar);
@@ -542,6 +544,7 @@ namespace GALDELIX.DataIO.SlaveDevices.LVG
                     {
                         this.m_PreRequestDataSubGrp[0].Values[0] = valueOfNumReqArchive;
                         this.m_PreRequestDataSubGrp[0].Values[1] = (ushort)this.RequestedRecordNumber.Value;
+                        result = TaskSource.MakeADU_WriteSubGroup(this.m_PreRequestDataSubGrp[0], sndBuf, ref _MaxWaitAnswer_MS, ref _FirstAnswerBlockSize);
                         trDescr = string.Format(@"Запись номера канала ({0}), типа архива ({1}) и номера запрашиваемой записи ({2})...", this.ChannelNum, this.ArchRecordType, this.RequestedRecordNumber.Value);
                     }
                     else
