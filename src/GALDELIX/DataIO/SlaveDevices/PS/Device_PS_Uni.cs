@@ -461,6 +461,7 @@ namespace GALDELIX.DataIO.SlaveDevices.PS
                 m_RegsQuantity = 2 + (BlockData.Length / m_SubBlocks / 2) + (needAppendZeroByte ? 1 : 0);
 
                 m_BP20DeviceRef = slaveRef as Device_PS_Uni;
+                m_PasswordVar = m_BP20DeviceRef != null ? m_BP20DeviceRef.m_PasswordHash : null;
 
                 #region При работе по Ethernet дадим HART-модему время для ответа
                 if (m_BP20DeviceRef != null)
