@@ -477,6 +477,10 @@ namespace GALDELIX.DataIO.SlaveDevices.RS2M
                     tmpResult = TransactionResult.NoAnswer;
 
                 #region Обработка ответа по номеру транзакции
+                // The same skip is applied to the answer side, so the answer is matched to the
+                // step that was actually sent.
+                if (newTrNumber == 0 && !IsFirstRead)
+                    newTrNumber = 1;
                 if (newTrNumber == 0)
                     tmpResult = TaskSource.LoadDataFromBuf_TSAFE(m_ArchivChannelAndType, globalTickMS, sndBuf, sendedBytes, true, rcvBuf, receivedBytes);
 
