@@ -66,6 +66,13 @@ namespace GALDELIX.DataIO.SlaveDevices
 			return ret;
 		}
 
+		private static int CompareVerPart(string a, string b)
+		{
+			int na, nb;
+			if (int.TryParse(a, out na) && int.TryParse(b, out nb)) return na.CompareTo(nb);
+			return string.CompareOrdinal(a, b);
+		}
+
         public override string DeviceName
         {
             get
@@ -160,7 +167,7 @@ namespace GALDELIX.DataIO.SlaveDevices
 									else
 									{
 										ei = idx;
-										while (ei < sFWs[i].Length && char.IsDigit(sFWs[i][ei])) ei--;
+										while (ei >= 0 && ei < sFWs[i].Length && char.IsDigit(sFWs[i][ei])) ei--;
 									}
 									if (bi < ei) strVer = sFWs[i].Substring(bi, ei - bi);
 								}
@@ -183,13 +190,15 @@ namespace GALDELIX.DataIO.SlaveDevices
 						int fwIdx = -1;
 						if (verEnum.Count > 0)
 						{
-							fwIdx = verEnum.Values[0];
+							int lowK = 0, bestK = -1;
 							for (int k = 0; k < verEnum.Count; k++)
 							{
-								// The comparison is ordinal on strings, so "10" sorts before "9".
-								if (string.CompareOrdinal(numArr[1], verEnum.Keys[k]) < 0) break;
-								fwIdx = verEnum.Values[k];
+								// Minors compare as numbers when both parse, so "9" sorts before "10".
+								if (CompareVerPart(verEnum.Keys[k], verEnum.Keys[lowK]) < 0) lowK = k;
+								if (CompareVerPart(numArr[1], verEnum.Keys[k]) >= 0 &&
+									(bestK < 0 || CompareVerPart(verEnum.Keys[k], verEnum.Keys[bestK]) > 0)) bestK = k;
 							}
+							fwIdx = verEnum.Values[bestK >= 0 ? bestK : lowK];
 						}
 						if (fwIdx >= 0)
 						{
