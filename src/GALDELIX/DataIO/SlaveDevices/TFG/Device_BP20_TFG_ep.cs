@@ -828,7 +828,7 @@ namespace GALDELIX.DataIO.SlaveDevices.TFG
             GroupOfVariables g1 = new GroupOfVariables(SegmentCellType.Word, 3, 2);
             recordContainer = g1;
 
-            SlaveVar_DateTime m_ArchDateTime = new SlaveVar_DateTime(0x2003, SlaveVar_DateTime.ValueTypes.DT_SpiGr, m_InitOptions_Reg, "Дата/время записи", null);
+            SlaveVar_DateTime m_ArchDateTime = new SlaveVar_DateTime(0x00032003, SlaveVar_DateTime.ValueTypes.DT_SpiGr, m_InitOptions_Reg, "Дата/время записи", null);
             g1.AddVariables(new ASlaveVariable[] { m_ArchDateTime });
 
             g1.AddVariable(m_ArchVol = new SlaveVar_Integer(0x00032009, S_UInt32Type, m_InitOptions_Reg, "Объем стандартный", measUnitVolume_m3, VolumePrecisionStr));
