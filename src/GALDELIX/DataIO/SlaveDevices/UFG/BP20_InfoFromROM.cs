@@ -338,6 +338,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
       BP20_InfoFromROM_User info_Abonent, BP20_InfoFromROM_User info_Provider, BP20_InfoFromROM_MeterUnit infoFromROM_MeterUnit)
     {
       StorageCapacity = _StorageCapacity;
+      MediaSize = _MediaSize;
       Info_Abonent = info_Abonent;
       Info_Provider = info_Provider;
       Info_MeterUnit = infoFromROM_MeterUnit;
@@ -427,8 +428,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 
           if ((Abonent != null) && (Provider != null) && (MeterUnit != null))
           {
-            // This constructor does not set MediaSize, so it stays 0 whatever mediaSize was
-            // passed.
+            // This constructor sets MediaSize from the mediaSize that was passed.
             Passport = new BP20_InfoFromROM_Passport(storageCapacity, mediaSize,
                  Abonent, Provider, MeterUnit);
           }
