@@ -375,7 +375,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                                                                             m_Device_UFG_BP20.Var_EnableTransport.ValuesMap.Keys[0], null,
                                                                             trBeginCallback, trDoneCallback);
             // Same variable and value as the access check. Its password is the one held at load
-            // time; a password entered later is applied only to m_Task_BP20_CheckTransport.
+            // time until a read starts; each read then applies the latest password to it as well.
             m_Task_BP20_DisableTransport = new HPTask_WriteSingleVariable(m_Device_UFG_BP20,
                                                                             m_Device_UFG_BP20.Var_EnableTransport,
                                                                             m_Device_UFG_BP20.Var_EnableTransport.ValuesMap.Keys[0],
@@ -574,11 +574,11 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                     {
                         // A BadAnswer restarts this read with no retry limit. Other results go on
                         // only if both the ISP address and the channel count loaded; otherwise
-                        // nothing further is started from here.
+                        // the form unlocks.
                         if (m_Task_ReadIspSettingsFromBP20.LastTransactionResult == TransactionResult.BadAnswer)
                             m_Task_ReadIspSettingsFromBP20.Start();
                         else
-                        if (m_VarFor_IspAddr.IsLoaded && m_VarFor_NChannels.IsLoaded)
+                        if (m_VarFor_IspAddr != null && m_VarFor_NChannels != null && m_VarFor_IspAddr.IsLoaded && m_VarFor_NChannels.IsLoaded)
                         {
                             this.textBox_Channels.Text = m_VarFor_NChannels.GetFormattedValue();
 
@@ -622,6 +622,8 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 
                             _MakeTasksForReadValues(m_VarFor_NChannels.GetAsInt32, ver);
                         }
+                        else
+                            toUnlock = true;
                     }
 
                     bool toFinish = false;
@@ -1048,6 +1050,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                 button_ReadValues.Enabled = false;
                 button_Cancel.Enabled = true;
                 m_Task_BP20_CheckTransport.PasswordStr = m_LastPasswordStr;
+                m_Task_BP20_DisableTransport.PasswordStr = m_LastPasswordStr;
                 m_Task_BP20_CheckTransport.Start();
                 toolStripStatusLabel1.Text = "Подготовка устройства...";
             }
