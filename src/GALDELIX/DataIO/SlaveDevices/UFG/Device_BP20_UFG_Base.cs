@@ -570,10 +570,6 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG {
         m_Cv_MassSum.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(S_ShortName_MassSum, AutoUpdateAppEnum.AU_All, null, order++);
         m_Cv_MassSumRev.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(S_ShortName_MassSumRev, AutoUpdateAppEnum.AU_All, null, order++);
       }
-      if (m_Cv_DeviceDateTime != null) {
-        m_Cv_DeviceDateTime.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(S_ShortName_DeviceDateTime, AutoUpdateAppEnum.AU_Header | AutoUpdateAppEnum.AU_UserView, null, order++);
-      }
-
       // Диагностика
       if (ver >= 1023) {
         address = 196652;
@@ -654,6 +650,9 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG {
       // Common settings are built only after current values and diagnostics exist, and address is
       // passed by ref. The settings method, however, starts from its own fixed address.
       AddCommonSettingsGroups(ref address, ver, m_ControlRegisterCodesImpl, m_TechnoControlRegisterCodesImpl, alarmFlags, eventFlags);
+      if (m_Cv_DeviceDateTime != null) {
+        m_Cv_DeviceDateTime.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(S_ShortName_DeviceDateTime, AutoUpdateAppEnum.AU_Header | AutoUpdateAppEnum.AU_UserView, null, order++);
+      }
 
       // Регистры результата связи
       address = 201216;
@@ -1081,12 +1080,12 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG {
     /// </summary>
     uint IUfgDiagnosticData.vis_AlarmsMask {
       // C0 takes precedence. The Zc mask applies only to non-C0 devices whose Zc state reads
-      // Warning, and every other case returns all ones, so no bits are hidden.
+      // Fail, and every other case returns all ones, so no bits are hidden.
       get {
         uint Mask = UInt32.MaxValue;
         if (IsModifi_C0) {
           Mask = Modifi_C0_AlarmsMask;
-        } else if (((IUfgDiagnosticData)this).vis_StateOfZc == StateOfValueEnum.Warning) {
+        } else if (((IUfgDiagnosticData)this).vis_StateOfZc == StateOfValueEnum.Fail) {
           Mask = Modifi_Zc_AlarmsMask;
         }
         return Mask;
