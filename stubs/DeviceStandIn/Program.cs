@@ -43,8 +43,7 @@
 //                        (default: length of rom.passport), passport (#hex bytes), cal.size
 //                        (record size, default 64), cal.count (records, default 16), cal.N
 //                        (#hex bytes of record N; records used = highest N + 1). Unwritten
-//                        memory reads 0xFF. The reader takes only whole-buffer 0x50 answers, so
-//                        keep passport.size a multiple of buffer.
+//                        memory reads 0xFF.
 //   firmware.out = PATH  where the 0x30 firmware sub-blocks received are written (in the order
 //                        of their sub-block index) after each block.
 //

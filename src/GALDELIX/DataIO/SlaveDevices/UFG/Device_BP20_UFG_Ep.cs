@@ -1342,10 +1342,11 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                         int dataOffset = ((newTrNumber - m_TaskOffset_readPassport) * m_DevicePassportStorageInfo.MediaBufferSize);
                         UInt16 pasportOffsLoc = (UInt16)(rcvBuf[m_SlaveRef_BP20_UFG_Ep.PDUOffset + 1] << 8 | rcvBuf[m_SlaveRef_BP20_UFG_Ep.PDUOffset + 2]);
                         UInt16 pasportCntLoc = (UInt16)(rcvBuf[m_SlaveRef_BP20_UFG_Ep.PDUOffset + 3] << 8 | rcvBuf[m_SlaveRef_BP20_UFG_Ep.PDUOffset + 4]);
+                        int expectedCntLoc = Math.Min(m_DevicePassportStorageInfo.MediaBufferSize, m_DevicePassportStorageInfo.PasportStorageCapacity - dataOffset);
 
                         // Each answer must echo the requested offset and the expected count. A
                         // mismatch counts as a server error and is retried.
-                        if (pasportCntLoc != m_DevicePassportStorageInfo.MediaBufferSize || pasportOffsLoc != dataOffset
+                        if (pasportCntLoc != expectedCntLoc || pasportOffsLoc != dataOffset
                             || m_DataOfPassport == null)
                         {
                             result = TransactionResult.ServerError;
