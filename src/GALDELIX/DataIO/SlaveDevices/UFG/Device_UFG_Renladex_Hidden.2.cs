@@ -1204,8 +1204,8 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                                 for (ushort i = 0; i < 8; i++)
                                 {
                                     m_TableOfAproxReinoldcSubgrp[i] = new GroupOfVariables(m_InitOptions_Reg.CellStoreType, (ushort)(tmpStartAddr_TableOfAproxReinoldcSubgrp >> 16), "Таблицы линеаризации" + "\0" + "Линеаризация по Рейнольдсу" + '\0' + "Таблица " + i);
-                                        // These tables are writable for every role.
-                                        m_TableOfAproxReinoldcSubgrp[i].SetReadWriteAccess(true, true);
+                                        // These tables are writable with the common-parameter right.
+                                        m_TableOfAproxReinoldcSubgrp[i].SetReadWriteAccess(true, tmpAccesForSetCommonParams);
 
                                         tmpSlaveVarInt = new SlaveVar_Integer(tmpStartAddr_TableOfAproxReinoldcSubgrp, S_UInt16Type, m_InitOptions_Reg, "Количество точек линеаризации");
                                         tmpStartAddr_TableOfAproxReinoldcSubgrp = m_TableOfAproxReinoldcSubgrp[i].AddVariable(tmpSlaveVarInt);
