@@ -85,9 +85,8 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
             //Идеальная амплитуда
             iAddr = 0x30230;
             GroupOfVariables grp_IdChAmpl_300 = new GroupOfVariables(m_InitOptions_Reg.CellStoreType, (ushort)(iAddr >> 16), strUse + "\0Текущая идеальная амплитуда");
-            // This call applies to grp_AmplInSearch again. grp_IdChAmpl_300 gets no
-            // SetReadWriteAccess call here.
-            grp_AmplInSearch.SetReadWriteAccess(true, true);
+            // This call applies to grp_IdChAmpl_300.
+            grp_IdChAmpl_300.SetReadWriteAccess(true, true);
             for (int i = 1; i <= 8; i++)
             {
                 ASlaveVariable forwRaysVar = new SlaveVar_Integer(iAddr, S_Int32Type, m_InitOptions_Reg, $"Текущая идеальная амплитуда луча {i} по потоку");
