@@ -428,8 +428,11 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                     // changed in this transaction.
                     if (!trDoneData.Updated_Users)
                         return;
+                    withUserControl = false;
                 }
             }
+            else
+                withUserControl = false;
 
             // Values are only refreshed while the device is ready, with or without protocol
             // exceptions. In any other state the control is only told that the device is not
