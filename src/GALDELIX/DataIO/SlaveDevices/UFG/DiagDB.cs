@@ -196,6 +196,8 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                     // Record_Data_Length is accumulated by the loop below, so it must be reset
                     // before it.
                     Record_Data_Length = 0;
+                    if (FS != null) FS.Close();
+                    IsOpen = false;
                     FS = File.Open(DB_FileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
 
                     byte[] buff = new byte[Header_Length];
@@ -263,10 +265,10 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                     }
 
                     // IsOpen is set only after every descriptor was read; on an exception the
-                    // stream stays open while IsOpen stays false.
+                    // stream is closed and IsOpen stays false.
                     IsOpen = result = true;
                 }
-                catch { }
+                catch { if (FS != null) FS.Close(); }
             }
             return result;
         }
@@ -355,9 +357,9 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                         // takes only Size bytes, so a longer string is cut off and a shorter Byte
                         // array throws, leaving the file unchanged.
                         case DiagDB_Field_Type.String: buff_temp = Encoding.GetEncoding(1251).GetBytes(((string)Inp_DS[i].Value).PadRight(DBS[i].Size, '\0')); break;
-                        // Values are converted from their string form, so a caller may pass a
-                        // string as well as the typed value.
-                        case DiagDB_Field_Type.DateTime: buff_temp = BitConverter.GetBytes(Convert.ToDateTime(Inp_DS[i].Value.ToString()).Ticks); break;
+                        // Values other than a DateTime are converted from their string form, so a
+                        // caller may pass a string as well as the typed value.
+                        case DiagDB_Field_Type.DateTime: buff_temp = BitConverter.GetBytes(Inp_DS[i].Value is DateTime ? ((DateTime)Inp_DS[i].Value).Ticks : Convert.ToDateTime(Inp_DS[i].Value.ToString()).Ticks); break;
                         case DiagDB_Field_Type.Long: buff_temp = BitConverter.GetBytes(Convert.ToInt64(Inp_DS[i].Value.ToString())); break;
                         // Commas become dots and parsing uses the invariant culture, so "1,5" and
                         // "1.5" both store 1.5 whatever the system locale is.
