@@ -877,9 +877,9 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
             {
                 curMaxY = VK_UTSW_Ver8.Program.mainForm.m_MySettings.MaxVisualFlowSpeed;
             }
-            // A stored limit of zero or less means auto. A null value stays null, because a lifted
+            // A stored limit of one or less means auto. A null value stays null, because a lifted
             // comparison with null is false.
-            if ( curMaxY <= 0.0 )
+            if ( curMaxY <= 1.0 )
             {
                 curMaxY = null;
             }
