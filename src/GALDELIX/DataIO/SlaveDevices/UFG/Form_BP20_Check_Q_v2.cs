@@ -859,7 +859,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
         {
             bool doFormClose = true;
 
-            if (e.CloseReason != CloseReason.UserClosing)
+            if (e.CloseReason == CloseReason.UserClosing)
             {
                 if (mv_InAccumulate || (dataGridView_CheckingPoints.Rows.Count > 0))
                 {
@@ -1542,9 +1542,10 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                             string[] curLine = myLines[ln].Split('\t');
                             if (curLine != null && curLine.Length >= 3)
                             {
-                                double? val1 = NumbersWithFP.TryParseFromString(curLine[0]);//расход
-                                double? val2 = NumbersWithFP.TryParseFromString(curLine[2]);//давление
-                                double? val3 = NumbersWithFP.TryParseFromString(curLine[1]);//темп-ра
+                                int off = curLine.Length >= 4 ? 1 : 0;
+                                double? val1 = NumbersWithFP.TryParseFromString(curLine[off]);//расход
+                                double? val2 = NumbersWithFP.TryParseFromString(curLine[off + 2]);//давление
+                                double? val3 = NumbersWithFP.TryParseFromString(curLine[off + 1]);//темп-ра
                                 if (val1.HasValue && val2.HasValue && val3.HasValue)
                                 {
                                     CurValuesGrp newVals = new CurValuesGrp();
