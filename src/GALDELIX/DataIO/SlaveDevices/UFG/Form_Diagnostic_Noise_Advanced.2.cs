@@ -579,7 +579,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
       if (C_SSCheck_Crit_2 <= C_SSCheck_Crit_1)
       {
         C_SSCheck_Crit_2 = C_SSCheck_Crit_1 + 1D;
-        numericUpDown_SSTest_Alarm.Value = numericUpDown_SSTest_Alarm.Value + 1.0M;
+        numericUpDown_SSTest_Alarm.Value = Math.Min(numericUpDown_SSTest_Warning.Value + 1.0M, numericUpDown_SSTest_Alarm.Maximum);
       }
       m_SOSErrorRaysMask = 0;
       m_AlarmFlags = 0;
