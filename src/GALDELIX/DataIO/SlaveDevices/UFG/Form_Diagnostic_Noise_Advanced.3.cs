@@ -601,7 +601,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 
                     for (int count_3 = 0; count_3 < count_2 && count_3 < dpc.Count; count_3++)
                     {
-                        floatArray[count_3] = (float)dpc[count_3].YValues[0];
+                        floatArray[count_3] = (float)dpc[count_3].XValue;
                     }
 
                     Buffer.BlockCopy(floatArray, 0, byteArray_1, 0, byteArray_1.Length);
@@ -694,13 +694,14 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 
                             dpc = chart_reserved.Series["Series_RU_" + ((count_3) + 1).ToString()].Points;
                             rel = 0;
+                            Array.Clear(floatArray, 0, floatArray.Length);
                             for (int count_4 = 0; count_4 < count_2 && count_4 < dpc.Count; count_4++)
                             {
                                 floatArray[count_4] = (float)dpc[count_4].YValues[0];
                                 rel += dpc[count_4].YValues[0];
                             }
-                            if (count_2 != 0)
-                                rel /= count_2;
+                            if (Math.Min(count_2, dpc.Count) != 0)
+                                rel /= Math.Min(count_2, dpc.Count);
 
                             vo.Add(new DiagDB_Data_Structure(c_CMarkDiagErrPercentName + numStr, DiagDB_Field_Type.Double, rel));
                             Buffer.BlockCopy(floatArray, 0, byteArray_6, 0, byteArray_6.Length);
