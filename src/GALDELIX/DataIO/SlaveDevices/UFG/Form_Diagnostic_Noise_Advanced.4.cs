@@ -49,14 +49,14 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG {
                         var curMax = chartCMax.ChartAreas[0].AxisY.Maximum;
                         var curMin = chartCMax.ChartAreas[0].AxisY.Minimum;
                         // A NaN axis limit means automatic scaling, shown to the user as "Авто".
-                        toolStripTextBox1.Text = Double.IsNaN(curMax) ? "Авто" : curMax.ToString("N0");
-                        toolStripTextBox2.Text = Double.IsNaN(curMin) ? "Авто" : curMin.ToString("N0");
+                        toolStripTextBox1.Text = Double.IsNaN(curMax) ? "Авто" : curMax.ToString("R", NumberFormatInfo.InvariantInfo);
+                        toolStripTextBox2.Text = Double.IsNaN(curMin) ? "Авто" : curMin.ToString("R", NumberFormatInfo.InvariantInfo);
                     }
                     if(enX2) {
                         var curMax = chartCMax.ChartAreas[1].AxisY.Maximum;
                         var curMin = chartCMax.ChartAreas[1].AxisY.Minimum;
-                        toolStripTextBox3.Text = Double.IsNaN(curMax) ? "Авто" : curMax.ToString("N0");
-                        toolStripTextBox4.Text = Double.IsNaN(curMin) ? "Авто" : curMin.ToString("N0");
+                        toolStripTextBox3.Text = Double.IsNaN(curMax) ? "Авто" : curMax.ToString("R", NumberFormatInfo.InvariantInfo);
+                        toolStripTextBox4.Text = Double.IsNaN(curMin) ? "Авто" : curMin.ToString("R", NumberFormatInfo.InvariantInfo);
                     }
                 }
                 // Limit items are hidden when the chart lacks the matching area, so stale values
