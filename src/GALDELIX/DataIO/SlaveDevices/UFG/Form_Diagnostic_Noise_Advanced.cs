@@ -290,14 +290,14 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 
             if (_Bp20SlaveDeviceRef != null)
             {
-                // The current auto-update flags are read here but overwritten with false just
-                // below, so FormClosing restores false rather than these values.
+                // The current auto-update flags are saved here and switched off on the device
+                // just below, so FormClosing restores these values.
                 m_AuEnabled_HeaderVariables = m_Bp20SlaveDeviceRef.auto_HeaderVariables.UpdateEnabled;
                 m_AuEnabled_DataTableVariables = m_Bp20SlaveDeviceRef.auto_DataTableVariables.UpdateEnabled;
                 m_AuEnabled_TrendsVariables = m_Bp20SlaveDeviceRef.auto_TrendsVariables.UpdateEnabled;
-                m_AuEnabled_HeaderVariables = false;
-                m_AuEnabled_DataTableVariables = false;
-                m_AuEnabled_TrendsVariables = false;
+                m_Bp20SlaveDeviceRef.auto_HeaderVariables.UpdateEnabled = false;
+                m_Bp20SlaveDeviceRef.auto_DataTableVariables.UpdateEnabled = false;
+                m_Bp20SlaveDeviceRef.auto_TrendsVariables.UpdateEnabled = false;
             }
             // Both operands test m_ispSlaveDeviceRef, so the completion handler is hooked whenever
             // the device reference is non-null, whether or not a BP20 device was given.
