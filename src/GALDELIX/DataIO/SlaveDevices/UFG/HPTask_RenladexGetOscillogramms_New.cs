@@ -126,10 +126,9 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                 m_OptionalVariablesToRead.Add(m_delval_Cur_MBVar);
             }
 
-            // The point blocks start after the optional reads and three setup writes (cascade,
-            // debug mode, ray number). The trigger write has the next number, which is the index
-            // of the first block, so the block branch is taken there instead.
-            m_TrNumberForReadFirstOscBlock = 3 + m_OptionalVariablesToRead.Count;
+            // The point blocks start after the optional reads and four setup writes (cascade,
+            // debug mode, ray number, trigger).
+            m_TrNumberForReadFirstOscBlock = 4 + m_OptionalVariablesToRead.Count;
 
             OscillPointsY = new float[1, src.OscillPoints];
             OscillPointsX = new float[src.OscillPoints];
@@ -365,8 +364,8 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                     if (m_beginAGCScanVar != null && m_noiseLengthVar != null)
                     {
                         // AGC positions use the fixed 1.8 MHz rate, not the parsed sample rate.
-                        Markers.Add(new KeyValuePair<string, float>("Начало скан. АРУ", (float)m_beginAGCScanVar.GetAsInt32 / m_SampleRate_0));
-                        Markers.Add(new KeyValuePair<string, float>("Конец выб. помехи", (float)(m_beginAGCScanVar.GetAsInt32 + m_noiseLengthVar.GetAsInt32) / m_SampleRate_0));
+                        Markers.Add(new KeyValuePair<string, float>("Начало скан. АРУ", (float)m_beginAGCScanVar.GetAsInt32 * 1e6f / m_SampleRate_0));
+                        Markers.Add(new KeyValuePair<string, float>("Конец выб. помехи", (float)(m_beginAGCScanVar.GetAsInt32 + m_noiseLengthVar.GetAsInt32) * 1e6f / m_SampleRate_0));
                     }
 
                     if (m_delval_Cur_MBVar != null)
