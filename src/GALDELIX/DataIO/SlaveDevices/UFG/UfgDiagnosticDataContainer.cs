@@ -474,9 +474,9 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                     agcValue_db = Single.NaN;
                     if ((availableRaysMask & (1 << rayIndex)) != 0)
                     {
-                        // A negative Rg selects the first table. Rg is an Int32, so the NaN test
+                        // An Rg of 0 or less selects the first table. Rg is an Int32, so the NaN test
                         // on it never holds.
-                        if (Single.IsNaN(this.Rg) || (this.Rg < 0))
+                        if (Single.IsNaN(this.Rg) || (this.Rg <= 0))
                         {
                             // An index at or past the end of the table gives NaN instead of
                             // throwing.
@@ -489,8 +489,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                             if (Single.IsNaN(agcValue_db) == false)
                             {
                                 // A value from the second table gets a term added that depends on
-                                // Rg. Rg is 0 after Clear, and this branch is taken for that value
-                                // as well.
+                                // Rg. This branch is taken only for a positive Rg.
                                 agcValue_db += (Single)(20.0 * System.Math.Log10(100.0F * (1.0F + 50000.0F / this.Rg)));
                             }
                         }
@@ -537,9 +536,9 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
             {
                 bool? p_IsOK = null;
 
-                // Only the values 1 and 2 give a pressure result of true. Any other value gives
+                // Only the values 2 and 3 give a pressure result of true. Any other value gives
                 // null, never false.
-                if ((this.Sensor_PT_EnabledFlags == 1) || (this.Sensor_PT_EnabledFlags == 2))
+                if ((this.Sensor_PT_EnabledFlags == 2) || (this.Sensor_PT_EnabledFlags == 3))
                 {
                     p_IsOK = true;
                 }
@@ -638,8 +637,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 
             this.Statuses_Extended = 0;
 
-            // Rg goes back to 0, which makes Calculate_All use the second AGC table and its Rg
-            // term.
+            // Rg goes back to 0, which makes Calculate_All use the first AGC table.
             this.Rg = 0;
 
             //--------------------
