@@ -395,6 +395,10 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                     chart_AGC.Series[1].Points.Clear();
                 }
                 chart_SNR.Series[0].Points.Clear();
+                if (chart_SNR.Series.Count > 1)
+                {
+                    chart_SNR.Series[1].Points.Clear();
+                }
             }
         }
 
