@@ -22,11 +22,13 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 				int AvaliableRaysCount = 0;
 				var AvaliableRays = m_IUfgDiagnosticData.AvailableRaysMask;
 				float flowSpeed = 0f;
+				var AvaliableRayIndexes = new List<int>();
 				for (int i = 0; i < m_IUfgDiagnosticData.C_MaxRaysQuantity; i++)
 				{
 					if ((AvaliableRays & (1 << i)) != 0)
 					{
 						flowSpeed += m_IUfgDiagnosticData.vis_flowSpeeds[i];
+						AvaliableRayIndexes.Add(i);
 						AvaliableRaysCount++;
 					}
 				}
@@ -199,23 +201,23 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 				dataToSave.Add(new DiagDB_Data_Structure("Скорость потока", DiagDB_Field_Type.Double, (double)Math.Round(flowSpeed, 1)));
 				for (int i = 0; i < AvaliableRaysCount; i++)
 				{
-					dataToSave.Add(new DiagDB_Data_Structure("Проценты ошибок подлучей " + i.ToString(), DiagDB_Field_Type.Long, (long)m_IUfgDiagnosticData.vis_PercOfErrors[i]));
+					dataToSave.Add(new DiagDB_Data_Structure("Проценты ошибок подлучей " + i.ToString(), DiagDB_Field_Type.Long, (long)m_IUfgDiagnosticData.vis_PercOfErrors[AvaliableRayIndexes[i]]));
 				}
 				for (int i = 0; i < AvaliableRaysCount; i++)
 				{
-					dataToSave.Add(new DiagDB_Data_Structure("Скорость потока фильтрованная луча " + i.ToString(), DiagDB_Field_Type.Double, (double)m_IUfgDiagnosticData.vis_flowSpeeds[i]));
+					dataToSave.Add(new DiagDB_Data_Structure("Скорость потока фильтрованная луча " + i.ToString(), DiagDB_Field_Type.Double, (double)m_IUfgDiagnosticData.vis_flowSpeeds[AvaliableRayIndexes[i]]));
 				}
 				for (int i = 0; i < AvaliableRaysCount; i++)
 				{
-					dataToSave.Add(new DiagDB_Data_Structure("Скорость звука фильтрованная луча " + i.ToString(), DiagDB_Field_Type.Double, (double)m_IUfgDiagnosticData.vis_raySpeeds[i]));
+					dataToSave.Add(new DiagDB_Data_Structure("Скорость звука фильтрованная луча " + i.ToString(), DiagDB_Field_Type.Double, (double)m_IUfgDiagnosticData.vis_raySpeeds[AvaliableRayIndexes[i]]));
 				}
 				for (int i = 0; i < AvaliableRaysCount; i++)
 				{
-					dataToSave.Add(new DiagDB_Data_Structure("Индекс АРУ луча " + i.ToString(), DiagDB_Field_Type.Long, (long)m_IUfgDiagnosticData.vis_rayAgcIndexes[i]));
+					dataToSave.Add(new DiagDB_Data_Structure("Индекс АРУ луча " + i.ToString(), DiagDB_Field_Type.Long, (long)m_IUfgDiagnosticData.vis_rayAgcIndexes[AvaliableRayIndexes[i]]));
 				}
 				for (int i = 0; i < AvaliableRaysCount; i++)
 				{
-					dataToSave.Add(new DiagDB_Data_Structure("Сигнал/Шум луча " + i.ToString(), DiagDB_Field_Type.Double, (double)m_IUfgDiagnosticData.vis_snrValues[i]));
+					dataToSave.Add(new DiagDB_Data_Structure("Сигнал/Шум луча " + i.ToString(), DiagDB_Field_Type.Double, (double)m_IUfgDiagnosticData.vis_snrValues[AvaliableRayIndexes[i]]));
 				}
 
 				// The name is R_ or C_ for reference or current, then ServerIdValues[6, 1], the
@@ -486,14 +488,21 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 					{
 						PassString = F.M_RetPassword;
 						F.Dispose();
-						// The three tasks are built once and reused, together with the password
-						// given on that first pass. The write tasks use map keys 1 and 0 for
+						// The read task is built once and reused; the write tasks take the password
+						// given on each pass. The write tasks use map keys 1 and 0 for
 						// enable and disable.
 						if (m_TaskForAdvDiag_ReadIspAddress == null)
 						{
 							TransactionBeginEventDLG TrBeginEventDLG = this.M_TransactionBeginEventImpl;
 							TransactionDoneEventDLG TrDoneEventDLG = this.M_TransactionDoneEventImpl;
 							m_TaskForAdvDiag_ReadIspAddress = new HPTask_ReadSingleVariable(BP20Dev, BP20Dev.Var_IspAddress, TrBeginEventDLG, TrDoneEventDLG, null);
+							m_TaskForAdvDiag_EnableTransport = new HPTask_WriteSingleVariable(BP20Dev, BP20Dev.Var_EnableTransport, BP20Dev.Var_EnableTransport.ValuesMap.Keys[1], PassString, TrBeginEventDLG, TrDoneEventDLG, null);
+							m_TaskForAdvDiag_DisableTransport = new HPTask_WriteSingleVariable(BP20Dev, BP20Dev.Var_EnableTransport, BP20Dev.Var_EnableTransport.ValuesMap.Keys[0], PassString, TrBeginEventDLG, TrDoneEventDLG, null);
+						}
+						else
+						{
+							TransactionBeginEventDLG TrBeginEventDLG = this.M_TransactionBeginEventImpl;
+							TransactionDoneEventDLG TrDoneEventDLG = this.M_TransactionDoneEventImpl;
 							m_TaskForAdvDiag_EnableTransport = new HPTask_WriteSingleVariable(BP20Dev, BP20Dev.Var_EnableTransport, BP20Dev.Var_EnableTransport.ValuesMap.Keys[1], PassString, TrBeginEventDLG, TrDoneEventDLG, null);
 							m_TaskForAdvDiag_DisableTransport = new HPTask_WriteSingleVariable(BP20Dev, BP20Dev.Var_EnableTransport, BP20Dev.Var_EnableTransport.ValuesMap.Keys[0], PassString, TrBeginEventDLG, TrDoneEventDLG, null);
 						}
