@@ -391,10 +391,9 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                     dataGridViewRaysProps.RowCount = availableRaysNumber;
                     for (int row = 0; row < availableRaysNumber; row++)
                     {
-                        // Row n is mapped to channel firstAvailableRay + n, which matches the mask
-                        // only when available channels are contiguous; a row that falls on a
-                        // missing channel is hidden.
-                        int ray = row + firstAvailableRay;
+                        // Row n is mapped to the n-th available channel of the mask; a row that
+                        // falls on a missing channel is hidden.
+                        int ray = GetRayByRow(mySlaveRef, row);
                         if ((mySlaveRef.AvailableRaysMask & (1 << ray)) != 0)
                         {
                             dataGridViewRaysProps[0, row].Value = (ray + 1).ToString();
@@ -409,7 +408,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 
                 for (int row = 0; row < availableRaysNumber; row++)
                 {
-                    int ray = row + firstAvailableRay;
+                    int ray = GetRayByRow(mySlaveRef, row);
                     if ((mySlaveRef.AvailableRaysMask & (1 << ray)) == 0)
                     {
                         dataGridViewRaysProps.Rows[row].Visible = false;
@@ -806,6 +805,21 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
             // colours.
             dataGridViewRaysProps.ClearSelection();
             Update();
+        }
+
+        /// <summary>
+        /// Returns the channel number of the given row: the row-th set bit of AvailableRaysMask.
+        /// </summary>
+        private static int GetRayByRow(IUfgDiagnosticData mySlaveRef, int row)
+        {
+            for (int i = 0; i < mySlaveRef.C_MaxRaysQuantity; i++)
+            {
+                if ((mySlaveRef.AvailableRaysMask & (1 << i)) != 0 && row-- == 0)
+                {
+                    return i;
+                }
+            }
+            return -1;
         }
     }
 }
