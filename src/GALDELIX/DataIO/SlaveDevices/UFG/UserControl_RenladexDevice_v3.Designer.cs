@@ -265,23 +265,23 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                         EnablePassword = enterPassword.M_RetPassword;
                         enterPassword.Dispose();
 
+                        TransactionBeginEventDLG Tb = M_TransactionBeginEventImpl;
+                        TransactionDoneEventDLG Td = M_TransactionDoneEventImpl;
                         if (m_TaskForAdvDiag_ReadIspAddress == null)
                         {
-                            TransactionBeginEventDLG Tb = M_TransactionBeginEventImpl;
-                            TransactionDoneEventDLG Td = M_TransactionDoneEventImpl;
                             m_TaskForAdvDiag_ReadIspAddress =
                                 new HPTask_ReadSingleVariable(mydev, mydev.Var_IspAddress, Tb, Td);
-
-                            //Включить доступ второго транзпорта к протоколу
-                            m_TaskForAdvDiag_EnableTransport =
-                                new HPTask_WriteSingleVariable(mydev, mydev.Var_EnableTransport,
-                                mydev.Var_EnableTransport.ValuesMap.Keys[1], EnablePassword, Tb, Td);
-
-                            //Выключить доступ второго транзпорта к протоколу
-                            m_TaskForAdvDiag_DisableTransport =
-                                new HPTask_WriteSingleVariable(mydev, mydev.Var_EnableTransport,
-                                mydev.Var_EnableTransport.ValuesMap.Keys[0], EnablePassword, Tb, Td);
                         }
+
+                        //Включить доступ второго транзпорта к протоколу
+                        m_TaskForAdvDiag_EnableTransport =
+                            new HPTask_WriteSingleVariable(mydev, mydev.Var_EnableTransport,
+                            mydev.Var_EnableTransport.ValuesMap.Keys[1], EnablePassword, Tb, Td);
+
+                        //Выключить доступ второго транзпорта к протоколу
+                        m_TaskForAdvDiag_DisableTransport =
+                            new HPTask_WriteSingleVariable(mydev, mydev.Var_EnableTransport,
+                            mydev.Var_EnableTransport.ValuesMap.Keys[0], EnablePassword, Tb, Td);
                         m_TaskForAdvDiag_ReadIspAddress.Start();
                         расширеннаяДиагностикаToolStripMenuItem.Enabled = false;
                     }
@@ -519,13 +519,13 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
             DiagDB_DataOfFields.Add(new DiagDB_Data_Structure("Код НС",
                 DiagDB_Field_Type.Long, (long)m_UfgDiagnosticValues.AlarmCode));
             DiagDB_DataOfFields.Add(new DiagDB_Data_Structure("Скорость потока",
-                DiagDB_Field_Type.Double, (double)Math.Round(meanSoundSpeed, 1)));
+                DiagDB_Field_Type.Double, (double)Math.Round(m_UfgDiagnosticValues.GetSpeedOfFlow_Mean(), 1)));
             for (int i = 0; i < m_UfgDiagnosticValues.Rays_Nmax; i++)
             {
                 if ((availableRaysMask & (1 << i)) != 0)
                 {
                     DiagDB_DataOfFields.Add(new DiagDB_Data_Structure(
-                        "Проценты ошибок подлучей " + i.ToString(),
+                        "Проценты ошибок подлучей " + (i - m_UfgDiagnosticValues.Rays_Offset).ToString(),
                         DiagDB_Field_Type.Long,
                         (long)(m_UfgDiagnosticValues.Rays_PercOfErrors[i])));
                 }
@@ -535,7 +535,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                 if ((availableRaysMask & (1 << i)) != 0)
                 {
                     DiagDB_DataOfFields.Add(new DiagDB_Data_Structure(
-                        "Скорость потока фильтрованная луча " + i.ToString(),
+                        "Скорость потока фильтрованная луча " + (i - m_UfgDiagnosticValues.Rays_Offset).ToString(),
                         DiagDB_Field_Type.Double,
                         (double)(m_UfgDiagnosticValues.Rays_SpeedsOfFlow[i])));
                 }
@@ -545,7 +545,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                 if ((availableRaysMask & (1 << i)) != 0)
                 {
                     DiagDB_DataOfFields.Add(new DiagDB_Data_Structure(
-                        "Скорость звука фильтрованная луча " + i.ToString(),
+                        "Скорость звука фильтрованная луча " + (i - m_UfgDiagnosticValues.Rays_Offset).ToString(),
                         DiagDB_Field_Type.Double,
                         (double)(m_UfgDiagnosticValues.Rays_SpeedsOfSound[i])));
                 }
@@ -555,7 +555,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                 if ((availableRaysMask & (1 << i)) != 0)
                 {
                     DiagDB_DataOfFields.Add(new DiagDB_Data_Structure(
-                        "Индекс АРУ луча " + i.ToString(),
+                        "Индекс АРУ луча " + (i - m_UfgDiagnosticValues.Rays_Offset).ToString(),
                         DiagDB_Field_Type.Long,
                         (long)(m_UfgDiagnosticValues.Rays_AgcIndexes[i])));
                 }
@@ -565,21 +565,12 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                 if ((availableRaysMask & (1 << i)) != 0)
                 {
                     DiagDB_DataOfFields.Add(new DiagDB_Data_Structure(
-                        "Усиление АРУ луча " + i.ToString(),
-                        DiagDB_Field_Type.Long, (long)(m_UfgDiagnosticValues.Rays_AgcValuesDB[i])));
-                }
-            }
-            for (int i = 0; i < m_UfgDiagnosticValues.Rays_Nmax; i++)
-            {
-                if ((availableRaysMask & (1 << i)) != 0)
-                {
-                    DiagDB_DataOfFields.Add(new DiagDB_Data_Structure(
-                        "Сигнал/Шум луча " + i.ToString(),
+                        "Сигнал/Шум луча " + (i - m_UfgDiagnosticValues.Rays_Offset).ToString(),
                         DiagDB_Field_Type.Double,
                         (double)(m_UfgDiagnosticValues.Rays_SnrValues[i])));
                 }
             }
-            string filepath = DiagnosticPath + "\\" + (isReference ? "R_" : "C_") + hPTask_DeviceReport.ServerIdValues[6, 1] + "_" + GetClassNumber(Math.Round(meanSoundSpeed, 1)).ToString() + "_" + time.ToString("dd-MM-yyyy_HH-mm-ss") + ".uds";
+            string filepath = DiagnosticPath + "\\" + (isReference ? "R_" : "C_") + hPTask_DeviceReport.ServerIdValues[6, 1] + "_" + GetClassNumber(Math.Round(m_UfgDiagnosticValues.GetSpeedOfFlow_Mean(), 1)).ToString() + "_" + time.ToString("dd-MM-yyyy_HH-mm-ss") + ".uds";
             if (DiagDB.Create(filepath, DiagDB_StructureOfFields, isReference ? DiagDB_Type.StandartReference : DiagDB_Type.StandartCurrent))
             {
                 if (DiagDB.Open(filepath))
@@ -633,7 +624,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
             {
                 bool isReference = создатьЭталонныйФайлToolStripMenuItem == t.Tag;
 
-                SaveData((HPTask_DeviceReport)t, isReference, m_UfgDiagnosticValues.GetAvailableRaysMask());
+                SaveData((HPTask_DeviceReport)t, isReference, m_UfgDiagnosticValues == null ? 0 : m_UfgDiagnosticValues.GetAvailableRaysMask());
             }
         }
 
