@@ -65,7 +65,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 			if (mySlaveRef != null)
 			{
 				if ((overrideRaysMask != 0) && (m_FormBigEpure != null) && (_DiagValues.Rays_N > 0) &&
-					(_DiagValues.Rays_N + _DiagValues.Rays_Offset < _DiagValues.Rays_Nmax) &&
+					(_DiagValues.Rays_N + _DiagValues.Rays_Offset <= _DiagValues.Rays_Nmax) &&
 					 !m_FormBigEpure.IsDisposed && !m_FormBigEpure.Disposing && !m_FormBigEpure.IsDisposed
 					)
 				{
