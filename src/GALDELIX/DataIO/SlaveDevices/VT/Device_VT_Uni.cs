@@ -2200,7 +2200,15 @@ namespace GALDELIX.DataIO.SlaveDevices.VT {
 									temp.MyRescaler = rescalerOfTmpVars[i]; rescalerOfTmpVars[i] = null;
 								}
 							}
-						} else { transactionResult = TransactionResult.ProtocolException; }
+						} else {
+							for ( int i = 0; i < SingleRecVariables.Count; i++ ) {
+								SlaveVar_Integer temp = SingleRecVariables[i] as SlaveVar_Integer;
+								if ( ( rescalerOfTmpVars[i] != null ) && ( temp != null ) ) {
+									temp.MyRescaler = rescalerOfTmpVars[i]; rescalerOfTmpVars[i] = null;
+								}
+							}
+							transactionResult = TransactionResult.ProtocolException;
+						}
 					}
 				}
 				if ( transactionResult == TransactionResult.Done ) {
