@@ -488,6 +488,7 @@ namespace GALDELIX.DataIO
                     }
                     w++;
                 }
+                FlagValuesArray = m_FlagValuesArray;
             }
             return objVal;
         }
