@@ -463,6 +463,13 @@ namespace GALDELIX.DataIO
 
 			if (this.IsLoaded)
 			{
+				if ((offset + (int)this.DataSize) > buf.Length)
+				{
+					outData_If_BufTooSmall = new byte[(int)this.DataSize];
+					buf = outData_If_BufTooSmall;
+					offset = 0;
+				}
+
 				switch (this.ValueType)
 				{
 					case ValueTypes.Float32:
