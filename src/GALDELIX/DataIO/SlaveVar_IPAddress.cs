@@ -112,9 +112,8 @@ namespace GALDELIX.DataIO
 			var addr = _Value as System.Net.IPAddress;
 			if (addr != null)
 			{
-				// A valid address returns true even when buf is too short or the address family
-				// does not match ValueType; in those cases nothing is written.
-				result = true;
+				// Returns true only when the address was written to buf; a too short buf or an
+				// address family that does not match ValueType writes nothing and returns false.
 
 				if (buf != null && ((dataOffset + (int)this.DataSize) <= buf.Length))
 				{
@@ -122,11 +121,13 @@ namespace GALDELIX.DataIO
 
 					if (((Bytes.Length == 4) && (ValueType == ValueTypes.IpV4)) || ((Bytes.Length == 16) && (ValueType == ValueTypes.IpV6)))
 					{
+						result = true;
 						for (int i = 0; i < Bytes.Length; i++)
 							buf[dataOffset + i] = Bytes[i];
 					}
 					if ((Bytes.Length == 4) && (ValueType == ValueTypes.IpV4Rev))
 					{
+						result = true;
 						for (int i = 0; i < Bytes.Length; i++)
 							buf[dataOffset + i] = Bytes[Bytes.Length - 1 - i];
 					}
