@@ -948,6 +948,7 @@ namespace GALDELIX.DataIO
         {
             bool continueWork = true;
             bool firstConnect = true;
+            bool channelSettingsChanged = false;
             List<object> commands = null;
             List<SlaveDevice_v3> slaves = null;
             LinkChannelSettingsA channelSettings = startData as LinkChannelSettingsA;
@@ -974,10 +975,11 @@ namespace GALDELIX.DataIO
                 {
                     this.M_MasterReady = true;
                     long stateTick = hpetWatcher.ElapsedMilliseconds;
-                    if (connection == null)
+                    if (connection == null || channelSettingsChanged)
                     {
                         connection = VK_IOchannel.CreateIOChannelBySettings(this, channelSettings);
                         firstConnect = true;
+                        channelSettingsChanged = false;
                     }
                     if (connection == null)
                     {
@@ -1129,6 +1131,8 @@ namespace GALDELIX.DataIO
                                         this.Report_IOChannelStateChanged(hpetWatcher.ElapsedMilliseconds, ConnectionStateEnum.Disconnecting, channelSettings.ShortInfo, channelSettings.ChannelType);
                                         string closeResult = connection.CloseChannelAndDispose(hpetWatcher);
                                         this.Report_IOChannelStateChanged(hpetWatcher.ElapsedMilliseconds, ConnectionStateEnum.NotConnected, closeResult, channelSettings.ChannelType);
+                                        channelSettings = (LinkChannelSettingsA)commands[cmdIndex];
+                                        channelSettingsChanged = true;
                                         commands[cmdIndex] = null;
                                         slavesChanged = true;
                                         break;
