@@ -312,6 +312,19 @@ namespace GALDELIX
 
 
                 }
+
+                // после остановки дописываем то, что осталось в очереди
+                lock (m_WorkersQueue[index])
+                {
+                    LocalQueue.AddRange( m_WorkersQueue[index] );
+                    m_WorkersQueue[index].Clear();
+                }
+                for (int i = 0; i < LocalQueue.Count; i++)
+                {
+                    logFile.WriteLine( LocalQueue[i] );
+                }
+                logFile.Flush();
+                LocalQueue.Clear();
             }
 
 
@@ -379,6 +392,8 @@ namespace GALDELIX
                     S_MyInstanceRef = new EventLogger( logLevel, storageDirectory, maxSizeOfFile );
                     // Returns null on success, otherwise the exception message.
                     ret = S_MyInstanceRef.OpenFiles();
+                    if (S_MyInstanceRef.m_Workers == null)
+                        S_MyInstanceRef = null;
                 }
                 else
                     ret = "Ведение логов не включено";
