@@ -276,7 +276,7 @@ namespace GALDELIX
 
                     // When this fails, isHeader becomes false and ReadData still runs, but its
                     // result is then replaced by the format error.
-                    if (isHeader = ((lenHeader > 0) && ((endHeader) <= m_reader.BaseStream.Length)))
+                    if (isHeader = ((endHeader) <= m_reader.BaseStream.Length))
                     {
                         // Duplicate names keep the last value.
                         TextDataFromHeader = new SortedList<string, string>();                              // создаем чтобы данные не были нулевыми
