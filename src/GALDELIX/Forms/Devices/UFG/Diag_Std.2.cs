@@ -16,7 +16,7 @@ namespace GALDELIX.Forms.Devices.UFG
         /// Rebuilds every grid, report row and chart from ReferenceCurrent in one pass. Each record
         /// in ReferenceCurrent yields one row in the fault table, one row in each set-point tab,
         /// one report entry and one bar per chart. Any exception stops the rebuild where it
-        /// occurred and is swallowed, so the grids and charts can be left partly filled.
+        /// occurred and is reported to the user, so the grids and charts can be left partly filled.
         /// </summary>
         private void RefreshStandartData()
         {
@@ -862,7 +862,7 @@ namespace GALDELIX.Forms.Devices.UFG
                     }
                 }
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error); }
         }
     }
 }
