@@ -479,15 +479,15 @@ namespace GALDELIX.Forms.Devices.UFG
                         chart1.ChartAreas[0].AxisY.StripLines.Clear();
 
                         chart1.ChartAreas[0].AxisY.StripLines.Add(new StripLine());
-                        // The red bands sit at ±10 × SpeedSoundCrit, and the axis spans ±(100 ×
-                        // crit + 20 %). For example, crit 0.5 gives bands at ±5 and an axis from
+                        // The red bands sit at ±100 × SpeedSoundCrit, and the axis spans ±(100 ×
+                        // crit + 20 %). For example, crit 0.5 gives bands at ±50 and an axis from
                         // -60 to 60.
-                        chart1.ChartAreas[0].AxisY.StripLines[0].IntervalOffset = (-10.0) * SpeedSoundCrit;
+                        chart1.ChartAreas[0].AxisY.StripLines[0].IntervalOffset = (-100.0) * SpeedSoundCrit;
                         chart1.ChartAreas[0].AxisY.StripLines[0].StripWidth = 0.5;
                         chart1.ChartAreas[0].AxisY.StripLines[0].BackColor = Color.Red;
 
                         chart1.ChartAreas[0].AxisY.StripLines.Add(new StripLine());
-                        chart1.ChartAreas[0].AxisY.StripLines[1].IntervalOffset = 10.0 * SpeedSoundCrit;
+                        chart1.ChartAreas[0].AxisY.StripLines[1].IntervalOffset = 100.0 * SpeedSoundCrit;
                         chart1.ChartAreas[0].AxisY.StripLines[1].StripWidth = 0.5;
                         chart1.ChartAreas[0].AxisY.StripLines[1].BackColor = Color.Red;
 
