@@ -21,7 +21,7 @@ namespace GALDELIX.Forms.Devices.UFG {
                 Chart_Image[1] = this.chart2;
 
 
-                Chart_Image[2] = this.chart2;
+                Chart_Image[2] = this.chart3;
                 Chart_Image[3] = this.chart1;
                 Chart_Image[4] = this.chart4;
 
