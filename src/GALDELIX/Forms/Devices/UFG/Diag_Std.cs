@@ -205,8 +205,11 @@ namespace GALDELIX.Forms.Devices.UFG
         /// </summary>
         private void buttonOpen_Click(object sender, EventArgs e)
         {
-            // Any exception is swallowed. A failure after the append leaves the new entry in the
-            // list and may leave the counters raised with no grid row added.
+            // A failure after the append removes the new entry again and restores the counters,
+            // unless its grid row was already added. The error is then shown.
+            int listCount = -1, refBefore = Reference, curBefore = Current, rowCount = this.dataGridView_DiagData.Rows.Count;
+            bool openEnabled = this.buttonOpen.Enabled, closeEnabled = this.buttonClose.Enabled;
+            string textBefore = this.Text;
             try
             {
                 OpenFileDialog OpenUds = new OpenFileDialog();
@@ -232,6 +235,7 @@ namespace GALDELIX.Forms.Devices.UFG
                 // The new entry is appended before it is opened, so every rejection path below
                 // must remove the last element again. The list and the grid rows stay in step only
                 // because of this.
+                listCount = ReferenceCurrent.Count;
                 ReferenceCurrent.Add(new DiagDB());
                 
                 // A file that fails to open is removed without Close(). Every later rejection
@@ -366,8 +370,21 @@ namespace GALDELIX.Forms.Devices.UFG
                 this.dataGridView_SetPoint_Sound.Visible = this.dataGridView_SetPoint_Gas.Visible = this.dataGridView_SetPoint_Voltage.Visible = this.dataGridView_SetPoint_Battary.Visible = this.dataGridView_SetPoint_SignalNoise.Visible = true;
                 this.dataGridView_SetPoint_Temperature.Visible = true;
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                if (listCount >= 0 && ReferenceCurrent.Count > listCount && this.dataGridView_DiagData.Rows.Count == rowCount)
+                {
+                    try { ReferenceCurrent[ReferenceCurrent.Count - 1].Close(); }
+                    catch { }
+                    ReferenceCurrent.RemoveAt(ReferenceCurrent.Count - 1);
+                    Reference = refBefore;
+                    Current = curBefore;
+                    this.buttonOpen.Enabled = openEnabled;
+                    this.buttonClose.Enabled = closeEnabled;
+                    this.Text = textBefore;
+                }
+                MessageBox.Show("Ошибка загрузки файла диагностики: " + ex.Message, "Внимание");
+            }
 
            
         }
