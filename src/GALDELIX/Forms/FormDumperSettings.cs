@@ -151,8 +151,8 @@ namespace GALDELIX.Forms
             }
 
             // The timer button is hidden and disabled in the designer, yet AfterWaitTime still
-            // checks it here. Choosing the fixed-time start resets the picker to now + 60 s, so
-            // the stored start time is not shown.
+            // checks it here. On load the fixed-time start shows the stored start time in the
+            // picker.
             switch (m_DataDumperSettings.RunMode)
             {
                 case DataRegistratorSettings.RunModes.AfterWaitTime:
@@ -238,7 +238,7 @@ namespace GALDELIX.Forms
             if (sender == radioButton_StartInTime)
             {
                 m_DataDumperSettings.RunMode = DataRegistratorSettings.RunModes.AfterSystemTime;
-                dateTimePicker1.Value = DateTime.Now.AddSeconds(60);
+                dateTimePicker1.Value = isFormLoading ? DateTime.Today.Add(m_DataDumperSettings.StartDumpTime) : DateTime.Now.AddSeconds(60);
                 dateTimePicker1.Visible = true;
                 label4.Text = "Запуск в ";
                 label4.Visible = true;
