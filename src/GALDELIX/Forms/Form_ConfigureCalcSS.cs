@@ -701,6 +701,14 @@ namespace GALDELIX.Forms
                                 m_ParentFeatures.MySettings.DryCalibration_LastGasMixProps[cmpId] = newFractionValue;
                             }
                         }
+                        else
+                        {
+                            if (checkResult.Length > 0)
+                            {
+                                checkResult += ".\r\n";
+                            }
+                            checkResult += "Неверное значение: " + cmpName;
+                        }
                     }
                 }
 
