@@ -10,8 +10,7 @@ namespace GALDELIX.Forms
     {
         /// <summary>
         /// Fills the subscriber grid and the device form's subscriber picker. When the table is
-        /// empty, query stays null, so neither the picker nor the grid is refreshed and both keep
-        /// their previous contents.
+        /// empty, query stays null and both the picker and the grid are cleared.
         /// </summary>
         private void RefreshTable_Abonents()
         {
@@ -40,6 +39,12 @@ namespace GALDELIX.Forms
                 // conversion read the table twice.
                 if (select_Objects.ToList().Count > 0)
                     query = select_Objects.ToList().ConvertToDataTable();
+                else
+                {
+                    this.cmbx_Device_Abonent.Tag = new List<Abonents>();
+                    this.cmbx_Device_Abonent.DataSource = new List<string>();
+                    this.dgv_Abonents_ContentDB.DataSource = null;
+                }
                 if (query != null)
                 {
                     // The picker's Tag holds the entities in the same name order as the strings in
@@ -138,6 +143,12 @@ namespace GALDELIX.Forms
                                      };
                 if (select_Objects.ToList().Count > 0)
                     query = select_Objects.ToList().ConvertToDataTable();
+                else
+                {
+                    this.cmbx_Device_Object.Tag = new List<Objects>();
+                    this.cmbx_Device_Object.DataSource = new List<string>();
+                    this.dgv_Objects_ContentDB.DataSource = null;
+                }
                 if (query != null)
                 {
                     var objs = Databases.MyContext.LocalDB_Context_SQLite.Table_Objects.OrderBy(x => x.ObjectName).ToList();
