@@ -241,19 +241,20 @@ namespace GALDELIX.Forms
                             txbx_Report_Name.Text =
                                 foundRecord_Report.ReportName;
                             // When the report has no device type, the first item of the combo box
-                            // is shown. The FillChlbxByParamNames calls below still read
-                            // repDevType, so in that case they throw and the catch shows the
-                            // error.
+                            // is shown. The FillChlbxByParamNames calls below are then skipped.
                             cmbx_Report_DeviceType.Text =
                                 (null == repDevType) ? cmbx_Report_DeviceType.Items[0].ToString()
                                                      : repDevType.DevTypeName;
 
                             // Each list box is rebuilt from the device type's column names, and
                             // its checks come from the report's stored mask for that report kind.
-                            FillChlbxByParamNames(chlbx_Report_1Day, repDevType.ColNames_Rep1Day.Split(new string[] { "|" }, StringSplitOptions.None), foundRecord_Report.Report_1Day);
-                            FillChlbxByParamNames(chlbx_Report_1Month, repDevType.ColNames_Rep1Month.Split(new string[] { "|" }, StringSplitOptions.None), foundRecord_Report.Report_1Month);
-                            FillChlbxByParamNames(chlbx_Report_Daily, repDevType.ColNames_RepDaily.Split(new string[] { "|" }, StringSplitOptions.None), foundRecord_Report.Report_Daily);
-                            FillChlbxByParamNames(chlbx_Report_Hourly, repDevType.ColNames_RepHourly.Split(new string[] { "|" }, StringSplitOptions.None), foundRecord_Report.Report_Hourly);
+                            if (null != repDevType)
+                            {
+                                FillChlbxByParamNames(chlbx_Report_1Day, repDevType.ColNames_Rep1Day.Split(new string[] { "|" }, StringSplitOptions.None), foundRecord_Report.Report_1Day);
+                                FillChlbxByParamNames(chlbx_Report_1Month, repDevType.ColNames_Rep1Month.Split(new string[] { "|" }, StringSplitOptions.None), foundRecord_Report.Report_1Month);
+                                FillChlbxByParamNames(chlbx_Report_Daily, repDevType.ColNames_RepDaily.Split(new string[] { "|" }, StringSplitOptions.None), foundRecord_Report.Report_Daily);
+                                FillChlbxByParamNames(chlbx_Report_Hourly, repDevType.ColNames_RepHourly.Split(new string[] { "|" }, StringSplitOptions.None), foundRecord_Report.Report_Hourly);
+                            }
                         }
                     }
                 }
@@ -304,9 +305,9 @@ namespace GALDELIX.Forms
                     List<Abonents> tagAbonList = senderCbx.Tag as List<Abonents>;
 
                     // A SelectedIndex beyond the tagged list falls back to its first entry, and an
-                    // empty list gives no summary. An index of -1 is not caught by this test, so
-                    // reading the list at -1 throws and the catch shows it.
-                    Abonents selectedAbonent = ((senderCbx.SelectedIndex < tagAbonList.Count)
+                    // empty list gives no summary. A missing list or an index of -1 also gives no
+                    // summary.
+                    Abonents selectedAbonent = ((null == tagAbonList || senderCbx.SelectedIndex < 0) ? null : (senderCbx.SelectedIndex < tagAbonList.Count)
                                                               ? tagAbonList[senderCbx.SelectedIndex]
                                                               : ((tagAbonList.Count > 0)
                                                                  ? tagAbonList[0]
@@ -368,9 +369,9 @@ namespace GALDELIX.Forms
                 {
                     List<ReportSettings> tagReportsList = senderCbx.Tag as List<ReportSettings>;
 
-                    if (null != tagReportsList)
+                    if (null != tagReportsList && 0 <= senderCbx.SelectedIndex)
                     {
-                        // Here the index is not bounds-checked. A SelectedIndex of -1 or one past
+                        // Here the index is checked only against -1. A SelectedIndex one past
                         // the list throws, and the catch shows it.
                         ReportSettings selectedReport = tagReportsList[senderCbx.SelectedIndex];
                         DevTypes reportDevType = selectedReport.DevTypes;
@@ -406,7 +407,7 @@ namespace GALDELIX.Forms
                 {
                     List<DevTypes> tagDevTypeList = senderCbx.Tag as List<DevTypes>;
 
-                    if (null != tagDevTypeList)
+                    if (null != tagDevTypeList && 0 <= senderCbx.SelectedIndex)
                     {
                         List<string> outStrings = new List<string>()
                         {
