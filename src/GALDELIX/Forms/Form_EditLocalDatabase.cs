@@ -262,9 +262,8 @@ namespace GALDELIX.Forms
                 )
                               .ToList();
 
-                // An empty device table is never converted or formatted, so the grid keeps
-                // whatever rows and columns it showed before; a refresh after the last device is
-                // deleted leaves stale rows on screen.
+                // An empty device table is never converted or formatted; the grid is cleared
+                // instead, so a refresh after the last device is deleted shows no rows.
                 if (query2.Count > 0)
                 {
                     tableToShow = DataTableExtensionAddons.ConvertToDataTable(query2);
@@ -272,6 +271,8 @@ namespace GALDELIX.Forms
                 else
                 {                    
                     tableToShow = null;
+                    dgv_Devices_ContentDB.DataSource = null;
+                    dgv_Devices_ContentDB.Rows.Clear();
                 }
 
                 // The type list passed for formatting uses the index in the trailing comments,
