@@ -81,7 +81,7 @@ namespace GALDELIX.Forms
             {
                 for (int i = 0; i < m_SlaveVar_Src.FlagValuesArray.Length; i++)
                 {
-                    if (m_SlaveVar_Src.FlagValuesArray[i] != null)
+                    if (!String.IsNullOrEmpty(m_SlaveVar_Src.FlagValuesArray[i]))
                         nameMask |= (1ul << i);
                 }
                 // The inverted mask keeps the old value's bits that have no name. Example: names
