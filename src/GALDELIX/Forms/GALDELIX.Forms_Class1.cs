@@ -199,7 +199,7 @@ namespace GALDELIX.Forms
             // data rows.
             bool needDrawColumnHeaders = table.ColumnHeadersVisible && rowIndexToBeginDraw == 0;
 
-            float remainingH = areaBorders.Height;
+            float remainingH = areaBorders.Bottom - yCell;
             float columnHeaderHeight = 0;
             if (needDrawColumnHeaders)
             {
@@ -213,8 +213,8 @@ namespace GALDELIX.Forms
             if (remainingH <= 0)
                 return yCell;
 
-            // remainingH is the whole area height, not the space left after the header text. The
-            // row limit therefore ignores the eight reserved rows.
+            // remainingH is the space left below the header text, so the row limit accounts for
+            // the eight reserved rows.
             int rowCountLimit = (int)(remainingH / baseRowHeight);
             if (rowCountLimit == 0)
                 return yCell;
@@ -247,8 +247,8 @@ namespace GALDELIX.Forms
                         totalColumnWidth += table.Columns[indC].Width;
                 }
 
-                // Hidden columns are left out of the total, but the cell loops below still advance
-                // by their widths. The scale therefore relies on every column being visible.
+                // Hidden columns are left out of the total, and the loops below skip them as well,
+                // so the scale matches the drawn width.
                 float zoomMultiplerX = areaBorders.Width / totalColumnWidth;
 
                 // The outer frame spans the header and the placed rows. The row loop below leaves
@@ -266,6 +266,8 @@ namespace GALDELIX.Forms
                     }
                     for (int indC = 0; indC < table.ColumnCount; indC++)
                     {
+                        if (!table.Columns[indC].Visible)
+                            continue;
                         RectangleF rcF = new RectangleF(xCell + cellPadding,
                                                         yCell + cellPadding,
                                                         table.Columns[indC].Width * zoomMultiplerX - 2 * cellPadding,
@@ -305,6 +307,8 @@ namespace GALDELIX.Forms
                     //вывод ячеек строки
                     for (int indC = 0; indC < table.ColumnCount; indC++)
                     {
+                        if (!table.Columns[indC].Visible)
+                            continue;
                         object obj = table[indC, indR + rowIndexToBeginDraw].FormattedValue;
                         if (obj != null)
                         {
@@ -338,6 +342,8 @@ namespace GALDELIX.Forms
 
                 for (int indC = 0; indC < table.ColumnCount - 1; indC++)
                 {
+                    if (!table.Columns[indC].Visible)
+                        continue;
                     xCell += table.Columns[indC].Width * zoomMultiplerX;
                     gr.DrawLine(pen, xCell, yCell, xCell, yCellBottomMax);
                 }
