@@ -22,6 +22,7 @@ namespace GALDELIX.Forms
         private IRootFormObject m_ParentFeatures;
         private KeyValuePair<string, string>[] m_AvailableCalculators;
         private bool m_NeedWriteCalcMethod;
+        private string m_GM_WriteErrorMsg;
 
         public GasMixV2_UserControl()
         {
@@ -695,6 +696,12 @@ namespace GALDELIX.Forms
                     { 
                         LastErrorMsg = m_Locale_Strings_Cur.Error_5; 
                     }
+                    if (LastErrorMsg == null)
+                    {
+                        LastErrorMsg = string.IsNullOrEmpty(testTrOnWriteGasMix.LastTrResultTxt) ?
+                            testTrOnWriteGasMix.LastTransactionResult.ToString() : testTrOnWriteGasMix.LastTrResultTxt;
+                    }
+                    m_GM_WriteErrorMsg = LastErrorMsg;
 
                     // As on success, a single-variable write leaves the colours alone; otherwise
                     // the column turns red.
@@ -723,9 +730,10 @@ namespace GALDELIX.Forms
             }
 
             // The summary box appears once, when the last write or apply task completes.
-            // LastErrorMsg comes only from the task completing in this call.
+            // A failure of any write task in the cycle is kept in m_GM_WriteErrorMsg.
             if (testTrOnReadGasMix == null && m_GM_ActiveTransactionsList.Count == 0)
             {
+                if (string.IsNullOrEmpty(LastErrorMsg)) { LastErrorMsg = m_GM_WriteErrorMsg; }
                 if (!String.IsNullOrEmpty(LastErrorMsg))
                 {
                     System.Windows.Forms.MessageBox.Show(LastErrorMsg, (m_NeedWriteCalcMethod) ? m_Locale_Strings_Cur.Error_6 : m_Locale_Strings_Cur.Error_7,
@@ -747,6 +755,7 @@ namespace GALDELIX.Forms
             if (m_GM_ActiveTransactionsList.Count == 0)
             {
                 m_NeedWriteCalcMethod = false;
+                m_GM_WriteErrorMsg = null;
                 this.groupBox1.Enabled = true;
                 this.button_GM_Read.Enabled = true;
                 if (testTrOnReadGasMix == null)
@@ -886,8 +895,8 @@ namespace GALDELIX.Forms
                 {
                     // Slot i holds the password variable for the task at position i of
                     // m_GM_ActiveTransactionsList. Apply tasks leave their slot null.
-                    DataIO.ASlaveVariable[] deviceToAcceptPassword = { null, null, null };
-                    string[] passValues = new string[3];
+                    DataIO.ASlaveVariable[] deviceToAcceptPassword = new DataIO.ASlaveVariable[m_ColumnsValues.Length * 2];
+                    string[] passValues = new string[deviceToAcceptPassword.Length];
 
                     m_GM_ActiveTransactionsList.Clear();
 
@@ -968,26 +977,19 @@ namespace GALDELIX.Forms
                     if ((readyToWriteCount != 0) && (m_GM_ActiveTransactionsList.Count == readyToWriteCount))
                     {
                         bool state = true;
-                        if ((deviceToAcceptPassword[0] != null) || (deviceToAcceptPassword[1] != null) || (deviceToAcceptPassword[2] != null))
+                        if (Array.Exists(deviceToAcceptPassword, p => p != null))
                         {
                             // One password is asked for all channels and copied to every slot that
                             // has a password variable. When no slot has one, no dialog is shown.
                             Dialogs.FormEnterPassword EP = new Dialogs.FormEnterPassword(20, (writeNewGasMix) ? m_Locale_Strings_Cur.Message_7 : m_Locale_Strings_Cur.Message_6);
                             if (EP.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                             {
-                                if (deviceToAcceptPassword[0] != null)
+                                for (int k = 0; k < deviceToAcceptPassword.Length; k++)
                                 {
-                                    passValues[0] = EP.M_RetPassword;
-                                }
-
-                                if (deviceToAcceptPassword[1] != null)
-                                {
-                                    passValues[1] = EP.M_RetPassword;
-                                }
-
-                                if (deviceToAcceptPassword[2] != null)
-                                {
-                                    passValues[2] = EP.M_RetPassword;
+                                    if (deviceToAcceptPassword[k] != null)
+                                    {
+                                        passValues[k] = EP.M_RetPassword;
+                                    }
                                 }
                             }
                             else
@@ -1019,11 +1021,11 @@ namespace GALDELIX.Forms
                                     taskX_2.SetPassword(deviceToAcceptPassword[i], passValues[i]);
                                 }
 
-                                if (writeNewGasMix)
+                                if (writeNewGasMix && (taskX_1 != null) && (taskX_1.Tag is DataGridViewColumn))
                                 {
                                     for (int j = 0; j < dataGridView_GM.RowCount; j++)
                                     {
-                                        dataGridView_GM[m_ColumnsValues[i].Index, j].Style.ForeColor = Color.Gray;
+                                        dataGridView_GM[((DataGridViewColumn)taskX_1.Tag).Index, j].Style.ForeColor = Color.Gray;
                                     }
                                 }
                                 m_GM_ActiveTransactionsList[i].Start();
@@ -1080,6 +1082,10 @@ namespace GALDELIX.Forms
                         readGasMixTask_X[cnt] = new DataIO.HPTask_ReadGasMix_v2(slave_ch[cnt], gm_ch[cnt], null, m_BeginTrGasMix, m_DoneTrGasMix, m_ColumnsValues[cnt]);
 
                         if (goodGM_x == null) { goodGM_x = gm_ch[cnt]; }
+                    }
+                    else
+                    {
+                        readGasMixTask_X[cnt] = null;
                     }
                     m_ColumnsValues[cnt].Visible = (gm_ch[cnt] != null);
                     m_ColumnsValues[cnt].Tag = gm_ch[cnt];
