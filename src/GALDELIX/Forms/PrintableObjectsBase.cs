@@ -198,6 +198,8 @@ namespace GALDELIX.Forms
                             useSimpleDraw = true;
                         }
                         #region draw text area by parts
+                        if (!useSimpleDraw)
+                        {
                         String contentPart = Content.Substring(drawedChars);
                         SizeF sizeMeasure = new SizeF(sizeForDraw);
                         // One line height is held back while measuring, so the fitted text stays a
@@ -254,6 +256,7 @@ namespace GALDELIX.Forms
 
                         }
                         #endregion
+                        }
                         #endregion
                     }
                     if(useSimpleDraw)
@@ -331,7 +334,7 @@ namespace GALDELIX.Forms
             switch (OffsetMode_H)
             {
                 // End and Center modes ignore X_mm/Y_mm and the previous-element offset. End and
-                // Center positions in Y are taken from the page height and do not include
+                // Center positions in Y are taken from the page height and offset by
                 // GlobalBeginY.
                 case ObjectOffsetMode.EndPrnArea: realPrintPos.X = pageInfo.PrintableAreaWidth - sizeMeasureFromPoint.Width; break;
                 case ObjectOffsetMode.CenterPrnArea: realPrintPos.X = 0.5F * (pageInfo.PrintableAreaWidth - sizeMeasureFromPoint.Width); break;
@@ -339,8 +342,8 @@ namespace GALDELIX.Forms
             }
             switch (OffsetMode_V)
             {
-                case ObjectOffsetMode.EndPrnArea: realPrintPos.Y = pageInfo.PrintableAreaHeight - sizeMeasureFromPoint.Height; break;
-                case ObjectOffsetMode.CenterPrnArea: realPrintPos.Y = 0.5F * (pageInfo.PrintableAreaHeight - sizeMeasureFromPoint.Height); break;
+                case ObjectOffsetMode.EndPrnArea: realPrintPos.Y = pageInfo.PrintableArea_GlobalBeginY + pageInfo.PrintableAreaHeight - sizeMeasureFromPoint.Height; break;
+                case ObjectOffsetMode.CenterPrnArea: realPrintPos.Y = pageInfo.PrintableArea_GlobalBeginY + 0.5F * (pageInfo.PrintableAreaHeight - sizeMeasureFromPoint.Height); break;
                 default: break;
             }
 
