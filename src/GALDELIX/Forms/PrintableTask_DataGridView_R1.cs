@@ -331,7 +331,7 @@ namespace GALDELIX.Forms
 
                 // Отрисовка по позиции ячейки таблицы
                 g.DrawString(
-                    m_ValuesOfCells[rowIdx, j].Content, 
+                    m_ValuesOfCells[rowIdx, j] != null ? m_ValuesOfCells[rowIdx, j].Content : string.Empty, 
                     (rowIdx == 0 ? this.ColumnsHeadersFont : this.TextFont), // Для заголовка таблицы параметры шрифта вырезанные из стиля не применяются
                     this.TextBrush,
                     localRect,
@@ -409,9 +409,8 @@ namespace GALDELIX.Forms
 
                             drawedRowsCnt += tmpInfo.DrawedRowsCnt;
 
-                            // This loop does not break. A short row after a tall one that did not
-                            // fit would also be counted. Because only the count is used, the rows
-                            // drawn are the next drawedRowsCntOnPage rows in sequence.
+                            // This loop stops at the first row that does not fit. Because only the
+                            // count is used, the rows drawn are the next drawedRowsCntOnPage rows in sequence.
                             for (int i = drawedRowsCnt; i < m_HeightOfRows.Count; i++)
                             {
                                 // Strict < here, but <= on the first page. A row that ends exactly
@@ -420,6 +419,10 @@ namespace GALDELIX.Forms
                                 {
                                     newHeightOfPrintedArea += m_HeightOfRows[i] + this.PenForDrawLines.Width;
                                     drawedRowsCntOnPage++;
+                                }
+                                else
+                                {
+                                    break;
                                 }
                             }
                         }
@@ -744,11 +747,11 @@ namespace GALDELIX.Forms
 
                     for (int j = 0; j < Table.RowCount; j++)
                     {
-                        // A visible row with a null header value does not move the row index.
-                        // Later headers shift up and the last slot stays null.
-                        if (Table.Rows[j].Visible == true && Table.Rows[j].HeaderCell.Value != null)
+                        // A visible row with a null header value gets an empty header text, so
+                        // every header stays beside its own row.
+                        if (Table.Rows[j].Visible == true)
                         {
-                            m_ValuesOfCells[rowOfCellIdx, 0] = new TableCellInfo(Table.Rows[j].HeaderCell.Value.ToString(), style_);
+                            m_ValuesOfCells[rowOfCellIdx, 0] = new TableCellInfo(Table.Rows[j].HeaderCell.Value != null ? Table.Rows[j].HeaderCell.Value.ToString() : string.Empty, style_);
                             if (Table.Rows[j].HeaderCell.HasStyle)
                             {
                                 // Если установлен стиль на колонку, то его и используем
@@ -782,7 +785,7 @@ namespace GALDELIX.Forms
                         for (int j = 0; j < Table.RowCount; j++)
                         {
                             // A null FormattedValue also leaves the slots below unshifted. Those
-                            // cells stay null, and DrawRow reads .Content on every cell.
+                            // cells stay null, and DrawRow prints them empty.
                             if (Table.Rows[j].Visible == true && Table[i, j].FormattedValue != null)
                             {
                                 m_ValuesOfCells[rowIdx + 1, colIdx] = new TableCellInfo(Table[i, j].FormattedValue.ToString(), style_item);
@@ -999,10 +1002,10 @@ namespace GALDELIX.Forms
             switch (OffsetMode_V)
             {
                 case ObjectOffsetMode.EndPrnArea:
-                    newPos.Y = prnPagePropsRef.PrintableAreaHeight - newHeight;
+                    newPos.Y = prnPagePropsRef.PrintableArea_GlobalEndY - newHeight;
                     break;
                 case ObjectOffsetMode.CenterPrnArea:
-                    newPos.Y = 0.5f * (prnPagePropsRef.PrintableAreaHeight - newHeight);
+                    newPos.Y = prnPagePropsRef.PrintableArea_GlobalBeginY + 0.5f * (prnPagePropsRef.PrintableAreaHeight - newHeight);
                     break;
             }
 
