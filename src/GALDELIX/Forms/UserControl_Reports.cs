@@ -1117,9 +1117,8 @@ namespace GALDELIX.Forms
 						}
 					}
 
-					// An empty list becomes null so it is neither counted nor added to stage 2;
-					// this line expects the list to have been set above.
-					if (m_TaskList_ReadArchive_Data.Count == 0) m_TaskList_ReadArchive_Data = null;
+					// An empty list becomes null so it is neither counted nor added to stage 2.
+					if (m_TaskList_ReadArchive_Data != null && m_TaskList_ReadArchive_Data.Count == 0) m_TaskList_ReadArchive_Data = null;
 				}
 
 				// Если при выводе событий была запрошена коррцеия меток в журнале
