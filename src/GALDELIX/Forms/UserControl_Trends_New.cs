@@ -241,6 +241,7 @@ namespace GALDELIX.Forms
             }
             //
             this.m_CurSlaveDevice = slaveDev;
+            this.dataGridViewUseTrendsParams.Rows.Clear();
             this.chart_Trends.Series.Clear();
 
             foreach (GALDELIX.DataIO.ASlaveVariable v_SlaveVar in this.m_CurSlaveDevice.auto_TrendsVariables.VariablesList)
@@ -305,7 +306,7 @@ namespace GALDELIX.Forms
                     //
                     if (m_CurSlaveDevice.auto_TrendsVariables.VariablesList.Count != 0)
                     {
-                        if (chart_Trends.Series.Count == 0)
+                        if (chart_Trends.Series.All(s => s.Points.Count == 0))
                         {
                             // MaxDate is extended before MinDate and Value are set, for the same
                             // picker range reason.
