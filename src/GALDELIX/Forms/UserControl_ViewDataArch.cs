@@ -797,7 +797,7 @@ namespace GALDELIX.Forms
                     // The read has ended either because the last task is done (the index has
                     // passed the end of the list) or because cancelling was requested. In both
                     // cases the input controls are enabled again.
-                    if ((!(idxOfTrCompleted >= 0 && idxOfTrCompleted < m_TasksToReadArchData_v3.Count)) || needToLoadData)
+                    if (idxOfTrCompleted >= 0 && (idxOfTrCompleted >= m_TasksToReadArchData_v3.Count || needToLoadData))
                     {
                         this.button_ReadArch.Enabled = true;
                         this.numericUpDown_RecordsCount.Enabled = true;
@@ -1019,11 +1019,12 @@ namespace GALDELIX.Forms
                     m_TasksToReadArchData_v3.Insert(0, prepareDeviceTask);
 
                 // If no data tasks are returned, the list holds only the prepare task. When that
-                // task is also null, the list contains a single null entry.
+                // task is also null, the list is empty.
                 if (m_TasksToReadArchData_v3 == null)
                 {
                     m_TasksToReadArchData_v3 = new List<HighPriorityTask>();
-                    m_TasksToReadArchData_v3.Add(prepareDeviceTask);
+                    if (prepareDeviceTask != null)
+                        m_TasksToReadArchData_v3.Add(prepareDeviceTask);
                 }
             }// end of if v3
 
