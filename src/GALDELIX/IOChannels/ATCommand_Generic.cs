@@ -33,10 +33,10 @@ namespace GALDELIX.IOChannels
         {
             bool containes_NOCARRIER = false;
             // Only short replies ending in CR LF are examined. The length runs from the length of
-            // NO CARRIER up to NO DIALTONE plus four framing bytes, so longer data that merely
+            // NO CARRIER up to NO DIALTONE plus six framing bytes, so longer data that merely
             // contains these words does not count.
             if ( (rcvDataSize >= S_NO_CARRIER.Length) 
-                && (rcvDataSize <= S_NO_DIALTONE.Length + 4)
+                && (rcvDataSize <= S_NO_DIALTONE.Length + 6)
                 && (buf[offset + rcvDataSize - 2] == 13) && (buf[offset + rcvDataSize - 1] == 10) )
             {
                 string rcvString = Encoding.ASCII.GetString(buf, offset, rcvDataSize);
