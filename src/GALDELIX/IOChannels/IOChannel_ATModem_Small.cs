@@ -404,6 +404,10 @@ namespace GALDELIX.IOChannels
 					}
 				}
 			}
+			if (!WorkingFlags.DoWork_OperationIO && m_ConnectionState != DataIO.ConnectionStateEnum.Connected)
+			{
+				errorStr = "Ожидание вызова прервано";
+			}
 			return errorStr;
 		}
 
