@@ -212,14 +212,20 @@ namespace VK_UTSW_Ver8
             m_MainFormSettingsRef.LastUfgDeviceConnectionsInfo2.Clear();
             if (listView_AllConnectionsTable.Items.Count != 0)
             {
-                // Only the last 20 list rows are saved, in list order. With 25 rows, indices 5 to
-                // 24 are written. Rows whose Tag is not a profile are skipped.
-                for (int i = ((listView_AllConnectionsTable.Items.Count > 20) ? listView_AllConnectionsTable.Items.Count - 20 : 0); i < listView_AllConnectionsTable.Items.Count; i++)
+                // At most 20 profiles are saved, in list order. Rows whose Tag is not a profile are
+                // skipped. Over 20, the least recently connected ones are left out; undated ones,
+                // such as profiles just added, are kept.
+                for (int i = 0; i < listView_AllConnectionsTable.Items.Count; i++)
                 {
                     if (listView_AllConnectionsTable.Items[i].Tag is SlaveDeviceConnectionInfo)
                     {
                         m_MainFormSettingsRef.LastUfgDeviceConnectionsInfo2.Add((SlaveDeviceConnectionInfo)listView_AllConnectionsTable.Items[i].Tag);
                     }
+                }
+                while (m_MainFormSettingsRef.LastUfgDeviceConnectionsInfo2.Count > 20)
+                {
+                    SlaveDeviceConnectionInfo oldest = m_MainFormSettingsRef.LastUfgDeviceConnectionsInfo2.Where(c => c.LastConnectedDateTime.HasValue).OrderBy(c => c.LastConnectedDateTime.Value).FirstOrDefault();
+                    m_MainFormSettingsRef.LastUfgDeviceConnectionsInfo2.Remove(oldest ?? m_MainFormSettingsRef.LastUfgDeviceConnectionsInfo2[0]);
                 }
             }
         }
@@ -426,6 +432,10 @@ namespace VK_UTSW_Ver8
                 // picture's position in imageList64.
                 listView_AllConnectionsTable.Items.Clear();
                 imageList64.Images.Clear();
+                if (m_MainFormSettingsRef.LastUfgDeviceConnectionsInfo2 == null)
+                {
+                    m_MainFormSettingsRef.LastUfgDeviceConnectionsInfo2 = new List<SlaveDeviceConnectionInfo>();
+                }
                 List<SlaveDeviceConnectionInfo> foundLastInfos = new List<SlaveDeviceConnectionInfo>(m_MainFormSettingsRef.LastUfgDeviceConnectionsInfo2.Count);
                 // Dated profiles are moved out of the settings list. The loop runs backwards so
                 // RemoveAt does not shift the indices still to be visited.
@@ -549,15 +559,6 @@ namespace VK_UTSW_Ver8
                     }
                 }
 
-                // Auto-connect runs only on the first call, only when the setting is on, and only
-                // if exactly one row is already selected at this point.
-                if (m_IsFirstCall && m_MainFormSettingsRef.ConnectToLastDeviceAfterLoading)
-                {
-                    if (listView_AllConnectionsTable.SelectedItems != null && listView_AllConnectionsTable.SelectedItems.Count == 1)
-                    {
-                        button_Connect_Click(button_Connect, EventArgs.Empty);
-                    }
-                }
                 if (item_to_focus != null)
                 {
                     item_to_focus.Focused = false;
@@ -572,6 +573,15 @@ namespace VK_UTSW_Ver8
                     for (int i = 0; i < listView_AllConnectionsTable.Items.Count; i++)
                     {
                         listView_AllConnectionsTable.Items[i].Selected = false;
+                    }
+                }
+                // Auto-connect runs only on the first call, only when the setting is on, and only
+                // if exactly one row is already selected at this point.
+                if (m_IsFirstCall && m_MainFormSettingsRef.ConnectToLastDeviceAfterLoading)
+                {
+                    if (listView_AllConnectionsTable.SelectedItems != null && listView_AllConnectionsTable.SelectedItems.Count == 1)
+                    {
+                        button_Connect_Click(button_Connect, EventArgs.Empty);
                     }
                 }
             }
