@@ -627,7 +627,10 @@ namespace VK_UTSW_Ver8
                     {
                         int idxSSD = ssdRefList.IndexOf(_SlaveDeviceRef);
                         if (idxSSD >= 0 && idxSSD < this.comboBox_OscilSlaveDevices.Items.Count)
+                        {
+                            ssdRefList.RemoveAt(idxSSD);
                             this.comboBox_OscilSlaveDevices.Items.RemoveAt(idxSSD);
+                        }
                     }
                 }
 
