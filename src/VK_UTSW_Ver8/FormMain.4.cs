@@ -34,6 +34,7 @@ namespace VK_UTSW_Ver8
                 Button btn1 = sender as Button;
                 if (comboBox_Cascades.SelectedIndex >= 0)
                 {
+                    bool saveWasEnabled = buttonSave.Enabled;
                     buttonSave.Enabled = false;
                     btn1.Enabled = false;
                     btn1.Invalidate();
@@ -48,11 +49,13 @@ namespace VK_UTSW_Ver8
                     {
                         channels |= (uint)(1U << hh[ii]);   //Выделение каналов для опроса осциллограмм с них
                     }
-                    // This return happens after buttonSave and the start button were disabled, and
-                    // nothing here re-enables them.
+                    // This return happens after buttonSave and the start button were disabled, so
+                    // both get their earlier state back before it.
                     if (channels == 0)
                     {
                         MessageBox.Show("Не выбран ни один из доступных каналов осциллограммы");
+                        buttonSave.Enabled = saveWasEnabled;
+                        btn1.Enabled = true;
                         return;
                     }
                     // Series and legends are removed here and rebuilt one per channel as
@@ -412,19 +415,24 @@ namespace VK_UTSW_Ver8
                     string line = (SourceTableCtrl.Rows[row].HeaderCell.Value != null) ? SourceTableCtrl.Rows[row].HeaderCell.Value.ToString() : string.Empty;
                     if ((needQouation) && (line.Length > 0))
                         line = line.Replace(' ', spacer);
+                    bool cellDelimiter = (line.Length > 0) || (SourceTableCtrl.RowHeadersVisible && rowsHeaderColumnName != null);
                     for (int col = 0; col < SourceTableCtrl.ColumnCount; col++)
-                        if (SourceTableCtrl.Columns[col].Visible && SourceTableCtrl[col, row].Value != null)
+                        if (SourceTableCtrl.Columns[col].Visible)
                         {
-                            // The separator check uses the line length, so an empty row header
-                            // followed by an empty first cell also loses that separator.
-                            if (line.Length > 0)
+                            // Every visible column writes its separator, so empty cells keep the
+                            // later values in their columns.
+                            if (cellDelimiter)
                                 line += spacer;
-                            string cell = SourceTableCtrl[col, row].Value.ToString();
-                            // Non-breaking spaces, which can appear as thousands separators in
-                            // formatted numbers, are removed so spreadsheets read the value as a
-                            // number.
-                            cell = cell.Replace("\u00A0", string.Empty);
-                            line += cell;
+                            cellDelimiter = true;
+                            if (SourceTableCtrl[col, row].Value != null)
+                            {
+                                string cell = SourceTableCtrl[col, row].Value.ToString();
+                                // Non-breaking spaces, which can appear as thousands separators in
+                                // formatted numbers, are removed so spreadsheets read the value as a
+                                // number.
+                                cell = cell.Replace("\u00A0", string.Empty);
+                                line += cell;
+                            }
                         }
                     tWriter.WriteLine(line);
                 }
@@ -453,9 +461,10 @@ namespace VK_UTSW_Ver8
                         ? ';' : '\t';
                     bool saveAsUtf8 =
                         (saveFileDialog1.FilterIndex == 1 || saveFileDialog1.FilterIndex == 2);
-                    // The returned error text is discarded here, so a failed write is not reported
-                    // to the user.
-                    S_SaveTableContentToFile(dataGrid, saveFileDialog1.FileName, null, spacer, saveAsUtf8);
+                    // The returned error text is shown, so a failed write is reported to the user.
+                    string errMsg = S_SaveTableContentToFile(dataGrid, saveFileDialog1.FileName, null, spacer, saveAsUtf8);
+                    if (errMsg != null)
+                        MessageBox.Show(errMsg);
                 }
             }
         }
