@@ -1105,6 +1105,7 @@ namespace VK_UTSW_Ver8
 
                 if (usedAddress.HasValue)
                 {
+                    numericUpDownAddress.Enabled = true;
                     // This is clamped for the same reason. With the range 1 to 247, a stored 0
                     // shows as 1.
                     if (usedAddress.Value < numericUpDownAddress.Minimum)
@@ -1161,6 +1162,7 @@ namespace VK_UTSW_Ver8
             // come from the device and are locked.
             if ((slaveDev.MySerialPortSpeeds != null) && (slaveDev.MySerialPortSpeeds.Length > 0))
             {
+                groupBoxSerialControls.Enabled = true;
                 if (slaveDev.MySerialPortOptions_Ver2 != null)
                 {
                     comboBoxParity.SelectedIndex = (int)(slaveDev.MySerialPortOptions_Ver2.Parity);
@@ -1209,7 +1211,7 @@ namespace VK_UTSW_Ver8
                     int iAddedItemIdx = comboBoxSerSpeed.Items.Add(slaveDev.MySerialPortSpeeds[i]);
                     // This preselects the device's default speed. With no match, nothing is
                     // selected here.
-                    if (slaveDev.MySerialPortSpeeds[i] == slaveDev.MySerialPortOptions_Ver2.Baudrate)
+                    if ((slaveDev.MySerialPortOptions_Ver2 != null) && (slaveDev.MySerialPortSpeeds[i] == slaveDev.MySerialPortOptions_Ver2.Baudrate))
                     {
                         comboBoxSerSpeed.SelectedIndex = iAddedItemIdx;
                     }
