@@ -641,8 +641,8 @@ namespace VK_UTSW_Ver8.GasPropsCalcs
             }
 
             double SumCoeff1 = 0, SumCoeff2 = 0, SumCoeff3 = 0;
-            // Runs over unordered pairs i < j only. The callers double these sums (2 *
-            // SumCoeff...) to cover both orders.
+            // Runs over unordered pairs i < j only. The callers double SumCoeff1 and SumCoeff3 (2 *
+            // SumCoeff...) to cover both orders; SumCoeff2 already covers both through (G_i + G_j).
             for (i = 1; i < N; i++)
             {
                 for (j = i + 1; j <= N; j++)
@@ -671,7 +671,7 @@ namespace VK_UTSW_Ver8.GasPropsCalcs
             // 3/5 gives Km^3. The same construction with the power 0.2 = 1/5 gives the mixture E.
             k_Km_pow3 = Math.Pow(SumCoeff9 * SumCoeff9 + 2 * SumCoeff3, 0.6);//Km ^ 3
             double SumCoeff10 = Math.Pow(SumCoeff7 * SumCoeff7 + 2 * SumCoeff1, 0.2);//E
-            double SumCoeff11 = SumCoeff8 + 2 * SumCoeff2;
+            double SumCoeff11 = SumCoeff8 + SumCoeff2;
             // Covers all 53 terms, but Update_B_Km_C1n uses only rows 8..53 of k_GC1n.
             for (n = 1; n <= C_AGA8_EquationKoeffsTable_N; n++)
             {
