@@ -830,7 +830,11 @@ namespace GALDELIX.Communications
                 SocketAsyncEventArgs e = new SocketAsyncEventArgs();
                 e.Completed += new EventHandler<SocketAsyncEventArgs>(E_EndAccept);
                 e.UserToken = listener;
-                if (!listener.AcceptAsync(e))
+                bool isPending = listener.AcceptAsync(e);
+                // Клиент уже ждал: приём завершился сразу, его обрабатываем здесь же
+                if (!isPending && e.SocketError == SocketError.Success)
+                    E_EndAccept(listener, e);
+                if (!isPending && e.SocketError != SocketError.Success)
                 {
                     errMsg = "AcceptAsync вернул false";
                     Report_MessageInfo(TimeSpan.Zero, ReportId.Error, "AcceptAsync вернул false");
