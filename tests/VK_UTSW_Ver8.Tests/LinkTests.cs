@@ -284,5 +284,35 @@ namespace VK_UTSW_Ver8.Tests
                 StopStandIn(standIn);
             }
         }
+
+        /// <summary>
+        /// Waiting for an incoming CSD call (no number set) and stopped before any call comes:
+        /// the channel must not be reported connected.
+        /// </summary>
+        [Fact]
+        public void ModemIncomingWait_Stopped_NotConnected()
+        {
+            Process modem = ModemTests.StartFakeModem(null, out string link);
+            var master = new UniversalMasterDevice();
+            var states = new List<ConnectionStateEnum>();
+            master.IOChannelStateChanged_THR1 += (s, a) => { lock (states) states.Add(a.ChannelState); };
+            try
+            {
+                master.AddSlaveDevice_Begin(NewTerminal(), null);
+                master.StartSheduler(new LinkChannelSettings_GSMModem(null, 0), new AsyncATModem.ModemConnectionInfo { SerialPortName = link });
+                for (int i = 0; i < 100 && !states.Contains(ConnectionStateEnum.WaitConnection); i++) Thread.Sleep(100);
+                Assert.Contains(ConnectionStateEnum.WaitConnection, states);
+                Thread.Sleep(3000);                                 // modem checked, CLIP on, waiting
+                master.BeginStopSheduler(true);                    // the channel only; its events still come
+                Thread.Sleep(3000);
+                lock (states) Assert.DoesNotContain(ConnectionStateEnum.Connected, states);
+            }
+            finally
+            {
+                StopMaster(master);
+                modem.StandardInput.Close();
+                if (!modem.WaitForExit(5000)) modem.Kill();
+            }
+        }
     }
 }

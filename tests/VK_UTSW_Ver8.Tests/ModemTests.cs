@@ -22,7 +22,7 @@ namespace VK_UTSW_Ver8.Tests
         static int S_NextPort = 91;
 
         /// <summary>Starts the fake modem on /dev/ttyUSB9x; device = host:port behind ATD or null.</summary>
-        internal static Process StartFakeModem(string device, out string link)
+        internal static Process StartFakeModem(string device, out string link, string moreArgs = "")
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (dir != null && !File.Exists(Path.Combine(dir, "stubs/FakeModem/fake_modem.py")))
@@ -31,7 +31,7 @@ namespace VK_UTSW_Ver8.Tests
             link = "/dev/ttyUSB" + (S_NextPort++);
             var psi = new ProcessStartInfo("python3",
                 string.Format("\"{0}\" --stdin-eof-stops --link {1}{2}", Path.Combine(dir, "stubs/FakeModem/fake_modem.py"), link,
-                    device != null ? " --device " + device : ""))
+                    (device != null ? " --device " + device : "") + moreArgs))
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true };
             psi.EnvironmentVariables.Remove("LD_PRELOAD");
             Process p = Process.Start(psi);
@@ -73,6 +73,34 @@ namespace VK_UTSW_Ver8.Tests
                 Assert.Equal("250010000000001", last.ATModemRef.AbonentIMSI);
                 Assert.Equal("FAKE GSM", last.AdvancedCellsInfo[0].Operator);
                 Assert.Equal("GSM900", last.AdvancedCellsInfo[0].Band);
+            }
+            finally
+            {
+                worker.Dispose();
+                StopFakeModem(modem);
+            }
+        }
+
+        /// <summary>
+        /// No coverage: +CSQ answers the reserved rssi 99 (unknown); no signal level is reported.
+        /// </summary>
+        [Fact]
+        public void ModemWorker_SignalUnknown_ReportsNoLevel()
+        {
+            Process modem = StartFakeModem(null, out string link, " --csq 99,99");
+            var worker = new ATModemWorker();
+            var reports = new List<ModemStateReportEventArg>();
+            var done = new ManualResetEventSlim();
+            worker.ModemStateReport_Thr += (s, e) =>
+            {
+                lock (reports) reports.Add(e);
+                if (e.NetStatus == NetStatusEnum.RegInHomeNet && e.AdvancedCellsInfo != null) done.Set();
+            };
+            try
+            {
+                worker.StartWorker(new ModemConnectionInfo { SerialPortName = link });
+                Assert.True(done.Wait(30000), "no registration report");
+                lock (reports) Assert.All(reports, r => Assert.Equal(0, r.SINAD));
             }
             finally
             {
