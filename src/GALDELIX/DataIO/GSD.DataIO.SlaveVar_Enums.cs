@@ -36,7 +36,7 @@ namespace GALDELIX.DataIO
         {
             this.ValueType = src.ValueType;
             this.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(src.AutoUpdateOptions);
-            this.SetMaxMinAndDefault(this.MaximumValueStr, this.MinimumValueStr, this.DefaultValueStr);
+            this.SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
             // Copies the map, whereas the constructor below keeps the caller's list by reference,
             // so changes to that list are seen here.
             this.ValuesMap = new SortedList<long, string>(src.ValuesMap);
