@@ -133,7 +133,7 @@ namespace GALDELIX.DataIO
             ValueType = src.ValueType;
             BytesOrder = src.BytesOrder;
             AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(src.AutoUpdateOptions);
-            SetMaxMinAndDefault(MaximumValueStr, MinimumValueStr, DefaultValueStr);
+            SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
             // The source name array must not be null here. Names are copied slot by slot so the
             // copy has its own array.
             m_FlagValuesArray = new string[src.m_FlagValuesArray.Length];
