@@ -95,7 +95,7 @@ namespace GALDELIX.DataIO.SlaveDevices.VT {
 				// VariableValue or the loaded state.
 				ValueType = src.ValueType;
 				AutoUpdateOptions = src.AutoUpdateOptions;
-				SetMaxMinAndDefault( MaximumValueStr, MinimumValueStr, DefaultValueStr );
+				SetMaxMinAndDefault( src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr );
 			}
 			// Using in generate group of modbus variables objects
 			public override ASlaveVariable GetVariableCopy() {
