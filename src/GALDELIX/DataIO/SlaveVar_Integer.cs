@@ -673,9 +673,8 @@ namespace GALDELIX.DataIO
 
 
     /// <summary>
-    /// Returns the number of bytes written, or 0 when nothing is loaded. The caller must supply
-    /// room for DataSize bytes at offset, since buf is never checked here and
-    /// outData_If_BufTooSmall is always null.
+    /// Returns the number of bytes written, or 0 when nothing is loaded. When buf has no room for
+    /// DataSize bytes at offset, the bytes go to outData_If_BufTooSmall instead.
     /// </summary>
     public override int ExportAsRAW(byte[] buf, int offset, out byte[] outData_If_BufTooSmall)
     {
@@ -684,6 +683,12 @@ namespace GALDELIX.DataIO
       if (IsLoaded)
       {
         quantityOfWriteBytes = (int)DataSize;
+        if ((offset + quantityOfWriteBytes) > buf.Length)
+        {
+          outData_If_BufTooSmall = new byte[quantityOfWriteBytes];
+          buf = outData_If_BufTooSmall;
+          offset = 0;
+        }
         switch (ValueType)
         {
           case ValueTypes.UInt8:
