@@ -186,10 +186,16 @@ namespace GALDELIX.DataIO
 			outData_If_BufTooSmall = null;
 			if (IsLoaded)
 			{
-				// RAW export writes the address bytes in network order even for IpV4Rev and does
-				// not check space; the caller must provide at least 4 or 16 bytes.
+				// RAW export writes the address bytes in network order even for IpV4Rev; when buf
+				// has no room for them, they go to outData_If_BufTooSmall instead.
 				byte[] addrBytes = VariableValue.GetAddressBytes();
 				result = addrBytes.Length;
+				if ((offset + result) > buf.Length)
+				{
+					outData_If_BufTooSmall = new byte[result];
+					buf = outData_If_BufTooSmall;
+					offset = 0;
+				}
 
 				for (int i = 0; i < addrBytes.Length; i++)
 					buf[offset + i] = addrBytes[i];
