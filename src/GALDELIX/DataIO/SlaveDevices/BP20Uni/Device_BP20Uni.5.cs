@@ -327,6 +327,12 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 if (IsLoaded)
                 {
                     result = (int)DataSize;
+                    if ((offset + result) > buf.Length)
+                    {
+                        outData_If_BufTooSmall = new byte[result];
+                        buf = outData_If_BufTooSmall;
+                        offset = 0;
+                    }
                     VariableValue.WriteBytes_4(buf, offset, BytesOrder.LE4_1234);
                 }
                 return result;
@@ -623,6 +629,12 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 if (IsLoaded)
                 {
                     result = (int)DataSize;
+                    if ((offset + result) > buf.Length)
+                    {
+                        outData_If_BufTooSmall = new byte[result];
+                        buf = outData_If_BufTooSmall;
+                        offset = 0;
+                    }
                     VariableValue.WriteBytes_4(buf, offset, BytesOrder.LE4_1234);
                 }
                 return result;
