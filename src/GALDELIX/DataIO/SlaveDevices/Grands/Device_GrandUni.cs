@@ -309,6 +309,12 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 if (IsLoaded)
                 {
                     dataSize = (int)DataSize;
+                    if ((offset + dataSize) > buf.Length)
+                    {
+                        outData_If_BufTooSmall = new byte[dataSize];
+                        buf = outData_If_BufTooSmall;
+                        offset = 0;
+                    }
                     // RAW export is little-endian, while the device exchange is big-endian.
                     VariableValue.WriteBytes_8(buf, offset, BytesOrder.LE8_12345678);
                 }
