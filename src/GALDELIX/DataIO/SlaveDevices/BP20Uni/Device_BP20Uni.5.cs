@@ -101,8 +101,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 ValueType = src.ValueType;
                 SpecialApplicable = src.SpecialApplicable;
                 AutoUpdateOptions = src.AutoUpdateOptions;
-                // These are the new instance's own (still default) limits, not those of src.
-                SetMaxMinAndDefault(MaximumValueStr, MinimumValueStr, DefaultValueStr);
+                SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
             }
 
             public override ASlaveVariable GetVariableCopy()
@@ -418,9 +417,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             {
                 ValueType = src.ValueType;
                 AutoUpdateOptions = src.AutoUpdateOptions;
-                // These are the new instance's own limits. Unlike the other copy constructor,
-                // SpecialApplicable is not copied here.
-                SetMaxMinAndDefault(MaximumValueStr, MinimumValueStr, DefaultValueStr);
+                // Unlike the other copy constructor, SpecialApplicable is not copied here.
+                SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
             }
 
             public override ASlaveVariable GetVariableCopy()
