@@ -685,9 +685,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             {
                 this.ValueType = src.ValueType;
                 this.AutoUpdateOptions = src.AutoUpdateOptions;
-                // Limits are reapplied from this copy's own string properties, which the base
-                // constructor has just set, not from src.
-                this.SetMaxMinAndDefault(this.MaximumValueStr, this.MinimumValueStr, this.DefaultValueStr);
+                this.SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
             }
 
             public override ASlaveVariable GetVariableCopy()
