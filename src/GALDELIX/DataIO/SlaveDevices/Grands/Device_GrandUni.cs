@@ -166,7 +166,7 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
             {
                 ValueType = src.ValueType;
                 AutoUpdateOptions = src.AutoUpdateOptions;
-                SetMaxMinAndDefault(MaximumValueStr, MinimumValueStr, DefaultValueStr);
+                SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
             }
 
             public override ASlaveVariable GetVariableCopy()
