@@ -41,7 +41,7 @@ namespace GALDELIX.DataIO
 			
 			this.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(src.AutoUpdateOptions);
 
-			this.SetMaxMinAndDefault(MaximumValueStr, MinimumValueStr, this.DefaultValueStr);
+			this.SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
 		}
 
 		public SlaveVar_String_ACSII(UInt32 _PackedByteAddress, SlaveVariableInitOptions initOptions, byte sizeBytes, string _Name)
