@@ -66,9 +66,7 @@ namespace GALDELIX.DataIO
 			
 			this.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(src.AutoUpdateOptions);
 
-			// Min, max and default are passed from this new object's own properties, not from src,
-			// so whatever the base constructor set for them is what gets applied.
-			this.SetMaxMinAndDefault(MaximumValueStr, MinimumValueStr, this.DefaultValueStr);
+			this.SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
 		}
 
 		public override ASlaveVariable GetVariableCopy()
