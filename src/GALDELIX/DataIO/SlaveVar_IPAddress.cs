@@ -53,7 +53,7 @@ namespace GALDELIX.DataIO
 			
 			this.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(src.AutoUpdateOptions);
 
-			this.SetMaxMinAndDefault(MaximumValueStr, MinimumValueStr, this.DefaultValueStr);
+			this.SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
 		}
 
 		public override ASlaveVariable GetVariableCopy()
