@@ -320,6 +320,29 @@ namespace VK_UTSW_Ver8.Tests
             Assert.Equal(newDt, ed.M_NewValueObj);
         }
 
+        /// <summary>
+        /// A rescaled value (litres on the meter, cubic metres shown) typed with a decimal comma
+        /// in a culture that groups digits with points is written in the meter's unit.
+        /// </summary>
+        [Fact]
+        public void RescaledEditor_TakesTheDecimalComma()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                string shown;
+                var sv = new SlaveVar_Integer(0, SlaveVar_Integer.ValueTypes.UInt32, BytesOrder.BE4_4321, "V", null);
+                sv.MyRescaler = new Rescaler_Integer_Linear(0.001m, 0.0m);
+                var ed = EditText(Loaded(sv, "0,2"), "0,5", "buttonWriteNow", out shown);
+                Assert.Equal(500u, ed.M_NewValueObj);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         [Fact]
         public void ViewOnlyEditor_OffersNoWrite()
         {

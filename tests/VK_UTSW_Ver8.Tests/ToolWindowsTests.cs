@@ -164,6 +164,35 @@ namespace VK_UTSW_Ver8.Tests
         }
 
         /// <summary>
+        /// A date the meter keeps in fewer than 8 bytes, saved to a settings file, comes back
+        /// from the file as the date it held.
+        /// </summary>
+        [Fact]
+        public void LoadSave_DateFromFile_ComesBackAsHeld()
+        {
+            SlaveDevice_v3 device = CreateDevice(typeof(Device_GrandUfg));
+            SlaveVar_DateTime date = device.GroupsOfVariables.SelectMany(g => g.VariablesList).OfType<SlaveVar_DateTime>()
+                .First(v => v.CanRead && v.CanWrite && v.DataSize != 8);
+            DateTime held = new DateTime(2024, 5, 6);
+            byte[] buf = new byte[date.DataSize];
+            Assert.True(date.TryLoadValueAndWriteToBuf(held, buf, 0));
+            date.LoadDataFromBuffer(buf, 0, buf.Length);
+            string file = Path.GetTempFileName();
+            try
+            {
+                string message, error;
+                byte[] userData;
+                Assert.Null(device.SaveVariableValuesMap_v3(new List<ASlaveVariable> { date }, file, device.UsedMapOfParamsVersion, "1", null, out message));
+                SingleSavedValue sv = device.LoadVariableValuesMap_v3(File.ReadAllBytes(file), out userData, out error).GetValueByLAddr(date.LinearBeginAddress, (int)date.DataSize);
+                Assert.Equal(held, date.LoadFromRAW(sv.ValueData, 0, sv.ValueData.Length));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
         /// A firmware file longer than one block and not a whole number of blocks, sent by the
         /// terminal's update window, reaches the stand-in whole and in order.
         /// </summary>
