@@ -46,8 +46,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
 			bool initOk = false;
 			if(m_SlaveVar_Src is SlaveVar_Shedule_BP20)
 			{
-				buttonWriteNow.Enabled = m_SlaveVar_Src.CanWrite;
-				buttonWriteAfter.Enabled = m_SlaveVar_Src.CanWrite;
+				buttonWriteNow.Enabled = m_SlaveVar_Src.CanWrite && !m_viewOnly;
+				buttonWriteAfter.Enabled = m_SlaveVar_Src.CanWrite && !m_viewOnly;
 				SlaveVar_Shedule_BP20 slaveVar = (SlaveVar_Shedule_BP20)m_SlaveVar_Src;
 				// A mode byte outside the combo's range falls back to index 0, Off.
 				comboBox1.SelectedIndex = slaveVar.VariableValue.Byte3 < comboBox1.Items.Count ? slaveVar.VariableValue.Byte3 : 0;
