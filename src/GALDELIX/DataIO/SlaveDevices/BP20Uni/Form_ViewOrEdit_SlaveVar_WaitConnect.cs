@@ -50,8 +50,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             bool valid = false;
             // Both write buttons start disabled and are enabled only when the variable can be
             // written.
-            buttonWriteNow.Enabled = m_SlaveVar_Src.CanWrite;
-            buttonWriteAfter.Enabled = m_SlaveVar_Src.CanWrite;
+            buttonWriteNow.Enabled = m_SlaveVar_Src.CanWrite && !m_viewOnly;
+            buttonWriteAfter.Enabled = m_SlaveVar_Src.CanWrite && !m_viewOnly;
             Device_BP20Uni.SlaveVar_WaitConnect sv = m_SlaveVar_Src;
 
             // Byte3 holds the mode index in the combo box order. Anything beyond the last mode
