@@ -48,8 +48,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
         {
             Text = "Параметры выхода на связь";
 
-            buttonWriteNow.Enabled = m_SlaveVar_Src.CanWrite;
-            buttonWriteAfter.Enabled = m_SlaveVar_Src.CanWrite;
+            buttonWriteNow.Enabled = m_SlaveVar_Src.CanWrite && !m_viewOnly;
+            buttonWriteAfter.Enabled = m_SlaveVar_Src.CanWrite && !m_viewOnly;
             Convert8BytesBlock v = m_SlaveVar_Src.VariableValue;
 
             // Неизвестный режим показывается как "отключен"
