@@ -33,6 +33,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 m_RegsQuantity = 2 + (BlockData.Length / m_SubBlocks) / 2 + (needAppendZeroByte? 1 : 0);
 
                 m_BP20DeviceRef = slaveRef as Device_BP20Uni;
+                m_PasswordVar = m_BP20DeviceRef != null ? m_BP20DeviceRef.m_PasswordHash : null;
                 m_JalreliaDeviceRef = slaveRef as GALDELIX.DataIO.SlaveDevices.UFG.Device_UFG_VRG;
 
                 if (m_BP20DeviceRef != null && m_BP20DeviceRef.ModbusProtocol == ModbusType.ModbusTCP)
