@@ -928,6 +928,7 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 // This value is replaced for each sub-block before sending.
                 m_RegsQuantity = 2 + (BlockData.Length / m_SubBlocks / 2) + (needAppendZeroByte ? 1 : 0);
                 m_BP20DeviceRef = slaveRef as Device_GrandUni;
+                m_PasswordVar = m_BP20DeviceRef != null ? m_BP20DeviceRef.writeParamsPasswordVar : null;
                 if (m_BP20DeviceRef != null && m_BP20DeviceRef.ModbusProtocol == ModbusType.ModbusTCP)
                 {
                     if (m_BP20DeviceRef.m_iOChannelType == IOChannelType.SerialPort_RS232 || m_BP20DeviceRef.m_iOChannelType == IOChannelType.SerialPort_RS422)
