@@ -343,6 +343,24 @@ namespace VK_UTSW_Ver8.Tests
             }
         }
 
+        /// <summary>
+        /// A BP-20 wait-for-connection setting in mode 5 (always with external power) with 3 days
+        /// until waiting: written back from its editor unchanged, it keeps the 3 days.
+        /// </summary>
+        [Fact]
+        public void WaitConnectEditor_Mode5_KeepsTheDays()
+        {
+            string shown;
+            var wc = new Device_BP20Uni.SlaveVar_WaitConnect(0x31000, Device_BP20Uni.SlaveVar_WaitConnect.ValueTypes.BP20_WC1, "WC") { CanWrite = true };
+            Assert.Equal(1, wc.LoadDataFromBuffer(new byte[] { 5, 3, 2, 15 }, 0, 4));
+            var ed = Edit(wc, f => { }, "buttonWriteNow", out shown);
+            Convert8BytesBlock block = (Convert8BytesBlock)ed.M_NewValueObj;
+            Assert.Equal(5, block.Byte3);
+            Assert.Equal(3, block.Byte2);
+            Assert.Equal(2, block.Byte1);
+            Assert.Equal(15, block.Byte0);
+        }
+
         [Fact]
         public void ViewOnlyEditor_OffersNoWrite()
         {
