@@ -629,8 +629,8 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 			{
 				m_TableOfAproxReinoldcSubgrp[i] = new GroupOfVariables(m_InitOptions_Reg.CellStoreType,
 					(ushort)(commonVarAddr >> 16), "Таблицы линеаризации" + "\0" + "Линеаризация по Рейнольдсу"+"\0"+ "Таблица "+i);
-				// Unlike the velocity tables, the Reynolds tables are writable by every role.
-				m_TableOfAproxReinoldcSubgrp[i].SetReadWriteAccess(true, true);
+				// Like the velocity tables, the Reynolds tables are writable only with isEnableSnaphot.
+				m_TableOfAproxReinoldcSubgrp[i].SetReadWriteAccess(true, isEnableSnaphot);
 
 				slaveVar = new SlaveVar_Integer(commonVarAddr,
 					S_UInt16Type,
