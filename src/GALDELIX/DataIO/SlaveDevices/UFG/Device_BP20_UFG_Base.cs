@@ -1271,9 +1271,9 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG {
 
     float IUfgDiagnosticData.GetAgcValue_DB(int index) {
       float retVal = Single.NaN;
-      // A NaN or negative Rg selects the first AGC table with no offset. Any Rg of zero or more
+      // A NaN, zero or negative Rg selects the first AGC table with no offset. Any positive Rg
       // uses the second table plus the Rg term.
-      if (Single.IsNaN(m_vis_FirstGain_RG) || (m_vis_FirstGain_RG < 0)) {
+      if (Single.IsNaN(m_vis_FirstGain_RG) || (m_vis_FirstGain_RG <= 0)) {
         // An index at or beyond the table length yields NaN instead of throwing. The ray index
         // itself must be 0..7, or the array access throws.
         retVal = (m_vis_rayAgcIndexes[index] < UserControl_RenladexDevice_v2.S_AgcValuesByIndex.Length ? UserControl_RenladexDevice_v2.S_AgcValuesByIndex[m_vis_rayAgcIndexes[index]] : Single.NaN);
@@ -1281,8 +1281,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG {
         retVal = (m_vis_rayAgcIndexes[index] < UserControl_RenladexDevice_v2.S_AgcValuesByIndex_2.Length ? UserControl_RenladexDevice_v2.S_AgcValuesByIndex_2[m_vis_rayAgcIndexes[index]] : Single.NaN);
         if (!Single.IsNaN(retVal)) {
           // The gain-dependent offset in dB is added to the table value. For example, Rg = 50000
-          // gives 100 * (1 + 1) = 200, which adds 20 * log10(200) ≈ 46.02 dB. Rg must be non-zero;
-          // an Rg of zero is not excluded by the check above.
+          // gives 100 * (1 + 1) = 200, which adds 20 * log10(200) ≈ 46.02 dB.
           retVal += (Single)(20 * Math.Log10(100 * (1 + 50000 / m_vis_FirstGain_RG)));
         }
       }
