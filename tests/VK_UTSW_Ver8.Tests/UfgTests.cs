@@ -131,7 +131,8 @@ namespace VK_UTSW_Ver8.Tests
 
             int port;
             Process standIn = StartStandIn(out port, "sensor=23", RegLine(bp20.Var_IspAddress, (ushort)23), "[unit 23]",
-                RegLine(diagVar, 123.5f), string.Format("0x{0:X5}={1}", isp.OscillBeginAddr, string.Join(",", samples)));
+                RegLine(diagVar, 123.5f), string.Format("0x{0:X5}={1}", isp.OscillBeginAddr, string.Join(",", samples)),
+                RegLine(isp.m_beginAGCScanGrpVars.VariablesList[1], (ushort)180), RegLine(isp.m_noiseLengthVar, (ushort)90));
             UniversalMasterDevice master = new UniversalMasterDevice();
             try
             {
@@ -154,6 +155,17 @@ namespace VK_UTSW_Ver8.Tests
                 float[] got = Enumerable.Range(0, isp.OscillPoints).Select(i => osc.OscillPointsY[0, i]).ToArray();
                 Assert.Equal(samples.Select(v => (float)(v - 2048)).OrderBy(v => v), got.OrderBy(v => v));
                 Assert.True(osc.OscillPointsX[1] > osc.OscillPointsX[0]);
+
+                // Осциллограмма по выбранному каналу: режим записывается в прибор, а метки АРУ
+                // (180 и 180 + 90 отсчётов при 1,8 МГц) стоят на оси X в микросекундах.
+                args = Run(d => new HPTask_RenladexGetOscillogramms_New(isp, 0, 1, 1u << 2, null, d));
+                Assert.Equal(TransactionResult.Done, args.TrResult);
+                osc = (HPTask_RenladexGetOscillogramms_New)args.TrObject;
+                Assert.Equal(100f, osc.Markers.First(m => m.Key == "Начало скан. АРУ").Value, 2);
+                Assert.Equal(150f, osc.Markers.First(m => m.Key == "Конец выб. помехи").Value, 2);
+                args = Run(d => new HPTask_ReadSingleVariable(isp, isp.m_OscForChannelenabledVar, null, d, null));
+                Assert.Equal(TransactionResult.Done, args.TrResult);
+                Assert.Equal(1, isp.m_OscForChannelenabledVar.GetAsInt32);
             }
             finally
             {
@@ -207,6 +219,14 @@ namespace VK_UTSW_Ver8.Tests
 
                 // Неизвестный тип базы не создаётся.
                 Assert.False(new DiagDB().Create(path + "2", fields, DiagDB_Type.None));
+
+                // Дата с долями секунды не меняется ни при записи, ни при записи другого поля.
+                DateTime precise = when.AddTicks(1234567);
+                Assert.True(db2.Open(path));
+                Assert.True(db2.SaveValue(new List<DiagDB_Data_Structure> { new DiagDB_Data_Structure("Дата", DiagDB_Field_Type.DateTime, precise) }));
+                Assert.True(db2.SaveValue(new List<DiagDB_Data_Structure> { new DiagDB_Data_Structure("Лучей", DiagDB_Field_Type.Long, 8L) }));
+                Assert.Equal(precise, db2.ReadValue("Дата", DiagDB_Field_Type.DateTime));
+                db2.Close();
             }
             finally
             {
