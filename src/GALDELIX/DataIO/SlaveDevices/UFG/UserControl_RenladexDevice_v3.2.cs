@@ -164,18 +164,19 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                         psw = formEnterPsw.M_RetPassword;
                         formEnterPsw.Dispose();
 
-                        // The three tasks are built once and reused on later clicks.
+                        // The read task is built once and reused; the write tasks take the password
+                        // given on each click.
+                        TransactionBeginEventDLG transactionBeginEvent = M_TransactionBeginEventImpl;
+                        TransactionDoneEventDLG transactionDoneEvent = M_TransactionDoneEventImpl;
                         if (m_TaskForAdvDiag_ReadIspAddress == null)
                         {
-                            TransactionBeginEventDLG transactionBeginEvent = M_TransactionBeginEventImpl;
-                            TransactionDoneEventDLG transactionDoneEvent = M_TransactionDoneEventImpl;
                             m_TaskForAdvDiag_ReadIspAddress = new HPTask_ReadSingleVariable(devep20, devep20.Var_IspAddress, transactionBeginEvent, transactionDoneEvent, null);
-                            // The second key of the value map is written to enable transport and
-                            // the first to disable it. Both writes carry the entered password, and
-                            // the map needs at least two keys or this line throws.
-                            m_TaskForAdvDiag_EnableTransport = new HPTask_WriteSingleVariable(devep20, devep20.Var_EnableTransport, devep20.Var_EnableTransport.ValuesMap.Keys[1], psw, transactionBeginEvent, transactionDoneEvent, null);
-                            m_TaskForAdvDiag_DisableTransport = new HPTask_WriteSingleVariable(devep20, devep20.Var_EnableTransport, devep20.Var_EnableTransport.ValuesMap.Keys[0], psw, transactionBeginEvent, transactionDoneEvent, null);
                         }
+                        // The second key of the value map is written to enable transport and
+                        // the first to disable it. Both writes carry the entered password, and
+                        // the map needs at least two keys or this line throws.
+                        m_TaskForAdvDiag_EnableTransport = new HPTask_WriteSingleVariable(devep20, devep20.Var_EnableTransport, devep20.Var_EnableTransport.ValuesMap.Keys[1], psw, transactionBeginEvent, transactionDoneEvent, null);
+                        m_TaskForAdvDiag_DisableTransport = new HPTask_WriteSingleVariable(devep20, devep20.Var_EnableTransport, devep20.Var_EnableTransport.ValuesMap.Keys[0], psw, transactionBeginEvent, transactionDoneEvent, null);
                         m_TaskForAdvDiag_ReadIspAddress.Start();
 
                         // Disabled once the read task starts, so further clicks cannot start it
