@@ -16,7 +16,7 @@ namespace GALDELIX.Forms.Devices.UFG
         /// <summary>
         /// Rebuilds every extended-diagnostics table, the report rows and all five charts from the
         /// selected records in ReferenceCurrent. Any exception ends the fill at that point and is
-        /// swallowed, so tables and charts stay as filled up to then.
+        /// reported to the user, so tables and charts stay as filled up to then.
         /// </summary>
         private void RefreshExtendedData()
         {
@@ -694,7 +694,7 @@ namespace GALDELIX.Forms.Devices.UFG
                     }
                 }
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error); }
         }
     }
 }
