@@ -64,9 +64,12 @@ namespace VK_UTSW_Ver8.Tests
                 master.AddSlaveDevice_Begin(isp, null);
                 master.StartSheduler(new LinkChannelSettings_INET_TCP(true, true, IPAddress.Loopback, port, 0), null);
 
+                // Автообновление прибора окно выключает на время работы, а при закрытии возвращает.
+                bp20.auto_HeaderVariables.UpdateEnabled = bp20.auto_DataTableVariables.UpdateEnabled = bp20.auto_TrendsVariables.UpdateEnabled = true;
                 using (Form_Diagnostic_Noise_Advanced form = new Form_Diagnostic_Noise_Advanced(0x3, isp, bp20, null))
                 {
                     form.Show();
+                    Assert.False(bp20.auto_HeaderVariables.UpdateEnabled);
                     typeof(Form_Diagnostic_Noise_Advanced).GetField("DiagnosticPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, dir);
                     NumericUpDown analyzTime = DiagTests.Field<NumericUpDown>(form, "numericUpDown_AnalyzTime");
                     analyzTime.Minimum = 0;
@@ -102,7 +105,9 @@ namespace VK_UTSW_Ver8.Tests
                     // Сообщение о сохранении (окно модальное) закрывается таймером, его текст - в messages.
                     string messages = DiagTests.WithDialogs(() => DiagTests.Field<Button>(form, "button_SaveSession").PerformClick());
                     Assert.Contains("успешно сохранены", messages);
+                    form.Close();
                 }
+                Assert.True(bp20.auto_HeaderVariables.UpdateEnabled && bp20.auto_DataTableVariables.UpdateEnabled && bp20.auto_TrendsVariables.UpdateEnabled);
 
                 string[] files = Directory.GetFiles(dir, "C_*.ude");
                 Assert.Single(files);
