@@ -488,8 +488,8 @@ namespace GALDELIX.Forms
             }
             switch (OffsetMode_V)
             {
-                case ObjectOffsetMode.EndPrnArea: realPrintPos.Y = pageInfo.PrintableAreaHeight - sizeMeasureFromPoint.Height; break;
-                case ObjectOffsetMode.CenterPrnArea: realPrintPos.Y = 0.5F * (pageInfo.PrintableAreaHeight - sizeMeasureFromPoint.Height); break;
+                case ObjectOffsetMode.EndPrnArea: realPrintPos.Y = pageInfo.PrintableArea_GlobalBeginY + pageInfo.PrintableAreaHeight - sizeMeasureFromPoint.Height; break;
+                case ObjectOffsetMode.CenterPrnArea: realPrintPos.Y = pageInfo.PrintableArea_GlobalBeginY + 0.5F * (pageInfo.PrintableAreaHeight - sizeMeasureFromPoint.Height); break;
                 default: break;
             }
             // Случай, когда вообще нет возможности напечатать при poriginal sizeMeasureFromPoint - заведомо пустой интервал. Идем на следующую пустую страницу.
@@ -609,8 +609,8 @@ namespace GALDELIX.Forms
             }
             switch (OffsetMode_V)
             {
-                case ObjectOffsetMode.EndPrnArea: realPrintPos.Y = pageInfo.PrintableAreaHeight - sizeMeasureFromPoint.Height; break;
-                case ObjectOffsetMode.CenterPrnArea: realPrintPos.Y = 0.5F * (pageInfo.PrintableAreaHeight - sizeMeasureFromPoint.Height); break;
+                case ObjectOffsetMode.EndPrnArea: realPrintPos.Y = pageInfo.PrintableArea_GlobalBeginY + pageInfo.PrintableAreaHeight - sizeMeasureFromPoint.Height; break;
+                case ObjectOffsetMode.CenterPrnArea: realPrintPos.Y = pageInfo.PrintableArea_GlobalBeginY + 0.5F * (pageInfo.PrintableAreaHeight - sizeMeasureFromPoint.Height); break;
                 default: break;
             }
             // Случай, когда вообще нет возможности напечатать при poriginal sizeMeasureFromPoint - заведомо пустой интервал. Идем на следующую пустую страницу.
