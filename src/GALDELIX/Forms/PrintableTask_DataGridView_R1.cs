@@ -447,6 +447,10 @@ namespace GALDELIX.Forms
                                         newHeightOfPrintedArea += m_HeightOfRows[i] + this.PenForDrawLines.Width;
                                         drawedRowsCntOnPage++;
                                     }
+                                    else
+                                    {
+                                        break;
+                                    }
                                 }
                             }
                             else
@@ -784,11 +788,11 @@ namespace GALDELIX.Forms
                         DataGridViewCellStyle style_item = Table.Columns[i].HasDefaultCellStyle ? Table.Columns[i].DefaultCellStyle : Table.DefaultCellStyle;
                         for (int j = 0; j < Table.RowCount; j++)
                         {
-                            // A null FormattedValue also leaves the slots below unshifted. Those
-                            // cells stay null, and DrawRow prints them empty.
-                            if (Table.Rows[j].Visible == true && Table[i, j].FormattedValue != null)
+                            // A null FormattedValue gives an empty cell text, so every cell stays
+                            // in its own row.
+                            if (Table.Rows[j].Visible == true)
                             {
-                                m_ValuesOfCells[rowIdx + 1, colIdx] = new TableCellInfo(Table[i, j].FormattedValue.ToString(), style_item);
+                                m_ValuesOfCells[rowIdx + 1, colIdx] = new TableCellInfo(Table[i, j].FormattedValue != null ? Table[i, j].FormattedValue.ToString() : string.Empty, style_item);
                                 rowIdx++;
                             }
                         }
