@@ -338,7 +338,7 @@ namespace GALDELIX.Forms
                 {
                     List<Objects> tagObjectsList = senderCbx.Tag as List<Objects>;
 
-                    Objects selectedObject = ((senderCbx.SelectedIndex < tagObjectsList.Count)
+                    Objects selectedObject = ((null == tagObjectsList || senderCbx.SelectedIndex < 0) ? null : (senderCbx.SelectedIndex < tagObjectsList.Count)
                                                               ? tagObjectsList[senderCbx.SelectedIndex]
                                                               : ((tagObjectsList.Count > 0)
                                                                  ? tagObjectsList[0]
