@@ -747,6 +747,10 @@ namespace GALDELIX.Forms
                     // each header name to be a property, not the reverse, so a property missing
                     // from the header gives index -1.
                     var propIndex = headerInfo_Ext.IndexOf(oneProp.Name);
+                    if (propIndex < 0)
+                    {
+                        continue;
+                    }
 
                     object resultVal = null;
 
