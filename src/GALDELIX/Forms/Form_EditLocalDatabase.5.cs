@@ -111,6 +111,10 @@ namespace GALDELIX.Forms
                 foreach (PropertyInfo onePropertyInfo in objPropInfo)
                 {
                     int indexToList = headerInfo_Ext.IndexOf(onePropertyInfo.Name);
+                    if (indexToList < 0)
+                    {
+                        continue;
+                    }
                     object answToParse = null;
                     try
                     {
