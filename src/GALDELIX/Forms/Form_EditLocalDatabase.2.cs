@@ -88,6 +88,14 @@ namespace GALDELIX.Forms
                 var select_Objects = Databases.MyContext.LocalDB_Context_SQLite.Table_DevTypes.OrderBy(devT => devT.Id).ToList();
                 if (select_Objects.Count > 0)
                     query = select_Objects.ConvertToDataTable();
+                else
+                {
+                    this.cmbx_Report_DeviceType.Tag = new List<DevTypes>();
+                    this.cmbx_Report_DeviceType.DataSource = new List<string>();
+                    this.cmbx_Device_DeviceType.Tag = new List<DevTypes>();
+                    this.cmbx_Device_DeviceType.DataSource = new List<string>();
+                    this.dgv_DevType_ContentDB.DataSource = null;
+                }
                 if (query != null)
                 {
                     // The grid keeps Id order, while the pickers use name order. Both pickers
@@ -199,8 +207,13 @@ namespace GALDELIX.Forms
                                      };
                 if (select_Objects.ToList().Count > 0)
                     query = select_Objects.ToList().ConvertToDataTable();
+                else
+                {
+                    this.cmbx_Device_Report.Tag = new List<ReportSettings>();
+                    this.cmbx_Device_Report.DataSource = new List<string>();
+                }
                 // Unlike the other tables, the grid is bound before the null check, so an empty
-                // table clears the report grid while the picker keeps its old entries.
+                // table clears the report grid.
                 this.dgv_Reports_ContentDB.DataSource = query;
                 if (query != null)
                 {
