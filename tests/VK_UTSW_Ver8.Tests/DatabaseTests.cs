@@ -182,6 +182,29 @@ namespace VK_UTSW_Ver8.Tests
             string[] imported = MyContext.LocalDB_Context_SQLite.Table_Abonents.OrderBy(x => x.AbonentName).ToList().Select(x => x.AbonentName + ": " + x.GetAddress()).ToArray();
             Assert.Equal(expected, imported);
         }
+
+        [SkippableFact]
+        public void Editor_ImportOfSitesWithoutSomeColumns_AddsTheSite()
+        {
+            SkipWithoutNativeSQLite();
+            string dir = NewDir();
+            string csv = Path.Combine(dir, "objects.csv");
+            File.WriteAllLines(csv, new[] {
+                "ObjectName;Countries;Regions;Cities;Districts;Streets;Object_House",
+                "Котельная;Россия;Тульская обл.;Тула;Центральный;Ленина;5" });
+
+            Assert.Empty(OpenDB(dir));
+            using (var form = OpenEditor("tp_Objects"))
+            using (var answerer = new DialogAnswerer(Field<OpenFileDialog>(form, "openFileDialog1"), csv))
+            {
+                Call(form, "btn_Record_Import_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "Импорт завершён." }, answerer.Messages);
+            }
+            var site = MyContext.LocalDB_Context_SQLite.Table_Objects.Single(x => x.ObjectName == "Котельная");
+            site.GetAddress();
+            Assert.Equal("Тула", site.Cities.CityName);
+            Assert.Equal("5", site.Object_House);
+        }
     }
 
     /// <summary>

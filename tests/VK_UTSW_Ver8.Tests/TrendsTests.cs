@@ -78,5 +78,37 @@ namespace VK_UTSW_Ver8.Tests
                 Assert.Equal(times[9], view.ViewMaximum, 9);
             }
         }
+
+        /// <summary>
+        /// Choosing another meter for the trends tab lists only that meter's parameters, none of
+        /// the previous one's.
+        /// </summary>
+        [Fact]
+        public void TrendsTab_SecondMeter_ListsOnlyItsOwnParameters()
+        {
+            SortedList<string, Type> types = SlaveDevice_v3.S_GetSupportedSlaveDeviceTypes(AvailableDevicesFamiliesEnum.Group_UFG);
+            Func<string, SlaveDevice_v3> create = n =>
+            {
+                SlaveDevice_v3 d = SlaveDevice_v3.S_CreateSlaveDeviceByName(types, n);
+                d.SetMapOfParamsVersionToUse(d.GetSupportedFWVersions()[0], SoftwareApplicationEnum.Developer);
+                return d;
+            };
+            string name = types.Keys.First(n => create(n).auto_TrendsVariables.VariablesList.Count != 0);
+            SlaveDevice_v3[] devs = { create(name), create(name) };
+
+            using (var form = new Form())
+            {
+                var tab = new UserControl_Trends_New { Dock = DockStyle.Fill };
+                form.Controls.Add(tab);
+                form.Show();
+                Application.DoEvents();
+                tab.LoadSlaveDeviceParams(devs[0]);
+                tab.LoadSlaveDeviceParams(devs[1]);
+
+                var grid = (DataGridView)tab.Controls.Find("dataGridViewUseTrendsParams", true)[0];
+                Assert.Equal(devs[1].auto_TrendsVariables.VariablesList.Cast<object>(),
+                             grid.Rows.Cast<DataGridViewRow>().Select(r => r.Tag));
+            }
+        }
     }
 }
