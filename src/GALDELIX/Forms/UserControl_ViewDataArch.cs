@@ -1100,9 +1100,11 @@ namespace GALDELIX.Forms
                     bool encodingIsUTF = (saveFileDialog1.FilterIndex == 1) ||
                         (saveFileDialog1.FilterIndex == 2);
 
-                    VK_UTSW_Ver8.FormMain.S_SaveTableContentToFile(dgvSource, saveFileDialog1.FileName,
+                    string errMsg = VK_UTSW_Ver8.FormMain.S_SaveTableContentToFile(dgvSource, saveFileDialog1.FileName,
                         "Параметр/Дата(время)",
                         separator, encodingIsUTF);
+                    if (errMsg != null)
+                        MessageBox.Show(errMsg);
                 }
             }
         }
