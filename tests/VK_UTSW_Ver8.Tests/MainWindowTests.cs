@@ -123,10 +123,12 @@ namespace VK_UTSW_Ver8.Tests
                     grid.Columns[1].Visible = false;
                     grid.Rows.Add("Qст", "x", "1\u00A0234,5");
                     grid.Rows[0].HeaderCell.Value = "1";
+                    grid.Rows.Add(null, "x", "7");
+                    grid.Rows[1].HeaderCell.Value = "2";
 
                     Assert.Null(FormMain.S_SaveTableContentToFile(grid, file, "№", ';', true));
                 }
-                Assert.Equal(new[] { "№;Параметр;Значение", "1;Qст;1234,5" }, File.ReadAllLines(file));
+                Assert.Equal(new[] { "№;Параметр;Значение", "1;Qст;1234,5", "2;;7" }, File.ReadAllLines(file));
             }
             finally
             {

@@ -150,6 +150,38 @@ namespace VK_UTSW_Ver8.Tests
         }
 
         /// <summary>
+        /// With more than 20 profiles, closing the connection dialog keeps the 20 most recently
+        /// used ones and the one just added, and leaves out the least recently used.
+        /// </summary>
+        [Fact]
+        public void ConnectionDialog_OverTwentyProfiles_KeepsTheRecentAndTheNewOnes()
+        {
+            TelteNexSoftSettings settings = new TelteNexSoftSettings();
+            for (int i = 0; i < 21; i++)
+            {
+                settings.LastUfgDeviceConnectionsInfo2.Add(new SlaveDeviceConnectionInfo
+                {
+                    DeviceName = "Расходомер-счётчик газа 'UFG' (ВР-20)",
+                    Description = "P" + i,
+                    LastConnectedDateTime = (i < 20) ? DateTime.Now.AddDays(-i) : (DateTime?)null,
+                });
+            }
+            using (FormDeviceConnectDisconnect_v2 dialog = new FormDeviceConnectDisconnect_v2(false,
+                SlaveDevice_v3.S_GetSupportedSlaveDeviceTypes(AvailableDevicesFamiliesEnum.Group_UFG), null, settings,
+                SoftwareApplicationEnum.CommercialUser, null, null))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                dialog.Close();
+            }
+            List<string> saved = settings.LastUfgDeviceConnectionsInfo2.Select(c => c.Description).ToList();
+            Assert.Equal(20, saved.Count);
+            Assert.Contains("P0", saved);
+            Assert.Contains("P20", saved);
+            Assert.DoesNotContain("P19", saved);
+        }
+
+        /// <summary>
         /// The accumulated-data tab's registrator in single-file mode: "Пуск" has the device's
         /// data table polled; each poll shows Qр = 10.5 with its time in the grid and appends a
         /// line (time, then the values, ';' between them) to the file; "Стоп" turns polling off.
