@@ -120,13 +120,15 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 						continue;
 
 					// An index past the end of the lookup table gives NaN rather than throwing.
-					AGCValues[i] = (mySlaveRef.vis_rayAgcIndexes[i] < UserControl_RenladexDevice_v2.S_AgcValuesByIndex_2.Length) ? UserControl_RenladexDevice_v2.S_AgcValuesByIndex_2[mySlaveRef.vis_rayAgcIndexes[i]] : float.NaN;
+					float[] agcTable = (mySlaveRef.vis_FirstGain_RG > 0) ? UserControl_RenladexDevice_v2.S_AgcValuesByIndex_2 : UserControl_RenladexDevice_v2.S_AgcValuesByIndex;
+					AGCValues[i] = (mySlaveRef.vis_rayAgcIndexes[i] < agcTable.Length) ? agcTable[mySlaveRef.vis_rayAgcIndexes[i]] : float.NaN;
 
-					if (!float.IsNaN(AGCValues[i]))
+					if (!float.IsNaN(AGCValues[i]) && (mySlaveRef.vis_FirstGain_RG > 0))
 
 					{
 
-						// The correction is added only to a known AGC value, so NaN stays NaN.
+						// The correction is added only to a known AGC value of the second table (a positive
+						// Rg), so NaN stays NaN and Rg is never 0.
 						AGCValues[i] += (float)(C_SNR_MinValueDB2 * Math.Log10(100f * (1f + 50000f / mySlaveRef.vis_FirstGain_RG)));
 
 					}
