@@ -180,7 +180,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
                     GALDELIX.Forms.Devices.UFG.StateOfValueEnum cast_ErrorCode = GALDELIX.Forms.Devices.UFG.StateOfValueEnum.Undefined;
                     // A doubtful ZC gives a warning only while no masked alarm bit is set. Any
                     // masked alarm bit makes the result Alarm regardless of ZC.
-                    if ((mySlaveRef.vis_StateOfZc == GALDELIX.Forms.Devices.UFG.StateOfValueEnum.Warning) && ((mySlaveRef.vis_AlarmCode & mySlaveRef.vis_AlarmsMask) == 0))
+                    if ((mySlaveRef.vis_StateOfZc == GALDELIX.Forms.Devices.UFG.StateOfValueEnum.Fail) && ((mySlaveRef.vis_AlarmCode & mySlaveRef.vis_AlarmsMask) == 0))
                     {
                         //если ЗЦ недостоверен, а всего списка ошибок нет
                         //= Предупреждение
