@@ -71,8 +71,8 @@ namespace GALDELIX.DataIO
         {
             this.ValueType = src.ValueType;
             this.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(src.AutoUpdateOptions);
-            // This passes this object's own limit strings back in, not those of src.
-            this.SetMaxMinAndDefault(this.MaximumValueStr, this.MinimumValueStr, this.DefaultValueStr);
+            // The limit strings are taken over from src.
+            this.SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
         }
 
         public override object GetValueObj()
@@ -294,7 +294,13 @@ namespace GALDELIX.DataIO
             {
                 Convert8BytesBlock cnv = new Convert8BytesBlock();
                 cnv.SignedQWord0 = this.VariableValue.Ticks;
-                cnv.WriteBytes_8(buf, offset, BytesOrder.LE8_12345678);
+                if ((buf != null) && ((offset + 8) <= buf.Length))
+                    cnv.WriteBytes_8(buf, offset, BytesOrder.LE8_12345678);
+                else
+                {
+                    outData_If_BufTooSmall = new byte[8];
+                    cnv.WriteBytes_8(outData_If_BufTooSmall, 0, BytesOrder.LE8_12345678);
+                }
                 oSize = 8;
             }
             return oSize;
@@ -302,12 +308,11 @@ namespace GALDELIX.DataIO
         public override object LoadFromRAW(byte[] buf, int offset, int dataSize)
         {
             object ret = null;
-            // Accepted only if dataSize equals the device size of this encoding, while ExportAsRAW
-            // always writes 8 bytes.
-            if (dataSize == this.DataSize)
+            // Accepted only if dataSize is 8, matching what ExportAsRAW always writes.
+            if (dataSize == 8)
             {
                 Convert8BytesBlock cnv = new Convert8BytesBlock();
-                cnv.LoadBytes(buf, offset, dataSize);
+                cnv.LoadBytes_8(buf, offset, BytesOrder.LE8_12345678);
                 ret = new DateTime(cnv.SignedQWord0);
             }
             return ret;

@@ -36,7 +36,7 @@ namespace GALDELIX.DataIO
         {
             this.ValueType = src.ValueType;
             this.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(src.AutoUpdateOptions);
-            this.SetMaxMinAndDefault(this.MaximumValueStr, this.MinimumValueStr, this.DefaultValueStr);
+            this.SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
             // Copies the map, whereas the constructor below keeps the caller's list by reference,
             // so changes to that list are seen here.
             this.ValuesMap = new SortedList<long, string>(src.ValuesMap);
@@ -215,7 +215,13 @@ namespace GALDELIX.DataIO
             {
                 Convert8BytesBlock cnv = new Convert8BytesBlock();
                 cnv.SignedQWord0 = this.VariableValue;
-                cnv.WriteBytes_8(buf, offset, BytesOrder.LE8_12345678);
+                if ((buf != null) && ((offset + 8) <= buf.Length))
+                    cnv.WriteBytes_8(buf, offset, BytesOrder.LE8_12345678);
+                else
+                {
+                    outData_If_BufTooSmall = new byte[8];
+                    cnv.WriteBytes_8(outData_If_BufTooSmall, 0, BytesOrder.LE8_12345678);
+                }
                 oSize = 8;
             }
             return oSize;

@@ -66,9 +66,7 @@ namespace GALDELIX.DataIO
 			
 			this.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(src.AutoUpdateOptions);
 
-			// Min, max and default are passed from this new object's own properties, not from src,
-			// so whatever the base constructor set for them is what gets applied.
-			this.SetMaxMinAndDefault(MaximumValueStr, MinimumValueStr, this.DefaultValueStr);
+			this.SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
 		}
 
 		public override ASlaveVariable GetVariableCopy()
@@ -463,6 +461,13 @@ namespace GALDELIX.DataIO
 
 			if (this.IsLoaded)
 			{
+				if ((offset + (int)this.DataSize) > buf.Length)
+				{
+					outData_If_BufTooSmall = new byte[(int)this.DataSize];
+					buf = outData_If_BufTooSmall;
+					offset = 0;
+				}
+
 				switch (this.ValueType)
 				{
 					case ValueTypes.Float32:

@@ -53,7 +53,7 @@ namespace GALDELIX.DataIO
 			
 			this.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(src.AutoUpdateOptions);
 
-			this.SetMaxMinAndDefault(MaximumValueStr, MinimumValueStr, this.DefaultValueStr);
+			this.SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
 		}
 
 		public override ASlaveVariable GetVariableCopy()
@@ -112,9 +112,8 @@ namespace GALDELIX.DataIO
 			var addr = _Value as System.Net.IPAddress;
 			if (addr != null)
 			{
-				// A valid address returns true even when buf is too short or the address family
-				// does not match ValueType; in those cases nothing is written.
-				result = true;
+				// Returns true only when the address was written to buf; a too short buf or an
+				// address family that does not match ValueType writes nothing and returns false.
 
 				if (buf != null && ((dataOffset + (int)this.DataSize) <= buf.Length))
 				{
@@ -122,11 +121,13 @@ namespace GALDELIX.DataIO
 
 					if (((Bytes.Length == 4) && (ValueType == ValueTypes.IpV4)) || ((Bytes.Length == 16) && (ValueType == ValueTypes.IpV6)))
 					{
+						result = true;
 						for (int i = 0; i < Bytes.Length; i++)
 							buf[dataOffset + i] = Bytes[i];
 					}
 					if ((Bytes.Length == 4) && (ValueType == ValueTypes.IpV4Rev))
 					{
+						result = true;
 						for (int i = 0; i < Bytes.Length; i++)
 							buf[dataOffset + i] = Bytes[Bytes.Length - 1 - i];
 					}
@@ -185,10 +186,16 @@ namespace GALDELIX.DataIO
 			outData_If_BufTooSmall = null;
 			if (IsLoaded)
 			{
-				// RAW export writes the address bytes in network order even for IpV4Rev and does
-				// not check space; the caller must provide at least 4 or 16 bytes.
+				// RAW export writes the address bytes in network order even for IpV4Rev; when buf
+				// has no room for them, they go to outData_If_BufTooSmall instead.
 				byte[] addrBytes = VariableValue.GetAddressBytes();
 				result = addrBytes.Length;
+				if ((offset + result) > buf.Length)
+				{
+					outData_If_BufTooSmall = new byte[result];
+					buf = outData_If_BufTooSmall;
+					offset = 0;
+				}
 
 				for (int i = 0; i < addrBytes.Length; i++)
 					buf[offset + i] = addrBytes[i];

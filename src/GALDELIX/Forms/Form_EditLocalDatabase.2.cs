@@ -10,8 +10,7 @@ namespace GALDELIX.Forms
     {
         /// <summary>
         /// Fills the subscriber grid and the device form's subscriber picker. When the table is
-        /// empty, query stays null, so neither the picker nor the grid is refreshed and both keep
-        /// their previous contents.
+        /// empty, query stays null and both the picker and the grid are cleared.
         /// </summary>
         private void RefreshTable_Abonents()
         {
@@ -40,6 +39,12 @@ namespace GALDELIX.Forms
                 // conversion read the table twice.
                 if (select_Objects.ToList().Count > 0)
                     query = select_Objects.ToList().ConvertToDataTable();
+                else
+                {
+                    this.cmbx_Device_Abonent.Tag = new List<Abonents>();
+                    this.cmbx_Device_Abonent.DataSource = new List<string>();
+                    this.dgv_Abonents_ContentDB.DataSource = null;
+                }
                 if (query != null)
                 {
                     // The picker's Tag holds the entities in the same name order as the strings in
@@ -83,6 +88,14 @@ namespace GALDELIX.Forms
                 var select_Objects = Databases.MyContext.LocalDB_Context_SQLite.Table_DevTypes.OrderBy(devT => devT.Id).ToList();
                 if (select_Objects.Count > 0)
                     query = select_Objects.ConvertToDataTable();
+                else
+                {
+                    this.cmbx_Report_DeviceType.Tag = new List<DevTypes>();
+                    this.cmbx_Report_DeviceType.DataSource = new List<string>();
+                    this.cmbx_Device_DeviceType.Tag = new List<DevTypes>();
+                    this.cmbx_Device_DeviceType.DataSource = new List<string>();
+                    this.dgv_DevType_ContentDB.DataSource = null;
+                }
                 if (query != null)
                 {
                     // The grid keeps Id order, while the pickers use name order. Both pickers
@@ -138,6 +151,12 @@ namespace GALDELIX.Forms
                                      };
                 if (select_Objects.ToList().Count > 0)
                     query = select_Objects.ToList().ConvertToDataTable();
+                else
+                {
+                    this.cmbx_Device_Object.Tag = new List<Objects>();
+                    this.cmbx_Device_Object.DataSource = new List<string>();
+                    this.dgv_Objects_ContentDB.DataSource = null;
+                }
                 if (query != null)
                 {
                     var objs = Databases.MyContext.LocalDB_Context_SQLite.Table_Objects.OrderBy(x => x.ObjectName).ToList();
@@ -188,8 +207,13 @@ namespace GALDELIX.Forms
                                      };
                 if (select_Objects.ToList().Count > 0)
                     query = select_Objects.ToList().ConvertToDataTable();
+                else
+                {
+                    this.cmbx_Device_Report.Tag = new List<ReportSettings>();
+                    this.cmbx_Device_Report.DataSource = new List<string>();
+                }
                 // Unlike the other tables, the grid is bound before the null check, so an empty
-                // table clears the report grid while the picker keeps its old entries.
+                // table clears the report grid.
                 this.dgv_Reports_ContentDB.DataSource = query;
                 if (query != null)
                 {

@@ -407,7 +407,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             GroupsOfVariables.Add(varOfGrp_Connection);
 
             // [BP20] Группа регистров расписания #1
-            for (int idx = 1; idx <= 3; ++idx)
+            for (int idx = 1; idx <= 1; ++idx)
             {
                 GroupOfVariables varOfGrp_Schedule = new GroupOfVariables(SegmentCellType.Word, (ushort)(curVarAddress >> 16), rootGrpName + @"Расписание выхода на связь #" + idx.ToString());
                 varOfGrp_Schedule.SetReadWriteAccess(true, true);
@@ -460,7 +460,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             }
 
             // [BP20] Группа регистров расписания #2
-            for (int idx = 1; idx <= 3; ++idx)
+            for (int idx = 2; idx <= 3; ++idx)
             {
                 GroupOfVariables varOfGrp_Schedule = new GroupOfVariables(SegmentCellType.Word, (ushort)(curVarAddress >> 16), rootGrpName + @"Расписание выхода на связь #" + idx.ToString());
                 varOfGrp_Schedule.SetReadWriteAccess(true, true);
@@ -685,9 +685,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             {
                 this.ValueType = src.ValueType;
                 this.AutoUpdateOptions = src.AutoUpdateOptions;
-                // Limits are reapplied from this copy's own string properties, which the base
-                // constructor has just set, not from src.
-                this.SetMaxMinAndDefault(this.MaximumValueStr, this.MinimumValueStr, this.DefaultValueStr);
+                this.SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
             }
 
             public override ASlaveVariable GetVariableCopy()
@@ -861,6 +859,12 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 if (this.IsLoaded)
                 {
                     exportedBytesCount = (int)this.DataSize;
+                    if ((offset + exportedBytesCount) > buf.Length)
+                    {
+                        outData_If_BufTooSmall = new byte[exportedBytesCount];
+                        buf = outData_If_BufTooSmall;
+                        offset = 0;
+                    }
                     // Raw export uses little-endian order while device transfer uses big-endian;
                     // changing either breaks files or device writes made with the other.
                     this.VariableValue.WriteBytes_4(buf, offset, BytesOrder.LE4_1234);

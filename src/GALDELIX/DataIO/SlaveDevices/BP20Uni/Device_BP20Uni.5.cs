@@ -31,13 +31,13 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             public override string GetFormattedValue(object valueObj)
             {
                 string result = null;
-                if (valueObj is Convert8BytesBlock)
+                if (valueObj is Convert8BytesBlock || valueObj is uint)
                 {
                     // The value is formatted through the parameterless overload, which reads only
                     // loaded data. The loaded flag is set just for that call and then restored, so
                     // the caller's loaded state is unchanged. VariableValue keeps the new DWord0
                     // afterwards.
-                    VariableValue.DWord0 = ((Convert8BytesBlock)valueObj).DWord0;
+                    VariableValue.DWord0 = valueObj is Convert8BytesBlock ? ((Convert8BytesBlock)valueObj).DWord0 : (uint)valueObj;
                     bool origIsLoadedVal = this.IsLoaded;
                     this.m_IsLoaded = true;
                     result = this.GetFormattedValue();
@@ -101,8 +101,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 ValueType = src.ValueType;
                 SpecialApplicable = src.SpecialApplicable;
                 AutoUpdateOptions = src.AutoUpdateOptions;
-                // These are the new instance's own (still default) limits, not those of src.
-                SetMaxMinAndDefault(MaximumValueStr, MinimumValueStr, DefaultValueStr);
+                SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
             }
 
             public override ASlaveVariable GetVariableCopy()
@@ -327,6 +326,12 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 if (IsLoaded)
                 {
                     result = (int)DataSize;
+                    if ((offset + result) > buf.Length)
+                    {
+                        outData_If_BufTooSmall = new byte[result];
+                        buf = outData_If_BufTooSmall;
+                        offset = 0;
+                    }
                     VariableValue.WriteBytes_4(buf, offset, BytesOrder.LE4_1234);
                 }
                 return result;
@@ -412,9 +417,8 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
             {
                 ValueType = src.ValueType;
                 AutoUpdateOptions = src.AutoUpdateOptions;
-                // These are the new instance's own limits. Unlike the other copy constructor,
-                // SpecialApplicable is not copied here.
-                SetMaxMinAndDefault(MaximumValueStr, MinimumValueStr, DefaultValueStr);
+                // Unlike the other copy constructor, SpecialApplicable is not copied here.
+                SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
             }
 
             public override ASlaveVariable GetVariableCopy()
@@ -623,6 +627,12 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 if (IsLoaded)
                 {
                     result = (int)DataSize;
+                    if ((offset + result) > buf.Length)
+                    {
+                        outData_If_BufTooSmall = new byte[result];
+                        buf = outData_If_BufTooSmall;
+                        offset = 0;
+                    }
                     VariableValue.WriteBytes_4(buf, offset, BytesOrder.LE4_1234);
                 }
                 return result;

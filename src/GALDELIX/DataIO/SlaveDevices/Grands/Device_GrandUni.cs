@@ -166,7 +166,7 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
             {
                 ValueType = src.ValueType;
                 AutoUpdateOptions = src.AutoUpdateOptions;
-                SetMaxMinAndDefault(MaximumValueStr, MinimumValueStr, DefaultValueStr);
+                SetMaxMinAndDefault(src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr);
             }
 
             public override ASlaveVariable GetVariableCopy()
@@ -309,6 +309,12 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 if (IsLoaded)
                 {
                     dataSize = (int)DataSize;
+                    if ((offset + dataSize) > buf.Length)
+                    {
+                        outData_If_BufTooSmall = new byte[dataSize];
+                        buf = outData_If_BufTooSmall;
+                        offset = 0;
+                    }
                     // RAW export is little-endian, while the device exchange is big-endian.
                     VariableValue.WriteBytes_8(buf, offset, BytesOrder.LE8_12345678);
                 }
@@ -922,6 +928,7 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 // This value is replaced for each sub-block before sending.
                 m_RegsQuantity = 2 + (BlockData.Length / m_SubBlocks / 2) + (needAppendZeroByte ? 1 : 0);
                 m_BP20DeviceRef = slaveRef as Device_GrandUni;
+                m_PasswordVar = m_BP20DeviceRef != null ? m_BP20DeviceRef.writeParamsPasswordVar : null;
                 if (m_BP20DeviceRef != null && m_BP20DeviceRef.ModbusProtocol == ModbusType.ModbusTCP)
                 {
                     if (m_BP20DeviceRef.m_iOChannelType == IOChannelType.SerialPort_RS232 || m_BP20DeviceRef.m_iOChannelType == IOChannelType.SerialPort_RS422)

@@ -570,10 +570,6 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG {
         m_Cv_MassSum.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(S_ShortName_MassSum, AutoUpdateAppEnum.AU_All, null, order++);
         m_Cv_MassSumRev.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(S_ShortName_MassSumRev, AutoUpdateAppEnum.AU_All, null, order++);
       }
-      if (m_Cv_DeviceDateTime != null) {
-        m_Cv_DeviceDateTime.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(S_ShortName_DeviceDateTime, AutoUpdateAppEnum.AU_Header | AutoUpdateAppEnum.AU_UserView, null, order++);
-      }
-
       // Диагностика
       if (ver >= 1023) {
         address = 196652;
@@ -654,6 +650,9 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG {
       // Common settings are built only after current values and diagnostics exist, and address is
       // passed by ref. The settings method, however, starts from its own fixed address.
       AddCommonSettingsGroups(ref address, ver, m_ControlRegisterCodesImpl, m_TechnoControlRegisterCodesImpl, alarmFlags, eventFlags);
+      if (m_Cv_DeviceDateTime != null) {
+        m_Cv_DeviceDateTime.AutoUpdateOptions = new SlaveVariable_AutoUpdateOptions(S_ShortName_DeviceDateTime, AutoUpdateAppEnum.AU_Header | AutoUpdateAppEnum.AU_UserView, null, order++);
+      }
 
       // Регистры результата связи
       address = 201216;
@@ -1081,12 +1080,12 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG {
     /// </summary>
     uint IUfgDiagnosticData.vis_AlarmsMask {
       // C0 takes precedence. The Zc mask applies only to non-C0 devices whose Zc state reads
-      // Warning, and every other case returns all ones, so no bits are hidden.
+      // Fail, and every other case returns all ones, so no bits are hidden.
       get {
         uint Mask = UInt32.MaxValue;
         if (IsModifi_C0) {
           Mask = Modifi_C0_AlarmsMask;
-        } else if (((IUfgDiagnosticData)this).vis_StateOfZc == StateOfValueEnum.Warning) {
+        } else if (((IUfgDiagnosticData)this).vis_StateOfZc == StateOfValueEnum.Fail) {
           Mask = Modifi_Zc_AlarmsMask;
         }
         return Mask;
@@ -1272,9 +1271,9 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG {
 
     float IUfgDiagnosticData.GetAgcValue_DB(int index) {
       float retVal = Single.NaN;
-      // A NaN or negative Rg selects the first AGC table with no offset. Any Rg of zero or more
+      // A NaN, zero or negative Rg selects the first AGC table with no offset. Any positive Rg
       // uses the second table plus the Rg term.
-      if (Single.IsNaN(m_vis_FirstGain_RG) || (m_vis_FirstGain_RG < 0)) {
+      if (Single.IsNaN(m_vis_FirstGain_RG) || (m_vis_FirstGain_RG <= 0)) {
         // An index at or beyond the table length yields NaN instead of throwing. The ray index
         // itself must be 0..7, or the array access throws.
         retVal = (m_vis_rayAgcIndexes[index] < UserControl_RenladexDevice_v2.S_AgcValuesByIndex.Length ? UserControl_RenladexDevice_v2.S_AgcValuesByIndex[m_vis_rayAgcIndexes[index]] : Single.NaN);
@@ -1282,8 +1281,7 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG {
         retVal = (m_vis_rayAgcIndexes[index] < UserControl_RenladexDevice_v2.S_AgcValuesByIndex_2.Length ? UserControl_RenladexDevice_v2.S_AgcValuesByIndex_2[m_vis_rayAgcIndexes[index]] : Single.NaN);
         if (!Single.IsNaN(retVal)) {
           // The gain-dependent offset in dB is added to the table value. For example, Rg = 50000
-          // gives 100 * (1 + 1) = 200, which adds 20 * log10(200) ≈ 46.02 dB. Rg must be non-zero;
-          // an Rg of zero is not excluded by the check above.
+          // gives 100 * (1 + 1) = 200, which adds 20 * log10(200) ≈ 46.02 dB.
           retVal += (Single)(20 * Math.Log10(100 * (1 + 50000 / m_vis_FirstGain_RG)));
         }
       }

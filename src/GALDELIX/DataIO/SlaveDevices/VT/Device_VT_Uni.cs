@@ -95,7 +95,7 @@ namespace GALDELIX.DataIO.SlaveDevices.VT {
 				// VariableValue or the loaded state.
 				ValueType = src.ValueType;
 				AutoUpdateOptions = src.AutoUpdateOptions;
-				SetMaxMinAndDefault( MaximumValueStr, MinimumValueStr, DefaultValueStr );
+				SetMaxMinAndDefault( src.MaximumValueStr, src.MinimumValueStr, src.DefaultValueStr );
 			}
 			// Using in generate group of modbus variables objects
 			public override ASlaveVariable GetVariableCopy() {
@@ -205,6 +205,7 @@ namespace GALDELIX.DataIO.SlaveDevices.VT {
 				int res = 0; outData_If_BufTooSmall = null;
 				if ( IsLoaded ) {
 					res = (int)DataSize;
+					if ( ( offset + res ) > buf.Length ) { outData_If_BufTooSmall = new byte[res]; buf = outData_If_BufTooSmall; offset = 0; }
 					if ( DataSize == 4 ) { VariableValue.WriteBytes_4( buf, offset, BytesOrder.LE4_1234 ); }
 					if ( DataSize == 2 ) { VariableValue.WriteBytes_2( buf, offset, BytesOrder.LE2_12 ); }
 				}
@@ -2200,7 +2201,15 @@ namespace GALDELIX.DataIO.SlaveDevices.VT {
 									temp.MyRescaler = rescalerOfTmpVars[i]; rescalerOfTmpVars[i] = null;
 								}
 							}
-						} else { transactionResult = TransactionResult.ProtocolException; }
+						} else {
+							for ( int i = 0; i < SingleRecVariables.Count; i++ ) {
+								SlaveVar_Integer temp = SingleRecVariables[i] as SlaveVar_Integer;
+								if ( ( rescalerOfTmpVars[i] != null ) && ( temp != null ) ) {
+									temp.MyRescaler = rescalerOfTmpVars[i]; rescalerOfTmpVars[i] = null;
+								}
+							}
+							transactionResult = TransactionResult.ProtocolException;
+						}
 					}
 				}
 				if ( transactionResult == TransactionResult.Done ) {
