@@ -770,10 +770,10 @@ namespace VK_UTSW_Ver8
                         // number of variables. For example, a width of 1000 and a column width of
                         // 120 gives 8.
                         int size = this.Width / auto_HeaderVariables_ColumnWidth;
-                        int qq = (slaveDevice.auto_HeaderVariables.VariablesList.Count > size) ?
+                        int columnCount = (slaveDevice.auto_HeaderVariables.VariablesList.Count > size) ?
                                                                         size : slaveDevice.auto_HeaderVariables.VariablesList.Count;
-                        OperationalVarsNamesAndValues = new Label[2, qq];
-                        ResizeHeaderVariables(slaveDevice, qq);
+                        OperationalVarsNamesAndValues = new Label[2, columnCount];
+                        ResizeHeaderVariables(slaveDevice, columnCount);
                     }
                 }
             }
