@@ -293,7 +293,7 @@ namespace GALDELIX.DataIO.SlaveDevices
 					ServerIdValues[6, 0] = "Заводской номер";
 					si = Array.IndexOf<byte>(buf, 0, dataOffset, 20);
 					if (si < 0) si = dataOffset + 20;
-					string ss = ServerIdValues[6, 1] = (si <= dataOffset) ? string.Empty :
+					ServerIdValues[6, 1] = (si <= dataOffset) ? string.Empty :
 						System.Text.Encoding.GetEncoding(1251).GetString(buf, dataOffset, si - dataOffset);
 					dataOffset += 20;
 					ServerIdValues[7, 0] = "Дата/время (устройство)";
