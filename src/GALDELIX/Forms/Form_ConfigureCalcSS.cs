@@ -231,7 +231,7 @@ namespace GALDELIX.Forms
         {
             Int32 okCt = 0;
             Double sum, val;
-            Int32 cmpCt, cmpCountOK;
+            Int32 cmpCountOK;
             String tmpStr;
 
             if (isFullGasMix)
