@@ -664,9 +664,9 @@ namespace VK_UTSW_Ver8
         {
             if (m_PrimarySlaveDevice != null)
             {
-                GALDELIX.Forms.Devices.Form_Report_Settings fff = new GALDELIX.Forms.Devices.Form_Report_Settings(m_swApplicable, m_PrimarySlaveDevice);
-                fff.ShowDialog();
-                fff.Dispose();
+                GALDELIX.Forms.Devices.Form_Report_Settings form = new GALDELIX.Forms.Devices.Form_Report_Settings(m_swApplicable, m_PrimarySlaveDevice);
+                form.ShowDialog();
+                form.Dispose();
             }
         }
         private void синхронизацияЧасовToolStripMenuItem_Click(object sender, EventArgs e)
