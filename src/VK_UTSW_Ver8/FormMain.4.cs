@@ -600,15 +600,15 @@ namespace VK_UTSW_Ver8
         //Мигание при активности канала (чтение)
         private void timerRx_Tick(object sender, EventArgs e)
         {
-            System.Windows.Forms.Timer tt = sender as System.Windows.Forms.Timer;
-            tt.Stop();
+            System.Windows.Forms.Timer timer = sender as System.Windows.Forms.Timer;
+            timer.Stop();
             toolStripStatusLabel_Rx.BackColor = SystemColors.Control;
         }
         //Мигание при активности канала (запись)
         private void timerTx_Tick(object sender, EventArgs e)
         {
-            System.Windows.Forms.Timer tt = sender as System.Windows.Forms.Timer;
-            tt.Stop();
+            System.Windows.Forms.Timer timer = sender as System.Windows.Forms.Timer;
+            timer.Stop();
             toolStripStatusLabel_Tx.BackColor = SystemColors.Control;
         }
         //Мигание при активности канала (обобщенный таймер)
