@@ -123,9 +123,9 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
         {
             // A null task means nothing is queued. The sender is passed through to the completion
             // callback.
-            HPTask_DeviceReport tt1 = Device_UFG_Renladex.GetDeviceReportTask(null, m_Report_TransactionDone_THR2_Invoke, sender);
-            if (tt1 != null)
-                Device_UFG_Renladex.AddTransactionTask(tt1);
+            HPTask_DeviceReport reportTask = Device_UFG_Renladex.GetDeviceReportTask(null, m_Report_TransactionDone_THR2_Invoke, sender);
+            if (reportTask != null)
+                Device_UFG_Renladex.AddTransactionTask(reportTask);
         }
 
         private void сравнительнаяДиагностикаToolStripMenuItem_Click(object sender, EventArgs e)
