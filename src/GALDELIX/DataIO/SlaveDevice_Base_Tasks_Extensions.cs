@@ -497,12 +497,12 @@ namespace GALDELIX.DataIO
                                                sndBuf, sendedBytes, true, rcvBuf, receivedBytes);
                 if (transRes == TransactionResult.Done)
                 {
-                    DeviceIdentityInfo ii = TaskSource.TryParseDeviceIdentityInfo(rcvBuf, receivedBytes);
-                    if (ii != null)
+                    DeviceIdentityInfo identity = TaskSource.TryParseDeviceIdentityInfo(rcvBuf, receivedBytes);
+                    if (identity != null)
                     {
                         // A reply from a device of another type is treated like a refused request,
                         // which ends the task without a stage 1 version.
-                        if (ii.DeviceID != TaskSource.GetSlaveDeviceID())
+                        if (identity.DeviceID != TaskSource.GetSlaveDeviceID())
                         {
                             transRes = TransactionResult.ProtocolException;
                         }
@@ -516,7 +516,7 @@ namespace GALDELIX.DataIO
                                 // to or newer than.
                                 for (int u = allFwVers.Length - 1; u >= 0; u--)
                                 {
-                                    int? _cmp = ii.TryCompareVK_Versions_BP20(allFwVers[u]);
+                                    int? _cmp = identity.TryCompareVK_Versions_BP20(allFwVers[u]);
                                     if (_cmp.HasValue && _cmp.Value >= 0)
                                     {
                                         m_Stage1ResultVer = allFwVers[u];
@@ -531,7 +531,7 @@ namespace GALDELIX.DataIO
                             {
                                 for (int u = allFwVers.Length - 1; u >= 0; u--)
                                 {
-                                    int? _cmp = ii.TryCompareVK_Versions(allFwVers[u]);
+                                    int? _cmp = identity.TryCompareVK_Versions(allFwVers[u]);
                                     if (_cmp.HasValue && _cmp.Value >= 0)
                                     {
                                         m_Stage1ResultVer = allFwVers[u];
