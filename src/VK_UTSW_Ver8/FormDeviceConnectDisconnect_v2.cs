@@ -415,15 +415,15 @@ namespace VK_UTSW_Ver8
                 // the DescriptionAttribute text, or the value name if there is none. Tag holds the
                 // value and is compared as a string with MyDevicesGroup.
                 listView_AllConnectionsTable.Groups.Clear();
-                Type tt2 = typeof(AvailableDevicesFamiliesEnum);
-                AvailableDevicesFamiliesEnum[] eks2 = Enum.GetValues(tt2) as AvailableDevicesFamiliesEnum[];
-                if (eks2 != null)
+                Type familiesType = typeof(AvailableDevicesFamiliesEnum);
+                AvailableDevicesFamiliesEnum[] families = Enum.GetValues(familiesType) as AvailableDevicesFamiliesEnum[];
+                if (families != null)
                 {
-                    for (int i = 0; i < eks2.Length; i++)
+                    for (int i = 0; i < families.Length; i++)
                     {
-                        var enumMemberAttributes = tt2.GetField(eks2[i].ToString()).GetCustomAttribute(typeof(DescriptionAttribute)) as DescriptionAttribute;
-                        ListViewGroup lvg = listView_AllConnectionsTable.Groups.Add(eks2[i].ToString(), ((enumMemberAttributes == null) ? eks2[i].ToString() : enumMemberAttributes.Description));
-                        lvg.Tag = eks2[i];
+                        var enumMemberAttributes = familiesType.GetField(families[i].ToString()).GetCustomAttribute(typeof(DescriptionAttribute)) as DescriptionAttribute;
+                        ListViewGroup lvg = listView_AllConnectionsTable.Groups.Add(families[i].ToString(), ((enumMemberAttributes == null) ? families[i].ToString() : enumMemberAttributes.Description));
+                        lvg.Tag = families[i];
                     }
                 }
                 #endregion
