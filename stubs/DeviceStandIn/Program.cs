@@ -423,7 +423,7 @@ namespace DeviceStandIn
 
         #region Functions
 
-        static int W(byte[] _b, int _i)
+        static int GetBE16(byte[] _b, int _i)
         {
             return (_b[_i] << 8) | _b[_i + 1];
         }
@@ -462,31 +462,31 @@ namespace DeviceStandIn
                 case 0x04:
                     {
                         if (_p.Length != 5) return Ex(fc, 3);
-                        int start = W(_p, 1), cnt = W(_p, 3);
+                        int start = GetBE16(_p, 1), cnt = GetBE16(_p, 3);
                         if (cnt < 1 || cnt > 125) return Ex(fc, 3);
                         if (start + cnt > 0x10000) return Ex(fc, 2);
                         return Regs(fc, fc == 0x03 ? _u.Holding : _u.Input, start, cnt);
                     }
                 case 0x06:
                     if (_p.Length != 5) return Ex(fc, 3);
-                    _u.Holding[W(_p, 1)] = (ushort)W(_p, 3);
+                    _u.Holding[GetBE16(_p, 1)] = (ushort)GetBE16(_p, 3);
                     return Head(_p, 5);
                 case 0x10:
                     {
                         if (_p.Length < 6) return Ex(fc, 3);
-                        int start = W(_p, 1), cnt = W(_p, 3);
+                        int start = GetBE16(_p, 1), cnt = GetBE16(_p, 3);
                         if (cnt < 1 || cnt > 123 || _p[5] != 2 * cnt || _p.Length != 6 + 2 * cnt) return Ex(fc, 3);
                         if (start + cnt > 0x10000) return Ex(fc, 2);
-                        for (int i = 0; i < cnt; i++) _u.Holding[start + i] = (ushort)W(_p, 6 + 2 * i);
+                        for (int i = 0; i < cnt; i++) _u.Holding[start + i] = (ushort)GetBE16(_p, 6 + 2 * i);
                         return Head(_p, 5);
                     }
                 case 0x17:
                     {
                         if (_p.Length < 10) return Ex(fc, 3);
-                        int rs = W(_p, 1), rc = W(_p, 3), ws = W(_p, 5), wc = W(_p, 7);
+                        int rs = GetBE16(_p, 1), rc = GetBE16(_p, 3), ws = GetBE16(_p, 5), wc = GetBE16(_p, 7);
                         if (rc < 1 || rc > 125 || wc < 1 || wc > 121 || _p[9] != 2 * wc || _p.Length != 10 + 2 * wc) return Ex(fc, 3);
                         if (rs + rc > 0x10000 || ws + wc > 0x10000) return Ex(fc, 2);
-                        for (int i = 0; i < wc; i++) _u.Holding[ws + i] = (ushort)W(_p, 10 + 2 * i);
+                        for (int i = 0; i < wc; i++) _u.Holding[ws + i] = (ushort)GetBE16(_p, 10 + 2 * i);
                         return Regs(fc, _u.Holding, rs, rc);
                     }
                 case 0x11:
@@ -502,7 +502,7 @@ namespace DeviceStandIn
                 case 0x30:
                     {
                         if (_p.Length < 5) return Ex(fc, 3);
-                        int idx = W(_p, 1), regs = W(_p, 3);
+                        int idx = GetBE16(_p, 1), regs = GetBE16(_p, 3);
                         if (regs < 2 || _p.Length != 5 + 2 * regs) return Ex(fc, 3);
                         byte[] data = new byte[2 * (regs - 2)];
                         Buffer.BlockCopy(_p, 5, data, 0, data.Length);
@@ -545,7 +545,7 @@ namespace DeviceStandIn
                 case 0x51:
                     {
                         if (_p.Length < 5) return Ex(fc, 3);
-                        int off = W(_p, 1), cnt = W(_p, 3);
+                        int off = GetBE16(_p, 1), cnt = GetBE16(_p, 3);
                         if (off + cnt > _u.Passport.Length) return Ex(fc, 2);
                         if (fc == 0x51)
                         {
@@ -562,7 +562,7 @@ namespace DeviceStandIn
                 case 0x54:
                     {
                         if (_p.Length < 7) return Ex(fc, 3);
-                        int idx = W(_p, 1), off = W(_p, 3), cnt = W(_p, 5);
+                        int idx = GetBE16(_p, 1), off = GetBE16(_p, 3), cnt = GetBE16(_p, 5);
                         if (idx >= _u.Calibrations.Count || off + cnt > _u.Calibrations[idx].Length) return Ex(fc, 2);
                         if (fc == 0x54)
                         {
