@@ -428,7 +428,7 @@ namespace DeviceStandIn
             return (_b[_i] << 8) | _b[_i + 1];
         }
 
-        static byte[] Ex(byte _fc, byte _code)
+        static byte[] ExceptionReply(byte _fc, byte _code)
         {
             return new byte[] { (byte)(_fc | 0x80), _code };
         }
@@ -461,37 +461,37 @@ namespace DeviceStandIn
                 case 0x03:
                 case 0x04:
                     {
-                        if (_p.Length != 5) return Ex(fc, 3);
+                        if (_p.Length != 5) return ExceptionReply(fc, 3);
                         int start = GetBE16(_p, 1), cnt = GetBE16(_p, 3);
-                        if (cnt < 1 || cnt > 125) return Ex(fc, 3);
-                        if (start + cnt > 0x10000) return Ex(fc, 2);
+                        if (cnt < 1 || cnt > 125) return ExceptionReply(fc, 3);
+                        if (start + cnt > 0x10000) return ExceptionReply(fc, 2);
                         return Regs(fc, fc == 0x03 ? _u.Holding : _u.Input, start, cnt);
                     }
                 case 0x06:
-                    if (_p.Length != 5) return Ex(fc, 3);
+                    if (_p.Length != 5) return ExceptionReply(fc, 3);
                     _u.Holding[GetBE16(_p, 1)] = (ushort)GetBE16(_p, 3);
                     return Head(_p, 5);
                 case 0x10:
                     {
-                        if (_p.Length < 6) return Ex(fc, 3);
+                        if (_p.Length < 6) return ExceptionReply(fc, 3);
                         int start = GetBE16(_p, 1), cnt = GetBE16(_p, 3);
-                        if (cnt < 1 || cnt > 123 || _p[5] != 2 * cnt || _p.Length != 6 + 2 * cnt) return Ex(fc, 3);
-                        if (start + cnt > 0x10000) return Ex(fc, 2);
+                        if (cnt < 1 || cnt > 123 || _p[5] != 2 * cnt || _p.Length != 6 + 2 * cnt) return ExceptionReply(fc, 3);
+                        if (start + cnt > 0x10000) return ExceptionReply(fc, 2);
                         for (int i = 0; i < cnt; i++) _u.Holding[start + i] = (ushort)GetBE16(_p, 6 + 2 * i);
                         return Head(_p, 5);
                     }
                 case 0x17:
                     {
-                        if (_p.Length < 10) return Ex(fc, 3);
+                        if (_p.Length < 10) return ExceptionReply(fc, 3);
                         int rs = GetBE16(_p, 1), rc = GetBE16(_p, 3), ws = GetBE16(_p, 5), wc = GetBE16(_p, 7);
-                        if (rc < 1 || rc > 125 || wc < 1 || wc > 121 || _p[9] != 2 * wc || _p.Length != 10 + 2 * wc) return Ex(fc, 3);
-                        if (rs + rc > 0x10000 || ws + wc > 0x10000) return Ex(fc, 2);
+                        if (rc < 1 || rc > 125 || wc < 1 || wc > 121 || _p[9] != 2 * wc || _p.Length != 10 + 2 * wc) return ExceptionReply(fc, 3);
+                        if (rs + rc > 0x10000 || ws + wc > 0x10000) return ExceptionReply(fc, 2);
                         for (int i = 0; i < wc; i++) _u.Holding[ws + i] = (ushort)GetBE16(_p, 10 + 2 * i);
                         return Regs(fc, _u.Holding, rs, rc);
                     }
                 case 0x11:
                     {
-                        if (_u.Ident == null) return Ex(fc, 1);
+                        if (_u.Ident == null) return ExceptionReply(fc, 1);
                         byte[] block = IdentBlock(_u.Ident);
                         byte[] a = new byte[2 + block.Length];
                         a[0] = fc;
@@ -501,9 +501,9 @@ namespace DeviceStandIn
                     }
                 case 0x30:
                     {
-                        if (_p.Length < 5) return Ex(fc, 3);
+                        if (_p.Length < 5) return ExceptionReply(fc, 3);
                         int idx = GetBE16(_p, 1), regs = GetBE16(_p, 3);
-                        if (regs < 2 || _p.Length != 5 + 2 * regs) return Ex(fc, 3);
+                        if (regs < 2 || _p.Length != 5 + 2 * regs) return ExceptionReply(fc, 3);
                         byte[] data = new byte[2 * (regs - 2)];
                         Buffer.BlockCopy(_p, 5, data, 0, data.Length);
                         _u.Firmware[idx] = data;
@@ -517,9 +517,9 @@ namespace DeviceStandIn
                         return Head(_p, 5);
                     }
                 case 0x50: case 0x51: case 0x52: case 0x53: case 0x54: case 0x55:
-                    return _u.Passport == null ? Ex(fc, 1) : Rom(_u, _p);
+                    return _u.Passport == null ? ExceptionReply(fc, 1) : Rom(_u, _p);
                 default:
-                    return Ex(fc, 1);
+                    return ExceptionReply(fc, 1);
             }
         }
 
@@ -544,12 +544,12 @@ namespace DeviceStandIn
                 case 0x50:
                 case 0x51:
                     {
-                        if (_p.Length < 5) return Ex(fc, 3);
+                        if (_p.Length < 5) return ExceptionReply(fc, 3);
                         int off = GetBE16(_p, 1), cnt = GetBE16(_p, 3);
-                        if (off + cnt > _u.Passport.Length) return Ex(fc, 2);
+                        if (off + cnt > _u.Passport.Length) return ExceptionReply(fc, 2);
                         if (fc == 0x51)
                         {
-                            if (_p.Length != 5 + cnt) return Ex(fc, 3);
+                            if (_p.Length != 5 + cnt) return ExceptionReply(fc, 3);
                             Buffer.BlockCopy(_p, 5, _u.Passport, off, cnt);
                             return Head(_p, 5);
                         }
@@ -561,12 +561,12 @@ namespace DeviceStandIn
                 case 0x53:
                 case 0x54:
                     {
-                        if (_p.Length < 7) return Ex(fc, 3);
+                        if (_p.Length < 7) return ExceptionReply(fc, 3);
                         int idx = GetBE16(_p, 1), off = GetBE16(_p, 3), cnt = GetBE16(_p, 5);
-                        if (idx >= _u.Calibrations.Count || off + cnt > _u.Calibrations[idx].Length) return Ex(fc, 2);
+                        if (idx >= _u.Calibrations.Count || off + cnt > _u.Calibrations[idx].Length) return ExceptionReply(fc, 2);
                         if (fc == 0x54)
                         {
-                            if (_p.Length != 7 + cnt) return Ex(fc, 3);
+                            if (_p.Length != 7 + cnt) return ExceptionReply(fc, 3);
                             Buffer.BlockCopy(_p, 7, _u.Calibrations[idx], off, cnt);
                             _u.CalUsed = Math.Max(_u.CalUsed, idx + 1);
                             return Head(_p, 7);
@@ -578,7 +578,7 @@ namespace DeviceStandIn
                     }
                 default:
                     {
-                        if (_p.Length != 5) return Ex(fc, 3);
+                        if (_p.Length != 5) return ExceptionReply(fc, 3);
                         for (int i = 0; i < _u.Calibrations.Count; i++) _u.Calibrations[i] = Filled(_u.Calibrations[i].Length);
                         _u.CalUsed = 0;
                         return Head(_p, 5);
