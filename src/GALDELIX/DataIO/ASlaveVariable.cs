@@ -47,6 +47,20 @@ namespace GALDELIX.DataIO
         public abstract int ExportAsRAW(byte[] buf, int offset, out byte[] outData_If_BufTooSmall);
         public abstract object LoadFromRAW(byte[] buf, int offset, int dataSize);
 
+        /// <summary>
+        /// For ExportAsRAW: when buf has no room for size bytes at offset, a new array of that
+        /// size takes its place at offset 0 and is handed back as outData_If_BufTooSmall.
+        /// </summary>
+        protected static void S_RedirectIfBufTooSmall(ref byte[] buf, ref int offset, int size, ref byte[] outData_If_BufTooSmall)
+        {
+            if ((buf == null) || ((offset + size) > buf.Length))
+            {
+                outData_If_BufTooSmall = new byte[size];
+                buf = outData_If_BufTooSmall;
+                offset = 0;
+            }
+        }
+
         #region Segment Properties
         public static byte S_GetSegmentCellSize_Bytes(SegmentCellType segType)
         {

@@ -294,13 +294,8 @@ namespace GALDELIX.DataIO
             {
                 Convert8BytesBlock cnv = new Convert8BytesBlock();
                 cnv.SignedQWord0 = this.VariableValue.Ticks;
-                if ((buf != null) && ((offset + 8) <= buf.Length))
-                    cnv.WriteBytes_8(buf, offset, BytesOrder.LE8_12345678);
-                else
-                {
-                    outData_If_BufTooSmall = new byte[8];
-                    cnv.WriteBytes_8(outData_If_BufTooSmall, 0, BytesOrder.LE8_12345678);
-                }
+                S_RedirectIfBufTooSmall(ref buf, ref offset, 8, ref outData_If_BufTooSmall);
+                cnv.WriteBytes_8(buf, offset, BytesOrder.LE8_12345678);
                 oSize = 8;
             }
             return oSize;

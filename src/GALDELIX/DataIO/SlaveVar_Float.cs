@@ -461,12 +461,7 @@ namespace GALDELIX.DataIO
 
 			if (this.IsLoaded)
 			{
-				if ((offset + (int)this.DataSize) > buf.Length)
-				{
-					outData_If_BufTooSmall = new byte[(int)this.DataSize];
-					buf = outData_If_BufTooSmall;
-					offset = 0;
-				}
+				S_RedirectIfBufTooSmall(ref buf, ref offset, (int)this.DataSize, ref outData_If_BufTooSmall);
 
 				switch (this.ValueType)
 				{

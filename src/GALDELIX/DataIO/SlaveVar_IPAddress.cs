@@ -190,12 +190,7 @@ namespace GALDELIX.DataIO
 				// has no room for them, they go to outData_If_BufTooSmall instead.
 				byte[] addrBytes = VariableValue.GetAddressBytes();
 				result = addrBytes.Length;
-				if ((offset + result) > buf.Length)
-				{
-					outData_If_BufTooSmall = new byte[result];
-					buf = outData_If_BufTooSmall;
-					offset = 0;
-				}
+				S_RedirectIfBufTooSmall(ref buf, ref offset, result, ref outData_If_BufTooSmall);
 
 				for (int i = 0; i < addrBytes.Length; i++)
 					buf[offset + i] = addrBytes[i];

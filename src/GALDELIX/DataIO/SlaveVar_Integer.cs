@@ -683,12 +683,7 @@ namespace GALDELIX.DataIO
       if (IsLoaded)
       {
         quantityOfWriteBytes = (int)DataSize;
-        if ((offset + quantityOfWriteBytes) > buf.Length)
-        {
-          outData_If_BufTooSmall = new byte[quantityOfWriteBytes];
-          buf = outData_If_BufTooSmall;
-          offset = 0;
-        }
+        S_RedirectIfBufTooSmall(ref buf, ref offset, quantityOfWriteBytes, ref outData_If_BufTooSmall);
         switch (ValueType)
         {
           case ValueTypes.UInt8:

@@ -326,12 +326,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 if (IsLoaded)
                 {
                     result = (int)DataSize;
-                    if ((offset + result) > buf.Length)
-                    {
-                        outData_If_BufTooSmall = new byte[result];
-                        buf = outData_If_BufTooSmall;
-                        offset = 0;
-                    }
+                    S_RedirectIfBufTooSmall(ref buf, ref offset, result, ref outData_If_BufTooSmall);
                     VariableValue.WriteBytes_4(buf, offset, BytesOrder.LE4_1234);
                 }
                 return result;
@@ -627,12 +622,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 if (IsLoaded)
                 {
                     result = (int)DataSize;
-                    if ((offset + result) > buf.Length)
-                    {
-                        outData_If_BufTooSmall = new byte[result];
-                        buf = outData_If_BufTooSmall;
-                        offset = 0;
-                    }
+                    S_RedirectIfBufTooSmall(ref buf, ref offset, result, ref outData_If_BufTooSmall);
                     VariableValue.WriteBytes_4(buf, offset, BytesOrder.LE4_1234);
                 }
                 return result;

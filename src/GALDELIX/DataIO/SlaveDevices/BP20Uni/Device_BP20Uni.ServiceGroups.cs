@@ -859,12 +859,7 @@ namespace GALDELIX.DataIO.SlaveDevices.BP20Uni
                 if (this.IsLoaded)
                 {
                     exportedBytesCount = (int)this.DataSize;
-                    if ((offset + exportedBytesCount) > buf.Length)
-                    {
-                        outData_If_BufTooSmall = new byte[exportedBytesCount];
-                        buf = outData_If_BufTooSmall;
-                        offset = 0;
-                    }
+                    S_RedirectIfBufTooSmall(ref buf, ref offset, exportedBytesCount, ref outData_If_BufTooSmall);
                     // Raw export uses little-endian order while device transfer uses big-endian;
                     // changing either breaks files or device writes made with the other.
                     this.VariableValue.WriteBytes_4(buf, offset, BytesOrder.LE4_1234);

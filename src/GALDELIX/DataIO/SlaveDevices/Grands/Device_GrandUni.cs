@@ -309,12 +309,7 @@ namespace GALDELIX.DataIO.SlaveDevices.Grands
                 if (IsLoaded)
                 {
                     dataSize = (int)DataSize;
-                    if ((offset + dataSize) > buf.Length)
-                    {
-                        outData_If_BufTooSmall = new byte[dataSize];
-                        buf = outData_If_BufTooSmall;
-                        offset = 0;
-                    }
+                    S_RedirectIfBufTooSmall(ref buf, ref offset, dataSize, ref outData_If_BufTooSmall);
                     // RAW export is little-endian, while the device exchange is big-endian.
                     VariableValue.WriteBytes_8(buf, offset, BytesOrder.LE8_12345678);
                 }

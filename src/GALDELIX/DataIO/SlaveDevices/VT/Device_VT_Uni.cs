@@ -205,7 +205,7 @@ namespace GALDELIX.DataIO.SlaveDevices.VT {
 				int res = 0; outData_If_BufTooSmall = null;
 				if ( IsLoaded ) {
 					res = (int)DataSize;
-					if ( ( offset + res ) > buf.Length ) { outData_If_BufTooSmall = new byte[res]; buf = outData_If_BufTooSmall; offset = 0; }
+					S_RedirectIfBufTooSmall( ref buf, ref offset, res, ref outData_If_BufTooSmall );
 					if ( DataSize == 4 ) { VariableValue.WriteBytes_4( buf, offset, BytesOrder.LE4_1234 ); }
 					if ( DataSize == 2 ) { VariableValue.WriteBytes_2( buf, offset, BytesOrder.LE2_12 ); }
 				}
