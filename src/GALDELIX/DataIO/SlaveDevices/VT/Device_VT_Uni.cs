@@ -2196,19 +2196,14 @@ namespace GALDELIX.DataIO.SlaveDevices.VT {
 								if ( SingleRecVariables[i].IsLoaded ) {
 									ValuesMapByLinearAddress[SingleRecVariables[i].LinearBeginAddress] = SingleRecVariables[i].GetFormattedValue();
 								}
-								SlaveVar_Integer temp = SingleRecVariables[i] as SlaveVar_Integer;
-								if ( ( rescalerOfTmpVars[i] != null ) && ( temp != null ) ) {
-									temp.MyRescaler = rescalerOfTmpVars[i]; rescalerOfTmpVars[i] = null;
-								}
 							}
-						} else {
-							for ( int i = 0; i < SingleRecVariables.Count; i++ ) {
-								SlaveVar_Integer temp = SingleRecVariables[i] as SlaveVar_Integer;
-								if ( ( rescalerOfTmpVars[i] != null ) && ( temp != null ) ) {
-									temp.MyRescaler = rescalerOfTmpVars[i]; rescalerOfTmpVars[i] = null;
-								}
+						} else { transactionResult = TransactionResult.ProtocolException; }
+						// The removed rescalers are put back whether or not the record matched.
+						for ( int i = 0; i < SingleRecVariables.Count; i++ ) {
+							SlaveVar_Integer temp = SingleRecVariables[i] as SlaveVar_Integer;
+							if ( ( rescalerOfTmpVars[i] != null ) && ( temp != null ) ) {
+								temp.MyRescaler = rescalerOfTmpVars[i]; rescalerOfTmpVars[i] = null;
 							}
-							transactionResult = TransactionResult.ProtocolException;
 						}
 					}
 				}
