@@ -119,19 +119,9 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 
 						continue;
 
-					// An index past the end of the lookup table gives NaN rather than throwing.
-					float[] agcTable = (mySlaveRef.vis_FirstGain_RG > 0) ? UserControl_RenladexDevice_v2.S_AgcValuesByIndex_2 : UserControl_RenladexDevice_v2.S_AgcValuesByIndex;
-					AGCValues[i] = (mySlaveRef.vis_rayAgcIndexes[i] < agcTable.Length) ? agcTable[mySlaveRef.vis_rayAgcIndexes[i]] : float.NaN;
-
-					if (!float.IsNaN(AGCValues[i]) && (mySlaveRef.vis_FirstGain_RG > 0))
-
-					{
-
-						// The correction is added only to a known AGC value of the second table (a positive
-						// Rg), so NaN stays NaN and Rg is never 0.
-						AGCValues[i] += (float)(C_SNR_MinValueDB2 * Math.Log10(100f * (1f + 50000f / mySlaveRef.vis_FirstGain_RG)));
-
-					}
+					// The device picks the AGC table by its first-stage gain Rg and adds the Rg term to the
+					// second table's value; an index past the end of a table gives NaN.
+					AGCValues[i] = mySlaveRef.GetAgcValue_DB(i);
 
 					try
 
