@@ -491,21 +491,14 @@ namespace GALDELIX.DataIO.SlaveDevices.UFG
 						// The read task is built once and reused; the write tasks take the password
 						// given on each pass. The write tasks use map keys 1 and 0 for
 						// enable and disable.
+						TransactionBeginEventDLG TrBeginEventDLG = this.M_TransactionBeginEventImpl;
+						TransactionDoneEventDLG TrDoneEventDLG = this.M_TransactionDoneEventImpl;
 						if (m_TaskForAdvDiag_ReadIspAddress == null)
 						{
-							TransactionBeginEventDLG TrBeginEventDLG = this.M_TransactionBeginEventImpl;
-							TransactionDoneEventDLG TrDoneEventDLG = this.M_TransactionDoneEventImpl;
 							m_TaskForAdvDiag_ReadIspAddress = new HPTask_ReadSingleVariable(BP20Dev, BP20Dev.Var_IspAddress, TrBeginEventDLG, TrDoneEventDLG, null);
-							m_TaskForAdvDiag_EnableTransport = new HPTask_WriteSingleVariable(BP20Dev, BP20Dev.Var_EnableTransport, BP20Dev.Var_EnableTransport.ValuesMap.Keys[1], PassString, TrBeginEventDLG, TrDoneEventDLG, null);
-							m_TaskForAdvDiag_DisableTransport = new HPTask_WriteSingleVariable(BP20Dev, BP20Dev.Var_EnableTransport, BP20Dev.Var_EnableTransport.ValuesMap.Keys[0], PassString, TrBeginEventDLG, TrDoneEventDLG, null);
 						}
-						else
-						{
-							TransactionBeginEventDLG TrBeginEventDLG = this.M_TransactionBeginEventImpl;
-							TransactionDoneEventDLG TrDoneEventDLG = this.M_TransactionDoneEventImpl;
-							m_TaskForAdvDiag_EnableTransport = new HPTask_WriteSingleVariable(BP20Dev, BP20Dev.Var_EnableTransport, BP20Dev.Var_EnableTransport.ValuesMap.Keys[1], PassString, TrBeginEventDLG, TrDoneEventDLG, null);
-							m_TaskForAdvDiag_DisableTransport = new HPTask_WriteSingleVariable(BP20Dev, BP20Dev.Var_EnableTransport, BP20Dev.Var_EnableTransport.ValuesMap.Keys[0], PassString, TrBeginEventDLG, TrDoneEventDLG, null);
-						}
+						m_TaskForAdvDiag_EnableTransport = new HPTask_WriteSingleVariable(BP20Dev, BP20Dev.Var_EnableTransport, BP20Dev.Var_EnableTransport.ValuesMap.Keys[1], PassString, TrBeginEventDLG, TrDoneEventDLG, null);
+						m_TaskForAdvDiag_DisableTransport = new HPTask_WriteSingleVariable(BP20Dev, BP20Dev.Var_EnableTransport, BP20Dev.Var_EnableTransport.ValuesMap.Keys[0], PassString, TrBeginEventDLG, TrDoneEventDLG, null);
 						m_TaskForAdvDiag_ReadIspAddress.Start();
 						// Disabled so the read cannot be started twice from this menu while it is
 						// pending.
