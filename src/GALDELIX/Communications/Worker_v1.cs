@@ -831,9 +831,6 @@ namespace GALDELIX.Communications
                 e.Completed += new EventHandler<SocketAsyncEventArgs>(E_EndAccept);
                 e.UserToken = listener;
                 bool isPending = listener.AcceptAsync(e);
-                // Клиент уже ждал: приём завершился сразу, его обрабатываем здесь же
-                if (!isPending && e.SocketError == SocketError.Success)
-                    E_EndAccept(listener, e);
                 if (!isPending && e.SocketError != SocketError.Success)
                 {
                     errMsg = "AcceptAsync вернул false";
@@ -841,6 +838,9 @@ namespace GALDELIX.Communications
                 }
                 else
                 {
+                    // Клиент уже ждал: приём завершился сразу, его обрабатываем здесь же
+                    if (!isPending)
+                        E_EndAccept(listener, e);
                     Report_MessageInfo(TimeSpan.Zero, ReportId.Message, "Сервер ожидает подключений...");
                 }
             }
