@@ -205,6 +205,30 @@ namespace VK_UTSW_Ver8.Tests
             Assert.Equal("Тула", site.Cities.CityName);
             Assert.Equal("5", site.Object_House);
         }
+
+        [SkippableFact]
+        public void Editor_ImportRowRefusedByTheDatabase_LeavesNothingPending_LaterAddIsSaved()
+        {
+            SkipWithoutNativeSQLite();
+            string dir = NewDir();
+            string csv = Path.Combine(dir, "abonents.csv");
+            File.WriteAllLines(csv, new[] { "AbonentName;Countries;Cities;Streets;Abonent_Room", "ООО Тепло;Россия;Тула;Ленина;3" });
+
+            Assert.Empty(OpenDB(dir));
+            using (var form = OpenEditor("tp_Abonents"))
+            {
+                using (var answerer = new DialogAnswerer(Field<OpenFileDialog>(form, "openFileDialog1"), csv))
+                {
+                    Call(form, "btn_Record_Import_Click", null, EventArgs.Empty);
+                    Assert.Contains("FOREIGN KEY", Assert.Single(answerer.Messages));
+                }
+                Field<TextBox>(form, "txbx_Abonent_Name").Text = "ООО Газ";
+                Call(form, "btn_Record_AddOrSave_Click", Field<Button>(form, "btn_Record_Add"), EventArgs.Empty);
+            }
+
+            Assert.Empty(OpenDB(dir));
+            Assert.Equal(new[] { "Новый абонент", "ООО Газ" }, MyContext.LocalDB_Context_SQLite.Table_Abonents.OrderBy(x => x.Id).Select(x => x.AbonentName).ToArray());
+        }
     }
 
     /// <summary>

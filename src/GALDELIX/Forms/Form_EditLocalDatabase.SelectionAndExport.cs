@@ -706,6 +706,9 @@ namespace GALDELIX.Forms
             }
             catch (Exception ex)
             {
+                // A row that the database refused stays pending in the shared context and would
+                // fail every later save, so it is discarded; rows saved before it stay.
+                EntityDB_SettingsDB_SQLite.UndoAllChangesDB();
                 MessageBox.Show(ex.ToString());
             }
         }
