@@ -44,10 +44,7 @@ namespace GALDELIX.Forms
         {
             float zoomMultipler = pageBorders.Width / m_OrigWidth;
 
-            // The offset field is overwritten with its scaled value. Each later call scales it
-            // again, so the position compounds; for example, with a multiplier of 2, 10 becomes 20
-            // and then 40.
-            m_TableOffset = new PointF(m_TableOffset.X * zoomMultipler, m_TableOffset.Y * zoomMultipler);
+            PointF tableOffset = new PointF(m_TableOffset.X * zoomMultipler, m_TableOffset.Y * zoomMultipler);
 
             float fontSize = 12 * zoomMultipler;
 
@@ -62,8 +59,8 @@ namespace GALDELIX.Forms
 
             if (drawEnable)
             {
-                var x = pageBorders.X + m_TableOffset.X;
-                var curY = objectY + m_TableOffset.Y;
+                var x = pageBorders.X + tableOffset.X;
+                var curY = objectY + tableOffset.Y;
                 if (!string.IsNullOrEmpty(TableName))
                 {
                     gr.DrawString(TableName, fnt, brushBase, x, curY);
