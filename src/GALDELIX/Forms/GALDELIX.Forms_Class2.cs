@@ -73,11 +73,7 @@ namespace GALDELIX.Forms
 
                 for (int indC = 0; indC < m_columnsWidth.Length; indC++)
                 {
-                    // The column widths are also multiplied in place on every call that draws.
-                    // Unlike the single-table class, nothing normalises them back to a fixed
-                    // total.
-                    m_columnsWidth[indC] *= zoomMultipler;
-                    tableWidth += m_columnsWidth[indC];
+                    tableWidth += m_columnsWidth[indC] * zoomMultipler;
                 }
 
                 RectangleF tableDimensions = new RectangleF(x, curY, tableWidth, tableHeight);
@@ -94,7 +90,7 @@ namespace GALDELIX.Forms
                         curY,
                         curX,
                         curY + tableDimensions.Height);
-                    curX += m_columnsWidth[indC];
+                    curX += m_columnsWidth[indC] * zoomMultipler;
                 }
                 gr.DrawLine(penBase, curX, curY, 
                     curX, curY + tableDimensions.Height);
@@ -108,9 +104,9 @@ namespace GALDELIX.Forms
                     for (int indC = 0; indC < m_cellValuesRef.GetLength(1); indC++)
                     {
                         RectangleF rcF = new RectangleF(curX, curY, 
-                            m_columnsWidth[indC], rowHeightBase);
+                            m_columnsWidth[indC] * zoomMultipler, rowHeightBase);
                         gr.DrawString(m_cellValuesRef[indR, indC], fnt, brushBase, rcF, sfTb);
-                        curX += m_columnsWidth[indC];
+                        curX += m_columnsWidth[indC] * zoomMultipler;
                     }
                     curY += rowHeightBase;
                 }
