@@ -35,10 +35,10 @@ namespace GALDELIX.Forms
 
             Font fnt = new Font("Times New Roman", fontSize);
 
-            // fnt.Height already grows with fontSize, and it is multiplied by the zoom a second
-            // time here, so row height grows roughly with the square of the zoom. The measure pass
-            // and the draw pass use the same formula, so the returned Y agrees with what is drawn.
-            float rowHeightBase = (fnt.Height + 4) * zoomMultipler;
+            // fnt.Height already grows with fontSize, so only the padding is scaled here. The
+            // measure pass and the draw pass use the same formula, so the returned Y agrees with
+            // what is drawn.
+            float rowHeightBase = fnt.Height + 4 * zoomMultipler;
 
             // The height covers only the cell rows. The caption row is added to curY separately,
             // so the value returned when drawEnable is false matches the drawn height.

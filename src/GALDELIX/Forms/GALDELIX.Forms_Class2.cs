@@ -49,7 +49,7 @@ namespace GALDELIX.Forms
             float fontSize = 12 * zoomMultipler;
 
             Font fnt = new Font("Times New Roman", fontSize);
-            var rowHeightBase = (fnt.Height + 4) * 
+            var rowHeightBase = fnt.Height + 4 * 
                 zoomMultipler;
 
             var tableHeight = rowHeightBase * m_cellValuesRef.GetLength(0);
