@@ -123,10 +123,10 @@ namespace GALDELIX.Forms
                 gr.DrawString(m_Text, fnt, brushBase, rcF2, sf);
             }
 
-            // The height compares the unscaled text-area height with a table height that is
-            // scaled. The larger of the two decides the next Y.
+            // The height compares the scaled text-area height with the scaled table height. The
+            // larger of the two decides the next Y.
             objectY = objectY +
-                      (tableHeight > m_TextArea.Height ? tableHeight : m_TextArea.Height);
+                      (tableHeight > m_TextArea.Height * zoomMultipler ? tableHeight : m_TextArea.Height * zoomMultipler);
 
             // The caption row is added even though drawing placed it within the table offset. This
             // keeps the measured and drawn heights equal.
