@@ -116,5 +116,38 @@ namespace VK_UTSW_Ver8.Tests
                 Assert.True(pageCounts[5] >= pageCounts[4]);
             }
         }
+
+        [Fact]
+        public void TableAndText_AtZoom2_HeightsDoubleAndASecondDrawIsTheSame()
+        {
+            Func<float, float, float> measure = (zoom, textHeight) =>
+            {
+                int next = 0;
+                using (var bmp = new Bitmap(10, 10))
+                using (var g = Graphics.FromImage(bmp))
+                    return new PrintableObject_TableAndText(100, PointF.Empty, new float[] { 30, 30 }, new string[3, 2], new RectangleF(0, 0, 50, textHeight), "")
+                        .DrawObject(false, 0, 0, new RectangleF(0, 0, 100 * zoom, 1000), g, ref next);
+            };
+            Assert.InRange(measure(2, 0) / measure(1, 0), 1.8f, 2.2f);
+            Assert.Equal(2 * measure(1, 500), measure(2, 500));
+
+            // Drawn twice on a page twice the original width: the table lies at the same place with the same widths.
+            var obj = new PrintableObject_TableAndText(100, new PointF(10, 10), new float[] { 30, 30 }, new[,] { { "1", "2" } }, new RectangleF(0, 0, 50, 10), "");
+            var bounds = new List<Rectangle>();
+            for (int i = 0; i < 2; i++)
+                using (var bmp = new Bitmap(400, 200))
+                {
+                    using (var g = Graphics.FromImage(bmp))
+                    {
+                        g.Clear(Color.White);
+                        int next = 0;
+                        obj.DrawObject(true, 0, 0, new RectangleF(0, 0, 200, 200), g, ref next);
+                    }
+                    var dark = Enumerable.Range(0, bmp.Width * bmp.Height).Where(p => bmp.GetPixel(p % bmp.Width, p / bmp.Width).GetBrightness() < 0.5f).ToList();
+                    bounds.Add(Rectangle.FromLTRB(dark.Min(p => p % bmp.Width), dark.Min(p => p / bmp.Width), dark.Max(p => p % bmp.Width), dark.Max(p => p / bmp.Width)));
+                }
+            Assert.Equal(new Rectangle(20, 20, 120, bounds[0].Height), bounds[0]);
+            Assert.Equal(bounds[0], bounds[1]);
+        }
     }
 }
