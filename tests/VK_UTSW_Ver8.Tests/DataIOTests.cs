@@ -87,6 +87,9 @@ namespace VK_UTSW_Ver8.Tests
             Assert.Equal(new byte[] { 0x09, 0x87 }, Take(buf, 0, 2));
             bcd.LoadDataFromBuffer(new byte[] { 0x12, 0x34 }, 0, 2);
             Assert.Equal((ushort)1234, bcd.GetValueObj());
+            object parsed;
+            Assert.True(bcd.TryLoadFormattedValueAndWriteToBuf("1500", buf, 0, out parsed));
+            Assert.Equal(new byte[] { 0x15, 0x00 }, Take(buf, 0, 2));
 
             Assert.Equal(0x99, BCDConverter.ByteToBCD8(150));
             Assert.Equal(0x9999u, (uint)BCDConverter.UInt16ToBCD16(12345));

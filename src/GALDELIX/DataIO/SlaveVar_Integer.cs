@@ -370,7 +370,7 @@ namespace GALDELIX.DataIO
           case ValueTypes.Bcd16:
             {
               // The parsed value is encoded to BCD in place before anything is written.
-              result = ushort.TryParse(fValue, numberStyles, null, out this.LastToWriteValue.Word0) && (this.LastToWriteValue.Word0 < 1000);
+              result = ushort.TryParse(fValue, numberStyles, null, out this.LastToWriteValue.Word0) && (this.LastToWriteValue.Word0 < 10000);
               if (result) this.LastToWriteValue.Word0 = BCDConverter.UInt16ToBCD16(this.LastToWriteValue.Word0);
               break;
             }
