@@ -90,6 +90,8 @@ namespace VK_UTSW_Ver8.Tests
             object parsed;
             Assert.True(bcd.TryLoadFormattedValueAndWriteToBuf("1500", buf, 0, out parsed));
             Assert.Equal(new byte[] { 0x15, 0x00 }, Take(buf, 0, 2));
+            Assert.True(bcd.TryLoadValueAndWriteToBuf((ushort)2500, buf, 0));
+            Assert.Equal(new byte[] { 0x25, 0x00 }, Take(buf, 0, 2));
 
             Assert.Equal(0x99, BCDConverter.ByteToBCD8(150));
             Assert.Equal(0x9999u, (uint)BCDConverter.UInt16ToBCD16(12345));

@@ -542,7 +542,7 @@ namespace GALDELIX.DataIO
             if (_Value is ushort)
             {
               LastToWriteValue.Word0 = (ushort)_Value;
-              if (anyValueLoaded = LastToWriteValue.Word0 < 1000)
+              if (anyValueLoaded = LastToWriteValue.Word0 < 10000)
               {
                 LastToWriteValue.Word0 = BCDConverter.UInt16ToBCD16(LastToWriteValue.Word0);
               }
