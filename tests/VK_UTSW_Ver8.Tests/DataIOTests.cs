@@ -92,6 +92,10 @@ namespace VK_UTSW_Ver8.Tests
             Assert.Equal(new byte[] { 0x15, 0x00 }, Take(buf, 0, 2));
             Assert.True(bcd.TryLoadValueAndWriteToBuf((ushort)2500, buf, 0));
             Assert.Equal(new byte[] { 0x25, 0x00 }, Take(buf, 0, 2));
+            byte[] raw = new byte[2], unused;
+            bcd.ExportAsRAW(raw, 0, out unused);
+            Assert.True(bcd.TryLoadValueAndWriteToBuf(bcd.LoadFromRAW(raw, 0, 2), buf, 0));
+            Assert.Equal(new byte[] { 0x12, 0x34 }, Take(buf, 0, 2));
 
             Assert.Equal(0x99, BCDConverter.ByteToBCD8(150));
             Assert.Equal(0x9999u, (uint)BCDConverter.UInt16ToBCD16(12345));

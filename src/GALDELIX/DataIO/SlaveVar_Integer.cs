@@ -717,8 +717,9 @@ namespace GALDELIX.DataIO
     }
 
     /// <summary>
-    /// The raw data is returned as a Convert8BytesBlock so that TryLoadValueAndWriteToBuf writes it
-    /// back unchanged. A size other than DataSize returns null.
+    /// The raw data is returned as a Convert8BytesBlock in device form, so that
+    /// TryLoadValueAndWriteToBuf writes it back unchanged. ExportAsRAW stores BCD values decoded,
+    /// so they are encoded again here. A size other than DataSize returns null.
     /// </summary>
     public override object LoadFromRAW(byte[] buf, int offset, int dataSize)
     {
@@ -727,6 +728,8 @@ namespace GALDELIX.DataIO
       {
         Convert8BytesBlock rawToLoad = new Convert8BytesBlock();
         rawToLoad.LoadBytes(buf, offset, dataSize);
+        if (ValueType == ValueTypes.Bcd8) rawToLoad.Byte0 = BCDConverter.ByteToBCD8(rawToLoad.Byte0);
+        if (ValueType == ValueTypes.Bcd16) rawToLoad.Word0 = BCDConverter.UInt16ToBCD16(rawToLoad.Word0);
         valueOut = rawToLoad;
       }
       return valueOut;
