@@ -238,7 +238,7 @@ namespace VK_UTSW_Ver8
                 {
                     if (_SelectedDevConnInfo.LinkChannelSettings.ChannelType == IOChannelType.Serial_ATModem_CSD)
                     {
-                        chbx_OutgoingCall.Checked = !_SelectedDevConnInfo.LinkChannelSettings.IsOut;
+                        chbx_OutgoingCall.Checked = _SelectedDevConnInfo.LinkChannelSettings.IsOut;
                     }
                     else
                     {
@@ -247,7 +247,7 @@ namespace VK_UTSW_Ver8
                     
                     if ((_SelectedDevConnInfo.LinkChannelSettings.ChannelType == IOChannelType.Internet) || (_SelectedDevConnInfo.LinkChannelSettings.ChannelType == IOChannelType.LAN))
                     {
-                        checkBoxServerMode.Checked = _SelectedDevConnInfo.LinkChannelSettings.IsOut;
+                        checkBoxServerMode.Checked = !_SelectedDevConnInfo.LinkChannelSettings.IsOut;
                     }
                     else
                     {

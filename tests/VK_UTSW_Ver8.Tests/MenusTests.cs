@@ -182,6 +182,23 @@ namespace VK_UTSW_Ver8.Tests
         }
 
         /// <summary>
+        /// A stored outgoing TCP connection opens the editor in client mode.
+        /// </summary>
+        [Fact]
+        public void ConnectionEditor_StoredTcpClient_IsNotServerMode()
+        {
+            SlaveDeviceConnectionInfo stored = new SlaveDeviceConnectionInfo
+            {
+                LinkChannelSettings = new LinkChannelSettings_INET_TCP(false, true, System.Net.IPAddress.Parse("10.1.2.3"), 502, 0),
+            };
+            using (FormNewOrEditConnection_v2 editor = new FormNewOrEditConnection_v2(null, true,
+                SlaveDevice_v3.S_GetSupportedSlaveDeviceTypes(AvailableDevicesFamiliesEnum.Group_UFG), stored, new TelteNexSoftSettings(), AvailableDevicesFamiliesEnum.Group_UFG))
+            {
+                Assert.False(Field<CheckBox>(editor, "checkBoxServerMode").Checked);
+            }
+        }
+
+        /// <summary>
         /// The accumulated-data tab's registrator in single-file mode: "Пуск" has the device's
         /// data table polled; each poll shows Qр = 10.5 with its time in the grid and appends a
         /// line (time, then the values, ';' between them) to the file; "Стоп" turns polling off.
