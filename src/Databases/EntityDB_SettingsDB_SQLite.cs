@@ -889,6 +889,10 @@ namespace Databases
                                             break;
                                         case "RequiredAttribute":
                                             composeColumns.Add("NOT NULL");
+                                            // SQLite adds a NOT NULL column to a table with rows
+                                            // only when it has a non-null default.
+                                            if (fndTables.Contains(t.Key) && !c.IsDefined(typeof(DefaultValueAttribute), false))
+                                                composeColumns.Add(composeColumns[1] == "TEXT" ? "DEFAULT ('')" : "DEFAULT (0)");
                                             break;
                                         case "DatabaseGeneratedAttribute":
                                             var dgoptVal = (DatabaseGeneratedOption)attr.ConstructorArguments[0].Value;
@@ -921,10 +925,12 @@ namespace Databases
                                     }
                                 }
                                 // A new table gets plain column definitions, while an existing
-                                // table gets " ADD COLUMN " before each one. The generated Id
-                                // column reads "Id INTEGER PRIMARY KEY AUTOINCREMENT", because the
-                                // attributes are read in the order CustomAttributes yields them
-                                // (Key before DatabaseGenerated here). SQLite accepts
+                                // table gets " ADD COLUMN " before each one and each becomes its
+                                // own ALTER TABLE statement, as SQLite takes one ADD COLUMN per
+                                // statement. The generated Id column reads "Id INTEGER PRIMARY
+                                // KEY AUTOINCREMENT", because the attributes are read in the order
+                                // CustomAttributes yields them (Key before DatabaseGenerated
+                                // here). SQLite accepts
                                 // AUTOINCREMENT only right after INTEGER PRIMARY KEY.
                                 addingColumns.Add( ((fndTables.Contains(t.Key)) ? " ADD COLUMN " : " " ) + string.Join(" ", composeColumns));
                             }
@@ -950,8 +956,8 @@ namespace Databases
                         {
                             if (addingColumns.Count > 0)
                             {
-                                string columnsConcat = String.Join(", ", addingColumns.ToArray());
-                                commandsAL.Add(String.Format("ALTER TABLE {0} {1};", t.Key, columnsConcat));
+                                foreach (string column in addingColumns)
+                                    commandsAL.Add(String.Format("ALTER TABLE {0} {1};", t.Key, column));
                             }
                         }
                     }

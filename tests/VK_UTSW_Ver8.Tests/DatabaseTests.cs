@@ -129,6 +129,33 @@ namespace VK_UTSW_Ver8.Tests
         }
 
         [SkippableFact]
+        public void Open_ExistingTableLackingTwoColumns_AddsThemAndTheDbIsUsable()
+        {
+            SkipWithoutNativeSQLite();
+            string dir = NewDir();
+            string file = Path.Combine(dir, EntityDB_SettingsDB_SQLite.LocalDB_SQLite_dbFileName);
+            System.Data.SQLite.SQLiteConnection.CreateFile(file);
+            using (var c = new System.Data.SQLite.SQLiteConnection("Data Source=" + file))
+            using (var cmd = c.CreateCommand())
+            {
+                c.Open();
+                // No DevTypeName (required) and no ColNames_RepHourly.
+                cmd.CommandText = "CREATE TABLE DevTypes (Id INTEGER PRIMARY KEY AUTOINCREMENT, ColNames_Rep1Month TEXT, ColNames_RepDaily TEXT, ColNames_Rep1Day TEXT);"
+                    + "INSERT INTO DevTypes VALUES (1, 'a', 'b', 'c');";
+                cmd.ExecuteNonQuery();
+            }
+
+            Assert.Empty(OpenDB(dir));
+            var ctx = MyContext.LocalDB_Context_SQLite;
+            ctx.Table_DevTypes.Add(new EntityDB_SettingsDB_SQLite.DevTypes("Тип 2", 0, null, null, null, "x|y"));
+            ctx.SaveChanges();
+
+            Assert.Empty(OpenDB(dir));
+            Assert.Equal(new[] { EntityDB_SettingsDB_SQLite.DefaultDevType.DevTypeName + " ", "Тип 2 x|y" },
+                MyContext.LocalDB_Context_SQLite.Table_DevTypes.OrderBy(x => x.Id).ToList().Select(x => x.DevTypeName + " " + x.ColNames_RepHourly).ToArray());
+        }
+
+        [SkippableFact]
         public void Editor_AddedSubscriber_IsFoundAfterReopening()
         {
             SkipWithoutNativeSQLite();
