@@ -982,6 +982,13 @@ namespace Databases
                         {
                             errLogAL.Add($"Ошибка при выполнении финальной транзакции");
                             errLogAL.Add(ex.ToString());
+                            // A statement that fails after BEGIN leaves the transaction open, so
+                            // the statements before it are undone here.
+                            if (!LocalDB_SQLite_Connection.AutoCommit)
+                            {
+                                LocalDB_SQLite_sqlCmd.CommandText = "ROLLBACK;";
+                                LocalDB_SQLite_sqlCmd.ExecuteNonQuery();
+                            }
                         }
                     }
                 }

@@ -156,6 +156,29 @@ namespace VK_UTSW_Ver8.Tests
         }
 
         [SkippableFact]
+        public void Open_StatementRefusedInTheUpdate_LeavesNoTransactionOpen()
+        {
+            SkipWithoutNativeSQLite();
+            string dir = NewDir();
+            string file = Path.Combine(dir, EntityDB_SettingsDB_SQLite.LocalDB_SQLite_dbFileName);
+            System.Data.SQLite.SQLiteConnection.CreateFile(file);
+            using (var c = new System.Data.SQLite.SQLiteConnection("Data Source=" + file))
+            using (var cmd = c.CreateCommand())
+            {
+                c.Open();
+                // An index named like a model table makes its CREATE TABLE fail after the earlier ones.
+                cmd.CommandText = "CREATE TABLE Other (Name TEXT); CREATE INDEX Streets ON Other (Name);";
+                cmd.ExecuteNonQuery();
+            }
+
+            Assert.NotEmpty(OpenDB(dir));
+            var conn = EntityDB_SettingsDB_SQLite.LocalDB_SQLite_Connection;
+            Assert.True(conn.AutoCommit);
+            using (var cmd = new System.Data.SQLite.SQLiteCommand("SELECT count(*) FROM sqlite_master WHERE name = 'Countries'", conn))
+                Assert.Equal(0L, (long)cmd.ExecuteScalar());
+        }
+
+        [SkippableFact]
         public void Editor_AddedSubscriber_IsFoundAfterReopening()
         {
             SkipWithoutNativeSQLite();
