@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.IO.Compression;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using GALDELIX;
@@ -173,6 +174,7 @@ namespace VK_UTSW_Ver8
                         System.IO.Compression.CompressionMode.Decompress, false);
 
                     BinaryFormatter bf = new BinaryFormatter();
+                    bf.Binder = new SettingsBinder();
                     settings = bf.Deserialize(deflateStream) as TelteNexSoftSettings;
                     deflateStream.Close(); deflateStream = null;
                 }
@@ -189,6 +191,63 @@ namespace VK_UTSW_Ver8
                 }
             }
             return settings;
+        }
+
+        /// <summary>
+        /// Lets the settings file name only the types these settings hold: the classes stored in
+        /// them, their field types (the formatter may bind declared field types too, such as the
+        /// List's array) and the view container kept in FormSettings_ViewDataArch. A file naming
+        /// any other type is refused, and loading gives null.
+        /// </summary>
+        private sealed class SettingsBinder : SerializationBinder
+        {
+            private static readonly System.Collections.Generic.HashSet<Type> s_AllowedTypes = new System.Collections.Generic.HashSet<Type>
+            {
+                typeof(TelteNexSoftSettings),
+                typeof(GALDELIX.DataIO.SoftwareApplicationEnum),
+                typeof(GALDELIX.DataIO.AvailableDevicesFamiliesEnum),
+                typeof(GALDELIX.DataIO.SlaveDeviceConnectionInfo),
+                typeof(GALDELIX.DataIO.SlaveDeviceConnectionInfo[]),
+                typeof(System.Collections.Generic.List<GALDELIX.DataIO.SlaveDeviceConnectionInfo>),
+                typeof(GALDELIX.DataIO.LinkChannelSettingsA),
+                typeof(GALDELIX.DataIO.LinkChannelSettings_SerialPort),
+                typeof(GALDELIX.DataIO.LinkChannelSettings_INET_TCP),
+                typeof(GALDELIX.DataIO.LinkChannelSettings_GSMModem),
+                typeof(GALDELIX.DataIO.IOChannelType),
+                typeof(ProgramFormsSkin),
+                typeof(DataRegistratorSettings),
+                typeof(DataRegistratorSettings.RegistrationModes),
+                typeof(DataRegistratorSettings.RunModes),
+                typeof(DeviceParametersViewSettings),
+                typeof(PasswordCacheModeEnum),
+                typeof(TrendsSettings),
+                typeof(AsyncATModem.ModemConnectionInfo),
+                typeof(UserControl_ViewDataArch.UserControlSettingsContainer),
+                typeof(System.Collections.Generic.SortedList<GasPropsCalcs.GasMixComponentsEnum_VK, double>),
+                typeof(System.Collections.Generic.List<string>),
+                typeof(Guid),
+                typeof(ushort?),
+                typeof(bool?),
+                typeof(DateTime?),
+                typeof(Color),
+                typeof(Point),
+                typeof(Size),
+                typeof(System.IO.Ports.Parity),
+                typeof(System.IO.Ports.StopBits),
+                typeof(System.IO.Ports.Handshake),
+                typeof(System.Net.IPAddress),
+                typeof(System.Net.Sockets.AddressFamily),
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || !s_AllowedTypes.Contains(type))
+                {
+                    throw new SerializationException("The settings file names a type that settings do not hold: " + typeName);
+                }
+                return type;
+            }
         }
     }
 

@@ -28,7 +28,8 @@ namespace VK_UTSW_Ver8.Tests
 
         /// <summary>
         /// The settings file written by SaveToRegistryOrFile is read back by LoadFromRegistryOrFile
-        /// with the saved connection list and gateway port.
+        /// with the saved connection list, channels and gateway port; a file naming a type the
+        /// settings do not hold is refused.
         /// </summary>
         [Fact]
         public void Settings_SavedAndLoadedBack_KeepTheirValues()
@@ -42,17 +43,34 @@ namespace VK_UTSW_Ver8.Tests
                 conn.DeviceName = "Прибор";
                 conn.DeviceAddress = 7;
                 conn.ConnectionStr = "127.0.0.1,5020";
+                conn.LastConnectedDateTime = new DateTime(2024, 5, 1);
+                conn.LinkChannelSettings = new LinkChannelSettings_INET_TCP(true, true, System.Net.IPAddress.Parse("127.0.0.1"), 5020, 0);
                 settings.LastUfgDeviceConnectionsInfo2.Add(conn);
+                settings.LastUfgDeviceConnectionsInfo2.Add(new SlaveDeviceConnectionInfo { LinkChannelSettings = new LinkChannelSettings_SerialPort("COM1", 9600, System.IO.Ports.Parity.None, System.IO.Ports.StopBits.One, System.IO.Ports.Handshake.None, true, null) });
+                settings.LastUfgDeviceConnectionInfo2 = new SlaveDeviceConnectionInfo { LinkChannelSettings = new LinkChannelSettings_GSMModem("+70000000000", 0) };
+                settings.ModemConnectionInfo = new AsyncATModem.ModemConnectionInfo();
+                settings.FormSettings_ViewDataArch = new GALDELIX.Forms.UserControl_ViewDataArch.UserControlSettingsContainer { RecordsCount = 3 };
+                settings.Last_EndPointsList.Add("10.0.0.1:502");
+                settings.LastMainFormSize = new System.Drawing.Size(800, 600);
                 Assert.Null(settings.SaveToRegistryOrFile(subType, null));
 
                 string hash;
                 var loaded = TelteNexSoftSettings.LoadFromRegistryOrFile(subType, out hash);
                 Assert.NotNull(loaded);
                 Assert.Equal(5123, loaded.TcpGateway_LastPort);
-                Assert.Single(loaded.LastUfgDeviceConnectionsInfo2);
+                Assert.Equal(2, loaded.LastUfgDeviceConnectionsInfo2.Count);
                 Assert.Equal("Прибор", loaded.LastUfgDeviceConnectionsInfo2[0].DeviceName);
                 Assert.Equal((ushort?)7, loaded.LastUfgDeviceConnectionsInfo2[0].DeviceAddress);
                 Assert.Equal("127.0.0.1,5020", loaded.LastUfgDeviceConnectionsInfo2[0].ConnectionStr);
+                Assert.Equal(5020, ((LinkChannelSettings_INET_TCP)loaded.LastUfgDeviceConnectionsInfo2[0].LinkChannelSettings).IpPort);
+                Assert.True(((LinkChannelSettings_SerialPort)loaded.LastUfgDeviceConnectionsInfo2[1].LinkChannelSettings).DtrEnable);
+                Assert.Equal(3, ((GALDELIX.Forms.UserControl_ViewDataArch.UserControlSettingsContainer)loaded.FormSettings_ViewDataArch).RecordsCount);
+                Assert.Equal(600, loaded.LastMainFormSize.Height);
+
+                // A file naming a type the settings do not hold is refused.
+                settings.FormSettings_ViewDataArch = new System.Collections.Hashtable();
+                Assert.Null(settings.SaveToRegistryOrFile(subType, null));
+                Assert.Null(TelteNexSoftSettings.LoadFromRegistryOrFile(subType, out hash));
             }
             finally
             {
