@@ -599,10 +599,10 @@ namespace GALDELIX.DataIO.SlaveDevices
 			retVar_TotalizedVolume = new SlaveVar_Float(linearBeginAddress + localOffsetAddr, S_Float64Type, m_InitOptions_Reg, "Объем суммарный стандартный", tmpUnitText, tmpValuesCellFormat);
 
 			localOffsetAddr += 4; // 4 W = 8 bytes
-			retVar_Temper = new SlaveVar_Float(linearBeginAddress + localOffsetAddr, S_Float64Type, m_InitOptions_Reg, "Температура", "", "N2");
+			retVar_Temper = new SlaveVar_Float(linearBeginAddress + localOffsetAddr, S_Float32Type, m_InitOptions_Reg, "Температура", "", "N2");
 
 			localOffsetAddr += 2;
-			retVar_Pressure = new SlaveVar_Float(linearBeginAddress + localOffsetAddr, S_Float64Type, m_InitOptions_Reg, "Давление", "МПа", "N3");
+			retVar_Pressure = new SlaveVar_Float(linearBeginAddress + localOffsetAddr, S_Float32Type, m_InitOptions_Reg, "Давление", "МПа", "N3");
 
 			localOffsetAddr += 2;
 			retVar_ArchFlags = new SlaveVar_Flags(linearBeginAddress + localOffsetAddr, SlaveVar_Flags.ValueTypes.F_UInt16, m_InitOptions_Reg, "Код НС", 0, m_ArchiveAlarmFlagsMask);
