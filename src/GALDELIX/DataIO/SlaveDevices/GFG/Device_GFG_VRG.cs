@@ -493,9 +493,9 @@ namespace GALDELIX.DataIO.SlaveDevices.GFG
       recAddr += 4;
       recGroup.AddVariables(new ASlaveVariable[] { recDateTime, volWork, volStd, volWorkRestored, volStdRestored, volWorkTotal, volStdTotal });
 
-      SlaveVar_Float meanTemp = new SlaveVar_Float(recAddr, S_Float64Type, m_InitOptions_Reg, "Средняя температура", "", "N2");
+      SlaveVar_Float meanTemp = new SlaveVar_Float(recAddr, S_Float32Type, m_InitOptions_Reg, "Средняя температура", "", "N2");
       recAddr += 2;
-      SlaveVar_Float meanPress = new SlaveVar_Float(recAddr, S_Float64Type, m_InitOptions_Reg, "Среднее давление", "МПа", "N3");
+      SlaveVar_Float meanPress = new SlaveVar_Float(recAddr, S_Float32Type, m_InitOptions_Reg, "Среднее давление", "МПа", "N3");
       recAddr += 2;
       SlaveVar_Float compressFactor = new SlaveVar_Float(recAddr, S_Float64Type, m_InitOptions_Reg, "Коэффициент сжимаемости", null, "N6");
       recAddr += 4;
