@@ -854,8 +854,8 @@ namespace GALDELIX.DataIO.SlaveDevices
 
 				// The reply is taken only when the block starts with the bytes 0xA1, 0x31 and has
 				// 0xFF at offset 8. The text starts at offset 9 and ends at the first zero byte. A
-				// block that fails this check, or whose text is empty, leaves tmpIdx at -2 and is
-				// reported as an unknown block.
+				// block that fails this check, or whose text is empty or not a TFG one, leaves
+				// tmpIdx at -2 and is reported as an unknown block.
 				if (buf[dataOffset] == 0xA1 && buf[dataOffset + 1] == 0x31 && buf[dataOffset + 8] == 0xFF)
 				{
 					tmpIdx = Array.IndexOf<byte>(buf, 0x00, dataOffset + 9);
@@ -876,9 +876,8 @@ namespace GALDELIX.DataIO.SlaveDevices
 
 						int tmpSrt1 = m_IdStr.IndexOf(" v.");
 						// The table is built only when the text mentions TFG and has " v." after
-						// its first character. Otherwise ServerIdValues keeps its previous value,
-						// and the DeviceName/DeviceSerialNum/DeviceMtrFWVer getters return null if
-						// it was never set.
+						// its first character. Otherwise the block is reported as unknown and
+						// ServerIdValues keeps its previous value.
 						if (m_IdStr.Contains("TFG") && tmpSrt1 > 0)
 						{
 							ServerIdValues = new string[4, 2];
@@ -911,6 +910,10 @@ namespace GALDELIX.DataIO.SlaveDevices
 							// This stays null when no supported version starts with the detected
 							// "major.minor".
 							m_ParamsMapVersionDetected = fullMatchedFWVer;
+						}
+						else
+						{
+							tmpIdx = -2;
 						}
 					}
 					else
@@ -993,6 +996,11 @@ namespace GALDELIX.DataIO.SlaveDevices
 				if (newTrNumber == 0)
 				{
 					resultTR = devCastRef.CheckAnswerPacket_SingleSlaveVar(sndBuf, sendedBytes, rcvBuf, receivedBytes, null, this);
+					// The data size is the byte-count byte that directly follows the PDU
+					// function code. The info block starts two bytes after PDUOffset. A block
+					// that is not understood fails the step, so the clock is not read.
+					if (resultTR == TransactionResult.Done && LoadRawInfo(rcvBuf, devCastRef.PDUOffset + 2, rcvBuf[devCastRef.PDUOffset + 1]) != null)
+						resultTR = TransactionResult.BadAnswer;
 				}
 				if (newTrNumber == 1)
 				{
@@ -1001,12 +1009,6 @@ namespace GALDELIX.DataIO.SlaveDevices
 				if (resultTR == TransactionResult.Done)
 				{
 					m_retryCnt = 0;
-					if (newTrNumber == 0)
-					{
-						// The data size is the byte-count byte that directly follows the PDU
-						// function code. The info block starts two bytes after PDUOffset.
-						LoadRawInfo(rcvBuf, devCastRef.PDUOffset + 2, rcvBuf[devCastRef.PDUOffset + 1]);
-					}
 					if (newTrNumber == 1)
 					{
 						if (devCastRef.m_DeviceDateTime_Read.IsLoaded)
