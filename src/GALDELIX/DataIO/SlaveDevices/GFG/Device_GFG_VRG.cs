@@ -723,7 +723,7 @@ namespace GALDELIX.DataIO.SlaveDevices.GFG
 
       /// <summary>
       /// Parses the Report Slave ID payload. It returns null on success and "Неизвестный блок" when
-      /// the header bytes do not match or the identity string is empty.
+      /// the header bytes do not match or the identity string is empty or not a GFG one.
       /// </summary>
       public string LoadRawInfo(byte[] buf, int dataOffset, int dataSize)
         {
@@ -752,7 +752,7 @@ namespace GALDELIX.DataIO.SlaveDevices.GFG
             //--
             int versIdx = m_IdStr.IndexOf(" v.");
             // The identity must contain "GFG" and a " v." marker. Otherwise ServerIdValues stays
-            // unset and no map version is detected, even though the method returns null.
+            // unset, no map version is detected and the block is reported as unknown.
             if (m_IdStr.Contains("GFG") && versIdx > 0)
               {
               ServerIdValues = new string[4, 2];
@@ -787,6 +787,10 @@ namespace GALDELIX.DataIO.SlaveDevices.GFG
                   }
                 }
               m_ParamsMapVersionDetected = mapVersion;
+              }
+            else
+              {
+              res = "Неизвестный блок";
               }
             }
           else
@@ -856,19 +860,19 @@ namespace GALDELIX.DataIO.SlaveDevices.GFG
 
 
         //--
-        if (newTrNumber == 0) { trResult = _Source.CheckAnswerPacket_SingleSlaveVar(sndBuf, sendedBytes, rcvBuf, receivedBytes, null, this); }
+        if (newTrNumber == 0)
+          {
+          trResult = _Source.CheckAnswerPacket_SingleSlaveVar(sndBuf, sendedBytes, rcvBuf, receivedBytes, null, this);
+          // The payload starts two bytes into the PDU, after the function code and the byte-count
+          // byte. That byte count is passed as the size. A payload that is not understood ends
+          // the task failed, so the clock is not read.
+          if (trResult == TransactionResult.Done && this.LoadRawInfo(rcvBuf, _Source.PDUOffset + 2, rcvBuf[_Source.PDUOffset + 1]) != null) { trResult = TransactionResult.BadAnswer; newTrNumber = -1; }
+          }
         if (newTrNumber == 1) { trResult = _Source.LoadDataFromBuf_TSAFE(_Source.m_DeviceDateTime_Read, globalTickMS, sndBuf, sendedBytes, true, rcvBuf, receivedBytes); }
         //--
         if (trResult == TransactionResult.Done)
           {
           m_retryCnt = 0;
-
-          if (newTrNumber == 0)
-            {
-            // The payload starts two bytes into the PDU, after the function code and the
-            // byte-count byte. That byte count is passed as the size.
-            this.LoadRawInfo(rcvBuf, _Source.PDUOffset + 2, rcvBuf[_Source.PDUOffset + 1]);
-            }
 
           if (newTrNumber == 1)
             {
