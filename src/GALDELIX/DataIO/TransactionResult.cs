@@ -9,6 +9,10 @@ namespace GALDELIX.DataIO
         NotSet = Undefined,
         None = Undefined,
         Done,
+        // Every result from InvalidPassword on is a failed answer, so a task counts a retry
+        // with "trResult >= TransactionResult.InvalidPassword".
+        InvalidPassword,
+        PasswordIsOutOfDate,
         NoAnswer,
         BadAnswer,
         ProtocolError,
@@ -17,8 +21,6 @@ namespace GALDELIX.DataIO
         ChannelNotReady,
         TaskLifeTimeout,
         Cancelled,
-        InvalidPassword,
-        PasswordIsOutOfDate,
         ArchiveRecordNotPresented,
         SlaveDeviceIsInBootMode,
         OthersProcessing,

@@ -866,7 +866,7 @@ namespace GALDELIX.DataIO.SlaveDevices.GFG
           // The payload starts two bytes into the PDU, after the function code and the byte-count
           // byte. That byte count is passed as the size. A payload that is not understood ends
           // the task failed, so the clock is not read.
-          if (trResult == TransactionResult.Done && this.LoadRawInfo(rcvBuf, _Source.PDUOffset + 2, rcvBuf[_Source.PDUOffset + 1]) != null) { trResult = TransactionResult.BadAnswer; newTrNumber = -1; }
+          if (trResult == TransactionResult.Done && this.LoadRawInfo(rcvBuf, _Source.PDUOffset + 2, rcvBuf[_Source.PDUOffset + 1]) != null) { trResult = TransactionResult.BadAnswer; }
           }
         if (newTrNumber == 1) { trResult = _Source.LoadDataFromBuf_TSAFE(_Source.m_DeviceDateTime_Read, globalTickMS, sndBuf, sendedBytes, true, rcvBuf, receivedBytes); }
         //--
