@@ -96,6 +96,10 @@ namespace VK_UTSW_Ver8.Tests
             bcd.ExportAsRAW(raw, 0, out unused);
             Assert.True(bcd.TryLoadValueAndWriteToBuf(bcd.LoadFromRAW(raw, 0, 2), buf, 0));
             Assert.Equal(new byte[] { 0x12, 0x34 }, Take(buf, 0, 2));
+            // A 16-bit work number saved to a values file is written back from it.
+            var hour = new GALDELIX.DataIO.SlaveDevices.VT.Device_VT_Uni.WorkNumberVariable(0x31109, GALDELIX.DataIO.SlaveDevices.VT.Device_VT_Uni.WorkNumberVariable.ValueTypes.VT16, "hour");
+            Assert.True(hour.TryLoadValueAndWriteToBuf(hour.LoadFromRAW(new byte[] { 10, 0 }, 0, 2), buf, 0));
+            Assert.Equal(new byte[] { 0, 10 }, Take(buf, 0, 2));
 
             Assert.Equal(0x99, BCDConverter.ByteToBCD8(150));
             Assert.Equal(0x9999u, (uint)BCDConverter.UInt16ToBCD16(12345));

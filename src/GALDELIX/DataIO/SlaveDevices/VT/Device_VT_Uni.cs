@@ -213,8 +213,8 @@ namespace GALDELIX.DataIO.SlaveDevices.VT {
 			}
 
 			/// <summary>
-			/// Returns a boxed uint for 4-byte data and a ushort for 2-byte data. It returns null
-			/// when dataSize does not match this variable's width.
+			/// Returns a boxed uint, the form TryLoadValueAndWriteToBuf takes, for 4-byte and 2-byte
+			/// data. It returns null when dataSize does not match this variable's width.
 			/// </summary>
 			public override object LoadFromRAW( byte[] buf, int offset, int dataSize ) {
 				object res = null;
@@ -222,7 +222,7 @@ namespace GALDELIX.DataIO.SlaveDevices.VT {
 					Convert8BytesBlock block = new Convert8BytesBlock();
 					block.LoadBytes( buf, offset, dataSize );
 					if ( DataSize == 4 ) { res = block.DWord0; }
-					if ( DataSize == 2 ) { res = block.Word0; }
+					if ( DataSize == 2 ) { res = (uint)block.Word0; }
 				}
 				return res;
 			}
