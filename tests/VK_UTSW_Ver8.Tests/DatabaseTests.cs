@@ -128,10 +128,11 @@ namespace VK_UTSW_Ver8.Tests
             Assert.Equal(first, Dump());
         }
 
-        [SkippableFact]
-        public void Open_ExistingTableLackingTwoColumns_AddsThemAndTheDbIsUsable()
+        /// <summary>
+        /// A new folder holding a local database made by the given SQL alone.
+        /// </summary>
+        string NewDirWithDB(string _sql)
         {
-            SkipWithoutNativeSQLite();
             string dir = NewDir();
             string file = Path.Combine(dir, EntityDB_SettingsDB_SQLite.LocalDB_SQLite_dbFileName);
             System.Data.SQLite.SQLiteConnection.CreateFile(file);
@@ -139,11 +140,19 @@ namespace VK_UTSW_Ver8.Tests
             using (var cmd = c.CreateCommand())
             {
                 c.Open();
-                // No DevTypeName (required) and no ColNames_RepHourly.
-                cmd.CommandText = "CREATE TABLE DevTypes (Id INTEGER PRIMARY KEY AUTOINCREMENT, ColNames_Rep1Month TEXT, ColNames_RepDaily TEXT, ColNames_Rep1Day TEXT);"
-                    + "INSERT INTO DevTypes VALUES (1, 'a', 'b', 'c');";
+                cmd.CommandText = _sql;
                 cmd.ExecuteNonQuery();
             }
+            return dir;
+        }
+
+        [SkippableFact]
+        public void Open_ExistingTableLackingTwoColumns_AddsThemAndTheDbIsUsable()
+        {
+            SkipWithoutNativeSQLite();
+            // No DevTypeName (required) and no ColNames_RepHourly.
+            string dir = NewDirWithDB("CREATE TABLE DevTypes (Id INTEGER PRIMARY KEY AUTOINCREMENT, ColNames_Rep1Month TEXT, ColNames_RepDaily TEXT, ColNames_Rep1Day TEXT);"
+                + "INSERT INTO DevTypes VALUES (1, 'a', 'b', 'c');");
 
             Assert.Empty(OpenDB(dir));
             var ctx = MyContext.LocalDB_Context_SQLite;
@@ -159,17 +168,8 @@ namespace VK_UTSW_Ver8.Tests
         public void Open_StatementRefusedInTheUpdate_LeavesNoTransactionOpen()
         {
             SkipWithoutNativeSQLite();
-            string dir = NewDir();
-            string file = Path.Combine(dir, EntityDB_SettingsDB_SQLite.LocalDB_SQLite_dbFileName);
-            System.Data.SQLite.SQLiteConnection.CreateFile(file);
-            using (var c = new System.Data.SQLite.SQLiteConnection("Data Source=" + file))
-            using (var cmd = c.CreateCommand())
-            {
-                c.Open();
-                // An index named like a model table makes its CREATE TABLE fail after the earlier ones.
-                cmd.CommandText = "CREATE TABLE Other (Name TEXT); CREATE INDEX Streets ON Other (Name);";
-                cmd.ExecuteNonQuery();
-            }
+            // An index named like a model table makes its CREATE TABLE fail after the earlier ones.
+            string dir = NewDirWithDB("CREATE TABLE Other (Name TEXT); CREATE INDEX Streets ON Other (Name);");
 
             Assert.NotEmpty(OpenDB(dir));
             var conn = EntityDB_SettingsDB_SQLite.LocalDB_SQLite_Connection;
